@@ -1,0 +1,561 @@
+using MainModule.Common;
+using MainModule.Model;
+using Microsoft.VisualBasic;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace MainModule.Drop
+{
+    public partial class DropOffNewVer2 : UserControl
+    {
+        private void btnMerge_Click(object sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (Page_intMergeOrSeperate == 0)
+                {
+                    // The toggle only moves between 0 and 1. Value 1 shows as unchecked
+                    // "Individual" and value 0 as checked "Merge"; any other value is left as it
+                    // is.
+                    Page_intMergeOrSeperate = 1;
+                    btnMerge.IsChecked = false;
+                    btnMerge.Content = "Individual";
+                }
+                else if (Page_intMergeOrSeperate == 1)
+                {
+                    Page_intMergeOrSeperate = 0;
+                    btnMerge.IsChecked = true;
+                    btnMerge.Content = "Merge";
+                }
+            }
+            catch (Exception ex)
+            {
+                // Errors are both written to the log file and shown to staff, and the screen stays
+                // open.
+                GlobalModules.writeMessageToFile("Drop Off - btnMerge_Click : " + ex.Message.ToString());
+                MessageBox.Show("Drop Off - btnMerge_Click : " + ex.Message.ToString());
+            }
+        }
+
+        private void UpchargeOption_Clicked(object sender, RoutedEventArgs e)
+        {
+            int quantity = 1;
+            int selectedIndexOfInvoice = 0;
+            try
+            {
+                int intButtonIndex;
+                string value = (sender as Button).Name.ToString();
+                string text = value.Substring(0, 12);
+                string upchargeGroupCode = "";
+                int intItemOptionID = 0;
+                string description = "";
+                decimal unitPrice = decimal.Zero;
+                decimal unitPrice2 = decimal.Zero;
+                bool isStarch = false;
+                int unitPiece = 0;
+                bool isLeatherItem = false;
+                // Cleared on every option click before the line is changed.
+                Page_OneCopyFlag = false;
+                selectedIndexOfInvoice = dgInvoice.SelectedIndex;
+                SlipItemOption slipItemOption = null;
+                switch (text)
+                {
+                    case "btnBothItemU":
+                        if (value.Substring(19) == "A")
+                        {
+                            intButtonIndex = Convert.ToInt16(value.Substring(20));
+                        }
+                        else
+                        {
+                            intButtonIndex = Convert.ToInt16(value.Substring(19));
+                        }
+                        intItemOptionID = itemBothItemUpchargeButtons[intButtonIndex - 1].UpchargeID;
+                        // The button index is 1-based, so each lookup subtracts 1. The same
+                        // button's UpchargeID is used to find an option already on the selected
+                        // line, so pressing it again adds to that option instead of creating a
+                        // second one.
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == intItemOptionID);
+                        upchargeGroupCode = "SU";
+                        description = itemBothItemUpchargeButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemBothItemUpchargeButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemBothItemUpchargeButtons[intButtonIndex - 1].ExtraPieces;
+                        // On an "L" line, picking a hanger drops any box. The Replace calls strip
+                        // each spelling of "-BOX" from the item description first. The bare "BOX"
+                        // forms come next, so the dash is never left behind.
+                        if (description.ToUpper().Contains("HANGER") && slipItems[dgInvoice.SelectedIndex].ItemCode == "L")
+                        {
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("-BOX", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("-box", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("-Box", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("BOX", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("box", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("Box", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("- BOX", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("- box", "");
+                            slipItems[dgInvoice.SelectedIndex].ItemDescription = slipItems[dgInvoice.SelectedIndex].ItemDescription.Replace("- Box", "");
+                            removeBoxOptions();
+                            reOrganizeInVoiceGrid();
+                        }
+                        // Box and hanger exclude each other on an "L" line. Picking a box removes
+                        // the hanger option, and the grid is rebuilt at once so the removed option
+                        // no longer shows.
+                        if (description.ToUpper().Contains("BOX") && slipItems[dgInvoice.SelectedIndex].ItemCode == "L")
+                        {
+                            removeHangerOptions();
+                            reOrganizeInVoiceGrid();
+                        }
+                        break;
+                    case "btnBothItemC":
+                        if (value.Substring(16) == "A")
+                        {
+                            intButtonIndex = Convert.ToInt16(value.Substring(17));
+                        }
+                        else
+                        {
+                            intButtonIndex = Convert.ToInt16(value.Substring(16));
+                        }
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemBothItemColorButtons[intButtonIndex - 1].UpchargeID);
+                        upchargeGroupCode = "CO";
+                        intItemOptionID = itemBothItemColorButtons[intButtonIndex - 1].UpchargeID;
+                        description = itemBothItemColorButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemBothItemColorButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemBothItemColorButtons[intButtonIndex - 1].ExtraPieces;
+                        break;
+                    case "btnItemUpcha":
+                        intButtonIndex = Convert.ToInt16(value.Substring(15));
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemUpchargeButtons[intButtonIndex - 1].UpchargeID);
+                        upchargeGroupCode = "SU";
+                        intItemOptionID = itemUpchargeButtons[intButtonIndex - 1].UpchargeID;
+                        description = itemUpchargeButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemUpchargeButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemUpchargeButtons[intButtonIndex - 1].ExtraPieces;
+                        break;
+                    case "btnItemStarc":
+                        {
+                            intButtonIndex = Convert.ToInt16(value.Substring(13));
+                            if (itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text.ToUpper().Contains("STARCH"))
+                            {
+                                // A starch choice replaces the starch option at index 0 of the
+                                // line instead of adding a new one. This assumes the line's first
+                                // option holds its starch level. If the first option is not
+                                // starch, slipItemOption stays null and a new option is created
+                                // below.
+                                if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH"))
+                                {
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].ItemOptionID = itemStarchPatternButtons[intButtonIndex - 1].UpchargeID;
+                                    // The decrement is undone later when lblCount is added back to
+                                    // Quantity. After this line, Quantity + 1 is the original
+                                    // count used to price the change.
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity--;
+                                    string text2 = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description;
+                                    string text3 = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
+                                    // The price charged is only the difference between the new
+                                    // level and the old one. The old level's price is read by
+                                    // button position: 0 no, 1 light, 2 medium, 3 heavy, 4 extra
+                                    // heavy. For example, going from light at 0.50 to heavy at
+                                    // 1.00 gives 0.50 per piece.
+                                    if (text2.ToUpper().Contains("NO STARCH"))
+                                    {
+                                        // ToUpper also upper-cases the rest of the description, so
+                                        // the stored text comes back in capitals.
+                                        text2 = text2.ToUpper().Replace("NO STARCH", text3);
+                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[0].LabelPrice.Content);
+                                    }
+                                    else if (text2.ToUpper().Contains("LIGHT STARCH"))
+                                    {
+                                        text2 = text2.ToUpper().Replace("LIGHT STARCH", text3);
+                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[1].LabelPrice.Content);
+                                    }
+                                    else if (text2.ToUpper().Contains("MEDIUM STARCH"))
+                                    {
+                                        text2 = text2.ToUpper().Replace("MEDIUM STARCH", text3);
+                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[2].LabelPrice.Content);
+                                    }
+                                    else if (text2.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                    {
+                                        text2 = text2.ToUpper().Replace("EXTRA HEAVY STARCH", text3);
+                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[4].LabelPrice.Content);
+                                    }
+                                    else if (text2.ToUpper().Contains("HEAVY STARCH"))
+                                    {
+                                        text2 = text2.ToUpper().Replace("HEAVY STARCH", text3);
+                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[3].LabelPrice.Content);
+                                    }
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description = text2;
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].UnitPrice = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content);
+                                    // This subtotal uses the decremented Quantity. Line 253
+                                    // recomputes it once lblCount has been added back.
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Subtotal = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].UnitPrice * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity;
+                                    slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0];
+                                }
+                                else
+                                {
+                                    slipItemOption = null;
+                                }
+                            }
+                            else
+                            {
+                                slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemStarchPatternButtons[intButtonIndex - 1].UpchargeID);
+                            }
+                            // Buttons 1 to 5 are starch levels and anything higher is a pattern.
+                            // Reordering itemStarchPatternButtons changes both this split and the
+                            // fixed old-price indexes above.
+                            if (intButtonIndex > 5)
+                            {
+                                upchargeGroupCode = "PA";
+                                intItemOptionID = itemStarchPatternButtons[intButtonIndex - 1].UpchargeID;
+                                description = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
+                                unitPrice = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content);
+                                unitPiece = itemStarchPatternButtons[intButtonIndex - 1].ExtraPieces;
+                            }
+                            else
+                            {
+                                upchargeGroupCode = "ST";
+                                isStarch = true;
+                                intItemOptionID = itemStarchPatternButtons[intButtonIndex - 1].UpchargeID;
+                                description = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
+                                // The difference is applied to every piece the option already
+                                // covered. For example, 0.50 × (2 + 1) = 1.50 when three pieces
+                                // move from light to heavy. When no starch option exists,
+                                // unitPrice2 is still zero and nothing is charged.
+                                unitPrice = unitPrice2 * (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1);
+                                unitPiece = itemStarchPatternButtons[intButtonIndex - 1].ExtraPieces;
+                            }
+                            break;
+                        }
+                    case "btnItemFabri":
+                        intButtonIndex = Convert.ToInt16(value.Substring(13));
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemFabricButtons[intButtonIndex - 1].UpchargeID);
+                        upchargeGroupCode = "FB";
+                        intItemOptionID = itemFabricButtons[intButtonIndex - 1].UpchargeID;
+                        description = itemFabricButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemFabricButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemFabricButtons[intButtonIndex - 1].ExtraPieces;
+                        break;
+                    case "btnItemColor":
+                        intButtonIndex = Convert.ToInt16(value.Substring(12));
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemColorButtons[intButtonIndex - 1].UpchargeID);
+                        upchargeGroupCode = "CO";
+                        intItemOptionID = itemColorButtons[intButtonIndex - 1].UpchargeID;
+                        description = itemColorButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemColorButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemColorButtons[intButtonIndex - 1].ExtraPieces;
+                        break;
+                    case "btnItemBrand":
+                        intButtonIndex = Convert.ToInt16(value.Substring(12));
+                        slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemBrandButtons[intButtonIndex - 1].UpchargeID);
+                        upchargeGroupCode = "BR";
+                        intItemOptionID = itemBrandButtons[intButtonIndex - 1].UpchargeID;
+                        description = itemBrandButtons[intButtonIndex - 1].LabelDescription.Text;
+                        unitPrice = Convert.ToDecimal(itemBrandButtons[intButtonIndex - 1].LabelPrice.Content);
+                        unitPiece = itemBrandButtons[intButtonIndex - 1].ExtraPieces;
+                        break;
+                }
+                // Any option whose text contains "LEATHER" exempts the added amount from discount,
+                // but only in the last-row branch below.
+                if (description.ToUpper().Contains("LEATHER"))
+                {
+                    isLeatherItem = true;
+                }
+                if (slipItemOption == null)
+                {
+                    // The quantity comes from the on-screen counter. resetCount runs only after
+                    // the line is updated, so the counter still holds the staff's entry here.
+                    quantity = Convert.ToInt16(lblCount.Content);
+                    slipItemOption = new SlipItemOption
+                    {
+                        InvoiceItemID = currentSLipItemGUid,
+                        UpchargeGroupCode = upchargeGroupCode,
+                        Description = description,
+                        ItemOptionID = intItemOptionID,
+                        Comment = "",
+                        IsStarch = isStarch,
+                        UnitPiece = unitPiece,
+                        UnitPrice = unitPrice,
+                        CreateDate = DateTime.Now,
+                        CreateEmpID = SettingInfo.EmployeeID,
+                        Quantity = quantity,
+                        isFuturePrice = false,
+                        Pieces = unitPiece * quantity,
+                        Subtotal = unitPrice * quantity
+                    };
+                }
+                else
+                {
+                    quantity = Convert.ToInt16(lblCount.Content);
+                    // Quantity and Pieces accumulate, while Subtotal is recomputed from the full
+                    // Quantity at the current unit price. For example, Quantity 2 + 1 at 3.00
+                    // gives a Subtotal of 9.00.
+                    slipItemOption.Quantity += quantity;
+                    slipItemOption.Pieces += unitPiece * quantity;
+                    slipItemOption.Subtotal = unitPrice * slipItemOption.Quantity;
+                }
+                // The two branches differ only in which line they update and in the leather rule.
+                // The last row is taken from the end of the list, and any other row from the
+                // grid's selection.
+                if (Page_intCurrentGridIndex == slipItems.Count - 1)
+                {
+                    SlipItem slipItem = slipItems.LastOrDefault();
+                    // Only the newly added amount is passed through discount and tax. The line's
+                    // running totals are increased by it, not rebuilt.
+                    decimal num5 = Convert.ToDecimal(unitPrice * quantity);
+                    int num6 = unitPiece * quantity;
+                    slipItem.Subtotal += num5;
+                    slipItem.SubtotalButAL += num5;
+                    slipItem.Pieces += num6;
+                    decimal dicsountRate = getDicsountRate();
+                    if (isLeatherItem)
+                    {
+                        dicsountRate = 0m;
+                    }
+                    decimal d = dicsountRate * num5;
+                    // FormatNumber rounds the discount to 2 decimals as a display string, which is
+                    // then parsed back to decimal. With the default grouping, the string may
+                    // contain separators.
+                    d = Convert.ToDecimal(Strings.FormatNumber(d, 2, TriState.UseDefault, TriState.UseDefault));
+                    if (Options.Rounding == 1)
+                    {
+                        d = treatRounding(d);
+                    }
+                    if (!isLeatherItem)
+                    {
+                        slipItem.Discount += d;
+                        // FinalPrice is reset to Subtotal minus Discount before tax is added. The
+                        // accumulated Tax can therefore be added once without double counting.
+                        slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
+                    }
+                    else
+                    {
+                        // For leather, the whole line's discount is cleared, not just the part for
+                        // this option.
+                        slipItem.Discount = decimal.Zero;
+                        slipItem.FinalPrice = slipItem.Subtotal;
+                    }
+                    if (slipItem.intButtonIndex == 0)
+                    {
+                        Page_currentItemTaxRate = 0m;
+                    }
+                    else
+                    {
+                        // TaxRate is a percentage. The decimal constructed here is 0.01, so 8.25
+                        // becomes 0.0825.
+                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem.intButtonIndex - 1].TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                    }
+                    if (Page_currentItemTaxRate != decimal.Zero)
+                    {
+                        // Tax is charged on the added amount after its discount. For example,
+                        // (10.00 − 1.00) × 0.0825 = 0.7425, which is added to Tax before the total
+                        // is rounded to 2 decimals.
+                        slipItem.Tax += (num5 - d) * Page_currentItemTaxRate;
+                        slipItem.Tax = Math.Round(slipItem.Tax, 2);
+                    }
+                    else
+                    {
+                        // With no item-level rate, the category whose CategoryID equals
+                        // Page_intCurrentGroup × 10 (as text) supplies the rate. First throws if
+                        // no such category exists, and the catch block reports it.
+                        decimal d2 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        slipItem.Tax += (num5 - d) * d2;
+                        slipItem.Tax = Math.Round(slipItem.Tax, 2);
+                    }
+                    slipItem.FinalPrice += slipItem.Tax;
+                    slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
+                    if (slipItem.listSlipItemOptions.Count == 0)
+                    {
+                        slipItem.listSlipItemOptions.Add(slipItemOption);
+                    }
+                    else
+                    {
+                        // If an option with the same ID is already on the line, its count and
+                        // subtotal are overwritten with the merged values rather than added a
+                        // second time.
+                        SlipItemOption slipItemOption2 = slipItem.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
+                        if (slipItemOption2 == null)
+                        {
+                            slipItem.listSlipItemOptions.Add(slipItemOption);
+                        }
+                        else
+                        {
+                            slipItemOption2.Quantity = slipItemOption.Quantity;
+                            slipItemOption2.Subtotal = slipItemOption.Subtotal;
+                        }
+                    }
+                }
+                else
+                {
+                    SlipItem slipItem2 = slipItems[dgInvoice.SelectedIndex];
+                    decimal num7 = Convert.ToDecimal(unitPrice * quantity);
+                    int num8 = unitPiece * quantity;
+                    slipItem2.Subtotal += num7;
+                    slipItem2.SubtotalButAL += num7;
+                    slipItem2.Pieces += num8;
+                    decimal d3 = getDicsountRate() * num7;
+                    d3 = Convert.ToDecimal(Strings.FormatNumber(d3, 2, TriState.UseDefault, TriState.UseDefault));
+                    if (Options.Rounding == 1)
+                    {
+                        d3 = treatRounding(d3);
+                    }
+                    slipItem2.Discount += d3;
+                    slipItem2.FinalPrice = slipItem2.Subtotal - slipItem2.Discount;
+                    if (slipItem2.intButtonIndex == 0)
+                    {
+                        Page_currentItemTaxRate = 0m;
+                    }
+                    else
+                    {
+                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem2.intButtonIndex - 1].TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                    }
+                    if (Page_currentItemTaxRate != decimal.Zero)
+                    {
+                        slipItem2.Tax += (num7 - d3) * Page_currentItemTaxRate;
+                        slipItem2.Tax = Math.Round(slipItem2.Tax, 2);
+                    }
+                    else
+                    {
+                        decimal d4 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        slipItem2.Tax += (num7 - d3) * d4;
+                        slipItem2.Tax = Math.Round(slipItem2.Tax, 2);
+                    }
+                    slipItem2.FinalPrice += slipItem2.Tax;
+                    slipItem2.FinalPrice = Math.Round(slipItem2.FinalPrice, 2);
+                    if (slipItem2.listSlipItemOptions.Count == 0)
+                    {
+                        slipItem2.listSlipItemOptions.Add(slipItemOption);
+                    }
+                    else
+                    {
+                        SlipItemOption slipItemOption3 = slipItem2.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
+                        if (slipItemOption3 == null)
+                        {
+                            slipItem2.listSlipItemOptions.Add(slipItemOption);
+                        }
+                        else
+                        {
+                            slipItemOption3.Quantity = slipItemOption.Quantity;
+                            slipItemOption3.Subtotal = slipItemOption.Subtotal;
+                        }
+                    }
+                }
+                // Rebuilding the grid loses the selection, so the saved index is restored and
+                // scrolled into view. The counter is reset only after the totals have used it.
+                reOrganizeInVoiceGrid();
+                resetCount();
+                dgInvoice.SelectedIndex = selectedIndexOfInvoice;
+                dgInvoice.ScrollIntoView(dgInvoice.Items.GetItemAt(dgInvoice.SelectedIndex));
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("Drop Off - UpchargeOption_Clicked : " + ex.Message.ToString());
+                MessageBox.Show("Drop Off - UpchargeOption_Clicked : " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Removes only the first option whose text contains "HANGER".
+        /// </summary>
+        private void removeHangerOptions()
+        {
+            if (dgInvoice.SelectedIndex >= 0)
+            {
+                int num = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
+                if (num > 0)
+                {
+                    for (int i = 0; i < num; i++)
+                    {
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.ToUpper().Contains("HANGER"))
+                        {
+                            // The loop must stop after RemoveAt. The list shifts and num is stale,
+                            // so continuing could skip an entry or index past the end.
+                            slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(i);
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Removes or strips the first box option and takes its price out of the line's subtotals.
+        /// Discount, tax and final price are left unchanged here.
+        /// </summary>
+        private void removeBoxOptions()
+        {
+            if (dgInvoice.SelectedIndex >= 0)
+            {
+                int num = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
+                if (num > 0)
+                {
+                    for (int i = 0; i < num; i++)
+                    {
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.ToUpper().Contains("BOX"))
+                        {
+                            decimal unitPrice = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].UnitPrice;
+                            // A zero unit price falls back to Page_ShirtBoxUpcharge, so the box
+                            // still gets deducted.
+                            if (unitPrice == decimal.Zero)
+                            {
+                                unitPrice = Page_ShirtBoxUpcharge;
+                            }
+                            int quantity = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Quantity;
+                            // A description longer than 8 characters is treated as combined text.
+                            // Only the box wording is stripped and the option itself stays.
+                            // Replacements run from longest to shortest so the separator goes with
+                            // the word.
+                            if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Length > 8)
+                            {
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(", BOX", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(",BOX", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(" BOX", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace("BOX", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(", Box", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(",Box", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace(" Box", "");
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.Replace("Box", "");
+                            }
+                            else
+                            {
+                                slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(i);
+                            }
+                            // The deduction covers every box piece, i.e. unit price × quantity.
+                            decimal num3 = unitPrice * quantity;
+                            slipItems[dgInvoice.SelectedIndex].Subtotal -= num3;
+                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL -= num3;
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// This is a lazy iterator. It yields only rows the grid has already generated, so rows
+        /// virtualized off screen are skipped.
+        /// </summary>
+        public IEnumerable<DataGridRow> GetDataGridRows(DataGrid grid)
+        {
+            IEnumerable enumerable = grid.ItemsSource;
+            if (enumerable != null)
+            {
+                foreach (object dataItem in enumerable)
+                {
+                    DataGridRow item = grid.ItemContainerGenerator.ContainerFromItem(dataItem) as DataGridRow;
+                    if (item != null)
+                    {
+                        yield return item;
+                    }
+                }
+            }
+            else
+            {
+                // A grid with no ItemsSource yields a single null instead of an empty sequence, so
+                // callers must check for null.
+                yield return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,951 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Data.SqlClient;
+using System.Drawing.Printing;
+using System.Globalization;
+using System.IO;
+using System.IO.Ports;
+using System.Linq;
+using System.Management;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Speech.Synthesis;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
+using System.Windows.Markup;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Xml;
+using System.Xml.Serialization;
+using MainModule.BaseConfig;
+using MainModule.Common;
+using MainModule.Customer;
+using MainModule.Drop;
+using MainModule.Model;
+using POSLink;
+
+namespace MainModule.Royal.Drop
+{
+	// Token: 0x020000FB RID: 251
+	public partial class DropOffRoyal : UserControl, IComponentConnector
+	{
+		// Token: 0x06001079 RID: 4217 RVA: 0x002BA808 File Offset: 0x002B8A08
+		private void threadTrans()
+		{
+		}
+
+		// Token: 0x04002369 RID: 9065
+		public int WashFoldCount { get; set; }
+
+		// Token: 0x0400236A RID: 9066
+		public int FromScreen { get; set; }
+
+		public ObservableCollection<GridItem> GridItems
+		{
+			get
+			{
+				return this.gridItems;
+			}
+			set
+			{
+				this.gridItems = value;
+			}
+		}
+
+		public string TokenNo
+		{
+			get
+			{
+				return this.tokenNo;
+			}
+			set
+			{
+				this.tokenNo = value;
+			}
+		}
+
+		public DateTime dtTest { get; set; }
+
+		// Token: 0x06001457 RID: 5207
+		readonly WaitForm waitform_sample1 = new WaitForm();
+
+		// Token: 0x0400236B RID: 9067
+		readonly PosLink pg = new PosLink();
+
+		// Token: 0x0400236C RID: 9068
+		readonly ProcessTransResult result = new ProcessTransResult();
+
+		// Token: 0x0400236D RID: 9069
+		private string strCreditCardResultCode = "-1";
+
+		// Token: 0x0400236E RID: 9070
+		private string strCreditCardResultText = "";
+
+		// Token: 0x0400236F RID: 9071
+		readonly System.Timers.Timer timer = new System.Timers.Timer();
+
+		// Token: 0x04002372 RID: 9074
+		private string connectionString = "";
+
+		// Token: 0x04002381 RID: 9089
+		private string PRINTERNAME = "";
+
+		// Token: 0x0400238C RID: 9100
+		private int Page_intCurrentGridIndex = -1;
+
+		// Token: 0x0400238D RID: 9101
+		private int Page_intCurrentUpchargeGridIndex = -1;
+
+		// Token: 0x0400238E RID: 9102
+		private string Page_InvoiceComment = "";
+
+		// Token: 0x04002397 RID: 9111
+		private List<ItemCategory> itemCategories = new List<ItemCategory>();
+
+		// Token: 0x04002398 RID: 9112
+		private List<Item> items = new List<Item>();
+
+		// Token: 0x04002399 RID: 9113
+		private List<ItemButton> itemButtons = new List<ItemButton>();
+
+		// Token: 0x0400239A RID: 9114
+		private List<ItemButton> itemButtonNs = new List<ItemButton>();
+
+		// Token: 0x0400239B RID: 9115
+		private List<UpchargeButton> itemFabricButtons = new List<UpchargeButton>();
+
+		// Token: 0x0400239C RID: 9116
+		private List<UpchargeButton> itemMisceButtons = new List<UpchargeButton>();
+
+		// Token: 0x0400239D RID: 9117
+		private List<UpchargeButton> itemColorButtons = new List<UpchargeButton>();
+
+		// Token: 0x0400239E RID: 9118
+		private List<UpchargeButton> itemAlterButtons = new List<UpchargeButton>();
+
+		// Token: 0x0400239F RID: 9119
+		private List<UpchargeButton> itemOtherButtons = new List<UpchargeButton>();
+
+		// Token: 0x040023A0 RID: 9120
+		private List<UpchargeButton> itemMoreButtons = new List<UpchargeButton>();
+
+		// Token: 0x040023A3 RID: 9123
+		private ObservableCollection<GridItem> gridItems = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023A4 RID: 9124
+		private int Page_CurrentGridIndex = -1;
+
+		// Token: 0x040023B3 RID: 9139
+		private System.Drawing.Point pointForStarch = new System.Drawing.Point(Convert.ToInt32(Application.Current.MainWindow.Left) + 350, Convert.ToInt32(Application.Current.MainWindow.Top) + 120);
+
+		// Token: 0x040023B5 RID: 9141
+		private string PrinterName = "";
+
+		// Token: 0x040023B6 RID: 9142
+		private ObservableCollection<GridItem> gridItemLDs = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023B7 RID: 9143
+		private ObservableCollection<GridItem> gridItemHHs = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023B8 RID: 9144
+		private ObservableCollection<GridItem> gridItemALs = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023B9 RID: 9145
+		private ObservableCollection<GridItem> gridItemWFs = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023BA RID: 9146
+		private ObservableCollection<GridItem> gridItemMains = new ObservableCollection<GridItem>();
+
+		// Token: 0x040023BB RID: 9147
+		private Slip slipLDs = new Slip();
+
+		// Token: 0x040023BC RID: 9148
+		private Slip slipHHs = new Slip();
+
+		// Token: 0x040023BD RID: 9149
+		private Slip slipALs = new Slip();
+
+		// Token: 0x040023BE RID: 9150
+		private Slip slipWFs = new Slip();
+
+		// Token: 0x040023BF RID: 9151
+		private Slip slipMains = new Slip();
+
+		// Token: 0x040023C0 RID: 9152
+		private List<SlipItem> slipItemsLDs = new List<SlipItem>();
+
+		// Token: 0x040023C1 RID: 9153
+		private List<SlipItem> slipItemsHHs = new List<SlipItem>();
+
+		// Token: 0x040023C2 RID: 9154
+		private List<SlipItem> slipItemsALs = new List<SlipItem>();
+
+		// Token: 0x040023C3 RID: 9155
+		private List<SlipItem> slipItemsWFs = new List<SlipItem>();
+
+		// Token: 0x040023C4 RID: 9156
+		private List<SlipItem> slipItemsMains = new List<SlipItem>();
+
+		// Token: 0x040023C5 RID: 9157
+		private string Page_ShirtBodyString = "";
+
+		// Token: 0x040023CC RID: 9164
+		private List<ByPound> byPounds = new List<ByPound>();
+
+		// Token: 0x040023CD RID: 9165
+		private List<ItemUpcharge> byPoundsUpcharges = new List<ItemUpcharge>();
+
+		// Token: 0x040023CE RID: 9166
+		private int Page_CurrentByPoundID = -1;
+
+		// Token: 0x040024B1 RID: 9393
+		private List<ByPoundItem> byPoundItems = new List<ByPoundItem>();
+
+		// Token: 0x040024B2 RID: 9394
+		private int Page_WFColorPageNo = 1;
+
+		// Token: 0x040024D7 RID: 9431
+		private SerialPort serial = new SerialPort();
+
+		// Token: 0x0400212B RID: 8491
+		public DropOffRoyal(int intCustomerID)
+		{
+			try
+			{
+				this.InitializeComponent();
+				// The global customer ID is set before InitDropOff so that code run during
+				// initialisation already sees this customer.
+				GlobalValue.G_CustomerID = intCustomerID;
+				this.InitDropOff(intCustomerID);
+			}
+			catch (Exception ex)
+			{
+				GlobalModules.writeMessageToFile("R - Drop Off-DropOff() : " + ex.Message);
+				MessageBox.Show("R - Drop Off-DropOff() : " + ex.Message);
+			}
+		}
+
+		// Token: 0x0600001A RID: 26 RVA: 0x0000358C File Offset: 0x0000178C
+		private void InitDropOff(int intCustomerID)
+		{
+			this.Page_CreditFromEdit = 0m;
+			this.dtt = DateTime.Now;
+			this.dtt2 = DateTime.Now;
+			this.setDBConnetionInfoString();
+			this.conNew = new SqlConnection(this.connectionString);
+			this.initDefaultValues();
+			// The slip takes the GUID that initDefaultValues prepared; the restore constructors do
+			// the reverse and copy the slip's ID into slipGuid.
+			this.slip.ID = this.slipGuid;
+			this.customer = new CustomerSimply();
+			this.getCustomerInfoUsingID(intCustomerID);
+			this.slip.CustomerID = this.customer.ID;
+			this.Page_customerID = this.customer.ID;
+			this.readItemCategories();
+			this.readItems();
+			this.initializeItemButtonControls();
+			this.displayItems();
+			this.readItemUpchargesTemplate();
+			this.initializeFabricUpchargeButton();
+			this.initializeMisceUpchargeButton();
+			this.initializeColorUpchargeButton();
+			this.initializeAlterUpchargeButton();
+			this.initializeOtherUpchargeButton();
+			this.initializeMoreUpchargeButton();
+			this.setDueDateNTimeAtButton();
+			this.slipItems = new List<SlipItem>();
+			this.slipItemOptions = new List<SlipItemOption>();
+			this.getDiscountOptions();
+		}
+
+		// Token: 0x0600001B RID: 27 RVA: 0x0000373C File Offset: 0x0000193C
+		public DropOffRoyal(string parPhoneArea, string parPhoneMid, string parPhoneLast)
+		{
+			try
+			{
+				this.InitializeComponent();
+				this.dtt = DateTime.Now;
+				this.dtt2 = DateTime.Now;
+				this.setDBConnetionInfoString();
+				this.conNew = new SqlConnection(this.connectionString);
+				this.initDefaultValues();
+				this.slip.ID = this.slipGuid;
+				this.customer = new CustomerSimply();
+				this.getCustomerInfoUsingPhoneNo(parPhoneArea, parPhoneMid, parPhoneLast);
+				this.slip.CustomerID = this.customer.ID;
+				this.Page_customerID = this.customer.ID;
+				this.readItemCategories();
+				this.readItems();
+				this.initializeItemButtonControls();
+				this.displayItems();
+				this.readItemUpchargesTemplate();
+				this.initializeFabricUpchargeButton();
+				this.initializeMisceUpchargeButton();
+				this.initializeColorUpchargeButton();
+				this.initializeAlterUpchargeButton();
+				this.initializeOtherUpchargeButton();
+				this.initializeMoreUpchargeButton();
+				this.setDueDateNTimeAtButton();
+				this.slipItems = new List<SlipItem>();
+				this.slipItemOptions = new List<SlipItemOption>();
+				this.getDiscountOptions();
+				// If no customer matches the phone number (ID below 1), the screen sends the user
+				// back to the drop-off search.
+				bool flag = this.customer.ID < 1;
+				if (flag)
+				{
+					GlobalModules.JumpToWindow(this, new DropSearch());
+				}
+			}
+			catch (Exception ex)
+			{
+				GlobalModules.writeMessageToFile("Drop Off-DropOff()2 : " + ex.Message);
+				MessageBox.Show("Drop Off-DropOff()2 : " + ex.Message);
+			}
+		}
+
+		// Token: 0x0600001C RID: 28 RVA: 0x000038D0 File Offset: 0x00001AD0
+		public DropOffRoyal(int intCustomerID, int parKinds)
+		{
+			try
+			{
+				this.InitializeComponent();
+				this.Page_CreditFromEdit = 0m;
+				this.dtt = DateTime.Now;
+				this.dtt2 = DateTime.Now;
+				this.setDBConnetionInfoString();
+				this.conNew = new SqlConnection(this.connectionString);
+				this.lblDueDate.Visibility = Visibility.Hidden;
+				this.Page_CurrentGroup = 1;
+				this.Page_CurrentGridIndex = -1;
+				this.Page_LaundryPcs = 0;
+				this.Page_ShirtPcs = 0;
+				this.Page_HHPcs = 0;
+				this.Page_DryCleaningPcs = 0;
+				this.Page_AlterationPcs = 0;
+				this.Page_HouseHoldPcs = 0;
+				this.Page_OthersPcs = 0;
+				this.Page_OneCopyFlag = false;
+				// Kind 1 restores the ticket from Slip.xml and Items.xml, kind 2 from Slipz.xml
+				// and Itemsz.xml; any other kind loads no file and keeps the field's default slip.
+				bool flag = parKinds == 1;
+				if (flag)
+				{
+					XmlSerializer xmlSerializer = new XmlSerializer(typeof(Slip));
+					FileStream fileStream = new FileStream("Slip.xml", FileMode.Open);
+					XmlReader reader = XmlReader.Create(fileStream);
+					this.slip = new Slip();
+					this.slip = (Slip)xmlSerializer.Deserialize(reader);
+					fileStream.Close();
+					this.slipItems = new List<SlipItem>();
+					XmlSerializer xmlSerializer2 = new XmlSerializer(typeof(List<SlipItem>));
+					using (Stream stream = File.Open("Items.xml", FileMode.Open))
+					{
+						foreach (SlipItem item in (List<SlipItem>)xmlSerializer2.Deserialize(stream))
+						{
+							this.slipItems.Add(item);
+						}
+					}
+				}
+				else if (parKinds == 2)
+				{
+					XmlSerializer xmlSerializer3 = new XmlSerializer(typeof(Slip));
+					FileStream fileStream2 = new FileStream("Slipz.xml", FileMode.Open);
+					XmlReader reader2 = XmlReader.Create(fileStream2);
+					this.slip = new Slip();
+					this.slip = (Slip)xmlSerializer3.Deserialize(reader2);
+					fileStream2.Close();
+					this.slipItems = new List<SlipItem>();
+					XmlSerializer xmlSerializer4 = new XmlSerializer(typeof(List<SlipItem>));
+					using (Stream stream2 = File.Open("Itemsz.xml", FileMode.Open))
+					{
+						foreach (SlipItem item2 in (List<SlipItem>)xmlSerializer4.Deserialize(stream2))
+						{
+							this.slipItems.Add(item2);
+						}
+					}
+				}
+				// Keeping slipGuid equal to the restored slip's ID makes later saves refer to the
+				// same ticket rather than a new one.
+				this.slipGuid = this.slip.ID;
+				this.resetTotalLabels();
+				this.btnP.IsEnabled = false;
+				this.customer = new CustomerSimply();
+				this.getCustomerInfoUsingID(intCustomerID);
+				// The ID passed in overrides whatever the lookup set, so the slip stays tied to
+				// the caller's customer even if the lookup found nothing.
+				this.customer.ID = intCustomerID;
+				this.slip.CustomerID = this.customer.ID;
+				this.Page_customerID = this.customer.ID;
+				this.readItemCategories();
+				this.readItems();
+				this.initializeItemButtonControls();
+				this.displayItems();
+				// The first page of additional items is displayed because this ticket is restored
+				// with existing items.
+				this.displayMoreItems(1);
+				this.readItemUpchargesTemplate();
+				this.initializeFabricUpchargeButton();
+				this.initializeMisceUpchargeButton();
+				this.initializeColorUpchargeButton();
+				this.initializeAlterUpchargeButton();
+				this.initializeOtherUpchargeButton();
+				this.initializeMoreUpchargeButton();
+				this.setDueDateNTimeAtButton();
+				this.getDiscountOptions();
+				bool flag3 = this.customer.ID < 1;
+				if (!flag3)
+				{
+					// The invoice grid is rebuilt from the restored items only when a valid
+					// customer is present.
+					this.reOrganizeInVoiceGrid();
+				}
+			}
+			catch (Exception ex)
+			{
+				GlobalModules.writeMessageToFile("R - Drop Off-DropOff() : " + ex.Message);
+				MessageBox.Show("R - Drop Off-DropOff() : " + ex.Message);
+			}
+		}
+
+		// Token: 0x0600001D RID: 29 RVA: 0x00003C68 File Offset: 0x00001E68
+		public DropOffRoyal(string parFilePath, string parInvoiceNo, int parKinds)
+		{
+			try
+			{
+				this.InitializeComponent();
+				this.Page_CreditFromEdit = 0m;
+				this.dtt = DateTime.Now;
+				this.dtt2 = DateTime.Now;
+				this.setDBConnetionInfoString();
+				this.conNew = new SqlConnection(this.connectionString);
+				this.lblDueDate.Visibility = Visibility.Hidden;
+				this.Page_CurrentGroup = 1;
+				this.Page_CurrentGridIndex = -1;
+				this.Page_LaundryPcs = 0;
+				this.Page_ShirtPcs = 0;
+				this.Page_HHPcs = 0;
+				this.Page_DryCleaningPcs = 0;
+				this.Page_AlterationPcs = 0;
+				this.Page_HouseHoldPcs = 0;
+				this.Page_OthersPcs = 0;
+				this.Page_OneCopyFlag = false;
+				XmlSerializer xmlSerializer = new XmlSerializer(typeof(Slip));
+				FileStream fileStream = new FileStream(parFilePath, FileMode.Open);
+				XmlReader reader = XmlReader.Create(fileStream);
+				this.slip = new Slip();
+				this.slip = (Slip)xmlSerializer.Deserialize(reader);
+				fileStream.Close();
+				this.slipItems = new List<SlipItem>();
+				XmlSerializer xmlSerializer2 = new XmlSerializer(typeof(List<SlipItem>));
+				// The items file name is formed from the invoice number, e.g. invoice "1052" reads
+				// "i1052.xml" from the working directory.
+				using (Stream stream = File.Open("i" + parInvoiceNo + ".xml", FileMode.Open))
+				{
+					foreach (SlipItem item in (List<SlipItem>)xmlSerializer2.Deserialize(stream))
+					{
+						this.slipItems.Add(item);
+					}
+				}
+				this.slipGuid = this.slip.ID;
+				// The customer is taken from the saved slip itself, since this constructor is
+				// given no customer ID.
+				int customerID = this.slip.CustomerID;
+				this.resetTotalLabels();
+				this.btnP.IsEnabled = false;
+				this.customer = new CustomerSimply
+				{
+					Address2 = ""
+				};
+				this.getCustomerInfoUsingID(customerID);
+				this.customer.ID = customerID;
+				this.slip.CustomerID = this.customer.ID;
+				this.Page_customerID = this.customer.ID;
+				this.readItemCategories();
+				this.readItems();
+				this.initializeItemButtonControls();
+				this.displayItems();
+				this.displayMoreItems(1);
+				this.readItemUpchargesTemplate();
+				this.initializeFabricUpchargeButton();
+				this.initializeMisceUpchargeButton();
+				this.initializeColorUpchargeButton();
+				this.initializeAlterUpchargeButton();
+				this.initializeOtherUpchargeButton();
+				this.initializeMoreUpchargeButton();
+				this.setDueDateNTimeAtButton();
+				this.getDiscountOptions();
+				this.conNew.Close();
+				this.reOrganizeInVoiceGrid();
+			}
+			catch (Exception ex)
+			{
+				GlobalModules.writeMessageToFile("R - Drop Off-DropOff() : " + ex.Message);
+				MessageBox.Show("R - Drop Off-DropOff() : " + ex.Message);
+			}
+		}
+
+		// Token: 0x0600001E RID: 30 RVA: 0x00003F68 File Offset: 0x00002168
+		public DropOffRoyal(int intCustomerID, int invoiceID, int EditOrHoldOrQuickMode)
+		{
+			try
+			{
+				this.InitializeComponent();
+				this.Page_CreditFromEdit = 0m;
+				this.dtt = DateTime.Now;
+				this.dtt2 = DateTime.Now;
+				this.setDBConnetionInfoString();
+				this.conNew = new SqlConnection(this.connectionString);
+				this.lblDueDate.Visibility = Visibility.Hidden;
+				this.Page_CurrentGroup = 1;
+				this.Page_CurrentGridIndex = -1;
+				this.Page_LaundryPcs = 0;
+				this.Page_ShirtPcs = 0;
+				this.Page_HHPcs = 0;
+				this.Page_DryCleaningPcs = 0;
+				this.Page_AlterationPcs = 0;
+				this.Page_HouseHoldPcs = 0;
+				this.Page_OthersPcs = 0;
+				this.Page_OneCopyFlag = false;
+				this.Page_boReprint = false;
+				// Mode 1 edits, 2 holds, 3 quick, 9 edits and then reprints; other values set no
+				// mode flag.
+				switch (EditOrHoldOrQuickMode)
+				{
+				case 1:
+					this.Page_boEditMode = true;
+					break;
+				case 2:
+					this.Page_boHoldMode = true;
+					break;
+				case 3:
+					this.Page_boQuickMode = true;
+					break;
+				case 9:
+					this.Page_boEditMode = true;
+					this.Page_boReprint = true;
+					break;
+				}
+				// Edit and quick modes load the saved invoice from the database into a fresh slip
+				// under a new GUID; hold mode loads nothing here and keeps the default slip.
+				bool page_boEditMode = this.Page_boEditMode;
+				if (page_boEditMode)
+				{
+					this.Page_intInvoicePID = invoiceID;
+					this.slip = new Slip();
+					this.slipItems = new List<SlipItem>();
+					this.slipItemOptions = new List<SlipItemOption>();
+					this.slipGuid = Guid.NewGuid();
+					this.getInvoiceInfoFromDB(invoiceID);
+				}
+				else
+				{
+					bool flag = EditOrHoldOrQuickMode == 3;
+					if (flag)
+					{
+						this.Page_intInvoicePID = invoiceID;
+						this.slip = new Slip();
+						this.slipItems = new List<SlipItem>();
+						this.slipItemOptions = new List<SlipItemOption>();
+						this.slipGuid = Guid.NewGuid();
+						this.getInvoiceInfoFromDB(invoiceID);
+					}
+				}
+				this.resetTotalLabels();
+				this.btnP.IsEnabled = false;
+				this.customer = new CustomerSimply();
+				this.getCustomerInfoUsingID(intCustomerID);
+				this.customer.ID = intCustomerID;
+				this.slip.CustomerID = this.customer.ID;
+				this.Page_customerID = this.customer.ID;
+				// The family wash visit count is taken from the customer's IntCom2 field.
+				this.page_FamilyWashVisitTimes = this.customer.IntCom2;
+				this.readItemCategories();
+				this.readItems();
+				this.initializeItemButtonControls();
+				this.displayItems();
+				this.displayMoreItems(1);
+				this.readItemUpchargesTemplate();
+				this.initializeFabricUpchargeButton();
+				this.initializeMisceUpchargeButton();
+				this.initializeColorUpchargeButton();
+				this.initializeAlterUpchargeButton();
+				this.initializeOtherUpchargeButton();
+				this.initializeMoreUpchargeButton();
+				this.setDueDateNTimeAtButton();
+				this.getDiscountOptions();
+				bool flag2 = this.customer.ID < 1;
+				if (!flag2)
+				{
+					this.reOrganizeInVoiceGrid();
+				}
+			}
+			catch (Exception ex)
+			{
+				GlobalModules.writeMessageToFile("Drop Off-DropOff()3 : " + ex.Message);
+				MessageBox.Show("Drop Off-DropOff()3 : " + ex.Message);
+			}
+		}
+
+		// Token: 0x06000025 RID: 37 RVA: 0x0000458C File Offset: 0x0000278C
+		private void DropOffRoyalUI_Loaded(object sender, RoutedEventArgs e)
+		{
+			try
+			{
+				GlobalModules.writeHistoryToFile(1000,  string.Concat(new string[]
+				{
+					this.customer.PhoneArea,
+					"-",
+					this.customer.PhoneMid,
+					"-",
+					this.customer.PhoneLast,
+					" : ",
+					this.customer.LastName,
+					", ",
+					this.customer.FirstName,
+					" => 000 : _LOADED"
+				}));
+
+				this.organazeStoreOptions();
+				// The grid's container status event is hooked here, after load, so generated rows
+				// are available when the handler runs.
+				this.dgInvoice.ItemContainerGenerator.StatusChanged += new EventHandler(this.dgInvoiceItemContainerGenerator_StatusChanged);
+				this.PrinterName = SettingInfo.InvoicePrinterName;
+				GlobalValue.G_CustomerID = this.customer.ID;
+				this.hideEveryGrid();
+				bool boWashAndFold = Options.boWashAndFold;
+				if (boWashAndFold)
+				{
+					// Raising the Click event runs the same handler as a staff press, so
+					// wash-and-fold stores open directly on the by-pound entry.
+					this.btnWashFold.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent));
+					this.txtByPound.Focus();
+				}
+				// In wash-and-fold-only stores, hold, discount, copy, upcharge "more" pages and
+				// every garment button are disabled, so only by-pound work can be entered.
+				bool flag = Options.onlyWashNFold > 0;
+				if (flag)
+				{
+					this.btnHold.IsEnabled = false;
+					this.btnFabricMore.IsEnabled = false;
+					this.btnColorMore.IsEnabled = false;
+					this.btnAlterMore.IsEnabled = false;
+					this.btnOthersMore.IsEnabled = false;
+					this.btnMisceMore.IsEnabled = false;
+					this.btnOther.IsEnabled = false;
+					this.btnTotalDiscount.IsEnabled = false;
+					this.btnFabric5.IsEnabled = false;
+					this.btnColor5.IsEnabled = false;
+					this.btnAlter5.IsEnabled = false;
+					this.btnOther5.IsEnabled = false;
+					this.btnMisce5.IsEnabled = false;
+					this.btnCopy.IsEnabled = false;
+					this.btnAlterOnly.IsEnabled = false;
+					this.btnPressOnly.IsEnabled = false;
+					this.btnStarch.IsEnabled = false;
+					this.btnMoreItems.IsEnabled = false;
+					this.btnItem1.IsEnabled = false;
+					this.btnItem2.IsEnabled = false;
+					this.btnItem3.IsEnabled = false;
+					this.btnItem4.IsEnabled = false;
+					this.btnItem5.IsEnabled = false;
+					this.btnItem6.IsEnabled = false;
+					this.btnItem7.IsEnabled = false;
+					this.btnItem8.IsEnabled = false;
+					this.btnItem9.IsEnabled = false;
+					this.btnItem10.IsEnabled = false;
+					this.btnItem11.IsEnabled = false;
+					this.btnItem12.IsEnabled = false;
+					this.btnItem13.IsEnabled = false;
+					this.btnItem14.IsEnabled = false;
+					this.btnItem15.IsEnabled = false;
+					this.btnItem16.IsEnabled = false;
+					this.btnItem17.IsEnabled = false;
+					this.btnItem18.IsEnabled = false;
+					this.btnItem19.IsEnabled = false;
+					this.btnItem20.IsEnabled = false;
+					this.btnItem21.IsEnabled = false;
+				}
+				this.checkPickupInvoice();
+				// The token number is fetched on every load and stored in the field behind
+				// TokenNo.
+				this.tokenNo = this.getTokenNo();
+				// A reprint skips the customer note popup and instead raises the print click
+				// further down, so the screen prints without further input.
+				bool flag2 = !this.Page_boReprint;
+				if (flag2)
+				{
+					this.PopupNote();
+				}
+				this.PrinterName = SettingInfo.InvoicePrinterName;
+				this.Page_CustomerCredit = Convert.ToDecimal(this.customer.Credit);
+				this.lblOrderNote.Content = "";
+				this.conNew.Close();
+				bool page_boReprint = this.Page_boReprint;
+				if (page_boReprint)
+				{
+					this.btnPrint.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent));
+				}
+				// An empty business name means the business info was not loaded, so it is read
+				// again here and the event is logged.
+				bool flag4 = BusinessInfo.BusinessName == "";
+				if (flag4)
+				{
+					GlobalModules.getBusinessInfo();
+					GlobalModules.writeMessageToFile("Drop Off-DropOffUI_Loaded() : Drop off : Business Info reading error");
+				}
+				bool flag5 = Options.ScaleEntryDisable == 1;
+				if (flag5)
+				{
+					this.txtByPound.IsEnabled = false;
+				}
+				// Stores whose business name contains this text show the summed unpaid balance for
+				// non-account customers; account customers (Account == "1") always go to the
+				// account-balance branch.
+				bool flag6 = BusinessInfo.BusinessName.ToUpper().Contains("TELLARO") && this.customer.Account != "1";
+				if (flag6)
+				{
+					this.getUnpaidBalance();
+				}
+				else
+				{
+					bool flag7 = this.customer.Account == "1";
+					if (flag7)
+					{
+						this.Page_AccountBalance = StoredProcedures.GetAccountBalance(this.customer.ID);
+						// -9999999 is the value this code checks for as the failure result from
+						// GetAccountBalance; in that case the error text is shown and the balance
+						// label is not updated.
+						bool flag8 = this.Page_AccountBalance == -9999999m;
+						if (flag8)
+						{
+							MessageBox.Show(StoredProcedures.ErrorMessage);
+						}
+						else
+						{
+							this.lblBalance1.Content = this.Page_AccountBalance.ToString("C", GlobalValue.minusFormat);
+						}
+					}
+					else
+					{
+						this.lblBalance1.Content = "$0.00";
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				MessageBox.Show(ex.ToString());
+			}
+			// This history line runs after the try block, so it is written even when loading
+			// failed part way through.
+			GlobalModules.writeHistoryToFile(1, this.customer.PhoneArea + "-" + this.customer.PhoneMid + "-" + this.customer.PhoneLast + " : " + this.customer.LastName + ", " + this.customer.FirstName);
+			this.resetOtherImage();
+			this.drawOtherImage();
+		}
+
+		// Token: 0x06000026 RID: 38 RVA: 0x00004BB8 File Offset: 0x00002DB8
+		private void organazeStoreOptions()
+		{
+			// A zero pay rate given in any of these four spellings counts as "not in use", and the
+			// zero-pay controls are hidden.
+			bool flag = Options.ZeroPayRate == "" || Options.ZeroPayRate == "0" || Options.ZeroPayRate == "0.00" || Options.ZeroPayRate == "$0.00";
+			if (flag)
+			{
+				this.btnCancelZeropay.Visibility = Visibility.Hidden;
+				this.lblZeropay.Visibility = Visibility.Hidden;
+				this.lblZeropayTitle.Visibility = Visibility.Hidden;
+			}
+		}
+
+		// Token: 0x06000027 RID: 39 RVA: 0x00004C3C File Offset: 0x00002E3C
+		private void resetOtherImage()
+		{
+			// The new bitmap is discarded at once; every image is cleared to null and collapsed to
+			// zero height before drawOtherImage sets the matching ones.
+			BitmapImage source = new BitmapImage();
+			source = null;
+			this.lOther1.Source = source;
+			this.lOther2.Source = source;
+			this.lOther3.Source = source;
+			this.lOther4.Source = source;
+			this.lOther5.Source = source;
+			this.lOther1.Height = 0.0;
+			this.lOther2.Height = 0.0;
+			this.lOther3.Height = 0.0;
+			this.lOther4.Height = 0.0;
+			this.lOther5.Height = 0.0;
+		}
+
+		// Token: 0x06000028 RID: 40 RVA: 0x00004D0C File Offset: 0x00002F0C
+		private void drawOtherImage()
+		{
+			List<Image> list = new List<Image>
+			{
+				this.lOther1,
+				this.lOther2,
+				this.lOther3,
+				this.lOther4,
+				this.lOther5
+			};
+			// Exactly five "other" upcharge buttons are assumed; itemOtherButtons must hold at
+			// least five entries or this throws.
+			for (int i = 0; i < 5; i++)
+			{
+				// The checks are not exclusive, so if a label holds several keywords the last
+				// match (Print) wins the image.
+				bool flag = this.itemOtherButtons[i].LabelDescription.Text.Contains("Plaid");
+				if (flag)
+				{
+					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Plaid.PNG"));
+					list[i].Source = source;
+					list[i].Height = 35.0;
+				}
+				bool flag2 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Polka");
+				if (flag2)
+				{
+					BitmapImage source2 = new BitmapImage(new Uri("pack://Application:,,,/icons/PolkaDot.PNG"));
+					list[i].Source = source2;
+					list[i].Height = 35.0;
+				}
+				bool flag3 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Check");
+				if (flag3)
+				{
+					BitmapImage source3 = new BitmapImage(new Uri("pack://Application:,,,/icons/Check.PNG"));
+					list[i].Source = source3;
+					list[i].Height = 35.0;
+				}
+				bool flag4 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Flower");
+				if (flag4)
+				{
+					BitmapImage source4 = new BitmapImage(new Uri("pack://Application:,,,/icons/Flower.PNG"));
+					list[i].Source = source4;
+					list[i].Height = 35.0;
+				}
+				bool flag5 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Print");
+				if (flag5)
+				{
+					BitmapImage source5 = new BitmapImage(new Uri("pack://Application:,,,/icons/Print.PNG"));
+					list[i].Source = source5;
+					list[i].Height = 35.0;
+				}
+			}
+		}
+
+		// Token: 0x06000029 RID: 41 RVA: 0x00004F4C File Offset: 0x0000314C
+		private void getUnpaidBalance()
+		{
+			// Only fully picked-up, non-voided, final invoices that still owe money and are not
+			// charged to an account count toward the unpaid total.
+			SqlCommand sqlCommand = new SqlCommand("Select sum(Balance) as UnpaidBalance From Invoice where ( CustomerID = @CustomerID) and  (  Voided = 'False'  and FinalVersion = 'True' and IsCharged = 'False'  and ( Balance > 0 AND RemainPieces = 0 AND PickupDate is not null )  ) ", this.conNew)
+			{
+				CommandType = CommandType.Text
+			};
+			sqlCommand.Parameters.AddWithValue("@CustomerID", this.Page_customerID);
+			SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlCommand);
+			DataSet dataSet = new DataSet();
+			sqlDataAdapter.Fill(dataSet);
+			// When the row count is zero the label is left as it was; only the NULL and non-NULL
+			// sums change it.
+			bool flag = dataSet.Tables[0].Rows.Count > 0;
+			if (flag)
+			{
+				// SUM over no matching rows returns one row holding NULL, not zero rows, so the
+				// NULL case is what shows "$0.00" for a customer with nothing owing.
+				bool flag2 = dataSet.Tables[0].Rows[0]["UnpaidBalance"] != DBNull.Value;
+				if (flag2)
+				{
+					this.lblBalance1.Content = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["UnpaidBalance"]).ToString("C", GlobalValue.minusFormat);
+				}
+				else
+				{
+					this.lblBalance1.Content = "$0.00";
+				}
+			}
+		}
+
+		// Token: 0x0600002A RID: 42 RVA: 0x00004FF0 File Offset: 0x000031F0
+		private string getCustomerBalance(int parCustomerID)
+		{
+			string text = "0.00";
+			decimal num = 0m;
+			string result;
+			try
+			{
+				SqlConnection sqlConnection = new SqlConnection(this.connectionString);
+				SqlCommand sqlCommand = new SqlCommand(" Select SUM(Balance) as AmountDue From AccountInvoice where Active = 'True' and CustomerID = @CustomerID  and CreateDate <= @Now", sqlConnection)
+				{
+					CommandType = CommandType.Text
+				};
+				sqlCommand.Parameters.AddWithValue("@CustomerID", parCustomerID);
+				sqlCommand.Parameters.AddWithValue("@Now", DateTime.Now);
+				SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlCommand);
+				DataSet dataSet = new DataSet();
+				sqlDataAdapter.Fill(dataSet);
+				bool flag = dataSet.Tables[0].Rows.Count > 0;
+				if (flag)
+				{
+					bool flag2 = dataSet.Tables[0].Rows[0]["AmountDue"] != DBNull.Value;
+					if (flag2)
+					{
+						num = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["AmountDue"]);
+					}
+					else
+					{
+						bool flag3 = this.checkNoAccountHistory(parCustomerID);
+						if (flag3)
+						{
+							// With no account invoices at all but a customer known to have no
+							// account history, the balance becomes the payment total negated, so
+							// prior payments show as a credit. Example: payments of 40.00 give
+							// -40.00.
+							num = this.getCustomerPaymentTotal(parCustomerID) * decimal.MinusOne;
+						}
+						else
+						{
+							num = 0m;
+						}
+					}
+				}
+				sqlConnection.Close();
+				// A negative sum is replaced by the Balance of the newest active invoice up to
+				// now, ordered by ID descending, rather than by the aggregated total.
+				bool flag4 = num < 0m;
+				if (flag4)
+				{
+					SqlConnection sqlConnection2 = new SqlConnection(this.connectionString);
+					SqlCommand sqlCommand2 = new SqlCommand("Select * From AccountInvoice where Active = 'True' and CustomerID = @CustomerID  and CreateDate <= @Now order by ID desc", sqlConnection2)
+					{
+						CommandType = CommandType.Text
+					};
+					sqlCommand2.Parameters.AddWithValue("@CustomerID", parCustomerID);
+					sqlCommand2.Parameters.AddWithValue("@Now", DateTime.Now);
+					SqlDataAdapter sqlDataAdapter2 = new SqlDataAdapter(sqlCommand2);
+					DataSet dataSet2 = new DataSet();
+					sqlDataAdapter2.Fill(dataSet2);
+					bool flag5 = dataSet2.Tables[0].Rows.Count > 0;
+					if (flag5)
+					{
+						num = Convert.ToDecimal(dataSet2.Tables[0].Rows[0]["Balance"]);
+					}
+					sqlConnection2.Close();
+				}
+				// Invariant culture keeps the decimal point as "." whatever the machine's regional
+				// settings are. Example: -12.5 becomes "$-12.50".
+				text = "$" + num.ToString("0.00", CultureInfo.InvariantCulture);
+			}
+			catch (Exception ex)
+			{
+				// On failure the message is shown and the method still returns "0.00" without the
+				// "$", because text keeps its initial value.
+				MessageBox.Show(" DropMain - getCustomerBalance : " + ex.Message.ToString());
+			}
+			result = text;
+			return result;
+		}
+	}
+}
