@@ -9,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 
 
-using zBaseLib;
 using zBrCustomerList;
 
 using Twilio;

@@ -11,7 +11,6 @@ using System.Windows.Media;
 using System.Data.SqlClient;
 using MainModule.Common;
 using MainModule.Model;
-using MySql.Data.MySqlClient;
 
 namespace MainModule.Drop
 {

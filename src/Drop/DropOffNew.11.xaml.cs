@@ -1,11 +1,6 @@
 using Microsoft.VisualBasic;
 using MainModule.Common;
-using GlobalSetting;
-using MainModule.Repair;
-using MainModule.Service;
-using MainModule.ShopProcess;
 using MainModule.Model;
-using MainModule.Other_Form;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,44 +9,28 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using CustomerList;
 
 using System.ComponentModel;
 
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers.Bases;
 using POSLink;
-using MainModule.Model.SurveillanceCamera;
-using Calendar.Dialog;
-using MainModule.ServerConnection;
-using MainModule.Pickup;
 using System.Printing;
 using System.Windows.Markup;
-using MainModule.Customer;
 using System.Windows.Xps.Packaging;
 using zRCustomerList;
-using MainModule.Inventory;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using Spire.Pdf.Exporting.XPS.Schema;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using Keyboard;
-using MainModule.GeneralBarcode;
 using Microsoft.Reporting.WinForms;
-using MainModule.Other_Form.SmsReminder;
 using System.Diagnostics.Eventing.Reader;
 using DevExpress.XtraEditors;
 using System.Management;
-using MainModule.Payment;
-using MainModule.Mobile;
 using System.Security.Cryptography.X509Certificates;
 using static MainModule.CODFingerPrint.RefundOrReprint;
 using System.Data.Common;
-using MainModule.zSearchUI;
-using Microsoft.Practices.Prism.Properties;
 using DevExpress.Pdf;
 using zBrCustomerList;
-using MainModule.Preview;
-using zR_ServiceMonitor;
 
 namespace MainModule.Drop
 {

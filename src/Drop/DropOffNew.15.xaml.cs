@@ -14,8 +14,6 @@ using MainModule.Common;
 using MainModule.Model;
 using zRCustomerList;
 using System.Timers;
-using MainModule.ChargeCoreScreenshot;
-using MainModule.CustomerList;
 using POSLink;
 using Spire.Pdf;
 using Microsoft.WindowsAPICodePack.Dialogs;

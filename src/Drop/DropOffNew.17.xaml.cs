@@ -6,11 +6,8 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using MainModule.Common;
-using MainModule.Pay;
-using MainModule.Page_Print;
 using GlobalModules = MainModule;
 
-using MySql.Data.MySqlClient;
 using AuthorizeNet;
 using CButtonLib;
 using Calendar;

@@ -5,16 +5,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Globalization;
 using System.Media;
-using MySql.Data;
-using MySql.Data.Common;
-using MySql.Data.MySqlClient;
 using System.Windows.Markup;
 
 using CButtonLib;
 using Spire.Pdf;
 using Microsoft.Practices.Prism.Mvvm;
 using System.Speech.Synthesis;
-using GemBox.Spreadsheet;
 
 namespace MainModule.Drop
 {

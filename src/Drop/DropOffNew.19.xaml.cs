@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using MySql.Data.MySqlClient;
 using System;
 using System.Drawing.Imaging;
 using System.Windows.Forms;

@@ -15,15 +15,8 @@ namespace MainModule.Drop {
     public partial class DropOffNew : UserControl
     {
         private string connectionString = "";
-        private int Page_intCurrentGroup;
         private int Page_intCurrentGridIndex = -1;
         private int Page_intCurrentUpchargeGridIndex = -1;
-        private int Page_customerID;
-        private bool Page_boEditMode;
-        private bool Page_boHoldMode;
-        private bool Page_boQuickMode;
-        private bool Page_boReprint;
-        private int Page_intInvoicePID;
         private int intCurrentGridPageNo = 1;
         private int Page_IntButtonIndex = -1;
         private int Page_invoiceNo = -1;
@@ -33,15 +26,10 @@ namespace MainModule.Drop {
         private int Page_DueDay = 3;
         private string Page_DueDayTime = "5:00 PM";
         private string Page_DuaDayTime_Sat = "3:00 PM";
-        private DateTime Page_DueDateTime;
         private string Page_currentItemDescription = "";
         private string Page_SameDayAmount = "0.00";
         private string strItemMemo = "";
         private string strInvoiceMemo = "";
-        private decimal Page_ShirtBoxUpcharge = 0;
-        private decimal pickupAmount = 0;
-        private CustomerSimply customer;
-        private CustomerSimply customerClonedBackup;
         private List<Item> items = new List<Item>();
         private List<ItemButton> itemButtons = new List<ItemButton>();
         private List<ItemUpcharge> itemUpcharges = new List<ItemUpcharge>();
@@ -56,11 +44,6 @@ namespace MainModule.Drop {
         private List<UpchargeButton> itemBothItemUpchargeA_Buttons = new List<UpchargeButton>();
         private List<UpchargeButton> itemBothItemColorA_Buttons = new List<UpchargeButton>();
 
-        private Slip slip;
-        private List<SlipItem> slipItems;
-        private List<SlipItemOption> slipItemOptions;
-        private string tokenNo;
-        private bool boExceptDiscount;
         private string strDiscountPercentOption = "";
         private List<ItemCategory> itemCategories = new List<ItemCategory>();
         private List<InvoiceForPickup> invoicesForPickup = new List<InvoiceForPickup>();
@@ -82,10 +65,6 @@ namespace MainModule.Drop {
         private string PRINTER_NAME = "EPSON TM-T20II Receipt";
         private string CTRL_DRW = "B";
         private List<ByPound> byPounds = new List<ByPound>();
-        private string customerProfileId;
-        private string customerPaymentProfileId;
-        private string customerShippingProfileID;
-        private string cardExpDate;
         int intItemUpchargeTotalPageNo = 1;
         int intItemUpchargeCurrentPageNo = 1;
         int intColorTotalPageNo = 1;
@@ -96,8 +75,6 @@ namespace MainModule.Drop {
         int intBrandCurrentPageNo = 1;
         int intStarchTotalPageNo = 1;
         int intStarchCurrentPageNo = 1;
-        private bool boEdit_InitialProcessing = false;
-        private SqlConnection conNew;
         private string strBlankSpace = " ";
         string discountCategory = "";
         string discountPrepayPercent = "";

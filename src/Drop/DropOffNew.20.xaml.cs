@@ -8,11 +8,8 @@ using System.Globalization;
 
 using SPi = Spire.Pdf;
 
-using MySql.Data.MySqlClient;
 
 using MainModule.Common;
-using MainModule.Sizing;
-using MainModule.MembershipModules;
 
 namespace MainModule.Drop
 {

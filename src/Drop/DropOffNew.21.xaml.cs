@@ -1,12 +1,4 @@
 using MainModule.Common;
-using MainModule.Drop.AllClasses;
-using MainModule.Drop.Classes;
-using MainModule.Drop.Forms;
-using MainModule.Drop.MultiLingualSetup;
-using MainModule.Drop.OnScreenKeyboard;
-using MainModule.Drop.Properties;
-using MainModule.Drop.SalesReport;
-using MainModule.Drop.Services;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -22,26 +22,9 @@ namespace MainModule.Drop
 {
     public partial class DropOffNew : UserControl
     {
-        int Page_intLaundryPcs = 0, Page_intShirtPcs = 0, Page_intBoxPcs = 0, Page_intHHPcs = 0;
-        bool Page_boBox = false;
-
         Slip slip = new Slip();
         List<SlipItem> slipItems = new List<SlipItem>();
 
-        int Page_DryCleaningPcs = 0, Page_LaundryPcs = 0, Page_ShirtPcs = 0, Page_HHPcs = 0, Page_PressPcs = 0, Page_AlterationPcs = 0, Page_HouseHoldPcs = 0, Page_OthersPcs = 0;
-
-        int intNoStarch = 0;
-        int intLgtStarch = 0;
-        int intMedStarch = 0;
-        int intHvyStarch = 0;
-        int intExtHvyStarch = 0;
-        int intNoBox = 0;
-        int intLgtBox = 0;
-        int intMedBox = 0;
-        int intHvyBox = 0;
-        int intExtHvyBox = 0;
-
-        string strBlankSpace = "";
 
         private string getBodyString(int parKinds)
         {

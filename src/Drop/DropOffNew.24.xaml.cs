@@ -11,7 +11,6 @@ using System.Drawing.Drawing2D;
 using System.Management;
 using System.ServiceProcess;
 
-using SpreadsheetLight;
 using MainModule.Common;
 
 namespace MainModule.Drop

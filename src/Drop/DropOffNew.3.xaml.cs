@@ -1,9 +1,6 @@
 using MainModule.Common;
-using MainModule.Common.API;
 using MainModule.Model;
 using Spire.Pdf;
-using Spire.Pdf.Exporting.XPS;
-using SpreadsheetLight;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,17 +12,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using MainModule.Common.DataServices;
-using MainModule.Common.Interface;
 using System.Data.SqlClient;
 using AForge.Video.DirectShow;
-using MainModule.TwilioSetting;
-using MainModule.Delivery;
-using POSLinkService;
-using POSLinkCommon;
-using CustomerData;
 using MainModule.Drop;
-using MySql.Data.MySqlClient;
 
 namespace MainModule.Drop
 {

@@ -1,12 +1,7 @@
 using Calendar;
 using KeyPad;
 using MainModule.Common;
-using MainModule.Master;
 using MainModule.Model;
-using MainModule.Properties;
-using MainModule.TCPIP_Printer;
-using MainModule.TCPIP_Printer.PrintHelper;
-using MainModule.zWeighScale;
 using System;
 using System.IO.Ports;
 using System.Management;

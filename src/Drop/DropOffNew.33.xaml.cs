@@ -1,9 +1,6 @@
-using MainModule.Class;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Models;
 using MainModule.Report;
-using MainModule.Report.Print;
 using System;
 using System.Data;
 using System.Globalization;
@@ -12,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.VisualBasic;
-using MainModule.Cache;
 using System.Runtime.CompilerServices;
 
 namespace MainModule.Drop

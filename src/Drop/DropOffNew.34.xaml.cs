@@ -12,11 +12,6 @@ using MainModule.Common;
 using MainModule.Model;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.Mvvm;
-using zCloudPOSPrinter;
-using zCustomerListDLL;
-using zEodProcessingDLL;
-using zItemListDLL;
-using zPOSTerminalSetting;
 namespace MainModule.Drop {
 	/// <summary>
 	/// Logique d'interaction pour DropOffNew.xaml

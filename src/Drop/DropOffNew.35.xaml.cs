@@ -1,6 +1,5 @@
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Pickup;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,7 +1,5 @@
-using Core.IO;
 using KeyPad;
 using MainModule.Common;
-using MainModule.Etc;
 using MainModule.Model;
 using Microsoft.VisualBasic;
 using System;

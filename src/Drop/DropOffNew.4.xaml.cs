@@ -1,7 +1,6 @@
 using AuthorizeNet;
 using Microsoft.WindowsAPICodePack.Shell;
 using MainModule.Common;
-using MainModule.zDefine;
 using MainModule.Model;
 using System;
 using System.Linq;

@@ -9,8 +9,6 @@ using System.Data.SqlClient;
 using System.Windows.Threading;
 
 using Spire.Pdf;
-using MainModule.Admin;
-using MainModule.Customer;
 
 using MainModule.Common;
 using MainModule.Model;

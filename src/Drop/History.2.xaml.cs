@@ -14,7 +14,6 @@ using MainModule.Royal.Pickup;
 using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
-using GemBox.Spreadsheet;
 using Application = System.Windows.Forms.Application;
 using FontFamily = System.Windows.Media.FontFamily;
 using Image = System.Windows.Controls.Image;
@@ -27,19 +26,7 @@ namespace MainModule.Drop
     /// </summary>
     public partial class History : System.Windows.Controls.UserControl
     {
-        public string CustomerName { get; set; }
-        public int CustomerID { get; set; }
-        public string CustomerPhoneNo { get; set; }
-        public string CustomerAddress { get; set; }
-        public string CustomerCredit { get; set; }
-        public string InvoiceNo { get; set; }
 
-        int customerID;
-        CustomerSimply customer;
-        int Page_invoiceID;
-        Slip slip;
-        public ObservableCollection<MainModule.Model.GridPickupInvoice> GridPickupInvoices { get; set; }
-        public int FromScreen { get; set; }
 
         private void btnReturn_Click(object sender, RoutedEventArgs e)
         {
@@ -107,9 +94,6 @@ namespace MainModule.Drop
             }
         }
 
-        private String connectionString;
-        private ObservableCollection<GridItem> gridItemDetails = new ObservableCollection<GridItem>();
-        string Page_SelectedInvoiceNo;
 
         private void btnDown_Click(object sender, RoutedEventArgs e)
         {
@@ -135,13 +119,11 @@ namespace MainModule.Drop
             _scrollViewer.ScrollToEnd();
         }
 
-        private ScrollViewer _scrollViewer;
 
         private void btnDown_Loaded(object sender, RoutedEventArgs e)
         {
         }
 
-        List<SlipItem> slipItems;
         private void grdInventory_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             showRackNos();

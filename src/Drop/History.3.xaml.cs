@@ -13,17 +13,11 @@ using MainModule.Model;
 using MainModule.Common;
 using System.Data.SqlClient;
 using System.Speech.Recognition;
-using ZRCustomerList;
-using MainModule.Data;
-using MainModule.PickupDelivery.ViewModel;
 using System.Windows.Interop;
 
 using System.Xml.Schema;
 using System.Xml.XPath;
 using System.Xml.Xsl;
-using MainModule.HouseAccount;
-using MainModule.Data.MIVORIA;
-using MainModule.PriceAdjust;
 using Spire.Pdf;
 using System.Printing;
 using System.Drawing.Printing;

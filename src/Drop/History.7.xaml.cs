@@ -7,15 +7,11 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Shapes;
 using System.Globalization;
-using MySql.Data.MySqlClient;
 using System.ServiceProcess;
 using System.Text.RegularExpressions;
 
 using MainModule.Common;
-using MainModule.Common.DBConnections;
 using MainModule.Model;
-using MainModule.DAO;
-using MainModule.Common.Peripherals.Dell;
 
 namespace MainModule.Drop
 {
@@ -24,12 +20,6 @@ namespace MainModule.Drop
     /// </summary>
     public partial class History : UserControl
     {
-        private int Page_intLaundryPcs;
-        private int Page_intShirtPcs;
-        private Boolean Page_boBox;
-
-        private Slip slip;
-        private List<SlipItem> slipItemsForReprint;
 
         /// <summary>
         /// Builds the body lines for shirt garments only: an item is kept when its ItemCode

@@ -10,7 +10,6 @@ using System.Windows.Documents;
 using MainModule.Common;
 using MainModule.Model;
 using System.Globalization;
-using MainModule.Parameters;
 
 
 namespace MainModule.Drop

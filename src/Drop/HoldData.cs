@@ -1,4 +1,3 @@
-using MainModule.Properties;
 
 namespace MainModule.Drop
 {

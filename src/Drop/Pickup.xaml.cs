@@ -663,6 +663,57 @@ namespace MainModule.Drop
 
         }
 
+        /// <summary>
+        /// Records the payment of the selected invoices with the tenders on screen ("Pay Only"
+        /// leaves the pieces on hand), writes the credit used, then asks where to go next as after
+        /// a pickup.
+        /// </summary>
+        private void processPay(string parWhatButton)
+        {
+            try
+            {
+                if (parWhatButton == "Pay Only")
+                {
+                    PayOnlyProcessSimple(decAmountDue, decTendered, getPayType(), decCash, decCreditcard, decCheck, decCredit, Page_CheckNo, decZeroPay, decDiscount);
+                }
+
+                if (decCredit > 0)
+                {
+                    updateCredit();
+                }
+
+                dlgPickupReturn dlgPickupReturn = new dlgPickupReturn();
+                dlgPickupReturn.ShowDialog();
+                if (dlgPickupReturn.DialogResult == System.Windows.Forms.DialogResult.OK)
+                {
+                    if (dlgPickupReturn.ButtonChoice == 0)
+                    {
+                        if (SettingInfo.checkPassword)
+                        {
+                            Login a1 = new Login(1);
+                            GlobalModules.JumpToWindow(this, a1);
+                        }
+                        else
+                        {
+                            DropMain window1 = new DropMain(customerID, 1);
+                            GlobalModules.JumpToWindow(this, window1);
+                        }
+                    }
+                    else if (dlgPickupReturn.ButtonChoice == 1)
+                    {
+                        GlobalModules.writeHistoryToFile(2, customerPhoneNo + " : " + customerName);
+                        DropOffNew dropOffNew = new DropOffNew(customerID);
+                        GlobalModules.JumpToWindow(this, dropOffNew);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile(" Pickup - processPay() : " + ex.Message.ToString());
+                MessageBox.Show(" Pickup - processPay() : " + ex.Message.ToString());
+            }
+        }
+
 
         /// <summary>
         /// Maps the tendered amounts to one payment type. For example, cash 10 and check 5 with no

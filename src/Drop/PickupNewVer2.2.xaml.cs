@@ -280,6 +280,28 @@ namespace MainModule.Drop
         }
 
         /// <summary>
+        /// Rebuilds the amount due from its parts, hands it to the tender already in use, then
+        /// refreshes the pay figures.
+        /// </summary>
+        private void reCalculateAmountDue()
+        {
+            resetAmountDue();
+            adjustCashCardCheck();
+            reCalculatePay();
+        }
+
+        /// <summary>
+        /// The tendered total is the sum of the four tenders; the panel is redrawn from the fields.
+        /// </summary>
+        private void reCalculatePay()
+        {
+            decTendered = decCash + decCreditcard + decCheck + decAccount;
+            decChange = decTendered - decAmountDue;
+
+            displayAmountsToTextbox();
+        }
+
+        /// <summary>
         /// Switches the tender to the clicked button. The displayed amount due is the starting
         /// figure, so any card surcharge on it is taken off first.
         /// </summary>

@@ -7,19 +7,12 @@ using System.Windows.Controls;
 using MainModule.Model;
 using Microsoft.Win32;
 using Microsoft.Reporting.WinForms;
-using MainModule.Model.Customer;
-using GemBox.Spreadsheet;
-using DocumentFormat.OpenXml.Wordprocessing;
-using MainModule.Popup.NewVer2;
 using System.Data;
 using System.Windows.Threading;
 using System.Printing;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using System.Windows.Controls.Primitives;
-using MainModule.Model.NewVer2;
-using static MainModule.Popup.UGCustomerWin;
 using MainModule.Common;
-using MainModule.Model.FL2019;
 
 namespace MainModule.Drop
 {

@@ -1,30 +1,18 @@
-using MainModule.Properties;
 using System;
 using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
 using MainModule.Setup;
 using Twilio;
-using MainModule.Ticket;
 using MainModule.Common;
 using System.Windows.Input;
-using CALDELIOUtility.Common;
 using Spire.Pdf;
-using MainModule.Payment;
-using MainModule.Credit;
 using System.Windows.Media;
 using System.Windows.Forms;
 using Spire.Pdf.Print;
-using MainModule.Customer;
 using System.Globalization;
-using MainModule.Receipt;
-using CreditCardAPI.Common;
-using POSLINK.Directory;
-using ALRIRO_ALRODEX.Alteration.EmailScreen;
-using CALDELIOUtility;
 using System.Media;
 using MainModule.Report;
-using CreditCardAPI;
 
 namespace MainModule.Drop
 {

@@ -10,11 +10,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using MainModule.Model;
 using System.Data.SqlClient;
-using MainModule.Printing;
 using System.Windows.Documents;
-using MainModule.Support;
-using MainModule.Dranozo.LaundrySorting;
-using MainModule.Perform;
 using System.ServiceProcess;
 using System.Windows.Automation;
 

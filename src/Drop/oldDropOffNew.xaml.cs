@@ -1,5 +1,4 @@
 using MainModule.Common;
-using ProgressBar;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using WebCam_Capture;
-using WPFKeyboard;
 using GlobalModules = MainModule.Common;
 
 namespace MainModule.Drop

@@ -1,4 +1,4 @@
-namespace MainModule.Ralbezo.Drop
+namespace MainModule.Royal.Drop
 {
     using AuthorizeNet.Api.Contracts.V1;
     using MainModule.Common;
@@ -19,7 +19,7 @@ namespace MainModule.Ralbezo.Drop
     using System.Windows.Controls;
     using Twilio;
 
-    public partial class DropOffRalbezo : UserControl
+    public partial class DropOffRoyal : UserControl
     {
         private void saveNEWInvoice()
         {

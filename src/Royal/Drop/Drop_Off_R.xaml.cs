@@ -29,8 +29,6 @@ namespace MainModule.Royal.Drop
     /// </summary>
     public partial class DropOffRoyal : UserControl
     {
-        private Guid slipGuid;
-        private List<SlipItem> slipItems;
 
         #region "Footer read from file"
         /// <summary>

@@ -1,0 +1,13 @@
+namespace MainModule.Common
+{
+    /// <summary>
+    /// The mail account that statements are sent from.
+    /// </summary>
+    public static class EmailInfo
+    {
+        public static string SenderEmail = "";
+        public static string EmailPassword = "";
+        public static string SMTPserver = "";
+        public static string SMTPport = "";
+    }
+}

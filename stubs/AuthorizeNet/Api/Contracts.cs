@@ -1,0 +1,95 @@
+// Stand-in for the Authorize.Net SDK's request and response contracts used to charge a stored customer profile.
+namespace AuthorizeNet.Api.Contracts.V1
+{
+    public class ANetApiRequest
+    {
+    }
+
+    public class ANetApiResponse
+    {
+        public messagesType messages { get; set; }
+    }
+
+    public class merchantAuthenticationType
+    {
+        public string name { get; set; }
+        public ItemChoiceType ItemElementName { get; set; }
+        public object Item { get; set; }
+    }
+
+    public enum ItemChoiceType
+    {
+        transactionKey
+    }
+
+    public enum messageTypeEnum
+    {
+        Ok,
+        Error
+    }
+
+    public class messagesType
+    {
+        public messageTypeEnum resultCode { get; set; }
+        public messagesTypeMessage[] message { get; set; }
+    }
+
+    public class messagesTypeMessage
+    {
+        public string code { get; set; }
+        public string text { get; set; }
+    }
+
+    public enum transactionTypeEnum
+    {
+        authCaptureTransaction
+    }
+
+    public class paymentProfile
+    {
+        public string paymentProfileId { get; set; }
+    }
+
+    public class customerProfilePaymentType
+    {
+        public string customerProfileId { get; set; }
+        public paymentProfile paymentProfile { get; set; }
+    }
+
+    public class transactionRequestType
+    {
+        public string transactionType { get; set; }
+        public decimal amount { get; set; }
+        public customerProfilePaymentType profile { get; set; }
+    }
+
+    public class createTransactionRequest : ANetApiRequest
+    {
+        public transactionRequestType transactionRequest { get; set; }
+    }
+
+    public class createTransactionResponse : ANetApiResponse
+    {
+        public transactionResponse transactionResponse { get; set; }
+    }
+
+    public class transactionResponse
+    {
+        public string authCode { get; set; }
+        public string transId { get; set; }
+        public string accountNumber { get; set; }
+        public string accountType { get; set; }
+        public transactionResponseMessage[] messages { get; set; }
+        public transactionResponseError[] errors { get; set; }
+    }
+
+    public class transactionResponseMessage
+    {
+    }
+
+    public class transactionResponseError
+    {
+        public string errorCode { get; set; }
+        public string errorText { get; set; }
+    }
+}

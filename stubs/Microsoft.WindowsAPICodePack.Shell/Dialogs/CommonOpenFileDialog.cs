@@ -1,0 +1,68 @@
+// Stand-in for the Windows API Code Pack open dialog: it opens the plain Windows Forms folder or file dialog.
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace Microsoft.WindowsAPICodePack.Dialogs
+{
+    public enum CommonFileDialogResult
+    {
+        None = 0,
+        Ok = 1,
+        Cancel = 2
+    }
+
+    public class CommonOpenFileDialog : IDisposable
+    {
+        public string InitialDirectory { get; set; }
+        public bool IsFolderPicker { get; set; }
+        public string FileName { get; private set; }
+
+        public CommonFileDialogResult ShowDialog(Window ownerWindow)
+        {
+            System.Windows.Forms.IWin32Window owner = null;
+            if (ownerWindow != null)
+            {
+                owner = new System.Windows.Forms.NativeWindow();
+                ((System.Windows.Forms.NativeWindow)owner).AssignHandle(new WindowInteropHelper(ownerWindow).Handle);
+            }
+            try
+            {
+                if (IsFolderPicker)
+                {
+                    using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
+                    {
+                        dialog.SelectedPath = InitialDirectory ?? "";
+                        if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
+                        {
+                            return CommonFileDialogResult.Cancel;
+                        }
+                        FileName = dialog.SelectedPath;
+                        return CommonFileDialogResult.Ok;
+                    }
+                }
+                using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
+                {
+                    dialog.InitialDirectory = InitialDirectory ?? "";
+                    if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
+                    {
+                        return CommonFileDialogResult.Cancel;
+                    }
+                    FileName = dialog.FileName;
+                    return CommonFileDialogResult.Ok;
+                }
+            }
+            finally
+            {
+                if (owner != null)
+                {
+                    ((System.Windows.Forms.NativeWindow)owner).ReleaseHandle();
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

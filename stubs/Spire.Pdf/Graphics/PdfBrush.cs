@@ -1,0 +1,62 @@
+// Stand-in for the Spire.Pdf brushes and pens: solid colours, drawn with PDFsharp's.
+using System.Drawing;
+using PdfSharp.Drawing;
+
+namespace Spire.Pdf.Graphics
+{
+    public abstract class PdfBrush
+    {
+        internal abstract Color Color { get; }
+
+        internal XBrush ToXBrush()
+        {
+            return new XSolidBrush(XColor.FromArgb(Color.A, Color.R, Color.G, Color.B));
+        }
+    }
+
+    public class PdfSolidBrush : PdfBrush
+    {
+        private readonly Color color;
+
+        public PdfSolidBrush(Color color)
+        {
+            this.color = color;
+        }
+
+        internal override Color Color
+        {
+            get { return color; }
+        }
+    }
+
+    public sealed class PdfBrushes
+    {
+        public static PdfBrush Black
+        {
+            get { return new PdfSolidBrush(Color.Black); }
+        }
+    }
+
+    public class PdfPen
+    {
+        private readonly Color color;
+
+        public PdfPen(PdfBrush brush, float width)
+            : this(brush.Color, width)
+        {
+        }
+
+        public PdfPen(Color color, float width)
+        {
+            this.color = color;
+            Width = width;
+        }
+
+        public float Width { get; set; }
+
+        internal XPen ToXPen()
+        {
+            return new XPen(XColor.FromArgb(color.A, color.R, color.G, color.B), Width);
+        }
+    }
+}

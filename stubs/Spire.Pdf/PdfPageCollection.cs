@@ -1,0 +1,35 @@
+// Stand-in for the Spire.Pdf page collection: pages are added with a size and margins and read back by index.
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using Spire.Pdf.Graphics;
+
+namespace Spire.Pdf
+{
+    public class PdfPageCollection : IEnumerable
+    {
+        private readonly List<PdfPageBase> pages = new List<PdfPageBase>();
+
+        public PdfPageBase this[int index]
+        {
+            get { return pages[index]; }
+        }
+
+        public int Count
+        {
+            get { return pages.Count; }
+        }
+
+        public PdfPageBase Add(SizeF size, PdfMargins margins)
+        {
+            PdfPageBase page = new PdfPageBase(size, margins);
+            pages.Add(page);
+            return page;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return pages.GetEnumerator();
+        }
+    }
+}
