@@ -12,8 +12,8 @@
 --   procedures zSettingInvoiceNo, zSettingShirtNo, GetAccountBalance (login screen)
 --   indexes    IX_CustomerID, IX_DueDate, IX_DropDate, IX_InvoiceNo, IX_CreateDate, IX_InvoiceID
 --              (login screen)
--- Columns that the login screen adds when they are missing are created here with the same
--- type and default as there, so the login screen finds them present.
+-- Columns that the login and Utility screens add to these tables when they are missing are
+-- created here with the same type and default as there.
 
 IF DB_ID('TalneNo') IS NULL
     CREATE DATABASE TalneNo;
@@ -555,7 +555,8 @@ INSERT INTO Employee (Name, Password, Authority, EmpLevel, CreateDate, Active)
 VALUES ('Owner', '1234', '11111111100000000000', 0, GETDATE(), 'True');
 
 -- ---------------------------------------------------------------------------------------------
--- Setting rows, ID = OrderNo.
+-- Setting rows, ID = OrderNo. Rows 1 to 6 hold the store's name and address and 7 to 13 the
+-- ticket's business hours and due day: put the store's own values in their Value.
 -- ---------------------------------------------------------------------------------------------
 INSERT INTO zSetting (ID, OrderNo, GroupCode, Description, Value, Comment) VALUES
 (1, 1, 'Business', 'Business Name', '', N''),

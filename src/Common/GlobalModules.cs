@@ -604,35 +604,51 @@ namespace MainModule.Common
             }
         }
 
+        // Discount columns may be NULL: no discount, no flag.
+        private static int discountInt(object value)
+        {
+            return value == DBNull.Value ? 0 : Convert.ToInt32(value);
+        }
+
+        private static decimal discountDecimal(object value)
+        {
+            return value == DBNull.Value ? 0 : Convert.ToDecimal(value);
+        }
+
+        private static bool discountFlag(object value)
+        {
+            return value != DBNull.Value && Convert.ToBoolean(value);
+        }
+
         /// <summary>
         /// Puts a Discount row into Discount: percents per department for pickup and prepay,
         /// the shirt amount, the minimum order and the day flags.
         /// </summary>
         public static void setDiscountValues(DataRow row)
         {
-            Discount.DCPickup = Convert.ToInt32(row["DCPickup"]);
-            Discount.DCPrepay = Convert.ToInt32(row["DCPrepay"]);
-            Discount.LDPickup = Convert.ToInt32(row["LDPickup"]);
-            Discount.LDPrepay = Convert.ToInt32(row["LDPrepay"]);
-            Discount.ALPickup = Convert.ToInt32(row["ALPickup"]);
-            Discount.ALPrepay = Convert.ToInt32(row["ALPrepay"]);
-            Discount.OTPickup = Convert.ToInt32(row["OTPickup"]);
-            Discount.OTPrepay = Convert.ToInt32(row["OTPrepay"]);
-            Discount.POPickup = Convert.ToInt32(row["POPickup"]);
-            Discount.POPrepay = Convert.ToInt32(row["POPrepay"]);
-            Discount.ShirtPickup = Convert.ToInt32(row["ShirtPickup"]);
-            Discount.ShirtPrepay = Convert.ToInt32(row["ShirtPrepay"]);
-            Discount.ShirtPickupAmt = Convert.ToDecimal(row["ShirtPickupAmt"]);
-            Discount.MinAmount = Convert.ToDecimal(row["MinAmount"]);
-            Discount.boMonday = Convert.ToBoolean(row["Monday"]);
-            Discount.boTuesday = Convert.ToBoolean(row["Tuesday"]);
-            Discount.boWednesday = Convert.ToBoolean(row["Wednesday"]);
-            Discount.boThursday = Convert.ToBoolean(row["Thursday"]);
-            Discount.boFriday = Convert.ToBoolean(row["Friday"]);
-            Discount.boSaturday = Convert.ToBoolean(row["Saturday"]);
-            Discount.boSunday = Convert.ToBoolean(row["Sunday"]);
-            Discount.boEveryday = Convert.ToBoolean(row["Everyday"]);
-            Discount.boPrepay = Convert.ToBoolean(row["Prepay"]);
+            Discount.DCPickup = discountInt(row["DCPickup"]);
+            Discount.DCPrepay = discountInt(row["DCPrepay"]);
+            Discount.LDPickup = discountInt(row["LDPickup"]);
+            Discount.LDPrepay = discountInt(row["LDPrepay"]);
+            Discount.ALPickup = discountInt(row["ALPickup"]);
+            Discount.ALPrepay = discountInt(row["ALPrepay"]);
+            Discount.OTPickup = discountInt(row["OTPickup"]);
+            Discount.OTPrepay = discountInt(row["OTPrepay"]);
+            Discount.POPickup = discountInt(row["POPickup"]);
+            Discount.POPrepay = discountInt(row["POPrepay"]);
+            Discount.ShirtPickup = discountInt(row["ShirtPickup"]);
+            Discount.ShirtPrepay = discountInt(row["ShirtPrepay"]);
+            Discount.ShirtPickupAmt = discountDecimal(row["ShirtPickupAmt"]);
+            Discount.MinAmount = discountDecimal(row["MinAmount"]);
+            Discount.boMonday = discountFlag(row["Monday"]);
+            Discount.boTuesday = discountFlag(row["Tuesday"]);
+            Discount.boWednesday = discountFlag(row["Wednesday"]);
+            Discount.boThursday = discountFlag(row["Thursday"]);
+            Discount.boFriday = discountFlag(row["Friday"]);
+            Discount.boSaturday = discountFlag(row["Saturday"]);
+            Discount.boSunday = discountFlag(row["Sunday"]);
+            Discount.boEveryday = discountFlag(row["Everyday"]);
+            Discount.boPrepay = discountFlag(row["Prepay"]);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 
 namespace MainModule.Common
@@ -18,6 +19,7 @@ namespace MainModule.Common
         public static decimal PrepayHoldAmount = 0;
         public static int PrepayHoldPayType = 0;
         public static string PrepayHoldInvoices = "";
+        public static List<MainModule.Drop.PrepayHold> PrepayHoldList = null;
 
         /// <summary>
         /// Currency format that shows a negative amount as -$1.00 instead of ($1.00).

@@ -49,9 +49,18 @@ namespace MainModule.Drop
 
             if (GridAlterationOptions != null)
             {
+                // Copies, so that a cancelled dialog leaves the line's alterations as they were.
                 foreach (AlterationOption option in GridAlterationOptions)
                 {
-                    options.Add(option);
+                    AlterationOption copy = new AlterationOption();
+                    copy.OptionID = option.OptionID;
+                    copy.Description = option.Description;
+                    copy.Comment = option.Comment;
+                    copy.Quantity = option.Quantity;
+                    copy.UnitPrice = option.UnitPrice;
+                    copy.Price = option.Price;
+                    copy.IsFuturePrice = option.IsFuturePrice;
+                    options.Add(copy);
                     if (option.IsFuturePrice)
                         chkPriceLater.Checked = true;
                 }

@@ -37,7 +37,7 @@ namespace MainModule.Drop
             // lblTime
             //
             this.lblTime.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Bold);
-            this.lblTime.Location = new System.Drawing.Point(12, 215);
+            this.lblTime.Location = new System.Drawing.Point(12, 245);
             this.lblTime.Name = "lblTime";
             this.lblTime.Size = new System.Drawing.Size(80, 32);
             this.lblTime.Text = "Time";
@@ -45,7 +45,7 @@ namespace MainModule.Drop
             // numHour
             //
             this.numHour.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
-            this.numHour.Location = new System.Drawing.Point(95, 212);
+            this.numHour.Location = new System.Drawing.Point(95, 242);
             this.numHour.Maximum = new decimal(new int[] { 12, 0, 0, 0 });
             this.numHour.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numHour.Name = "numHour";
@@ -55,7 +55,7 @@ namespace MainModule.Drop
             // numMinute
             //
             this.numMinute.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
-            this.numMinute.Location = new System.Drawing.Point(175, 212);
+            this.numMinute.Location = new System.Drawing.Point(175, 242);
             this.numMinute.Maximum = new decimal(new int[] { 59, 0, 0, 0 });
             this.numMinute.Name = "numMinute";
             this.numMinute.Size = new System.Drawing.Size(70, 32);
@@ -63,7 +63,7 @@ namespace MainModule.Drop
             // rbAM
             //
             this.rbAM.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Bold);
-            this.rbAM.Location = new System.Drawing.Point(260, 212);
+            this.rbAM.Location = new System.Drawing.Point(260, 242);
             this.rbAM.Name = "rbAM";
             this.rbAM.Size = new System.Drawing.Size(70, 32);
             this.rbAM.Text = "AM";
@@ -71,7 +71,7 @@ namespace MainModule.Drop
             // rbPM
             //
             this.rbPM.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Bold);
-            this.rbPM.Location = new System.Drawing.Point(335, 212);
+            this.rbPM.Location = new System.Drawing.Point(335, 242);
             this.rbPM.Name = "rbPM";
             this.rbPM.Size = new System.Drawing.Size(70, 32);
             this.rbPM.Text = "PM";
@@ -79,7 +79,7 @@ namespace MainModule.Drop
             // chkStorage
             //
             this.chkStorage.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Bold);
-            this.chkStorage.Location = new System.Drawing.Point(12, 260);
+            this.chkStorage.Location = new System.Drawing.Point(12, 290);
             this.chkStorage.Name = "chkStorage";
             this.chkStorage.Size = new System.Drawing.Size(200, 32);
             this.chkStorage.Text = "Storage";
@@ -87,7 +87,7 @@ namespace MainModule.Drop
             // btnOK
             //
             this.btnOK.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
-            this.btnOK.Location = new System.Drawing.Point(120, 310);
+            this.btnOK.Location = new System.Drawing.Point(120, 335);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(140, 56);
             this.btnOK.Text = "OK";
@@ -96,7 +96,7 @@ namespace MainModule.Drop
             // btnCancel
             //
             this.btnCancel.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
-            this.btnCancel.Location = new System.Drawing.Point(280, 310);
+            this.btnCancel.Location = new System.Drawing.Point(280, 335);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(140, 56);
             this.btnCancel.Text = "Cancel";
@@ -106,7 +106,7 @@ namespace MainModule.Drop
             //
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(540, 380);
+            this.ClientSize = new System.Drawing.Size(540, 405);
             this.ControlBox = false;
             this.Controls.Add(this.calDue);
             this.Controls.Add(this.lblTime);

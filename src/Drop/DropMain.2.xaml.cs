@@ -18,7 +18,6 @@ using MessageBox = System.Windows.MessageBox;
 using Panel = System.Windows.Controls.Panel;
 using TextBox = System.Windows.Controls.TextBox;
 using ComboBox = System.Windows.Controls.ComboBox;
-using User = MainModule.Common.User;
 
 namespace MainModule.Drop
 {

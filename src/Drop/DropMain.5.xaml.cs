@@ -51,6 +51,56 @@ namespace MainModule.Drop
             return returnString;
         }
 
+        /// <summary>
+        /// The customer's last visit (Customer.LastVisit) as MM/dd/yyyy, looked up by the
+        /// customer number; empty when there is none.
+        /// </summary>
+        private string getLastVisit(int parCustomerID)
+        {
+            string returnString = "";
+
+            SqlConnection con = new SqlConnection(connectionString);
+            SqlCommand cmd = new SqlCommand("Select LastVisit From Customer where CustomerID = @CustomerID", con) { CommandType = System.Data.CommandType.Text };
+            cmd.Parameters.Add("@CustomerID", SqlDbType.Int).Value = parCustomerID;
+            SqlDataAdapter da = new SqlDataAdapter(cmd);
+            DataSet ds = new DataSet();
+            da.Fill(ds);
+
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["LastVisit"] != DBNull.Value)
+            {
+                returnString = Convert.ToDateTime(ds.Tables[0].Rows[0]["LastVisit"]).ToString("MM/dd/yyyy");
+            }
+
+            con.Close();
+
+            return returnString;
+        }
+
+        /// <summary>
+        /// What the customer owes on account: the sum of the open balances of the customer's
+        /// active account invoices, as 0.00.
+        /// </summary>
+        private string getCustomerBalance(int parCustomerID)
+        {
+            decimal decBalance = 0;
+
+            SqlConnection con = new SqlConnection(connectionString);
+            SqlCommand cmd = new SqlCommand("Select SUM(Balance) as AmountDue From AccountInvoice where Active = 'True' and CustomerID = @CustomerID", con) { CommandType = System.Data.CommandType.Text };
+            cmd.Parameters.Add("@CustomerID", SqlDbType.Int).Value = parCustomerID;
+            SqlDataAdapter da = new SqlDataAdapter(cmd);
+            DataSet ds = new DataSet();
+            da.Fill(ds);
+
+            if (ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Rows[0]["AmountDue"] != DBNull.Value)
+            {
+                decBalance = Convert.ToDecimal(ds.Tables[0].Rows[0]["AmountDue"]);
+            }
+
+            con.Close();
+
+            return decBalance.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         private void btnDeliveryRequest_Click(object sender, RoutedEventArgs e)
         {
             DeliveryAppointment deliveryAppt = new DeliveryAppointment();

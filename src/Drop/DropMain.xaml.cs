@@ -20,7 +20,6 @@ namespace MainModule.Drop
     using Common;
     using Microsoft.Win32;
     using System.Windows.Controls.Primitives;
-    using DevExpress.XtraEditors;
     using System.Printing;
     using Spire.Pdf;
     using Spire.Pdf.Print;

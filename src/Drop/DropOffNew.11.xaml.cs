@@ -24,12 +24,9 @@ using HorizontalAlignment = System.Windows.HorizontalAlignment;
 using Keyboard;
 using Microsoft.Reporting.WinForms;
 using System.Diagnostics.Eventing.Reader;
-using DevExpress.XtraEditors;
 using System.Management;
 using System.Security.Cryptography.X509Certificates;
-using static MainModule.CODFingerPrint.RefundOrReprint;
 using System.Data.Common;
-using DevExpress.Pdf;
 using zBrCustomerList;
 
 namespace MainModule.Drop

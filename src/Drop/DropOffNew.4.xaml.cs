@@ -1,5 +1,4 @@
 using AuthorizeNet;
-using Microsoft.WindowsAPICodePack.Shell;
 using MainModule.Common;
 using MainModule.Model;
 using System;

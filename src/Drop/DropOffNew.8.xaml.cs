@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.WindowsAPICodePack.Shell;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
 using System.Windows.Automation.Peers;
 using Microsoft.Win32;
 using System.Windows.Forms;
@@ -15,7 +13,6 @@ using System.IO.Ports;
 using zBrCustomerList;
 using System.Speech.Synthesis;
 using MainModule.Model;
-using DevExpress.XtraEditors;
 using System.Speech.Recognition;
 
 

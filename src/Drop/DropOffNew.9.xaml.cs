@@ -15,7 +15,6 @@ using Spire.Pdf;
 using System.Data.Common;
 using System.Windows.Media.Animation;
 using Microsoft.Win32;
-using SL = SpreadsheetLight;
 using System.Drawing.Printing;
 using Microsoft.Reporting.WinForms;
 using System.Net.Mail;

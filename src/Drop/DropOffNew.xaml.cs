@@ -276,15 +276,14 @@ namespace MainModule.Drop
             #endregion INITIAL POSITION PROCESSING
 
             // The grid is bound only after the mode flags and group toggles above have been reset.
-            BindGridDropOffLoad();
+            reOrganizeInvoiceGrid();
 
 
 
 
             lblCount.Content = "";
-            // lblCount is emptied before the keypad clear handler runs, so the entry count starts
-            // blank.
-            buttNumPadC_Click("");
+            // lblCount is emptied, then the keypad clear handler sets the entry count back to 1.
+            btnClear_Click(null, null);
 
             cboByPound.SelectedIndex = 0;
 

@@ -14,7 +14,6 @@ using System.Data;
 
 using System.Media;
 using System.Text.RegularExpressions;
-using DevExpress.Utils;
 
 using System.Windows.Forms.VisualStyles;
 

@@ -15,6 +15,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using Application = System.Windows.Forms.Application;
+using GridItem = MainModule.Model.GridItem;
 using FontFamily = System.Windows.Media.FontFamily;
 using Image = System.Windows.Controls.Image;
 using MessageBox = System.Windows.MessageBox;

@@ -50,6 +50,25 @@ namespace MainModule.Model
         public decimal DiscountShirtAmt { get; set; }
         public DateTime DiscountFrom { get; set; }
         public DateTime DiscountTo { get; set; }
+        public int DiscountPercentOrAmount { get; set; }
+        public decimal DiscountDCAmt { get; set; }
+        public decimal DiscountLDAmt { get; set; }
+        public decimal DiscountALAmt { get; set; }
+        public decimal DiscountPOAmt { get; set; }
+        public decimal DiscountOTAmt { get; set; }
+        public int DiscountWF { get; set; }
+        public int DiscountDC_Backup { get; set; }
+        public int DiscountLD_Backup { get; set; }
+        public int DiscountAL_Backup { get; set; }
+        public int DiscountPO_Backup { get; set; }
+        public int DiscountOT_Backup { get; set; }
+        public int DiscountShirt_Backup { get; set; }
+        public int DiscountWF_Backup { get; set; }
+        public string PriceGroupID { get; set; }
+        public bool wholeSaleCustomer { get; set; }
+        public string VipCardNo { get; set; }
+        public int IntCom2 { get; set; }
+        public int IntCom3 { get; set; }
 
         /// <summary>
         /// Reads every active customer of the local database with the columns the delivery

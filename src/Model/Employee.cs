@@ -51,8 +51,9 @@ namespace MainModule.Model
                         employeeID = Convert.ToInt32(value);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                GlobalModules.writeMessageToFile("Employee-getDefaultEmployee() : " + ex.Message);
                 employeeID = -1;
             }
             return employeeID;
@@ -76,8 +77,9 @@ namespace MainModule.Model
                     cmd.ExecuteNonQuery();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                GlobalModules.writeMessageToFile("Employee-saveDefaultEmployee() : " + ex.Message);
             }
         }
     }

@@ -1,4 +1,8 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
+using System.Windows;
+using MainModule.Common;
 
 namespace MainModule.Model
 {
@@ -52,5 +56,60 @@ namespace MainModule.Model
         public int IntCom3 { get; set; }
         public int isAccountInvoice { get; set; }
         public string StrCom4 { get; set; }
+
+        /// <summary>
+        /// Takes the next invoice number: the zSettingInvoiceNo procedure raises the stored
+        /// "Invoice No" by one and returns it, so the number is used up. Returns 0 when the
+        /// database cannot be reached, after logging and showing the error.
+        /// </summary>
+        public int GetInvoiceNo()
+        {
+            int invoiceNo = 0;
+            try
+            {
+                using (SqlConnection sqlConn = new SqlConnection(DBConnectionInfo.dbConnectionString))
+                {
+                    sqlConn.Open();
+                    SqlCommand cmd = new SqlCommand("zSettingInvoiceNo", sqlConn);
+                    cmd.CommandType = CommandType.StoredProcedure;
+                    cmd.Parameters.Add("@Value", SqlDbType.VarChar, 50);
+                    cmd.Parameters["@Value"].Direction = ParameterDirection.Output;
+                    cmd.ExecuteNonQuery();
+                    invoiceNo = Convert.ToInt32(cmd.Parameters["@Value"].Value);
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("Invoice-GetInvoiceNo() : " + ex.Message);
+                MessageBox.Show("Invoice-GetInvoiceNo() : " + ex.Message);
+            }
+            return invoiceNo;
+        }
+
+        /// <summary>
+        /// The number the next invoice will get (the stored "Invoice No" plus one), read without
+        /// using it up, for a prepayment taken before its invoice is saved. Returns 0 when the
+        /// database cannot be reached, after logging and showing the error.
+        /// </summary>
+        public int GetTempInvoiceNo()
+        {
+            int invoiceNo = 0;
+            try
+            {
+                using (SqlConnection sqlConn = new SqlConnection(DBConnectionInfo.dbConnectionString))
+                {
+                    sqlConn.Open();
+                    SqlCommand cmd = new SqlCommand("Select Value From zSetting Where Description = 'Invoice No'", sqlConn);
+                    cmd.CommandType = CommandType.Text;
+                    invoiceNo = Convert.ToInt32(cmd.ExecuteScalar()) + 1;
+                }
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("Invoice-GetTempInvoiceNo() : " + ex.Message);
+                MessageBox.Show("Invoice-GetTempInvoiceNo() : " + ex.Message);
+            }
+            return invoiceNo;
+        }
     }
 }

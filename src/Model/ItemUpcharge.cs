@@ -12,6 +12,8 @@ namespace MainModule.Model
         public string ItemOptionID { get; set; }
         public string ItemUpchargeGroup { get; set; }
         public string DropItemID { get; set; }
+        public int ItemID { get; set; }
+        public int FKItemMasterID { get; set; }
         public string Description { get; set; }
         public string Comment { get; set; }
         public string Price { get; set; }

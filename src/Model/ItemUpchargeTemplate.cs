@@ -9,7 +9,11 @@ namespace MainModule.Model
         public string ID { get; set; }
         public string ItemUpchargeID { get; set; }
         public string ItemUpchargeGroup { get; set; }
+        public string Group { get; set; }
         public string DropItemID { get; set; }
+        public int ItemID { get; set; }
+        public int FKItemMasterID { get; set; }
+        public int ItemFK { get; set; }
         public string Description { get; set; }
         public string Price { get; set; }
         public decimal Charge1 { get; set; }

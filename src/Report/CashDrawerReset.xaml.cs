@@ -142,7 +142,7 @@ namespace MainModule.Report
                 {
                     if (Page_GroupButtonID == -1)
                     {
-                        Drop.DropSummary tDropSummary = new Drop.DropSummary();
+                        Drop.Summary.DropSummary tDropSummary = new Drop.Summary.DropSummary();
                         GlobalModules.JumpToWindow(this, tDropSummary);
                     }
                     else

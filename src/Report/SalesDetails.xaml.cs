@@ -234,7 +234,7 @@ namespace MainModule.Report
             // case returns to DropSummary, and any other value returns to the report menu.
             if(Page_GroupButtonID == -1)
             {
-                MainModule.Drop.DropSummary dropSummary = new MainModule.Drop.DropSummary();
+                MainModule.Drop.Summary.DropSummary dropSummary = new MainModule.Drop.Summary.DropSummary();
                 GlobalModules.JumpToWindow(this, dropSummary);
             }
             else

@@ -380,7 +380,7 @@ namespace MainModule.Report
         {
             if (FromScreen == 1)
             {
-                var Drop = new Drop.DropSummary();
+                var Drop = new Drop.Summary.DropSummary();
                 GlobalModules.JumpToWindow(this, Drop);
             }
             else if (FromScreen == 2)    //from Rmore

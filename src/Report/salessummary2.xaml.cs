@@ -12,7 +12,6 @@ using System.Windows.Documents;
 using System.Windows.Forms;
 using MainModule.Model;
 using MainModule.Common;
-using MainModule.Report.dsPrint;
 using MainModule.Report;
 
 namespace MainModule.Report

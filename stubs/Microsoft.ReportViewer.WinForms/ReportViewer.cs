@@ -21,7 +21,7 @@ namespace Microsoft.Reporting.WinForms
         /// <summary>Nothing is drawn; the report counts as rendered at once.</summary>
         public void RefreshReport()
         {
-            RenderingComplete?.Invoke(this, new RenderingCompleteEventArgs(new Warning[0], null));
+            RenderingComplete?.Invoke(this, new RenderingCompleteEventArgs());
         }
     }
 
@@ -29,14 +29,6 @@ namespace Microsoft.Reporting.WinForms
 
     public class RenderingCompleteEventArgs : EventArgs
     {
-        public RenderingCompleteEventArgs(Warning[] warnings, Exception exception)
-        {
-            Warnings = warnings;
-            Exception = exception;
-        }
-
-        public Warning[] Warnings { get; private set; }
-        public Exception Exception { get; private set; }
     }
 
     public delegate Stream CreateStreamCallback(string name, string extension, Encoding encoding, string mimeType, bool willSeek);
@@ -60,10 +52,6 @@ namespace Microsoft.Reporting.WinForms
 
     public class ReportDataSource
     {
-        public ReportDataSource()
-        {
-        }
-
         public ReportDataSource(string name, object dataSourceValue)
         {
             Name = name;

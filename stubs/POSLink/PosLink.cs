@@ -59,6 +59,8 @@ namespace POSLink
         public string ResultCode { get; set; }
         public string ResultTxt { get; set; }
         public string AuthCode { get; set; }
+        public string RefNum { get; set; }
+        public string ApprovedAmount { get; set; }
     }
 
     public class ProcessTransResult

@@ -1,6 +1,5 @@
 // Stand-in for the Spire.Pdf document: it keeps the pages drawn on it and writes them as a real PDF through PDFsharp.
 using System;
-using System.Drawing;
 using Spire.Pdf.Graphics;
 using Spire.Pdf.Print;
 using PdfSharp.Pdf.IO;
@@ -15,7 +14,7 @@ namespace Spire.Pdf
         {
             Pages = new PdfPageCollection();
             PrintSettings = new PdfPrintSettings();
-            PrintDocument = new PdfPrintDocument(PrintSettings);
+            PrintDocument = new PdfPrintDocument();
         }
 
         public PdfPageCollection Pages { get; private set; }

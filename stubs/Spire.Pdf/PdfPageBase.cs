@@ -21,11 +21,6 @@ namespace Spire.Pdf
 
         public PdfCanvas Canvas { get; private set; }
 
-        public SizeF Size
-        {
-            get { return size; }
-        }
-
         internal void WriteTo(PdfSharp.Pdf.PdfDocument pdf)
         {
             PdfSharp.Pdf.PdfPage page = pdf.AddPage();

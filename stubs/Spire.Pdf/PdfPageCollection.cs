@@ -15,11 +15,6 @@ namespace Spire.Pdf
             get { return pages[index]; }
         }
 
-        public int Count
-        {
-            get { return pages.Count; }
-        }
-
         public PdfPageBase Add(SizeF size, PdfMargins margins)
         {
             PdfPageBase page = new PdfPageBase(size, margins);

@@ -33,6 +33,5 @@ namespace WebCam_Capture
     public class WebcamEventArgs : EventArgs
     {
         public Image WebCamImage { get; set; }
-        public ulong FrameNumber { get; set; }
     }
 }

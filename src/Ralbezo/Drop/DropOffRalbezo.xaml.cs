@@ -5,7 +5,6 @@ namespace MainModule.Royal.Drop
     using MainModule.Drop;
     using MainModule.Model;
     using Microsoft.Practices.Prism.Mvvm;
-    using MySql.Data.MySqlClient;
     using Spire.Pdf;
     using System;
     using System.Data;

@@ -9,10 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using MySql.Data.MySqlClient;
-using MySql.Data.Types;
 using MainModule.Common;
-using Keyboard;
 
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers;
@@ -24,10 +21,8 @@ using Microsoft.Practices.Prism.Mvvm;
 using System.Drawing.Printing;
 using System.Media;
 using Spire.Pdf;
-using Spire.Pdf.General;
 using Spire.Pdf.Graphics;
 using MainModule.Model;
-using MainModule.DAO;
 using MainModule.Royal.More;
 
 namespace MainModule.Royal.Drop

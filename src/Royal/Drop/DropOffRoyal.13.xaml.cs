@@ -1,14 +1,8 @@
 using AuthorizeNet;
-using DevExpress.XtraEditors;
-using MainModule.CaptureSig;
 using MainModule.Common;
-using MainModule.CreditCard;
-using MainModule.DapperExtensions;
 using MainModule.Model;
-using MainModule.WashTag;
 using Microsoft.Win32;
 using Spire.Pdf;
-using MainModule.Royal.Sidebar;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -16,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Drawing.Printing;
-using zRF2000;
 using Image = System.Drawing.Image;
 using Size = System.Drawing.Size;
 

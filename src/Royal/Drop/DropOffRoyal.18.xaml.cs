@@ -8,7 +8,6 @@ namespace MainModule.Royal.Drop
     using Model;
     using Common;
     using AuthorizeNet;
-    using KeyPad;
 
     public partial class DropOffRoyal : UserControl
     {

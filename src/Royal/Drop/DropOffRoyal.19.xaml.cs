@@ -11,7 +11,6 @@ using System.Linq;
 
 using MainModule.Common;
 using MainModule.Model;
-using DevExpress.XtraEditors;
 
 namespace MainModule.Royal.Drop
 {

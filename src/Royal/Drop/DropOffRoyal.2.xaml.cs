@@ -22,9 +22,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Xml;
 using System.Xml.Serialization;
-using MainModule.BaseConfig;
 using MainModule.Common;
-using MainModule.Customer;
 using MainModule.Drop;
 using MainModule.Model;
 using POSLink;
@@ -78,7 +76,7 @@ namespace MainModule.Royal.Drop
 		readonly PosLink pg = new PosLink();
 
 		// Token: 0x0400236C RID: 9068
-		readonly ProcessTransResult result = new ProcessTransResult();
+		ProcessTransResult result = new ProcessTransResult();
 
 		// Token: 0x0400236D RID: 9069
 		private string strCreditCardResultCode = "-1";

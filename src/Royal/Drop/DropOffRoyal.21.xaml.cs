@@ -1,8 +1,5 @@
 using MainModule.Common;
-using MainModule.Common.POS;
-using MainModule.Common.POS.Logger;
 using MainModule.Model;
-using MainModule.Royal.Windows;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,7 +34,7 @@ namespace MainModule.Royal.Drop
                 // it.
                 int iSelectedIndex = dgInvoice.SelectedIndex;
 
-                if (!txtItemDCTotal.Text.isNumeric(System.Globalization.NumberStyles.Integer))
+                if (!GlobalModules.isNumeric(txtItemDCTotal.Text, System.Globalization.NumberStyles.Integer))
                 {
                     txtItemDCTotal.SelectAll();
                     txtItemDCTotal.Focus();
@@ -606,7 +603,7 @@ namespace MainModule.Royal.Drop
 
         private void txtItemDCTotal_SelectionChanged(object sender, RoutedEventArgs e)
         {
-            if (!txtItemDCTotal.Text.isNumeric(System.Globalization.NumberStyles.Integer))
+            if (!GlobalModules.isNumeric(txtItemDCTotal.Text, System.Globalization.NumberStyles.Integer))
                 return;
 
             int iPercent = Convert.ToInt16(txtItemDCTotal.Text);

@@ -2,12 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using MainModule.Model;
 using MainModule.Common;
-using SL = SpreadsheetLight;
 using System.Windows.Threading;
-using MainModule.Model.ConstructClasses;
-using MainModule.DAO;
-using MainModule.BLL;
-using MainModule.Serivces;
 
 namespace MainModule.Royal.Drop
 {

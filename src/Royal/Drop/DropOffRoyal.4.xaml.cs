@@ -264,7 +264,7 @@ namespace MainModule.Royal.Drop
                 // The computed holidays are taken for the current year, not the due date's year,
                 // so a due date in January that is worked out in December is checked against
                 // December's year.
-                List<DateTime> holidays = GetHolidays(dtDate_Now.Year);
+                HashSet<DateTime> holidays = GetHolidays(dtDate_Now.Year);
                 foreach (DateTime item in holidays)
                 {
                     DateTime dtDueDate = parDueDate.Date;

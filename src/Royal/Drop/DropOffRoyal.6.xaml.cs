@@ -3,27 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using MainModule.ActiveX;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Process;
-using MainModule.Process.DatabaseAccess;
-using MainModule.Process.DatabaseAccess.CodeAccess;
-using MainModule.Resources.Dialog;
-using MainModule.Royal.Common;
 
-using MainModule.Royal.PageNavigate;
 using System.Linq.Expressions;
 using System.Runtime.InteropServices;
-using MainModule.Resources.Dialog.Royal;
-using MainModule.Royal.Customer;
 using System.Windows.Input;
 using MainModule.Drop;
 
-using MainModule.Attendence;
-using MainModule.POS.POSLink;
-using MainModule.Royal.Process.Printer;
-using MainModule.Royal.Process;
 
 namespace MainModule.Royal.Drop
 {

@@ -1,7 +1,4 @@
 using MainModule.Common;
-using MainModule.Windows.Dialog;
-using Microsoft.WindowsAPICodePack.Shell;
-using MySql.Data.MySqlClient;
 using POSLink;
 using System;
 using System.Collections.Generic;

@@ -63,7 +63,7 @@ namespace MainModule.Royal.Drop
                 // Description. If several such entries share a description, the last one in
                 // description order wins.
                 foreach (ItemUpchargeTemplate upchargeList in alterUpchargesByItem
-                    .Where(v => v.DropItemID == intItemID).OrderBy(v => v.Description).ToList<ItemUpchargeTemplate>())
+                    .Where(v => v.DropItemID == intItemID.ToString()).OrderBy(v => v.Description).ToList<ItemUpchargeTemplate>())
                 {
                     foreach (ItemUpchargeTemplate upchargeLink in listTempAlters)
                     {
@@ -173,7 +173,7 @@ namespace MainModule.Royal.Drop
                 // A brand tied to intItemID overrides the price of the kept entry with the same
                 // Description.
                 foreach (ItemUpchargeTemplate upchargeList in brandUpchargesByItem
-                    .Where(v => v.DropItemID == intItemID).OrderBy(v => v.Description).ToList<ItemUpchargeTemplate>())
+                    .Where(v => v.DropItemID == intItemID.ToString()).OrderBy(v => v.Description).ToList<ItemUpchargeTemplate>())
                 {
                     foreach (ItemUpchargeTemplate upchargeLink in copyBrandUpchargesByItem)
                     {

@@ -5,13 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using MainModule.Model;
-using MainModule.Bal;
-using MainModule.Wcf;
 using System.Runtime.InteropServices;
 using MainModule.Common;
 using AuthorizeNet;
 using System.Data.SqlClient;
-using MainModule.Model.Custom;
 using System.Threading;
 using System.Speech.Synthesis;
 

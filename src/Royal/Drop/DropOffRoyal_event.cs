@@ -85,7 +85,6 @@ namespace MainModule.Royal.Drop
 
                 if (Page_invoiceNo < 100)
                     Page_invoiceNo = getInvoiceNo();
-                slip.InvoiceNum = Page_invoiceNo;
 
                 string sDirectory = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
 
@@ -219,6 +218,31 @@ namespace MainModule.Royal.Drop
                     slip.InvoiceStatusCode = 2;
                     return;
                 }
+            }
+        }
+
+        /// <summary>
+        /// Resets the texts shown for an order: the totals and the ticket comment.
+        /// </summary>
+        private void CpsText()
+        {
+            resetTotalLabels();
+            lblInputCount.Content = "";
+            txtInvoiceComment.Text = "";
+        }
+
+        /// <summary>
+        /// Closes the scale's serial port; run on its own thread when the screen unloads.
+        /// </summary>
+        private void CloseSerialOnExit()
+        {
+            try
+            {
+                serial.Close();
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("R - Drop Off-CloseSerialOnExit() : " + ex.Message.ToString());
             }
         }
 

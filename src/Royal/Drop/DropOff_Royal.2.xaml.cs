@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers.Bases;
-using AuthorizeNet.Util;
 using MainModule.Model;
 using MainModule.Common;
 using System.Xml.Serialization;

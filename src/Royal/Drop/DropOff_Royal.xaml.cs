@@ -6,13 +6,11 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Royal.LabelPrint;
 using System.Net.Sockets;
 using System.Linq;
 using System.Drawing.Printing;
 using System.ComponentModel;
 using AuthorizeNet;
-using MainModule.Common.SQLServer;
 using System.ServiceProcess;
 
 namespace MainModule.Royal.Drop

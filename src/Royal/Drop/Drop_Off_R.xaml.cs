@@ -1,15 +1,8 @@
-using KeyPad;
 using MainModule.Common;
-using MainModule.Discount;
-using MainModule.FamilyWash;
 using MainModule.Model;
-using MainModule.Modify;
-using MainModule.ReadSqlData;
 using MainModule.Report;
 using MainModule.Royal.Drop;
 using MainModule.Royal.Pickup;
-using MainModule.WashFold;
-using MainModule.ZipRecog;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,7 +12,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
-using ZRCLibrary;
 
 namespace MainModule.Royal.Drop
 {

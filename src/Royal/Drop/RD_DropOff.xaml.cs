@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Media;
 using System.Windows.Forms;
-using DevExpress.Utils;
 
 namespace MainModule.Royal.Drop
 {
@@ -911,7 +910,7 @@ namespace MainModule.Royal.Drop
                 // calling Home Screen
                 if (Page_boEditMode == false)
                 {
-                    Drop.MainR mainWindow = new Drop.MainR();
+                    MainR mainWindow = new MainR();
                     Common.GlobalModules.JumpToWindow(this, mainWindow);
                 }
                 else // Edit Mode

@@ -1,5 +1,4 @@
 // Stand-in for the Windows API Code Pack open dialog: it opens the plain Windows Forms folder or file dialog.
-using System;
 using System.Windows;
 using System.Windows.Interop;
 
@@ -12,7 +11,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         Cancel = 2
     }
 
-    public class CommonOpenFileDialog : IDisposable
+    public class CommonOpenFileDialog
     {
         public string InitialDirectory { get; set; }
         public bool IsFolderPicker { get; set; }
@@ -59,10 +58,6 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
                     ((System.Windows.Forms.NativeWindow)owner).ReleaseHandle();
                 }
             }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

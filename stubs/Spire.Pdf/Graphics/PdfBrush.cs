@@ -40,6 +40,7 @@ namespace Spire.Pdf.Graphics
     public class PdfPen
     {
         private readonly Color color;
+        private readonly float width;
 
         public PdfPen(PdfBrush brush, float width)
             : this(brush.Color, width)
@@ -49,14 +50,12 @@ namespace Spire.Pdf.Graphics
         public PdfPen(Color color, float width)
         {
             this.color = color;
-            Width = width;
+            this.width = width;
         }
-
-        public float Width { get; set; }
 
         internal XPen ToXPen()
         {
-            return new XPen(XColor.FromArgb(color.A, color.R, color.G, color.B), Width);
+            return new XPen(XColor.FromArgb(color.A, color.R, color.G, color.B), width);
         }
     }
 }

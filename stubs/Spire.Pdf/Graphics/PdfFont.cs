@@ -26,8 +26,8 @@ namespace Spire.Pdf.Graphics
             Style = style;
         }
 
-        public float Size { get; private set; }
-        public PdfFontStyle Style { get; private set; }
+        internal float Size { get; private set; }
+        internal PdfFontStyle Style { get; private set; }
 
         internal abstract XFont ToXFont();
     }
@@ -45,7 +45,7 @@ namespace Spire.Pdf.Graphics
             FontFamily = fontFamily;
         }
 
-        public PdfFontFamily FontFamily { get; private set; }
+        internal PdfFontFamily FontFamily { get; private set; }
 
         internal override XFont ToXFont()
         {

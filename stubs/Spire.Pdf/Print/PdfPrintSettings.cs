@@ -14,13 +14,6 @@ namespace Spire.Pdf.Print
 
     public class PdfPrintDocument
     {
-        internal PdfPrintDocument(PdfPrintSettings settings)
-        {
-            Settings = settings;
-        }
-
-        internal PdfPrintSettings Settings { get; private set; }
-
         /// <summary>No printer here: nothing is printed.</summary>
         public void Print()
         {
