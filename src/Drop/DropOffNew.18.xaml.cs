@@ -24,7 +24,7 @@ namespace MainModule.Drop
 				string invoice = getBusinessInfo42();
 				// Store copies use the double-size header. Customer copies (WhatCopies 1, or the
 				// first copy of a new order) use the normal header from the line above.
-				string invoice2 = getBusinessInfo42(doubleSize: true) + Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter;
+				string invoice2 = getBusinessInfo42(1) + Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter;
 				string dropDateString = "";
 				// With BigLetterForDropDate 0 the drop date goes at the top. With 1 it is left
 				// empty here, and invoice type 1 adds a "Drop :" line after the phone instead.
@@ -195,8 +195,8 @@ namespace MainModule.Drop
 				dropDateString = dropDateString + "\n" + Common.RawPrinterHelper.escClear + "==========================================";
 				// bodyA is the normal item list. bodyB is the checklist form, used on the customer
 				// copy when PriceAtInvoice is 1 or 11.
-				string bodyA = Common.RawPrinterHelper.escEmpOn + getBodyString42Columns();
-				string bodyB = Common.RawPrinterHelper.escEmpOn + getBodyString42Columns(ChecklistLabel: true);
+				string bodyA = Common.RawPrinterHelper.escEmpOn + getBodyString42Columns(0);
+				string bodyB = Common.RawPrinterHelper.escEmpOn + getBodyString42Columns(1);
 				bodyA += "------------------------------------------";
 				bodyB += "------------------------------------------";
 				string totalPcs4all = "";

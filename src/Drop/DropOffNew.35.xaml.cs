@@ -273,7 +273,7 @@ namespace MainModule.Drop
             try
             {
                 // The pickup screen is built for the customer whose ID is held by this page.
-                MainModule.Pickup.PickupNewVer2 pickup = new Pickup.PickupNewVer2(Page_customerID);
+                PickupNewVer2 pickup = new PickupNewVer2(Page_customerID);
                 pickup.StrChargeBalance = this.StrChargeBalance;
                 pickup.CustomerName = lblCustomerInfo.Content.ToString();
 

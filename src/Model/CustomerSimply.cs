@@ -11,6 +11,7 @@ namespace MainModule.Model
     /// table with the phone split into its three parts. Most values are kept as the text the
     /// database gave.
     /// </summary>
+    [Serializable]
     public class CustomerSimply
     {
         public int ID { get; set; }

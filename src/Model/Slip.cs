@@ -7,6 +7,7 @@ namespace MainModule.Model
     /// part of an order, or a sales receipt): the totals the screen sums from its lines, the
     /// deposit and payment, and the flags and dates saved with the invoice row.
     /// </summary>
+    [Serializable]
     public class Slip
     {
         public Guid ID { get; set; }

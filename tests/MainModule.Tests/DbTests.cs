@@ -12,6 +12,7 @@ namespace MainModule.Tests
     /// The database script db/TalneNo.sql read through the program's own setting and discount
     /// readers.
     /// </summary>
+    [Collection("Settings")]
     public class DbTests
     {
         // The script lies two folders above this test file: tests/MainModule.Tests/ -> db/.

@@ -14,13 +14,9 @@ using Microsoft.VisualBasic.FileIO;
 using System.Drawing.Imaging;
 using System.ServiceProcess;
 using Microsoft.SqlServer.Server;
-using SpreadsheetLight;
-using MainModule.More;
 using MainModule.Royal.More;
 using MainModule.Drop;
 using MainModule.Royal.Drop;
-using KeyPad;
-using CButtonLib;
 
 namespace MainModule.Royal.More
 {

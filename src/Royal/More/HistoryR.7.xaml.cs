@@ -9,7 +9,6 @@ namespace MainModule.Royal.More {
     using System.Globalization;
     using System.Windows;
     using System.Windows.Controls;
-    using SL = SpreadsheetLight;
     using MainModule.Common;
     using MainModule.Model;
 

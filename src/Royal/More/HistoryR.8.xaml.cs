@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using MainModule.Common;
-using MainModule.Logic;
 using System.Printing;
 using MainModule.Model;
 using System.Text.RegularExpressions;

@@ -4,17 +4,11 @@ using System.Windows.Threading;
 using System.Windows;
 
 // Start Using
-using MySql.Data.MySqlClient;
 using System.Linq;
 
-using MainModule.User_Control;
-using GemBox.Spreadsheet;
 using static MainModule.Common.GlobalModules;
-using static MainModule.Common.CallAPI;
 using System.Globalization;
 using System.Text.RegularExpressions;
-using DevExpress.LookAndFeel;
-using MainModule.Classes;
 using MainModule.Model;
 using System.Net.NetworkInformation;
 using Microsoft.Win32;

@@ -1,7 +1,6 @@
 using MainModule.Common;
 using MainModule.Model;
 using MainModule.Royal.Drop;
-using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -6,11 +6,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.DAL;
 using System.ComponentModel;
-using MainModule.Coupon;
 using System.IO.Ports;
-using MySql.Data.MySqlClient;
 using MainModule.Drop;
 
 namespace MainModule.Royal.Pickup

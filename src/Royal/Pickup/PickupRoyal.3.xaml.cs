@@ -7,7 +7,6 @@ using System.Drawing.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Keyboard;
 using MainModule.Common;
 using MainModule.Drop;
 using MainModule.Model;

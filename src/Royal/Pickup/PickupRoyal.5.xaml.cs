@@ -1,9 +1,7 @@
-using SpreadsheetLight;
 using MainModule.Common;
 using MainModule.Drop;
 using MainModule.Model;
 using MainModule.Royal.Drop;
-using MainModule.Royal.Move;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -14,7 +12,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using MainModule.Model.Repositories;
 using Spire.Pdf;
 
 namespace MainModule.Royal.Pickup

@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using WebCam_Capture;
-using Keyboard;
 using static MainModule.Common.GlobalModules;
 
 namespace MainModule.Royal.Pickup

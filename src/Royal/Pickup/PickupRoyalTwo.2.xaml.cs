@@ -1,8 +1,6 @@
 using MainModule.Common;
-using MainModule.Rack;
 using MainModule.Drop;
 using MainModule.Model;
-using MainModule.Royal.OnlinePickup;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System;

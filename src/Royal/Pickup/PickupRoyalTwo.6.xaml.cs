@@ -14,7 +14,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Threading;
 using MainModule.Common;
-using MainModule.Properties;
 
 namespace MainModule.Royal.Pickup
 {
