@@ -1,4 +1,3 @@
-using CButtonLib;
 using System.Windows.Controls;
 
 namespace MainModule.Model

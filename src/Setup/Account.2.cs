@@ -1,13 +1,6 @@
 using AuthorizeNet;
 using MainModule.Common;
-using MainModule.Logbook;
-using MainModule.TagManager;
-using MainModule.TicketTagWindows;
-using MainModule.TicketWindows;
-using MainModule.Transaction.zReport;
-using MainModule.TransactionDialog;
 using POSLink;
-using POSLink.ReportRequestObject;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System;

@@ -1,5 +1,4 @@
 using MainModule.Common;
-using MainModule.ServiceCode;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;

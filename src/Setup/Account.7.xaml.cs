@@ -2,7 +2,6 @@ using MainModule.Common;
 using MainModule.Model;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
-using Spire.Pdf.Widget;
 using System;
 using System.Globalization;
 using System.Linq;
@@ -11,11 +10,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using Microsoft.WindowsAPICodePack.Shell.PropertySystem;
-using MainModule.Model.Setup;
 using MainModule.ViewModel;
-using MainModule.Data;
-using MainModule.Model.Setting;
 
 namespace MainModule.Setup
 {

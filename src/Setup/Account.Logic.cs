@@ -5,13 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Globalization;
 
-using MySql.Data.MySqlClient;
 using MainModule.Common;
 
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
-using Spire.Pdf.Exporting.XPS.Schema;
-using GemBox.Spreadsheet;
 
 namespace MainModule.Setup
 {

@@ -1,9 +1,6 @@
 namespace MainModule.Setup {
     using System;
-    using MainModule.ClientList;
     using MainModule.Common;
-    using MySql.Data.MySqlClient;
-    using MainModule.DataProcessor;
     using Spire.Pdf;
     using Spire.Pdf.Graphics;
     using System.Drawing;

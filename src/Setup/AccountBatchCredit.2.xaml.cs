@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System.Drawing;
+using static MainModule.Setup.Account;
 
 namespace MainModule.Setup
 {

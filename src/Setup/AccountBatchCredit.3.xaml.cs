@@ -9,13 +9,13 @@ using Spire.Pdf.Graphics;
 using System.Drawing;
 using Spire.Pdf;
 using System.Printing;
-using MySql.Data.MySqlClient;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using System.Data.SqlClient;
 using System.ServiceProcess;
 using System.Globalization;
 using Microsoft.Win32;
+using static MainModule.Setup.Account;
 
 namespace MainModule.Setup
 {

@@ -6,13 +6,12 @@ using System.Drawing;
 using System.Windows;
 using System.Windows.Controls;
 
-using MainModule.Setup.infoProperty;
-using MainModule.Setup.common;
 
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System.Globalization;
 using System.Speech.Synthesis;
+using static MainModule.Setup.Account;
 
 namespace MainModule.Setup
 {

@@ -1,26 +1,16 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using MainModule.Tables;
-using MainModule.Properties;
-using MainModule.Security;
-using Spire.Pdf.Tables;
-using Spire.Pdf.Widget;
 using Spire.Pdf;
 using System.Drawing;
 using System.Globalization;
 using Spire.Pdf.Graphics;
-using Spire.Pdf.Exporting.XPS.Schema;
-using MainModule.Sale;
-using static MainModule.Receipt.Receipy_Printing;
-using static MainModule.Reports.Inventory_Report_Printing;
 using Twilio;
-using MainModule.OverAllClasses;
 using System.Drawing.Printing;
 using System.Windows.Xps.Packaging;
 using System.Printing;
 using System.Windows.Xps;
-using MainModule.Accounting;
+using static MainModule.Setup.Account;
 
 namespace MainModule.Setup
 {

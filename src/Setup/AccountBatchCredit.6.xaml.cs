@@ -9,6 +9,7 @@ using Spire.Pdf;
 using Spire.Pdf.Graphics;
 using System.Drawing;
 using System.Globalization;
+using static MainModule.Setup.Account;
 
 namespace MainModule.Setup
 {

@@ -15,18 +15,15 @@ using System.Net;
 
 using MainModule.Model;
 using MainModule.Common;
-using MainModule.SetUp;
-using MainModule.UserControlPayment;
 using System.ServiceProcess;
 
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
-using Spire.Pdf.Tables;
-using MainModule.Common.POSPrint;
 
 using AuthorizeNet.Api.Controllers.Bases;
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers;
+using static MainModule.Setup.Account;
 
 
 namespace MainModule.Setup

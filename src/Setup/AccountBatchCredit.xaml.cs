@@ -10,6 +10,7 @@ using System.Windows.Data;
 using System.Windows.Forms;
 using MainModule.Common;
 using MainModule.Model;
+using static MainModule.Setup.Account;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Globalization;
@@ -20,13 +21,10 @@ using System.Net;
 using Winforms = System.Windows.Forms;
 using System.Net.NetworkInformation;
 using System.Management;
-using MainModule.ModelView;
-using MainModule.Service;
 using Twilio;
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers.Bases;
 using AuthorizeNet.Api.Controllers;
-using Spire.Pdf.Interactive.Annotations;
 namespace MainModule.Setup
 {
     /// <summary>

@@ -4,13 +4,8 @@ using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
 using MainModule.Common;
-using MainModule.Function;
 using MainModule.Model;
-using MainModule.Orderingtabs;
-using MainModule.Pages;
-using MainModule.Setup.PosSetting;
 using Microsoft.Win32;
-using KeyPad;
 using MainModule;
 
 namespace MainModule.Setup

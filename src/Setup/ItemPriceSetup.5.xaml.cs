@@ -2,12 +2,7 @@ using System;
 using MainModule.Model;
 using System.Windows.Controls.Primitives;
 using System.Windows;
-using MainModule.Process;
-using MainModule.Tables;
-using MainModule.Views;
 using System.Timers;
-using MainModule.Resources.Texts;
-using MainModule.POS;
 using System.Speech.AudioFormat;
 using WpfControls = System.Windows.Controls;
 
@@ -547,15 +542,6 @@ namespace MainModule.Setup
         #region "Filter"
         
         /// <summary>
-        /// Each service toggle only passes its type to FilterGarments, and only the alteration
-        /// filter redraws the screen first.
-        /// </summary>
-        void btnDryClean_Click(object sender, RoutedEventArgs e)
-        {
-            FilterGarments(ItemFilter.Type.Dry);
-        }
-
-        /// <summary>
         /// Pricing by the pound is filtered like the service toggles, but its button is a plain
         /// Button in the option row. It is not a ToggleButton in the filter row, so it shows no
         /// checked state.
@@ -563,35 +549,6 @@ namespace MainModule.Setup
         void btnByPound_Click(object sender, RoutedEventArgs e)
         {
             FilterGarments(ItemFilter.Type.ByPound);
-        }
-
-        void btnLaundry_Click(object sender, RoutedEventArgs e)
-        {
-            FilterGarments(ItemFilter.Type.Laundry);
-        }
-
-        /// <summary>
-        /// Both the filter-row toggle btnAlterationGroup and this handler are named for
-        /// alterations, but btnAlteration in the command row goes to btnAlterationOption_Click
-        /// instead. UpdateScreen runs before the filter, so the screen is redrawn first and the
-        /// alteration filter result is what stays visible. Swapping the two calls would let
-        /// UpdateScreen redraw over the filtered list.
-        /// </summary>
-        void btnAlteration_Click(object sender, RoutedEventArgs e)
-        {
-            UpdateScreen();
-            FilterGarments(ItemFilter.Type.Alteration);
-        }
-
-
-        void btnPressOnly_Click(object sender, RoutedEventArgs e)
-        {
-            FilterGarments(ItemFilter.Type.Press);
-        }
-
-        void btnOther_Click(object sender, RoutedEventArgs e)
-        {
-            FilterGarments(ItemFilter.Type.Other);
         }
 
         #endregion

@@ -1,6 +1,5 @@
 using MainModule.Common;
 using MainModule.Model;
-using Spire.Pdf.Widget;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -1853,11 +1853,11 @@ namespace MainModule.Royal.Manager
 
                 if (cboWhat.SelectedIndex == 0)
                 {
-                    updateQuery += " Where Category != 20";
+                    updateQuery += " Where CategoryID != 20";
                 }
                 else if (cboWhat.SelectedIndex == 3)
                 {
-                    updateQuery += " Where Category = 20";
+                    updateQuery += " Where CategoryID = 20";
                 }
 
 
