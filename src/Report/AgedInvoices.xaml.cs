@@ -49,7 +49,7 @@ namespace MainModule.Report
             // not seen by this screen.
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

@@ -42,13 +42,13 @@ namespace MainModule.Report
         private void setDBConnetionInfoString()
         {
             // The connection string is assembled from the shared DBConnectionInfo values when the
-            // control is constructed, always against the GlobalCleaner catalog. Data Source is
+            // control is constructed, always against the TalneNo catalog. Data Source is
             // written as "address,port".
             this.connectionString = this.connectionString + "Password=" + MainModule.Common.DBConnectionInfo.password 
                                                           + ";";
             this.connectionString = this.connectionString + "User Id=" + MainModule.Common.DBConnectionInfo.userID
                                                           + ";";
-            this.connectionString = this.connectionString + "Initial Catalog=GlobalCleaner;";
+            this.connectionString = this.connectionString + "Initial Catalog=TalneNo;";
             this.connectionString = this.connectionString + "Data Source=" + MainModule.Common.DBConnectionInfo.ipAddress
                                                           + "," + MainModule.Common.DBConnectionInfo.portNo;
         }

@@ -34,7 +34,7 @@ namespace MainModule.Report
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
 
         }

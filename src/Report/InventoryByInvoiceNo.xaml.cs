@@ -58,7 +58,7 @@ namespace MainModule.Report
             // instance. Each constructor calls it exactly once.
             connectionString += "Password=" + DBConnectionInfo.password + ";";
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
             #endregion
         }

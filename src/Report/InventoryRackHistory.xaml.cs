@@ -62,7 +62,7 @@ namespace MainModule.Report
         {
             connectionString = connectionString + "Password=" + MainModule.Common.DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + MainModule.Common.DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + MainModule.Common.DBConnectionInfo.ipAddress + "," + MainModule.Common.DBConnectionInfo.portNo;
         }
         private void UserControl_Loaded(object sender, RoutedEventArgs e)

@@ -57,11 +57,11 @@ namespace MainModule.Report
         private void setDBConnetionInfoString()
         {
             // The connection string is built once in the constructor from the shared connection
-            // settings against the GlobalCleaner catalog. Data Source takes the form
+            // settings against the TalneNo catalog. Data Source takes the form
             // "address,port".
             connectionString = connectionString + "Password=" + Common.DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + Common.DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + Common.DBConnectionInfo.ipAddress + "," + Common.DBConnectionInfo.portNo;            
         }        
         #endregion        

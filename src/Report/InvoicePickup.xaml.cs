@@ -67,10 +67,10 @@ namespace MainModule.Report
         private void setDBConnetionInfoString()
         {
             // The connection string is built once from DBConnectionInfo and always points at the
-            // GlobalCleaner catalog on the configured address and port.
+            // TalneNo catalog on the configured address and port.
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

@@ -57,7 +57,7 @@ namespace MainModule.Report
             // instead.
             connectionString = connectionString + "Password=" + MainModule.Common.DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + MainModule.Common.DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=" + "GlobalCleaner" + ";";
+            connectionString += "Initial Catalog=" + "TalneNo" + ";";
 
             connectionString = connectionString + "Data Source=" + MainModule.Common.DBConnectionInfo.ipAddress + "," + MainModule.Common.DBConnectionInfo.portNo; ;
         }

@@ -60,7 +60,7 @@ namespace MainModule.Report
 
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
 
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
 
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
 

@@ -37,7 +37,7 @@ namespace MainModule.Report
             // as the constructor does.
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=" + "GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=" + "TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

@@ -77,7 +77,7 @@ namespace MainModule.Report
             // given as "address,port".
             connectionString = connectionString + "Password=" + Common.DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + Common.DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=" + "GlobalCleaner" + ";";
+            connectionString = connectionString + "Initial Catalog=" + "TalneNo" + ";";
             connectionString = connectionString + "Data Source=" + Common.DBConnectionInfo.ipAddress + "," + Common.DBConnectionInfo.portNo;
         }
         private void setCalendarAsToday()

@@ -50,15 +50,15 @@ namespace MainModule.Report
         #region EtcSetting
 
         /// <summary>
-        /// Builds a SqlClient connection string against the GlobalCleaner catalog. It has the form
-        /// "Password=..;User Id=..;Initial Catalog=GlobalCleaner;Data Source=ip,port". It appends
+        /// Builds a SqlClient connection string against the TalneNo catalog. It has the form
+        /// "Password=..;User Id=..;Initial Catalog=TalneNo;Data Source=ip,port". It appends
         /// to the current value, so it should run only once per instance.
         /// </summary>
         private void setDBConnetionInfoString()
         {
             this.connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             this.connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            this.connectionString += "Initial Catalog=GlobalCleaner;";
+            this.connectionString += "Initial Catalog=TalneNo;";
 
             this.connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + ",";
             this.connectionString += DBConnectionInfo.portNo;

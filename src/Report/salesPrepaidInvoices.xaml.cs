@@ -41,10 +41,10 @@ namespace MainModule.Report
         private void setDBConnetionInfoString()
         {
             // The connection string is built once in the constructor from the shared connection
-            // settings, always against the GlobalCleaner catalog.
+            // settings, always against the TalneNo catalog.
             connectionString = connectionString + "Password=" + Common.DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + Common.DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + Common.DBConnectionInfo.ipAddress + "," + Common.DBConnectionInfo.portNo;
         }
 

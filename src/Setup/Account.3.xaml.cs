@@ -1,4 +1,3 @@
-using AuthorizeNet;
 using MainModule.Common;
 using System;
 using System.Collections.Generic;

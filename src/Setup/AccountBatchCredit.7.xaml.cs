@@ -144,7 +144,7 @@ namespace MainModule.Setup
         {
             // The dialog loads statement.pdf from the current directory, so
             // createStatementForOnePerson with mode 1 is expected to write that file before
-            // LoadFile runs.
+            // LoadFile2 runs.
             string strFileName = Environment.CurrentDirectory + "\\statement.pdf";
 
             if (grdAccountCustomer.SelectedItems.Count < 1)
@@ -164,7 +164,7 @@ namespace MainModule.Setup
             dlgState1.Email = person1.Email;
             dlgState1.StrFrom = dpFrom.SelectedDate.Value.ToShortDateString();
             dlgState1.strTo = dpTo.SelectedDate.Value.ToShortDateString();
-            dlgState1.LoadFile(strFileName);
+            dlgState1.LoadFile2(strFileName);
             dlgState1.ShowDialog();
         }
 

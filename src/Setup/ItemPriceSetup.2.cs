@@ -542,7 +542,7 @@ namespace MainModule.Setup
 
                 // Option IDs are assigned here rather than by the database. This value is the
                 // first ID used, and it is incremented once per inserted row.
-                int intItemOptionId = getItemOptionID();
+                int intItemOptionId = getNewItemOptionID();
 
                 // An empty source list inserts nothing but still shows "Done." and closes the
                 // panel.

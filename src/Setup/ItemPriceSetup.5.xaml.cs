@@ -334,6 +334,7 @@ namespace MainModule.Setup
             itemPanel.Children.Add(btnItem22);
             itemPanel.Children.Add(btnItem23);
             itemPanel.Children.Add(btnItem24);
+            for (int i = 0; i < itemPanel.Children.Count; i++) ((WpfControls.Button)itemPanel.Children[i]).Name = "btnItem" + (i + 1);
             btnNext = new WpfControls.Button();
             btnNext.Click += btnNext_Click;
             itemPanel.Children.Add(btnNext);
@@ -427,6 +428,7 @@ namespace MainModule.Setup
             upchargePanel.Children.Add(btnItemUpcharge20);
             upchargePanel.Children.Add(btnItemUpcharge21);
             upchargePanel.Children.Add(btnItemUpcharge22);
+            for (int i = 0; i < upchargePanel.Children.Count; i++) ((WpfControls.Button)upchargePanel.Children[i]).Name = "btnItemUpcharge" + i;
 
             itemUpchargeName23 = new WpfControls.Label();
             btnUpchargePrev = new WpfControls.Button { Content = itemUpchargeName23 };
@@ -461,7 +463,7 @@ namespace MainModule.Setup
             btnCreateAltOptions.Click += btnCreateAltOptions_Click;
             var priceGroupLabel = new WpfControls.Label();
             priceGroupLabel.PreviewMouseDoubleClick += Label_PreviewMouseDoubleClick;
-            cboxPriceGroup = new WpfControls.ComboBox();
+            cboxPriceGroup = new WpfControls.ComboBox { ItemsSource = new[] { "Price", "Price Group 1", "Price Group 2", "Price Group 3", "Price Group 4", "Price Group 5", "Price Group 6", "Price Group 7", "Price Group 8", "Price Group 9", "Price Group 10", "Price Group PO" }, SelectedIndex = 0 };
             cboxPriceGroup.SelectionChanged += cboxPriceGroup_SelectionChanged;
             btnByPound = new WpfControls.Button();
             btnByPound.Click += btnByPound_Click;

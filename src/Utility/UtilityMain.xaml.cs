@@ -1250,8 +1250,8 @@ namespace MainModule.Utility
         }
 
         /// <summary>
-        /// Not wired to any button in the XAML. It copies every final, unvoided invoice with WFPcs
-        /// = 0 into WashFoldTr, once per click, so each rerun duplicates all the rows.
+        /// It copies every final, unvoided invoice with WFPcs = 0 into WashFoldTr, once per click,
+        /// so each rerun duplicates all the rows.
         /// </summary>
         private void btnTemp_Click_01(object sender, RoutedEventArgs e)
         {
@@ -1326,7 +1326,7 @@ namespace MainModule.Utility
         }
 
         /// <summary>
-        /// Same body as btnTemp_Click_01 and also not wired to any button. Rerunning it inserts a
+        /// Same body as btnTemp_Click_01. Rerunning it inserts a
         /// second WashFoldTr row for every matching invoice.
         /// </summary>
         private void btnTemp_Click_0707(object sender, RoutedEventArgs e)

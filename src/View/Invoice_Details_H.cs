@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using MainModule.Model;
-using MainModule.Custom_Control;
 using System.Data.SqlClient;
 
 namespace MainModule.View

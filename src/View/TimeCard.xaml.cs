@@ -10,7 +10,6 @@ using System.Data;
 using System.Data.SqlClient;
 using MainModule.Common;
 using MainModule.Royal;
-using MainModule.Support;
 
 namespace MainModule.View
 {

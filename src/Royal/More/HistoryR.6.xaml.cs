@@ -609,7 +609,7 @@ namespace MainModule.Royal.More
                     {
                         if (isCounterTag)
                         {
-                            if (Common.SettingInfo.editTagPrinting)
+                            if (Common.SettingInfo.editTagPrinting != 0)
                             {
                             }
                         }

@@ -120,7 +120,7 @@ namespace MainModule.Royal.Pickup {
                 // Selected rows are walked in grid order, so earlier items use up the discount and
                 // the payment first. For example, a discount of 5 on items priced 3 and 10 makes
                 // the first free with 2 left over, so the second costs 8.
-                foreach (GridItem itemSelected in grdDetails.SelectedItems)
+                foreach (MainModule.Model.GridItem itemSelected in grdDetails.SelectedItems)
                 {
 
                     // Several selected items can belong to one invoice, and they all add to the

@@ -422,10 +422,10 @@ namespace MainModule.Royal.Pickup
         {
             try
             {
-                List<Drop.RackNoList> lstRack = new List<Drop.RackNoList>();
+                List<MainModule.Drop.RackNoList> lstRack = new List<MainModule.Drop.RackNoList>();
                 for (int i = 0; i < grdInventory.SelectedItems.Count; i++)
                 {
-                    Drop.RackNoList rl = new Drop.RackNoList();
+                    MainModule.Drop.RackNoList rl = new MainModule.Drop.RackNoList();
                     GridPickupInvoice gi =(GridPickupInvoice)grdInventory.SelectedItems[i];
   
 
@@ -458,7 +458,7 @@ namespace MainModule.Royal.Pickup
 
                 string fivePrintSpace = "";
 
-                foreach (Drop.RackNoList r in lstRack)
+                foreach (MainModule.Drop.RackNoList r in lstRack)
                 {
                     // Invoices without a rack number are left off the slip.
                     if (r.RackNos != "")

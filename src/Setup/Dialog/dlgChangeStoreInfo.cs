@@ -1,0 +1,13 @@
+namespace MainModule.Setup
+{
+    /// <summary>
+    /// Store information: business name, address, city, state, zip code and phone number
+    /// (settings 1 to 6), printed on the tickets and statements.
+    /// </summary>
+    public class dlgChangeStoreInfo : dlgSettingRows
+    {
+        public dlgChangeStoreInfo() : base("Store Information", OrderNos(1, 2, 3, 4, 5, 6))
+        {
+        }
+    }
+}
