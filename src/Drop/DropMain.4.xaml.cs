@@ -12,7 +12,6 @@ using MainModule.ViewModel;
 using System.Globalization;
 using MainModule;
 using System.Media;
-using Keyboard;
 using MainModule.ViewModel;
 
 namespace MainModule.Drop

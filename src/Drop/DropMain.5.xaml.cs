@@ -12,7 +12,6 @@ using System.Windows.Controls.Primitives;
 using zBrCustomerList;
 
 using Twilio;
-using Keyboard;
 
 namespace MainModule.Drop
 {

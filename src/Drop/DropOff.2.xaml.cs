@@ -1,4 +1,3 @@
-using CButtonLib;
 using MainModule.Common;
 using MainModule.Model;
 using System;

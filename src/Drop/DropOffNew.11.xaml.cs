@@ -21,7 +21,6 @@ using System.Windows.Xps.Packaging;
 using zRCustomerList;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
-using Keyboard;
 using Microsoft.Reporting.WinForms;
 using System.Diagnostics.Eventing.Reader;
 using System.Management;

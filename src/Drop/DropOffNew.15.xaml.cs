@@ -1,4 +1,3 @@
-using CButtonLib;
 using System;
 using System.Data;
 using System.Drawing.Imaging;

@@ -9,9 +9,6 @@ using MainModule.Common;
 using GlobalModules = MainModule;
 
 using AuthorizeNet;
-using CButtonLib;
-using Calendar;
-using KeyPad;
 using System.Speech.Synthesis;
 using System.Printing;
 using System.Management;

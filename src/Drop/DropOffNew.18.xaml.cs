@@ -7,7 +7,6 @@ using System.Globalization;
 using System.Media;
 using System.Windows.Markup;
 
-using CButtonLib;
 using Spire.Pdf;
 using Microsoft.Practices.Prism.Mvvm;
 using System.Speech.Synthesis;

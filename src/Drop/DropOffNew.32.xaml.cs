@@ -1,5 +1,3 @@
-using Calendar;
-using KeyPad;
 using MainModule.Common;
 using MainModule.Model;
 using System;

@@ -7,7 +7,6 @@ using System.Speech.Synthesis;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CButtonLib;
 using MainModule.Common;
 using MainModule.Model;
 using Microsoft.Practices.Prism.Commands;

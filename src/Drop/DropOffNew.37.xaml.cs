@@ -1,4 +1,3 @@
-using KeyPad;
 using MainModule.Common;
 using MainModule.Model;
 using Microsoft.VisualBasic;

@@ -5,7 +5,6 @@ using System.Windows.Automation.Peers;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using System.Windows.Threading;
-using Calendar;
 using System.Data.SqlTypes;
 using AuthorizeNet;
 using System.Security.Cryptography;

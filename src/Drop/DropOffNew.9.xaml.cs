@@ -18,7 +18,6 @@ using Microsoft.Win32;
 using System.Drawing.Printing;
 using Microsoft.Reporting.WinForms;
 using System.Net.Mail;
-using CButtonLib;
 using Microsoft.WindowsAPICodePack.Dialogs;
 
 namespace MainModule.Drop

@@ -1,4 +1,3 @@
-using Keyboard;
 using MainModule.Common;
 using System;
 using System.Collections.Generic;

@@ -231,7 +231,7 @@ namespace MainModule.View
                                     ";";
             this.connectionString = this.connectionString + "User Id=" + MainModule.Common.DBConnectionInfo.userID +
                                     ";";
-            this.connectionString += "Initial Catalog=GlobalCleaner;";
+            this.connectionString += "Initial Catalog=TalneNo;";
             this.connectionString = this.connectionString + "Data Source=" + MainModule.Common.DBConnectionInfo
                                         .ipAddress + "," + MainModule.Common.DBConnectionInfo.portNo;
         }
@@ -483,7 +483,7 @@ namespace MainModule.View
                 try
                 {
                     salesItemTableExists = (int) new SqlCommand(
-                        "select case when exists((select '['+SCHEMA_NAME(schema_id)+'].['+name+']' As name FROM [GlobalCleaner].sys.tables WHERE name = 'SalesInvoiceItem')) then 1 else 0 end",
+                        "select case when exists((select '['+SCHEMA_NAME(schema_id)+'].['+name+']' As name FROM [TalneNo].sys.tables WHERE name = 'SalesInvoiceItem')) then 1 else 0 end",
                         sqlConnection3).ExecuteScalar();
                 }
                 catch (Exception ex)

@@ -12,17 +12,11 @@ using System.Windows.Controls;
 using System.Net.Mail;
 
 
-using SpreadsheetLight;
-using MainModule.Service;
-using MainModule.ViewModel.Dispatch;
 using MainModule.View;
-using MainModule.View.Database;
-using MainModule.View.RptService;
 using MainModule.Common;
 using MainModule.View.Setup;
 
 using System.Timers;
-using MainModule.View.Maintenance;
 
 
 namespace MainModule.ViewModel

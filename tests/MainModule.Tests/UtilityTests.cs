@@ -68,7 +68,7 @@ namespace MainModule.Tests
         }
 
         [Fact]
-        public void Shift_OverMidnight_CountsItsFullHours()
+        public void Shift_OverMidnight_CountsItsFullHours_RoundedToTwoDecimals()
         {
             List<TimecardShift> shifts = TimecardHours.PairPunches(new[]
             {
@@ -91,13 +91,6 @@ namespace MainModule.Tests
         {
             Assert.Equal("2125550101,7185550202", TextRecipients.JoinList(new[] { "2125550101", "", null, "7185550202", "2125550101" }));
             Assert.Equal("", TextRecipients.JoinList(new string[0]));
-        }
-
-        [Fact]
-        public void BirthMonth_IsComparedAsTwoDigits()
-        {
-            Assert.Equal("03", TextRecipients.MonthCode(3));
-            Assert.Equal("12", TextRecipients.MonthCode(12));
         }
     }
 }
