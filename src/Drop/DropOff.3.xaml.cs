@@ -700,7 +700,7 @@ namespace MainModule.Drop
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo + "";
 
             PRINTER_NAME = SettingInfo.InvoicePrinterName;

@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using System.Globalization;
 
 using MainModule.Common;
-using MainModule.DbContext;
 namespace MainModule.Drop
 {
     /// <summary>

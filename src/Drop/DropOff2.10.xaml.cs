@@ -16,7 +16,7 @@ namespace MainModule.Drop
     /// <summary>
     /// Interaction logic for DropOff2.xaml
     /// </summary>
-    public partial class DropOff2 : UserControl, System.Windows.Markup.IComponentConnector
+    public partial class DropOff2 : UserControl
     {
         private void UpchargeOption_Clicked(object sender, System.Windows.RoutedEventArgs e)
         {

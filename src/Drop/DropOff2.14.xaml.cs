@@ -1,8 +1,6 @@
 using System;
 using System.Globalization;
 using MainModule.Common;
-using MainModule.Modal;
-using MainModule.Dialog;
 
 namespace MainModule.Drop
 {

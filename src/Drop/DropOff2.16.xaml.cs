@@ -15,14 +15,8 @@ using System.Net.Sockets;
 
 using MainModule.Model;
 using MainModule.Common;
-using MainModule.DAO;
 using MainModule.Setup;
-using MainModule.DryCleaning;
 using MainModule.Report;
-using MainModule.Others;
-using MainModule.Maintaince;
-using MainModule.Inventory;
-using MainModule.Payment;
 using MainModule.Utility;
 using System.Text.RegularExpressions;
 using System.Management;
@@ -37,8 +31,6 @@ using System.ServiceProcess;
 
 using ROOTPATH = System.IO.Directory;
 
-using DevExpress.XtraEditors;
-using MainModule.Other;
 using System.Security.Policy;
 
 namespace MainModule.Drop
@@ -46,7 +38,7 @@ namespace MainModule.Drop
     /// <summary>
     /// DropOff2.xaml에 대한 상호 작용 논리
     /// </summary>
-    public partial class DropOff2 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class DropOff2 : System.Windows.Controls.UserControl
     {
         /// <summary>
         /// Writes one line per garment tag to parameter.txt under C:\Global, then runs ts.exe from

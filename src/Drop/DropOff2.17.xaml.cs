@@ -1,9 +1,5 @@
-using CustomerList;
 using MainModule.Common;
-using MainModule.Drop.PreTag;
 using MainModule.Model;
-using MainModule.Service;
-using MainModule.SetUp.Customer;
 using MainModule.ViewModel;
 using System;
 using System.Collections.Generic;

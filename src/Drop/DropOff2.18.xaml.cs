@@ -1,6 +1,5 @@
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.ServiceReference1;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,12 +1,6 @@
-using GemBox.Spreadsheet;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Model.EntityModel;
-using MainModule.Model.ValueObject;
-using MainModule.Printing;
-using MainModule.Report.crReports;
 using MainModule.ViewModel;
-using MySql.Data.MySqlClient;
 using Spire.Pdf;
 using System;
 using System.CodeDom.Compiler;
@@ -24,7 +18,7 @@ using System.Windows.Threading;
 
 namespace MainModule.Drop
 {
-	public partial class DropOff2 : UserControl, IComponentConnector
+	public partial class DropOff2 : UserControl
 	{
 		#region 6. 快速儲存相關
 

@@ -16,17 +16,12 @@ using System.Windows.Threading;
 using System.Windows.Forms.Integration;
 using System.ServiceProcess;
 using Microsoft.Win32;
-using DocumentFormat.OpenXml;
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml.Wordprocessing;
 using AuthorizeNet.Api.Contracts.V1;
 using AuthorizeNet.Api.Controllers;
 using AuthorizeNet.Api.Controllers.Bases;
 using Microsoft.Reporting.WinForms;
 using MainModule.Common;
 using MainModule.Model;
-using MySql.Data.MySqlClient;
-using InternalPrint.Printing;
 using POSLink;
 
 namespace MainModule.Drop {

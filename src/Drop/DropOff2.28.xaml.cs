@@ -1,16 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using POSPrinting;
-using POSDrawerMachine.Drop;
-using ACHLibrary;
-using CreditCardTran;
 using MainModule;
-using MySql.Data.MySqlClient;
-using MainModule.UCControl;
-using CommonClass.Drop;
 
-using static CommonClass.Drop.HelperClass;
 
 namespace MainModule.Drop
 {
@@ -20,7 +12,7 @@ namespace MainModule.Drop
     public partial class DropOff2 : UserControl
     {
         /// <summary>
-        /// Refers to this same control. It is set in InitializeNamedElements and stays null until
+        /// Refers to this same control. It is set in InitializeComponent and stays null until
         /// that method runs.
         /// </summary>
         internal DropOff2 DropOff2UI;
@@ -226,7 +218,7 @@ namespace MainModule.Drop
         /// every control with a new, unparented one. It also adds DropOffUI_Loaded to this
         /// control's Loaded event a second time, so that handler would then run twice per load.
         /// </summary>
-        private void InitializeNamedElements()
+        private void InitializeComponent()
         {
             DropOff2UI = this;
             // Loaded is raised each time the control enters a visual tree, not only the first

@@ -219,7 +219,7 @@ namespace MainModule.Drop
 
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
 
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
 
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
 

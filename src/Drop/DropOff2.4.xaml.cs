@@ -22,7 +22,7 @@ namespace MainModule.Drop
     /// DropOff2.xaml에 대한 상호 작용 논리
     /// </summary>
     /// 
-    public partial class DropOff2 : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector
+    public partial class DropOff2 : System.Windows.Controls.UserControl
     {
 
         /// <summary>

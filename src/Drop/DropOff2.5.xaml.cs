@@ -1,12 +1,10 @@
 using MainModule.Common;
-using MainModule.FlexItems;
 using System;
 using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using zdatabaseFunc;
 
 namespace MainModule.Drop
 {

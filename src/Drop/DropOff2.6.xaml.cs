@@ -13,10 +13,7 @@ namespace MainModule.Drop
     using System.ComponentModel;
     using MainModule.Model;  
     using System.Printing;
-    using MainModule.zBarcodePrint;
-    using MainModule.Accessory;
 
-    using MainModule.Receipt;
     using System.Security.Cryptography;
     using MainModule.Common;
     public partial class DropOff2 : UserControl

@@ -4,7 +4,6 @@
     
     using MainModule.Common;
     using MainModule.Model;
-    using MainModule.Window;
     using System.Windows.Media.Animation;
     
     namespace MainModule.Drop

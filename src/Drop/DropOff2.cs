@@ -1,7 +1,5 @@
 using MainModule.Common;
-using MainModule.Customer;
 using MainModule.Model;
-using MainModule.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design.Serialization;

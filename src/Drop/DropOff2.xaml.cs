@@ -1,8 +1,6 @@
 using POSLink;
 using Spire.Pdf;
 using MainModule.Model;
-using MainModule.ZidBar;
-using MainModule.Garments;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -15,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Linq.Expressions;
 using System.Windows.Threading;
-using MainModule.Model.LeanEngine;
 using System.Runtime.InteropServices;
 
 namespace MainModule.Drop

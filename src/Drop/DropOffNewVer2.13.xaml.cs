@@ -10,26 +10,16 @@ using Microsoft.VisualBasic;
 using System.Drawing.Printing;
 using System.Printing;
 using MainModule.Common;
-using MainModule.Packges;
 using System.Management;
 using System.Windows.Forms;
-using MainModule.PrintingService;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
-using MainModule.SMS;
 using System.Speech.Synthesis;
-using GemBox.Spreadsheet;
 
-using CapturePhotoDirect;
 using AForge.Video.DirectShow;
 using AForge.Video;
 
-using mProcessor.Enums;
-using mProcessor.Interfaces;
-using mProcessor.Management_Categories;
 
-using MobileDevicePrinterHandle;
-using PrinterStatusChecker;
 
 
 namespace MainModule.Drop

@@ -4,18 +4,12 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using MainModule.Chem;
 using MainModule.Common;
-using zBarCode;
 using System.Threading;
 using System.Printing;
 using System.Drawing.Printing;
-using MainModule.Resource;
-using MainModule.Order;
-using DevExpress.Pdf;
 using System.Speech.Synthesis;
 using MainModule.Model;
-using MainModule.Delivery;
 
 namespace MainModule.Drop
 {
@@ -35,7 +29,7 @@ namespace MainModule.Drop
             {
                 if (Page_boEditMode)
                 {
-                    if (SettingInfo.editTagPrinting == true)
+                    if (SettingInfo.editTagPrinting == 1)
                     {
 
                     }

@@ -1,13 +1,5 @@
 using AuthorizeNet;
-using Keyboard;
-using MainModule.Amazon;
-using MainModule.Clover;
-using MainModule.CompletePickup;
 using MainModule.Common;
-using MainModule.dao;
-using MainModule.Dao;
-using MainModule.EnumData;
-using MainModule.FoundItem;
 using MainModule.Model;
 using MainModule.ViewModel;
 using System;

@@ -313,13 +313,13 @@ namespace MainModule.Drop
 
         /// <summary>
         /// Appends to whatever connectionString already holds, so calling this twice duplicates
-        /// every key. The database name is fixed as GlobalCleaner.
+        /// every key. The database name is fixed as TalneNo.
         /// </summary>
         private void setDBConnetionInfoString()
         {
             this.connectionString = this.connectionString + "Password=" + DBConnectionInfo.password + ";";
             this.connectionString = this.connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            this.connectionString = this.connectionString + "Initial Catalog=GlobalCleaner;";
+            this.connectionString = this.connectionString + "Initial Catalog=TalneNo;";
             this.connectionString = this.connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
 
             PRINTER_NAME = SettingInfo.InvoicePrinterName;

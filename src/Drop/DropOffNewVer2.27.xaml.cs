@@ -1,4 +1,3 @@
-using MainModule.FunctionWindow;
 using MainModule.Model;
 using System;
 using System.Linq;

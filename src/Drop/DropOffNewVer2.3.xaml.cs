@@ -9,8 +9,6 @@ using System.IO;
 using MainModule.Common;
 using MainModule.Model;
 using System.Data;
-using MainModule.FlowLayout;
-using MainModule.Drop2019Module;
 
 namespace MainModule.Drop
 {

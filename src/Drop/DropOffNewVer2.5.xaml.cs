@@ -1,4 +1,3 @@
-using MySql.Data.MySqlClient;
 using MainModule.Model;
 using System;
 using System.Printing;
@@ -6,19 +5,14 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using MainModule.Common;
-using MainModule.Communication;
-using MainModule.Payment;
-using KeyPad;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Microsoft.Reporting.WinForms;
 using System.Drawing.Printing;
 
-using Microsoft.WindowsAPICodePack.Taskbar;
 using WebCam_Capture;
 using System.Drawing;
 
-using CharacterMarking;
 namespace MainModule.Drop
 {
     /// <summary>

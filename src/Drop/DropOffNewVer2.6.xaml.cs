@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using MainModule.Common;
-using MainModule.Data;
 using MainModule.Model;
 using Microsoft.VisualBasic;
 

@@ -10,10 +10,7 @@ using System.ServiceProcess;
 using System.Data.SqlClient;
 using System.Data;
 using MainModule.Common;
-using MainModule.dao;
 using MainModule.Model;
-using MainModule.Pickup;
-using static MainModule.Common.GlobalVar;
 
 namespace MainModule.Drop
 {

@@ -14,12 +14,9 @@ using PdfDocument = Spire.Pdf.PdfDocument;
 using System.Printing;
 using System.Reflection;
 
-using MainModule.ModelDB;
 using MainModule.Common;
 using MainModule.Model;
 
-using DocumentFormat.OpenXml.Packaging;
-using DocumentFormat.OpenXml;
 using MainModule.View;
 using System.Speech.Synthesis;
 
@@ -49,7 +46,7 @@ namespace MainModule.Drop
                     {
                         if (iu.Description == colorA.Description)
                         {
-                            colorA.Price = (double)iu.Price;
+                            colorA.Price = iu.Price;
                         }
                     }
                 }
@@ -72,7 +69,7 @@ namespace MainModule.Drop
                 // Entries whose ExtraPieces is -2 are dropped from the fabric list. The
                 // ItemID-matched entries are still read from the unfiltered list below, so their
                 // prices can come from rows that are themselves excluded from display.
-                List<ItemUpchargeTemplate> fbua = fabricUpchargesByItem.Where(y => y.ExtraPieces != -2).OrderBy(z => z.ID).ToList();
+                List<ItemUpchargeTemplate> fbua = fabricUpchargesByItem.Where(y => y.ExtraPieces != "-2").OrderBy(z => z.ID).ToList();
 
                 // Each entry for the chosen item copies its Price and ItemUpchargeID onto every
                 // displayed entry with the same Description. When two matches share a description,
@@ -274,7 +271,7 @@ namespace MainModule.Drop
                     {
                         if (iu.Description == colorA.Description)
                         {
-                            colorA.Price = (double)iu.Price;
+                            colorA.Price = iu.Price;
                         }
                     }
                 }
@@ -295,7 +292,7 @@ namespace MainModule.Drop
                 // The brand list follows the same filter and merge as fabrics. Rows with
                 // ExtraPieces -2 are hidden, and per-item rows matched by Description supply Price
                 // and ItemUpchargeID.
-                List<ItemUpchargeTemplate> brua = brandUpchargesByItem.Where(y => y.ExtraPieces != -2).OrderBy(z => z.ID).ToList();
+                List<ItemUpchargeTemplate> brua = brandUpchargesByItem.Where(y => y.ExtraPieces != "-2").OrderBy(z => z.ID).ToList();
 
                 foreach (ItemUpchargeTemplate iu in brandUpchargesByItem.Where(y => y.ItemID == intItemID).OrderBy(z => z.ID).ToList())
                 {
@@ -420,7 +417,7 @@ namespace MainModule.Drop
                     {
                         if (iu.Description == colorA.Description)
                         {
-                            colorA.Price = (double)iu.Price;
+                            colorA.Price = iu.Price;
                         }
                     }
                 }
@@ -440,7 +437,7 @@ namespace MainModule.Drop
             {
                 // The starch and pattern list uses the same -2 ExtraPieces exclusion and ID
                 // ordering as the fabric and brand lists.
-                List<ItemUpchargeTemplate> starchua = starchPatternUpchargesByItem.Where(y => y.ExtraPieces != -2).OrderBy(z => z.ID).ToList();
+                List<ItemUpchargeTemplate> starchua = starchPatternUpchargesByItem.Where(y => y.ExtraPieces != "-2").OrderBy(z => z.ID).ToList();
                 foreach (ItemUpchargeTemplate iu in starchPatternUpchargesByItem.Where(y => y.ItemID == intItemID).OrderBy(z => z.ID).ToList())
                 {
                     foreach (ItemUpchargeTemplate colorA in starchua)

@@ -15,8 +15,6 @@ using System.Windows.Markup;
 using System.Windows.Threading;
 //
 using MainModule.Common;
-using MainModule.Data;
-using MainModule.Process;
 
 
 

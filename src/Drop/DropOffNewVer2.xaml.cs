@@ -1,7 +1,5 @@
 namespace MainModule.Drop
 {
-    using Calendar;
-    using CButtonLib;
     using System;
     using System.Collections.Generic;
     using System.Data.SqlClient;
@@ -14,18 +12,11 @@ namespace MainModule.Drop
     using System.Windows.Controls;
     using System.Windows.Markup;
 
-    using Keyboard;
-    using KeyPad;
     using MainModule.Common;
-    using MainModule.CustomerLookup;
     using MainModule.Model;
-    using MainModule.NewInvoice;
-    using MainModule.Top;
-    using MainModule.Ver2AccessPortal;
     using Microsoft.VisualBasic;
     using Microsoft.VisualBasic.CompilerServices;
     using POSLink;
-    using Receipt;
     using Spire.Pdf;
     using zRCustomerList;
     using zBrCustomerList;
@@ -48,11 +39,7 @@ namespace MainModule.Drop
 
         private bool Page_keyPadClickStarted;
 
-        private int Page_intLaundryPcs;
 
-        private int Page_intShirtPcs;
-        private int Page_intBoxPcs;
-        private int Page_intHHPcs;
         private int Page_intDryCleaningPcs;
         private int Page_intAlterationPcs;
         private int Page_intHouseHoldPcs;
@@ -85,7 +72,6 @@ namespace MainModule.Drop
         private int Page_PrepaidPayType;
         private decimal Page_PrepaidCredit;
         private bool Page_Alteration;
-        private bool Page_boBox;
 
         private string Page_BusinessHour1;
         private string Page_BusinessHour2;
@@ -156,8 +142,6 @@ namespace MainModule.Drop
 
         private CustomerSimply customer;
 
-        private Model.Slip slip;
-        private List<Model.SlipItem> slipItems;
         private List<Model.SlipItemOption> slipItemOptions;
 
         private string customerProfileId;
@@ -195,28 +179,10 @@ namespace MainModule.Drop
         /// A second set of piece counters, separate from the Page_int...Pcs fields above. Updating
         /// one set does not change the other.
         /// </summary>
-        private int Page_DryCleaningPcs;
-        private int Page_LaundryPcs;
-        private int Page_ShirtPcs;
-        private int Page_HHPcs;
-        private int Page_PressPcs;
-        private int Page_AlterationPcs;
-        private int Page_HouseHoldPcs;
-        private int Page_OthersPcs;
         /// <summary>
         /// Starch counts and box counts are kept in parallel, one counter per level, for each of
         /// the five levels.
         /// </summary>
-        private int intNoStarch;
-        private int intLgtStarch;
-        private int intMedStarch;
-        private int intHvyStarch;
-        private int intExtHvyStarch;
-        private int intNoBox;
-        private int intLgtBox;
-        private int intMedBox;
-        private int intHvyBox;
-        private int intExtHvyBox;
         /// <summary>
         /// Null until assigned, like the other lists.
         /// </summary>

@@ -4,7 +4,6 @@ using System.Windows;
 
 
 using MainModule.Common;
-using MainModule.UI_Popup;
 
 namespace MainModule.Drop
 {

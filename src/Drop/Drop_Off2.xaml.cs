@@ -1,6 +1,5 @@
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Winforms;
 using System;
 using System.ComponentModel;
 using System.Data;

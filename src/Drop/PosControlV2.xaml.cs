@@ -7,22 +7,12 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using MainModule.Data;
-using MainModule.Tools;
-using Keyboard = MainModule.KeyPad.Keyboard;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
-using MainModule.DAL;
 using MainModule.Model;
-using MainModule.BLL;
-using MainModule.POSLink;
 using System.Windows.Threading;
 using System.Speech.Synthesis;
-using KeyPad = MainModule.KeyPad.KeyPad;
-using Microsoft.WindowsAPICodePack.Net;
-using Microsoft.WindowsAPICodePack.Shell;
 using System.Windows.Media;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using MainModule.POS;
 
 namespace MainModule.Drop
 {

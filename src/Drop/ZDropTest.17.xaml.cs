@@ -7,10 +7,8 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Pickup;
 using System.Printing;
 using System.Globalization;
-using MainModule.DataConnection;
 using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 

@@ -1,5 +1,5 @@
 namespace MainModule.Drop {
-    public partial class zDropTest : System.Windows.Controls.UserControl, System.Windows.Markup.IComponentConnector {
+    public partial class zDropTest : System.Windows.Controls.UserControl {
         /// <summary>
         /// Computes the due date from dueDay days ahead, with the Saturday time used on Saturdays.
         /// If parsing fails, the date part is kept with the current time of day, and the string is

@@ -7,7 +7,6 @@ using MainModule.Model;
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
 using MainModule.Common;
-using MainModule.Global;
 using WebCam_Capture;
 using System.Management;
 using System.Printing;

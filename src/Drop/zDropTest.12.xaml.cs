@@ -1,12 +1,6 @@
 using AForge.Video.DirectShow;
 using MainModule.Common;
-using MainModule.DBCommand;
 using MainModule.Model;
-using MainModule.ModelPopup;
-using MainModule.ModelPopup.Notes;
-using MainModule.Modules.Common;
-using MainModule.UserControls.Common;
-using MainModule.Utilities;
 using Spire.Pdf;
 using Spire.Pdf.Print;
 using System;

@@ -7,20 +7,13 @@ using MainModule.Model;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
-using MainModule.Pickup;
 using Microsoft.WindowsAPICodePack.Dialogs;
-using MainModule.ResourceStrings;
 using Microsoft.Practices.Prism.Mvvm;
-using MySql.Data.MySqlClient;
-using MainModule.Payment;
-using MainModule.CreditCard;
 using Spire.Pdf;
 using Spire.Pdf.Graphics;
-using Spire.Pdf.HtmlConverter;
 using System.Speech.Synthesis;
 using System.Drawing.Printing;
 using zRCustomerList;
-using MainModule.Drawer;
 
 namespace MainModule.Drop
 {

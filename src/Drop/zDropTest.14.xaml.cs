@@ -1,4 +1,3 @@
-using CButtonLib;
 using MainModule.Common;
 using MainModule.Model;
 using System;
@@ -12,7 +11,7 @@ using System.Windows.Markup;
 
 namespace MainModule.Drop
 {
-    public partial class zDropTest : UserControl, IComponentConnector
+    public partial class zDropTest : UserControl
     {
         /// <summary>
         /// Writes the new order in three levels: the Invoice row first, then one InvoiceItem row

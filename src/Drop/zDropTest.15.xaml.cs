@@ -1,13 +1,9 @@
 namespace MainModule.Drop
 {
     using MainModule.Common;
-    using MainModule.Customer;
-    using MainModule.Drop.Modal;
     using MainModule.Model;
     using MainModule.Report;
     using Microsoft.Reporting.WinForms;
-    using MySql.Data.MySqlClient;
-    using SpreadsheetLight;
     using System;
     using System.Collections.Generic;
     using System.Data;

@@ -1,4 +1,3 @@
-using SpreadsheetLight;
 using System.Speech.Synthesis;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MySql.Data.MySqlClient;
 using System.Data;
 using MainModule.Common;
 using MainModule.Model;

@@ -1,23 +1,5 @@
-using CustomerList.Service;
 using MainModule.Common;
-using MainModule.DB;
-using MainModule.DB.APIAccess;
-using MainModule.DB.APIAccess.POST;
-using MainModule.DB.APIAccess.POST.ToAT_API;
-using MainModule.DB.APIAccess.POST.ToDC_API;
-using MainModule.DB.APIAccess.POST.ToMZ_API;
-using MainModule.DB.APIAccess.POST.ToSM_API;
-using MainModule.Drop.Alert;
-using MainModule.Drop.Edit;
 using MainModule.Model;
-using MainModule.Model.Reports;
-using MainModule.Payment;
-using MainModule.Payment.Credit;
-using MainModule.Payment.Credit.CardConnect;
-using MainModule.Payment.ECommerce;
-using MainModule.Popup;
-using MainModule.QbFunctions;
-using Microsoft.WindowsAPICodePack.Shell;
 using Spire.Pdf;
 using POSLink;
 using System;
@@ -29,14 +11,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using MainModule.Model.FromOtherPOS.RDCM;
 using System.Drawing.Printing;
-using MainModule.DB.APIAccess.POST.ToMergeOrSplitTemp;
-using static MainModule.DB.APIAccess.POST.ToMergeOrSplitTemp.ToMergeOrSplitTempEx;
 using System.Printing;
-using MainModule.Model.AccessDB;
-using MainModule.Services;
-using SpreadsheetLight;
 using System.Media;
 
 namespace MainModule.Drop

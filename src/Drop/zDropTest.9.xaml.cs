@@ -11,7 +11,6 @@ using System.Windows.Media;
 using MessageBox = System.Windows.MessageBox;
 using System.Windows.Threading;
 using Microsoft.Win32;
-using MessageBoxManager = MainModule.WPFMessageControls.MessageBoxManager;
 using MainModule.Common;
 using MainModule.Model;
 

@@ -31,7 +31,7 @@ namespace MainModule.Setup
                                       "  values ( @TrDate, @Amount, @Name, @BogusNum, @ExpDate, @AuthCode, @RefNum, @Message, @Comment, @Kinds, @InvoiceNos )";
                     cmd.Parameters.Add("@TrDate", SqlDbType.DateTime).Value = DateTime.Now;
                     cmd.Parameters.Add("@Amount", SqlDbType.Money).Value = Convert.ToDecimal(parAmount);
-                    cmd.Parameters.Add("@Name", SqlDbType.VarChar, 30).Value = parName.Length > 30 ? parName.Substring(0, 30) : parName;
+                    cmd.Parameters.Add("@Name", SqlDbType.VarChar, 30).Value = parName;
                     cmd.Parameters.Add("@BogusNum", SqlDbType.VarChar, 4).Value = parLast4;
                     cmd.Parameters.Add("@ExpDate", SqlDbType.VarChar, 6).Value = parExpDate ?? "";
                     cmd.Parameters.Add("@AuthCode", SqlDbType.VarChar, 15).Value = parAuthCode;
@@ -51,9 +51,9 @@ namespace MainModule.Setup
         }
 
         /// <summary>
-        /// Saves the account payment in Income as a payment of the customer's account (Kinds 3,
-        /// the customer ID in ExtraInfo), paid by parPayKind (2: card); the three parts are the
-        /// card amount and the authorization code is kept in iStrCom2.
+        /// Saves the account payment ("Account Pay") in Income as a payment of the customer's account
+        /// (Kinds 3, the customer ID in ExtraInfo), paid by parPayKind (2: card); the three parts
+        /// make the card amount and the authorization code is kept in iStrCom2.
         /// </summary>
         private void saveDepositToIncomTB(decimal parAmount, string parPayType, int parPayKind, decimal parChild, decimal parAdult,
             decimal parSenior, string parPayAccountNo, string parPayID)
@@ -64,8 +64,8 @@ namespace MainModule.Setup
                 {
                     conn.Open();
                     SqlCommand cmd = conn.CreateCommand();
-                    cmd.CommandText = "insert into Income ( InvoiceNo, Amount, PayCash, PayCheck, PayCreditCard, PaidDate, EmpID, Kinds, PayType, ExtraInfo, iStrCom1, iStrCom2, StationNo )" +
-                                      "  values ( @InvoiceNo, @Amount, 0, 0, @PayCreditCard, @PaidDate, @EmpID, 3, @PayType, @ExtraInfo, @iStrCom1, @iStrCom2, @StationNo )";
+                    cmd.CommandText = "insert into Income ( InvoiceNo, Amount, PayCash, PayCheck, PayCreditCard, PaidDate, EmpID, Kinds, PayType, ExtraInfo, iStrCom2, StationNo )" +
+                                      "  values ( @InvoiceNo, @Amount, 0, 0, @PayCreditCard, @PaidDate, @EmpID, 3, @PayType, @ExtraInfo, @iStrCom2, @StationNo )";
                     cmd.Parameters.Add("@InvoiceNo", SqlDbType.VarChar, 50).Value = "";
                     cmd.Parameters.Add("@Amount", SqlDbType.Money).Value = parAmount;
                     cmd.Parameters.Add("@PayCreditCard", SqlDbType.Money).Value = parChild + parAdult + parSenior;
@@ -73,7 +73,6 @@ namespace MainModule.Setup
                     cmd.Parameters.Add("@EmpID", SqlDbType.Int).Value = SettingInfo.EmployeeID;
                     cmd.Parameters.Add("@PayType", SqlDbType.SmallInt).Value = parPayKind;
                     cmd.Parameters.Add("@ExtraInfo", SqlDbType.VarChar, 50).Value = parPayID;
-                    cmd.Parameters.Add("@iStrCom1", SqlDbType.VarChar, 10).Value = parPayType.Length > 10 ? parPayType.Substring(0, 10) : parPayType;
                     cmd.Parameters.Add("@iStrCom2", SqlDbType.VarChar, 20).Value = parPayAccountNo ?? "";
                     cmd.Parameters.Add("@StationNo", SqlDbType.VarChar, 5).Value = localSettingInfo.machineID;
                     cmd.ExecuteNonQuery();

@@ -291,7 +291,6 @@ namespace MainModule.Setup
         /// </summary>
         private void cboxPriceGroup_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if (btnItem1 == null) return;
             initializeItemSInfoFromDB();
         }
 

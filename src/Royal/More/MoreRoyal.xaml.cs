@@ -59,7 +59,7 @@ namespace MainModule.Royal.More
             // DropSummary, SendTextReady and Birthday are told their parent by the string
             // "MoreRoyal" rather than a FromScreen number; renaming this class does not update
             // that string.
-            MainModule.Drop.DropSummary drop = new MainModule.Drop.DropSummary();
+            MainModule.Drop.Summary.DropSummary drop = new MainModule.Drop.Summary.DropSummary();
             drop.Parent = "MoreRoyal";
             GlobalModules.JumpToWindow(this, drop);
         }
@@ -102,7 +102,7 @@ namespace MainModule.Royal.More
         /// </summary>
         private void btnPassword_Click(object sender, RoutedEventArgs e)
         {
-            Drop.Login login = new Drop.Login();
+            MainModule.Drop.Login login = new MainModule.Drop.Login();
             login.FromScreen = 1;
             GlobalModules.JumpToWindow(this, login);
         }
@@ -164,7 +164,7 @@ namespace MainModule.Royal.More
         {
             if (SettingInfo.checkPassword)
             {
-                Drop.Login instance = new Drop.Login(52);
+                MainModule.Drop.Login instance = new MainModule.Drop.Login(52);
                 instance.FromScreen = 52;
                 GlobalModules.JumpToWindow(this, instance);
                 return;

@@ -211,7 +211,7 @@ namespace MainModule.Royal.Pickup
                 customer.Zipcode = row["Zipcode"].ToString();
                 customer.Account = row["Account"].ToString();
                 customer.Delivery = row["Delivery"].ToString();
-                customer.GroupAccountID = row["GroupAccountID"] == DBNull.Value ? 0 : Convert.ToInt32(row["GroupAccountID"]);
+                customer.GroupAccountID = row["BillingGroupID"] == DBNull.Value ? 0 : Convert.ToInt32(row["BillingGroupID"]);
                 customer.Credit = Convert.ToDecimal(row["Credit"]).ToString("0.00", CultureInfo.InvariantCulture);
             }
             catch (Exception ex)
@@ -367,7 +367,8 @@ namespace MainModule.Royal.Pickup
                         SqlCommand cmd = cnn.CreateCommand();
                         cmd.CommandText = "insert into AccountInvoice ( CustomerID, InvoiceNo, TotalAmount, Paid, Balance, DropDate, CreateDate, CreateEmp, Comment1, Comment2, Comment3, GroupID, Active, PickupDate ) values ( " +
                                           "@CustomerID, @InvoiceNo, @Balance, 0, @Balance, @DropDate, @CreateDate, @CreateEmp, @Comment1, '', '', @GroupID, 'True', @PickupDate ); " +
-                                          "update Invoice set PaymentType = 10, RemainPieces = 0, PickupDate = @PickupDate, PickupEmp = @CreateEmp where ID = @ID;";
+                                          "update Invoice set PaymentType = 10, RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @CreateEmp where ID = @ID; " +
+                                          "update InvoiceItem set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @CreateEmp where InvoiceID = @ID;";
                         cmd.Parameters.Add("@CustomerID", SqlDbType.Int).Value = customerID;
                         cmd.Parameters.Add("@InvoiceNo", SqlDbType.Int).Value = Convert.ToInt32(invoice.InvoiceNo);
                         cmd.Parameters.Add("@Balance", SqlDbType.Money).Value = invoice.Balance;
@@ -405,7 +406,8 @@ namespace MainModule.Royal.Pickup
                     {
                         GridPickupInvoice invoice = (GridPickupInvoice)grdInventory.SelectedItems[i];
                         SqlCommand cmd = cnn.CreateCommand();
-                        cmd.CommandText = "update Invoice set RemainPieces = 0, PickupDate = @PickupDate, PickupEmp = @PickupEmp where ID = @ID;";
+                        cmd.CommandText = "update Invoice set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID; " +
+                                          "update InvoiceItem set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where InvoiceID = @ID;";
                         cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
                         cmd.Parameters.Add("@PickupEmp", SqlDbType.Int).Value = SettingInfo.EmployeeID;
                         cmd.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = invoice.InvoiceGuid;
