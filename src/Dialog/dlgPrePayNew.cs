@@ -41,6 +41,7 @@ namespace MainModule.Drop
         public decimal CreditCard { get; set; }
         public decimal Check { get; set; }
         public decimal Deposit { get; set; }
+        public decimal Balance { get; set; }
         public string DisplayChange { get; set; }
         public bool boHoldPrepay { get; set; }
         public bool boHoldPrepayFinalTr { get; set; }
@@ -80,6 +81,7 @@ namespace MainModule.Drop
             CreditCard = prepay.CreditCard;
             Check = prepay.Check;
             Deposit = prepay.Deposit;
+            Balance = prepay.Balance;
             Total = prepay.Total;
             Discount = prepay.Discount;
             PickupAmt = prepay.PickupAmt;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using MainModule.Common;
 using MainModule.Model;
+using MainModule.Drop;
 using Xunit;
 
 namespace MainModule.Tests

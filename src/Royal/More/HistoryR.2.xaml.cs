@@ -137,7 +137,7 @@ namespace MainModule.Royal.More
                 }
                 else
                 {
-                    var dropOff = new DropMain(customerID);
+                    var dropOff = new DropMain(customerID, 1);
                     GlobalModules.JumpToWindow(this, dropOff);
                 }
             }

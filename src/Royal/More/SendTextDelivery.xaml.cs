@@ -42,7 +42,7 @@ namespace MainModule.Drop
                 DataSet ds = new DataSet();
                 using (SqlConnection conn = new SqlConnection(DBConnectionInfo.dbConnectionString))
                 {
-                    SqlCommand cmd = new SqlCommand("Select Customer.*, Invoice.InvoiceNo as ReadyInvoiceNo, Invoice.DueDate as ReadyDueDate From Invoice " +
+                    SqlCommand cmd = new SqlCommand("Select Customer.*, Invoice.InvoiceNo as DeliveryInvoiceNo, Invoice.DueDate as DeliveryDueDate From Invoice " +
                                                     "inner join Customer on Customer.ID = Invoice.CustomerID " +
                                                     "where Invoice.Voided = 'False' and Invoice.FinalVersion = 'True' and Invoice.RemainPieces > 0 and Invoice.DueDate >= @Today and Invoice.DueDate < @Tomorrow " +
                                                     "and Customer.Active = 'True' and Customer.Delivery = 'True' and Customer.TextService = 'True' order by Customer.LastName, Customer.FirstName, Invoice.InvoiceNo", conn);
@@ -56,8 +56,8 @@ namespace MainModule.Drop
                     reports.Add(new ReportTemplate()
                     {
                         Column01 = Convert.ToString(row["FirstName"]) + " " + Convert.ToString(row["LastName"]),
-                        Column02 = Convert.ToString(row["ReadyInvoiceNo"]),
-                        Column03 = Convert.ToDateTime(row["ReadyDueDate"]).ToShortDateString(),
+                        Column02 = Convert.ToString(row["DeliveryInvoiceNo"]),
+                        Column03 = Convert.ToDateTime(row["DeliveryDueDate"]).ToShortDateString(),
                         Column04 = TextRecipients.PhoneNumber(row)
                     });
                 }

@@ -49,7 +49,7 @@ namespace MainModule.Royal.Pickup
         private PickupDiscount pickupDiscount = new PickupDiscount();
         private string strInvoiceNos = "";
 
-        // Tenders keyed on the pay panel; Page_Cursor says which one the number pad fills.
+        // Tenders keyed on the pay panel; Page_Cursor says which one the number pad fills (0 none).
         private decimal Page_AmountDue;
         private decimal Page_Cash;
         private decimal Page_Card;
@@ -298,12 +298,12 @@ namespace MainModule.Royal.Pickup
             Page_Charge = 0;
             Page_Credit = 0;
             Page_Discount = 0;
-            Page_Cursor = 1;
+            Page_Cursor = 0;
             txtPay.Text = "";
-            lblCash.Text = String.Format("{0:C2}", 0m);
-            lblCard.Text = String.Format("{0:C2}", 0m);
-            lblCheck.Text = String.Format("{0:C2}", 0m);
-            lblCharge.Text = String.Format("{0:C2}", 0m);
+            lblCash.Text = "0.00";
+            lblCard.Text = "0.00";
+            lblCheck.Text = "0.00";
+            lblCharge.Text = "0.00";
             txtDiscount.Text = "0";
         }
 
