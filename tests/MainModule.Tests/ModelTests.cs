@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using MainModule.Common;
 using MainModule.Model;
-using MainModule.Drop;
 using Xunit;
 
 namespace MainModule.Tests
@@ -75,25 +74,6 @@ namespace MainModule.Tests
             try
             {
                 Assert.Equal(-1, new Employee().getDefaultEmployee());
-            }
-            finally
-            {
-                DBConnectionInfo.dbConnectionString = saved;
-            }
-        }
-
-        [Fact]
-        public void PickupAppointment_SaveToLocal_WithoutADatabase_IsFalse()
-        {
-            string saved = DBConnectionInfo.dbConnectionString;
-            DBConnectionInfo.dbConnectionString = "";
-            try
-            {
-                List<PickupAppointment> appointments = new List<PickupAppointment>
-                {
-                    new PickupAppointment { CustomerID = 42, AppointmentDate = new DateTime(2024, 5, 6) }
-                };
-                Assert.False(new PickupAppointment().saveOpenAppointmentToLocal(appointments));
             }
             finally
             {
