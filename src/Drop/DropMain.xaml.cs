@@ -9,6 +9,7 @@ namespace MainModule.Drop
     using System.Data.SqlClient;
     using System.Diagnostics;
     using System.Globalization;
+    using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Documents;
@@ -306,8 +307,34 @@ namespace MainModule.Drop
             Int32 test = CustomerID;
         }
 
+        /// <summary>
+        /// Enter runs the search the text calls for: "C" and a number is a customer number, 4, 7
+        /// or 10 digits a phone number, other digits an invoice number, and anything else a last
+        /// name (a first name while the First Name toggle is on).
+        /// </summary>
         private void txtSearchBox_KeyUp(object sender, KeyEventArgs e)
         {
+            string strSearch = txtSearchBox.Text.Trim();
+            if (e.Key != Key.Enter || strSearch == "")
+                return;
+
+            cvCustomerInfo.Visibility = Visibility.Visible;
+            cvCustomerList.Visibility = Visibility.Hidden;
+            clearCustomerInfo();
+
+            if (strSearch.Length > 1 && (strSearch[0] == 'C' || strSearch[0] == 'c') && strSearch.Substring(1).All(char.IsDigit))
+                findCustomerWithCustomerID();
+            else if (strSearch.All(char.IsDigit) && (strSearch.Length == 4 || strSearch.Length == 7 || strSearch.Length == 10))
+                findCustomerWithPhoneNo();
+            else if (strSearch.All(char.IsDigit))
+                findCustomerWithInvoiceNo();
+            else if (btnFirstName.IsChecked == true)
+                findCustomerWithFirstName();
+            else
+                findCustomerWithLastName();
+
+            if (CustomerID > 0)
+                findPickupList_Display(CustomerID);
         }
 
         private void ShowbalanceInfo()

@@ -130,7 +130,7 @@ namespace MainModule.Drop
                         }
                         else if (dropFrom.ButtonChoice == 2)
                         {
-                            var new_order_from_ticket = new PickUpNew(Page_customerID)
+                            var new_order_from_ticket = new PickupNewVer2(Page_customerID)
                             {
                                 StrChargeBalance = this.StrChargeBalance,
                                 CustomerName = this.lblCustomerInfo.Content.ToString()

@@ -564,7 +564,7 @@ namespace MainModule.Drop
 		{
 			try
 			{
-				PickUpNew pickUpNew = new PickUpNew(Page_customerID);
+				PickupNewVer2 pickUpNew = new PickupNewVer2(Page_customerID);
 				pickUpNew.StrChargeBalance = StrChargeBalance;
 				pickUpNew.CustomerName = ((ContentControl)lblCustomerInfo).Content.ToString();
 				string customerInfo = "";

@@ -477,9 +477,7 @@ namespace MainModule.Drop
 
             btnTemporaryItem = NewButton("btnTemporaryItem", btnTemporaryItem_Click);
             btnRedo = NewButton("btnRedo", btnRedo_Click);
-            // No handler is attached to btnDelivery here. Toggling it runs nothing wired up in
-            // this method.
-            btnDelivery = NewToggleButton("btnDelivery");
+            btnDelivery = NewToggleButton("btnDelivery", btnDelivery_Click);
             btnAlterationWithService = NewButton("btnAlterationWithService", btnAlterationWithService_Click);
             btnMemo = NewButton("btnMemo", btnMemo_Click);
             btnDiscount = NewButton("btnDiscount", btnDiscount_Click);
@@ -711,6 +709,7 @@ namespace MainModule.Drop
             // same row.
             dgInvoice.TouchDown += dgInvoice_TouchDown;
             dgInvoice.MouseUp += dgInvoice_MouseUp;
+            dgInvoice.ItemContainerGenerator.StatusChanged += dgInvoiceItemContainerGenerator_StatusChanged;
             btnExpand = NewButton("btnExpand", btnExpand_Click);
             btnDelete = NewButton("btnDelete", btnDelete_Click);
             btnChangePrice = NewButton("btnChangePrice", btnChangePrice_Click);

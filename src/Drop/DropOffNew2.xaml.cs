@@ -425,7 +425,7 @@ namespace MainModule.Drop
         {
             try
             {
-                PickUpNew pickup = new PickUpNew(Page_customerID);
+                PickupNewVer2 pickup = new PickupNewVer2(Page_customerID);
                 pickup.StrChargeBalance = StrChargeBalance;
                 pickup.CustomerName = lblCustomerInfo.Content.ToString();
                 // This builds a two-character flag string. The first character is 1 if the option

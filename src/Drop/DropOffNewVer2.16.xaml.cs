@@ -1,4 +1,3 @@
-using AuthorizeNet;
 using MainModule.Common;
 using MainModule.Model;
 using MainModule.ViewModel;

@@ -29,9 +29,9 @@ namespace MainModule.Drop
                 return "Color";
             }
 
-            // This check reads itemUpchargeTemplates rather than itemUpcharges, and any row for
+            // This check reads itemUpchargesTemplate rather than itemUpcharges, and any row for
             // the item counts, whatever its group.
-            var query2 = from itemUpcharge in itemUpchargeTemplates
+            var query2 = from itemUpcharge in itemUpchargesTemplate
                          where itemUpcharge.DropItemID == intItemID.ToString()
                          select itemUpcharge;
 
@@ -50,7 +50,7 @@ namespace MainModule.Drop
                 return "Fabric";
             }
 
-            var query4 = from itemUpcharge in itemUpchargeTemplates
+            var query4 = from itemUpcharge in itemUpchargesTemplate
                          where itemUpcharge.DropItemID == intItemID.ToString()
                          select itemUpcharge;
 
@@ -68,7 +68,7 @@ namespace MainModule.Drop
                 return "Brand";
             }
 
-            var query6 = from itemUpcharge in itemUpchargeTemplates
+            var query6 = from itemUpcharge in itemUpchargesTemplate
                          where itemUpcharge.DropItemID == intItemID.ToString()
                          select itemUpcharge;
 
@@ -87,7 +87,7 @@ namespace MainModule.Drop
                 return "Optional";
             }
 
-            var query8 = from itemUpcharge in itemUpchargeTemplates
+            var query8 = from itemUpcharge in itemUpchargesTemplate
                          where itemUpcharge.DropItemID == intItemID.ToString()
                          select itemUpcharge;
 

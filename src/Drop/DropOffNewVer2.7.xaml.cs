@@ -463,7 +463,7 @@ namespace MainModule.Drop
             {
                 var detailItems = itemUpcharges
                     .Where(itemUpcharge => itemUpcharge.DropItemID == intItemID.ToString() 
-                        && itemUpcharge.Group == "COLOR")
+                        && itemUpcharge.ItemUpchargeGroup == "COLOR")
                     .OrderBy(itemUpcharge => itemUpcharge.Description);
 
                 foreach (ItemUpcharge itemUpcharge in detailItems)

@@ -39,7 +39,7 @@ namespace MainModule.Drop
             {
                 // This earlier variant matches per-item upcharges by Description only and
                 // overwrites Price in place, without filtering or reordering the list.
-                var cgbis = itemUpcharges.Where(y => y.OriginalItemID == intItemID).OrderBy(z => z.Description);
+                var cgbis = itemUpcharges.Where(y => y.ItemID == intItemID).OrderBy(z => z.Description);
                 foreach (ItemUpcharge iu in cgbis)
                 {
                     foreach (ItemUpchargeTemplate colorA in fabricUpchargesByItem)
@@ -264,7 +264,7 @@ namespace MainModule.Drop
         {
             try
             {
-                var cgbis = itemUpcharges.Where(y => y.OriginalItemID == intItemID).OrderBy(z => z.Description);
+                var cgbis = itemUpcharges.Where(y => y.ItemID == intItemID).OrderBy(z => z.Description);
                 foreach (ItemUpcharge iu in cgbis)
                 {
                     foreach (ItemUpchargeTemplate colorA in brandUpchargesByItem)
@@ -410,7 +410,7 @@ namespace MainModule.Drop
         {
             try
             {
-                var cgbis = itemUpcharges.Where(y => y.OriginalItemID == intItemID).OrderBy(z => z.Description);
+                var cgbis = itemUpcharges.Where(y => y.ItemID == intItemID).OrderBy(z => z.Description);
                 foreach (ItemUpcharge iu in cgbis)
                 {
                     foreach (ItemUpchargeTemplate colorA in starchPatternUpchargesByItem)

@@ -203,7 +203,7 @@ namespace MainModule.Drop
                                             // Any option marked for future pricing flips the whole
                                             // slip to unpriced. Nothing in this method ever sets
                                             // the status back.
-                                            slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                            slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                         }
                                         else
                                         {
@@ -231,7 +231,7 @@ namespace MainModule.Drop
                                                 if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                                 {
                                                     strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10);
-                                                    slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                                    slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                                 }
                                                 else
                                                 {
@@ -247,7 +247,7 @@ namespace MainModule.Drop
                                                 // the next option on a fresh line without a second
                                                 // break.
                                                 strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
-                                                slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                                slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                             }
                                             else
                                             {
@@ -278,7 +278,7 @@ namespace MainModule.Drop
                                             if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                             {
                                                 strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10);
-                                                slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                                slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                             }
                                             else
                                             {
@@ -520,7 +520,7 @@ namespace MainModule.Drop
                                     if (slipItemOpt.isFuturePrice == true)
                                     {
                                         strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10);
-                                        slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                        slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                     }
                                     else
                                     {
@@ -542,7 +542,7 @@ namespace MainModule.Drop
                                             if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                             {
                                                 strSlipItemOptions = strSlipItemOptions.PadRight(32) + "A: LATER".PadLeft(10);
-                                                slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                                slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                             }
                                             else
                                             {
@@ -554,7 +554,7 @@ namespace MainModule.Drop
                                         else if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                         {
                                             strSlipItemOptions = strSlipItemOptions.PadRight(32) + "A: LATER".PadLeft(10) + Environment.NewLine;
-                                            slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                            slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                         }
                                         else
                                         {
@@ -585,7 +585,7 @@ namespace MainModule.Drop
                                         if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                         {
                                             strSlipItemOptions = strSlipItemOptions.PadRight(32) + "A: LATER".PadLeft(10);
-                                            slip.InvoiceStatusCode = Convert.ToInt32(EnumInvoiceStatus.UnPriced);
+                                            slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                         }
                                         else
                                         {

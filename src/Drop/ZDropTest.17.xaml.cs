@@ -486,7 +486,7 @@ namespace MainModule.Drop
         #region Navigation
         private void btnPickupFromDropOff_Click(object sender, RoutedEventArgs e)
         {
-            PickUp uc = new PickUp(Page_customerID);
+            PickupNewVer2 uc = new PickupNewVer2(Page_customerID);
             uc.CustomerName = lblCustomerInfo.Content.ToString();
 
             string tmp = "";

@@ -598,7 +598,7 @@ namespace MainModule.Drop {
                 if ((frmOption.DialogResult == System.Windows.Forms.DialogResult.OK)) {
                     if ((frmOption.ButtonChoice == 0)) {
                         if (MainModule.Common.SettingInfo.checkPassword) {
-                            MainModule.Login menu = new MainModule.Login(1);
+                            MainModule.Drop.Login menu = new MainModule.Drop.Login(1);
                             MainModule.Common.GlobalModules.JumpToWindow(this, menu);
                         }
                         else {
@@ -608,7 +608,7 @@ namespace MainModule.Drop {
                     }
                     else {
                         if ((frmOption.ButtonChoice == 2)) {
-                            MainModule.Drop.PickUp pickup = new MainModule.Drop.PickUp(this.Page_customerID);
+                            MainModule.Drop.PickupNewVer2 pickup = new MainModule.Drop.PickupNewVer2(this.Page_customerID);
                             pickup.CustomerName = this.lblCustomerInfo.Content.ToString();
                             string tmpCusInfo = "";
                             // Builds a two-character flag string for the pickup screen: the first

@@ -349,7 +349,7 @@ namespace MainModule.Drop
         {
             try
             {
-                dlgDueDate dlgDueDate2 = new dlgDueDate();
+                dlgCalendar dlgDueDate2 = new dlgCalendar();
                 // The time label must end with a two-letter AM or PM marker. For "5:00PM" the
                 // marker is "PM" and the time is "5:00". A label shorter than two characters
                 // throws here and goes to the catch block.
@@ -547,7 +547,7 @@ namespace MainModule.Drop
                 // so the dialog shows the discounted amounts.
                 calculatePrepayDiscount();
                 decimal decDeposit = 0.00M;
-                var dlgPrePay = new dlgPrePay();
+                var dlgPrePay = new dlgPrePayNew();
                 reOrganizeSlipObject();
                 dlgPrePay.CustomerID = Page_customerID;
                 dlgPrePay.CustomerName = customer.LastName + ", " + customer.FirstName;
