@@ -373,7 +373,7 @@ namespace MainModule.Drop
                 // resetTotalLabels runs before slip is replaced. Any label code that reads slip
                 // during the reset still sees the old one.
                 slip = new Slip();
-                slip.DepositType = DepositType.NONE;
+                slip.DepositType = (int)PaymentTypes.No_Payment;
                 slip.DepositCash = decimal.Zero;
                 slip.DepositCheck = decimal.Zero;
                 slip.DepositCredit = decimal.Zero;

@@ -6,14 +6,15 @@ namespace MainModule.Drop
     public static class NAMES
     {
         /// <summary>
-        /// Ticket layouts of SettingInfo.InvoiceType (setting 35, "0:Default, 1:Elite").
+        /// Ticket layouts of SettingInfo.InvoiceType, numbered as the history screen's ticket
+        /// print lays them out: 0 the pickup date on top, 1 the customer and phone on top, 2 the
+        /// ready day and barcode on top.
         /// </summary>
         public enum TICKETS
         {
-            DEFAULT = 0,
-            ELITE = 1,
-            ALPHA = 2,
-            BETA = 3
+            ELITE = 0,
+            ALPHA = 1,
+            BETA = 2
         }
     }
 }
