@@ -143,7 +143,7 @@ namespace MainModule.Drop
             // string is built exactly once per screen.
             connectionString += "Password=" + DBConnectionInfo.password + ";";
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + ","+ DBConnectionInfo.portNo;
         }
         private void btnMain_Click(object sender, RoutedEventArgs e)

@@ -623,7 +623,7 @@ namespace MainModule.Drop
             connectionString += "Password=" + DBConnectionInfo.password + ";";
             //Sets SQL Server login id
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             //Sets the database server IP and port address
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
             //Initializes connection string

@@ -38,7 +38,7 @@ namespace MainModule.Drop
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
         private void bE_Click(object sender, RoutedEventArgs e)

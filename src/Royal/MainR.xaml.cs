@@ -578,7 +578,7 @@ namespace MainModule.Royal
             try
             {
                 //- Delete duplicated file if exists -//
-                string backupFileName = SettingInfo.BackupDestination + "GlobalCleaner.bak";
+                string backupFileName = SettingInfo.BackupDestination + "TalneNo.bak";
 
                 // SQL Server BACKUP without INIT appends to an existing file. Removing the old
                 // file first keeps one backup per file.
@@ -587,7 +587,7 @@ namespace MainModule.Royal
 
                 // The path is passed as a parameter and is resolved on the SQL Server machine, not
                 // on this workstation.
-                string backupcommand = "Backup database GlobalCleaner to disk = @BackupFile";
+                string backupcommand = "Backup database TalneNo to disk = @BackupFile";
 
                 SqlConnection dbConnection = new SqlConnection(DBConnectionInfo.dbConnectionString);
 

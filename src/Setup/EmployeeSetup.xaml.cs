@@ -63,7 +63,7 @@ namespace MainModule.Setup
         {
             connectionString += "Password=" + DBConnectionInfo.password + ";";
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

@@ -42,7 +42,7 @@ namespace MainModule.Utility
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 
@@ -1941,7 +1941,7 @@ namespace MainModule.Utility
                 // in this session uses them.
                 connectionString += "Password=YOUR_DB_PASSWORD;";
                 connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local),18033";
                 SqlConnection connection;
                 SqlCommand cmd = new SqlCommand();
@@ -2003,7 +2003,7 @@ namespace MainModule.Utility
                 // connectionString for the rest of the session.
                 connectionString += "Password=YOUR_DB_PASSWORD;";
                 connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local),18033";
 
                 // The order only matters if foreign keys exist between these tables. With foreign
@@ -2051,7 +2051,7 @@ namespace MainModule.Utility
 
                 connectionString += "Password=YOUR_DB_PASSWORD;";
                 connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local),18033";
 
 
@@ -2083,7 +2083,7 @@ namespace MainModule.Utility
                 // still decides each key.
                 connectionString += "Password=YOUR_DB_PASSWORD;";
                 connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local),18033";
 
                 SqlConnection connectionData = new SqlConnection(connectionString);

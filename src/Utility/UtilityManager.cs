@@ -39,13 +39,13 @@ namespace MainModule.Utility
 
         /// <summary>
         /// The connection string is built once, from the constructor, and always targets the
-        /// GlobalCleaner catalog on the configured address and port, e.g. "Data Source=host,port".
+        /// TalneNo catalog on the configured address and port, e.g. "Data Source=host,port".
         /// </summary>
         private void setDBConnetionInfoString()
         {
             connectionString += "Password=" + DBConnectionInfo.password + ";";
             connectionString += "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 
@@ -2077,7 +2077,7 @@ namespace MainModule.Utility
 
                 connectionString += "Password=DB_PASSWORD;";
                 connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local)" + ",18033";
 
                 SqlConnection conn2;
@@ -2131,7 +2131,7 @@ namespace MainModule.Utility
             {
                 connectionString += "Password=DB_PASSWORD;";
                 connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local)" + ",18033";
 
                 // Deletes transaction, customer and work data from all the listed tables in one
@@ -2159,7 +2159,7 @@ namespace MainModule.Utility
             {
                 connectionString += "Password=DB_PASSWORD;";
                 connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local)" + ",18033";
 
                 SqlConnection connCentral11 = new SqlConnection(connectionString);
@@ -2184,7 +2184,7 @@ namespace MainModule.Utility
 
                 connectionString += "Password=DB_PASSWORD;";
                 connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=GlobalCleaner;";
+                connectionString += "Initial Catalog=TalneNo;";
                 connectionString += "Data Source=(local)" + ",18033";
 
                 SqlConnection connCentral2 = new SqlConnection(connectionString);

@@ -45,7 +45,7 @@ namespace MainModule.Drop.Summary
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner" + ";";
+            connectionString = connectionString + "Initial Catalog=TalneNo" + ";";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }  
         /// <summary>

@@ -787,12 +787,12 @@ namespace MainModule.Drop.Summary
 
         private void setDBConnetionInfoString()
         {
-            // This connection string is built from the stored parts against the GlobalCleaner
+            // This connection string is built from the stored parts against the TalneNo
             // catalog and is used for reads. The write paths open
             // DBConnectionInfo.dbConnectionString instead.
             this.connectionString = this.connectionString + "Password=" + DBConnectionInfo.password + ";";
             this.connectionString = this.connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            this.connectionString = this.connectionString + "Initial Catalog=GlobalCleaner;";
+            this.connectionString = this.connectionString + "Initial Catalog=TalneNo;";
             this.connectionString = this.connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

@@ -414,7 +414,7 @@ namespace MainModule.Royal.More
         {
             this.connectionString = this.connectionString + "Password=" + DBConnectionInfo.password + ";";
             this.connectionString = this.connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            this.connectionString = this.connectionString + "Initial Catalog=GlobalCleaner;";
+            this.connectionString = this.connectionString + "Initial Catalog=TalneNo;";
             this.connectionString = this.connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

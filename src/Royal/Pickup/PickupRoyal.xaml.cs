@@ -126,14 +126,14 @@ namespace MainModule.Royal.Pickup
 
         /// <summary>
         /// Appends to whatever connectionString already holds, so it must run once, on an empty
-        /// string. The catalog is always GlobalCleaner.
+        /// string. The catalog is always TalneNo.
         /// </summary>
         private void setDBConnetionInfoString()
         {
             /// Set connection string
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString = connectionString + "Initial Catalog=GlobalCleaner;";
+            connectionString = connectionString + "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo + "";
         }
 

@@ -127,7 +127,7 @@ namespace MainModule.Royal.Pickup
         {
             connectionString += @"Password=" + DBConnectionInfo.password + ";";
             connectionString += @"User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 
