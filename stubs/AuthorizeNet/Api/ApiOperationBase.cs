@@ -66,4 +66,30 @@ namespace AuthorizeNet.Api.Controllers
             };
         }
     }
+
+    public class createCustomerProfileController : ApiOperationBase<createCustomerProfileRequest, createCustomerProfileResponse>
+    {
+        public createCustomerProfileController(createCustomerProfileRequest apiRequest)
+            : base(apiRequest)
+        {
+        }
+
+        protected override createCustomerProfileResponse Declined()
+        {
+            return new createCustomerProfileResponse { messages = DeclinedMessages() };
+        }
+    }
+
+    public class updateCustomerPaymentProfileController : ApiOperationBase<updateCustomerPaymentProfileRequest, updateCustomerPaymentProfileResponse>
+    {
+        public updateCustomerPaymentProfileController(updateCustomerPaymentProfileRequest apiRequest)
+            : base(apiRequest)
+        {
+        }
+
+        protected override updateCustomerPaymentProfileResponse Declined()
+        {
+            return new updateCustomerPaymentProfileResponse { messages = DeclinedMessages() };
+        }
+    }
 }

@@ -92,4 +92,74 @@ namespace AuthorizeNet.Api.Contracts.V1
         public string errorCode { get; set; }
         public string errorText { get; set; }
     }
+
+    public enum validationModeEnum
+    {
+        none,
+        testMode,
+        liveMode
+    }
+
+    public class customerAddressType
+    {
+        public string firstName { get; set; }
+        public string lastName { get; set; }
+        public string address { get; set; }
+        public string city { get; set; }
+        public string state { get; set; }
+        public string zip { get; set; }
+    }
+
+    public class creditCardType
+    {
+        public string cardNumber { get; set; }
+        public string expirationDate { get; set; }
+        public string cardCode { get; set; }
+    }
+
+    public class paymentType
+    {
+        public object Item { get; set; }
+    }
+
+    public class customerPaymentProfileType
+    {
+        public customerAddressType billTo { get; set; }
+        public paymentType payment { get; set; }
+    }
+
+    public class customerPaymentProfileExType : customerPaymentProfileType
+    {
+        public string customerPaymentProfileId { get; set; }
+    }
+
+    public class customerProfileType
+    {
+        public string merchantCustomerId { get; set; }
+        public string description { get; set; }
+        public customerPaymentProfileType[] paymentProfiles { get; set; }
+    }
+
+    public class createCustomerProfileRequest : ANetApiRequest
+    {
+        public customerProfileType profile { get; set; }
+        public validationModeEnum validationMode { get; set; }
+    }
+
+    public class createCustomerProfileResponse : ANetApiResponse
+    {
+        public string customerProfileId { get; set; }
+        public string[] customerPaymentProfileIdList { get; set; }
+    }
+
+    public class updateCustomerPaymentProfileRequest : ANetApiRequest
+    {
+        public string customerProfileId { get; set; }
+        public customerPaymentProfileExType paymentProfile { get; set; }
+        public validationModeEnum validationMode { get; set; }
+    }
+
+    public class updateCustomerPaymentProfileResponse : ANetApiResponse
+    {
+    }
 }
