@@ -595,7 +595,7 @@ INSERT INTO zSetting (ID, OrderNo, GroupCode, Description, Value, Comment) VALUE
 (43, 43, 'Option', 'Print Business Hours', '1', N'0:No Print, 1:Print '),
 (44, 44, 'Option', 'Print Employee ID', '1', N'0:No Print, 1:Print '),
 (45, 45, 'SW', 'Comm Type', '1', N'1:TCP/IP,   2:Serial'),
-(46, 46, 'SW', 'Destination IP', '10.1.10.40', N'IP address for Terminal'),
+(46, 46, 'SW', 'Destination IP', '127.0.0.1', N'IP address for Terminal'),
 (47, 47, 'SW', 'Destination Port', '10009', N'Port for Terminal '),
 (48, 48, 'SW', 'TimeOut', '10000', N'MS'),
 (49, 49, 'SW', 'BaudRate', '9600', N'MS'),

@@ -396,6 +396,10 @@ namespace MainModule.Drop
                 // the pickup was not recorded.
                 processDebit();
 
+                // Nothing is paid, so nothing is collected for the drop-off.
+                if (closePickupTogether(0, (int)PaymentTypes.No_Payment))
+                    return;
+
                 dlgPickupReturn dlgPickupReturn = new dlgPickupReturn();
                 dlgPickupReturn.ShowDialog();
                 if (dlgPickupReturn.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -682,6 +686,10 @@ namespace MainModule.Drop
                     updateCredit();
                 }
 
+                // The drop-off part collected here is recorded by the calling screen.
+                if (closePickupTogether(decDropoffPay, getPayType()))
+                    return;
+
                 dlgPickupReturn dlgPickupReturn = new dlgPickupReturn();
                 dlgPickupReturn.ShowDialog();
                 if (dlgPickupReturn.DialogResult == System.Windows.Forms.DialogResult.OK)
@@ -714,6 +722,23 @@ namespace MainModule.Drop
             }
         }
 
+        /// <summary>
+        /// In the "Pickup Together" mode this screen is the content of a window opened by the
+        /// drop-off or prepay screen. The pickup then ends by handing back the drop-off amount
+        /// collected here and its pay type and closing that window with a true result. Returns
+        /// false in any other mode.
+        /// </summary>
+        private bool closePickupTogether(decimal parAmount, int parPayType)
+        {
+            if (MsgFromPrepay != "Pickup Together")
+                return false;
+
+            AmountFromPickup = parAmount;
+            PayTypePickup = parPayType;
+            DialogResult = true;
+            Window.GetWindow(this).DialogResult = true;
+            return true;
+        }
 
         /// <summary>
         /// Maps the tendered amounts to one payment type. For example, cash 10 and check 5 with no

@@ -62,6 +62,46 @@ namespace MainModule.Drop
             }
         }
 
+        /// <summary>
+        /// Lists the items (slipItems, read from InvoiceItem) of the selected invoices in SerialNo
+        /// order, each priced at what is still owed on it, and selects them all, so their total
+        /// becomes the subtotal of the amount due. With no invoice selected the subtotal is 0.
+        /// </summary>
+        private void grdInventory_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            try
+            {
+                decTotal = 0;
+                gridItems.Clear();
+                foreach (GridPickupInvoice invoice in grdInventory.SelectedItems)
+                {
+                    foreach (SlipItem slipItem in slipItems.Where(x => x.InvoiceID == invoice.InvoiceGuid).OrderBy(x => x.SerialNo))
+                    {
+                        gridItems.Add(new GridItem
+                        {
+                            ItemID = slipItem.ID,
+                            ItemCode = slipItem.ItemCode,
+                            Description = slipItem.ItemDescription + System.Environment.NewLine + string.Join(", ", slipItem.listSlipItemOptions.Select(o => o.Quantity + " " + o.Description + (o.Comment == "" ? "" : "[" + o.Comment.Trim() + "]"))),
+                            // "pieces\ntaken/remaining", the form the pay and pickup code reads.
+                            Pieces = (slipItem.Pieces.ToString().Length == 1 ? " " : "  ") + slipItem.Pieces + "\n" + slipItem.RemainPieces + "/" + slipItem.RemainPieces,
+                            Quantity = slipItem.RemainPieces.ToString(),
+                            Price = (slipItem.FinalPrice - slipItem.Payment).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8),
+                            InvoiceNo = slipItem.InvoiceNo,
+                            InvoiceID = slipItem.InvoiceID,
+                            InvoiceBalance = invoice.Balance,
+                            InvoiceRemainPieces = invoice.RemainPieces
+                        });
+                    }
+                }
+                grdDetails.SelectAll();
+            }
+            catch (Exception ee)
+            {
+                GlobalModules.writeMessageToFile(DateTime.Now.ToString() + " :  PickupNewVer2 - grdInventory_SelectionChanged() : " + ee.Message.ToString());
+                MessageBox.Show(ee.Message.ToString());
+            }
+        }
+
         private void grdDetails_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             try
@@ -280,13 +320,15 @@ namespace MainModule.Drop
         }
 
         /// <summary>
-        /// Rebuilds the amount due from its parts, hands it to the tender already in use, then
-        /// refreshes the pay figures.
+        /// Rebuilds the amount due from its parts, hands it to the tender already in use (an
+        /// account always takes the full amount), then refreshes the pay figures.
         /// </summary>
         private void reCalculateAmountDue()
         {
             resetAmountDue();
             adjustCashCardCheck();
+            if (decAccount > 0)
+                decAccount = decAmountDue;
             reCalculatePay();
         }
 
