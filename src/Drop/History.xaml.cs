@@ -309,7 +309,7 @@ namespace MainModule.Drop
             this.connectionString += "User Id=";
             this.connectionString += DBConnectionInfo.userID;
             this.connectionString += ";";
-            this.connectionString += "Initial Catalog=GlobalCleaner;";
+            this.connectionString += "Initial Catalog=TalneNo;";
             this.connectionString += "Data Source=";
             this.connectionString = this.connectionString + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }

@@ -626,13 +626,13 @@ namespace MainModule.Royal.Drop
         /// <summary>
         /// Each call appends to connectionString rather than replacing it, so this should run once,
         /// against an empty or base string. The result has the form "Password=...;User
-        /// Id=...;Initial Catalog=GlobalCleaner;Data Source=host,port".
+        /// Id=...;Initial Catalog=TalneNo;Data Source=host,port".
         /// </summary>
         private void setDBConnetionInfoString()
         {
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
-            connectionString += "Initial Catalog=GlobalCleaner;";
+            connectionString += "Initial Catalog=TalneNo;";
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
             PRINTERNAME = SettingInfo.InvoicePrinterName;
         }

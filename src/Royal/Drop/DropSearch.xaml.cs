@@ -596,7 +596,7 @@ namespace MainModule.Royal.Drop
                 sDescList += ds.Tables[0].Rows[i]["Description"].ToString();
             }
 
-            SqlCommand cmd1 = new SqlCommand("Select * From itemUpchareTemplate where ( Active = 'True' ) ;", con) { CommandType = CommandType.Text };
+            SqlCommand cmd1 = new SqlCommand("Select * From ItemUpchargeTemplate where ( Active = 'True' ) ;", con) { CommandType = CommandType.Text };
             SqlDataAdapter oda1 = new SqlDataAdapter(cmd1);
 
             ds = new DataSet();
