@@ -180,11 +180,13 @@ CREATE TABLE CellCarrier (
     Active      bit          NULL
 );
 
--- Delivery routes: Customer.DeliveryRouteGroup.
+-- Delivery routes: Customer.DeliveryRouteGroup. Description is shown in the customer-by-route
+-- report.
 CREATE TABLE DeliveryRoute (
-    ID        int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    RouteName varchar(30)  NULL,
-    Active    bit          NULL
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    RouteName   varchar(30)  NULL,
+    Description varchar(50)  NULL,
+    Active      bit          NULL
 );
 
 -- Store credit given to a customer and how much of it is used.

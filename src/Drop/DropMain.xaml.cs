@@ -337,6 +337,16 @@ namespace MainModule.Drop
                 findPickupList_Display(CustomerID);
         }
 
+        /// <summary>
+        /// A key of the on-screen keyboard types its letter or sign into the search box.
+        /// </summary>
+        private void Keyboard_Clicked(object sender, RoutedEventArgs e)
+        {
+            txtSearchBox.Text = txtSearchBox.Text + (sender as Button).Content.ToString().ToUpper();
+            txtSearchBox.Focus();
+            txtSearchBox.SelectionStart = txtSearchBox.Text.Length;
+        }
+
         private void ShowbalanceInfo()
         {
             lblBalance.Visibility = Visibility.Visible;
