@@ -583,7 +583,6 @@ INSERT INTO zSetting (ID, OrderNo, GroupCode, Description, Value, Comment) VALUE
 (21, 21, 'Options', 'Show Keyboard', '0', N''),
 (22, 22, 'Options', 'Show Summary', '0', N''),
 (23, 23, 'Options', 'Coupon Option', '0', N''),
-(24, 24, 'Options', 'EDC License', '0', N''),
 (33, 33, 'SW', 'Source', 'c:\Global\', N'0'),
 (34, 34, 'SW', 'Destination', 'c:\Backup\', N'0'),
 (35, 35, 'Printer', 'Invoice Type', '0', N'0:Default, 1:Elite'),

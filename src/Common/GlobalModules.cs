@@ -378,7 +378,6 @@ namespace MainModule.Common
                     case 21: Options.ShowKeyboard = toInt(value, Options.ShowKeyboard); break;
                     case 22: Options.ShowSummary = toInt(value, Options.ShowSummary); break;
                     case 23: Options.CouponOption = value; break;
-                    case 24: Options.edcLicense = value.Trim() == "1"; break;
 
                     case 34: SettingInfo.BackupDestination = value; break;
                     case 35: SettingInfo.InvoiceType = toInt(value, SettingInfo.InvoiceType); break;

@@ -6,7 +6,7 @@ namespace MainModule.Common
     /// </summary>
     public static class Options
     {
-        // Licence: false until the stored licence setting says otherwise.
+        // Licence: no setting or default turns it on.
         public static bool edcLicense = false;
 
         public static int Keyboard = 0;                 // 39  0:ABCD, 1:QWER
@@ -99,7 +99,7 @@ namespace MainModule.Common
         public static string CheckDemoString = "";      // 900
         public static string ShirtNo = "0";             // 998
 
-        // Rows 17 to 24
+        // Rows 17 to 23
         public static int NoOfDropCopies = 1;           // 17
         public static int NoOfShirtCopies = 0;          // 18
         public static int NoOfQuickEditCopies = 1;      // 19

@@ -64,12 +64,9 @@ namespace MainModule.Tests
         }
 
         [Fact]
-        public void SettingValues_LicenceStaysOffUnlessStoredAsOn()
+        public void SettingValues_NoStoredValueTurnsTheLicenceOn()
         {
-            GlobalModules.setSettingValues(settingTable(new object[] { 57, "0" }, new object[] { 24, "0" }));
-            Assert.False(Options.edcLicense);
-
-            GlobalModules.setSettingValues(settingTable(new object[] { 24, "" }));
+            GlobalModules.setSettingValues(settingTable(new object[] { 57, "0" }, new object[] { 24, "1" }));
             Assert.False(Options.edcLicense);
         }
 

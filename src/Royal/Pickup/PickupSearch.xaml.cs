@@ -920,7 +920,7 @@ namespace MainModule.Royal.Pickup
         {
             SqlConnection myConn = new SqlConnection(DBConnectionInfo.dbConnectionString);
 
-            SqlDataAdapter adapter = new SqlDataAdapter(new SqlCommand("Select top(2000) From Invoice order by id desc", myConn) { CommandType = CommandType.Text });
+            SqlDataAdapter adapter = new SqlDataAdapter(new SqlCommand("Select top(2000) * From Invoice order by id desc", myConn) { CommandType = CommandType.Text });
             DataSet ds = new DataSet();
             adapter.Fill(ds);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -928,7 +928,7 @@ namespace MainModule.Royal.Pickup
                 String strA = ds.Tables[0].Rows[i]["CustomerID"].ToString();
             }
 
-            adapter = new SqlDataAdapter(new SqlCommand("Select top(5000) From InvoiceItem order by id desc", myConn) { CommandType = CommandType.Text });
+            adapter = new SqlDataAdapter(new SqlCommand("Select top(5000) * From InvoiceItem order by id desc", myConn) { CommandType = CommandType.Text });
             ds = new DataSet();
             adapter.Fill(ds);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
