@@ -6,6 +6,9 @@ using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
 
+// Mono's runtime now and then crashes (SIGSEGV) when test classes run side by side: one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MainModule.Tests
 {
     /// <summary>
