@@ -4,14 +4,16 @@
 -- Run it once, on a server that has no TalneNo tables yet:
 --   sqlcmd -S localhost -U sa -P <password> -i db/TalneNo.sql
 --
--- Left to the program itself (it creates them when it needs them, so they are not here):
---   tables     DeliveryAppointment, DiscountReserved, ByPound, CouponCount (login screen);
---              AccountInvoice, Holidays, CCTransactions, CCToken, CashDrReset, WashFoldTr,
---              TagAssign, TimecardHistory, SalesCategory, SalesItem, SalesInvoice,
---              SalesInvoiceItem (Utility screen buttons)
---   procedures zSettingInvoiceNo, zSettingShirtNo, GetAccountBalance (login screen)
+-- The tables that the Utility screen's buttons create (AccountInvoice, Holidays, CCTransactions,
+-- CCToken, CashDrReset, WashFoldTr, TagAssign, TimecardHistory, SalesCategory, SalesItem,
+-- SalesInvoice, SalesInvoiceItem) are created here in the form those buttons give them, so the
+-- login's start-up checks and the screens that read them work from the start; the buttons then
+-- find them and create nothing.
+--
+-- Left to the program itself (the login screen creates them when they are missing):
+--   tables     DeliveryAppointment, DiscountReserved, ByPound, CouponCount
+--   procedures zSettingInvoiceNo, zSettingShirtNo, GetAccountBalance
 --   indexes    IX_CustomerID, IX_DueDate, IX_DropDate, IX_InvoiceNo, IX_CreateDate, IX_InvoiceID
---              (login screen)
 -- Columns that the login and Utility screens add to these tables when they are missing are
 -- created here with the same type and default as there.
 
@@ -200,7 +202,7 @@ CREATE TABLE Credit (
     CreatedDate datetime     NULL,
     EmpID       int          NULL,
     Type        int          NULL,
-    Active      bit          NULL,
+    Active      bit          NULL DEFAULT 1,
     StrCom1     varchar(40)  NOT NULL DEFAULT '',
     StrCom2     varchar(20)  NOT NULL DEFAULT ''
 );
@@ -511,6 +513,227 @@ CREATE TABLE Income (
     Surcharge2    money        NOT NULL DEFAULT 0,
     Surcharge3    money        NOT NULL DEFAULT 0
 );
+
+-- ---------------------------------------------------------------------------------------------
+-- Tables that the Utility screen's buttons also create: the form of their CREATE TABLE, with the
+-- columns that the login screen and the Utility screen add later.
+-- ---------------------------------------------------------------------------------------------
+
+-- Charge-account invoices, one per invoice put on a customer's or a group's account.
+CREATE TABLE AccountInvoice (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CustomerID  int          NOT NULL,
+    InvoiceNo   int          NOT NULL,
+    TotalAmount money        NOT NULL,
+    Paid        money        NOT NULL,
+    Balance     money        NOT NULL,
+    DropDate    datetime     NOT NULL,
+    CreateDate  datetime     NOT NULL,
+    CreateEmp   int          NOT NULL,
+    Comment1    varchar(20)  NULL,
+    Comment2    varchar(20)  NULL,
+    Comment3    varchar(20)  NULL,
+    IntCom1     int          NOT NULL DEFAULT 0,
+    IntCom2     int          NOT NULL DEFAULT 0,
+    IntCom3     int          NOT NULL DEFAULT 0,
+    Active      bit          NOT NULL CONSTRAINT DF_AccountInvoice_Active_1 DEFAULT 1,
+    GroupID     int          NOT NULL DEFAULT -1,
+    PickupDate  datetime     NULL
+);
+
+-- Days the shop is closed ("MM/dd"); one from today to a due date moves the due date a day.
+CREATE TABLE Holidays (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Description varchar(30)  NOT NULL,
+    HolidayDate char(10)     NOT NULL,
+    Comment     varchar(30)  NULL
+);
+
+-- Card payments taken through the program.
+CREATE TABLE CCTransactions (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    TrDate      datetime     NOT NULL,
+    Amount      money        NOT NULL,
+    Name        varchar(30)  NOT NULL,
+    BogusNum    varchar(4)   NOT NULL,
+    ExpDate     varchar(6)   NOT NULL,
+    AuthCode    varchar(15)  NULL,
+    RefNum      varchar(5)   NULL,
+    Message     varchar(20)  NULL,
+    Comment     varchar(20)  NULL,
+    Kinds       int          NULL,
+    InvoiceNos  varchar(20)  NULL,
+    MachineID   varchar(2)   NOT NULL DEFAULT '01',
+    iStrCom1    varchar(5)   NOT NULL DEFAULT '',
+    iStrCom2    varchar(5)   NOT NULL DEFAULT ''
+);
+
+-- Cards kept on file for a customer.
+CREATE TABLE CCToken (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CustomerID  int          NULL,
+    CustomerKey varchar(10)  NULL,
+    Name        varchar(20)  NULL,
+    Token1      varchar(10)  NULL,
+    Token2      varchar(10)  NULL,
+    Last        varchar(4)   NULL,
+    Exp         varchar(8)   NULL,
+    CVV         varchar(5)   NULL,
+    Street      varchar(7)   NULL,
+    Zip         varchar(5)   NULL,
+    Ext01       varchar(10)  NULL,
+    Ext02       varchar(20)  NULL,
+    CreatedDate datetime     NULL,
+    Active      bit          NULL DEFAULT 1
+);
+
+-- Cash drawer resets: the drawer's balances and the money taken in since the last reset.
+CREATE TABLE CashDrReset (
+    ID           int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    CreatedDate  datetime     NULL,
+    EmpID        int          NULL,
+    BeginBalance money        NOT NULL DEFAULT 0,
+    EndBalance   money        NOT NULL DEFAULT 0,
+    Ext01        varchar(10)  NULL,
+    Ext02        varchar(10)  NULL,
+    Active       bit          NULL DEFAULT 1,
+    PickupCash   money        NOT NULL DEFAULT 0,
+    PickupCard   money        NOT NULL DEFAULT 0,
+    PickupCheck  money        NOT NULL DEFAULT 0,
+    PrepayCash   money        NOT NULL DEFAULT 0,
+    PrepayCard   money        NOT NULL DEFAULT 0,
+    PrepayCheck  money        NOT NULL DEFAULT 0,
+    SalesCash    money        NOT NULL DEFAULT 0,
+    SalesCard    money        NOT NULL DEFAULT 0,
+    SalesCheck   money        NOT NULL DEFAULT 0,
+    AccountCash  money        NOT NULL DEFAULT 0,
+    AccountCard  money        NOT NULL DEFAULT 0,
+    AccountCheck money        NOT NULL DEFAULT 0,
+    OtherCash    money        NOT NULL DEFAULT 0,
+    OtherCard    money        NOT NULL DEFAULT 0,
+    OtherCheck   money        NOT NULL DEFAULT 0,
+    TotalCash    money        NOT NULL DEFAULT 0,
+    TotalCard    money        NOT NULL DEFAULT 0,
+    TotalCheck   money        NOT NULL DEFAULT 0,
+    BeginDate    datetime     NULL,
+    EndDate      datetime     NULL
+);
+
+-- Wash-and-fold orders by weight (Lb) and the employees who worked them.
+CREATE TABLE WashFoldTr (
+    ID          int           IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    InvoiceNo   int           NULL,
+    CustomerID  int           NULL,
+    Lb          decimal(18,2) NOT NULL,
+    Amount      money         NULL,
+    CoinCost    money         NULL,
+    DropDate    datetime      NULL,
+    DropEmp     int           NULL,
+    PickupDate  datetime      NULL,
+    PickupEmp   int           NULL,
+    Emp02       int           NULL,
+    Emp03       int           NULL,
+    Emp04       int           NULL,
+    StrCom1     varchar(10)   NULL,
+    StrCom2     varchar(10)   NULL,
+    IntCom1     int           NULL,
+    IntCom2     int           NULL,
+    Active      bit           NULL DEFAULT 1
+);
+
+-- Coloured tags hung on an invoice's garments.
+CREATE TABLE TagAssign (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    InvoicePID  int          NULL,
+    InvoiceNo   int          NULL,
+    TagColor    varchar(20)  NULL,
+    TagNo       varchar(50)  NULL,
+    CreateDate  datetime     NULL,
+    CreateEmp   int          NULL,
+    StrCom1     varchar(10)  NULL,
+    StrCom2     varchar(20)  NULL,
+    Active      bit          NULL DEFAULT 1
+);
+
+-- Time card punches: InOrOut 1 clock-in, 2 clock-out (UserID = Employee.ID).
+CREATE TABLE TimecardHistory (
+    ID          int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    UserID      int          NULL,
+    ClockDate   datetime     NULL,
+    ClockTime   time(7)      NULL,
+    InOrOut     smallint     NULL,
+    Ext01       int          NULL,
+    Ext02       varchar(20)  NULL,
+    Active      bit          NULL
+);
+
+-- Sale items (goods sold over the counter): their categories, the items, and the receipts.
+CREATE TABLE SalesCategory (
+    ID           int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Description  varchar(50)  NULL,
+    TaxRate      real         NULL,
+    DisplayOrder int          NULL,
+    ColorCode    varchar(10)  NULL,
+    Active       bit          NULL
+);
+
+CREATE TABLE SalesInvoice (
+    ID          uniqueidentifier NOT NULL PRIMARY KEY,
+    ReceiptNo   varchar(10)  NULL,
+    EmployeeID  int          NULL,
+    TrDate      datetime     NULL,
+    Subtotal    money        NULL,
+    Discount    money        NULL,
+    Tax         money        NULL,
+    Credit      money        NULL,
+    Amount      money        NULL,
+    Paytype     int          NULL,
+    PayCash     money        NULL,
+    PayCard     money        NULL,
+    PayCheck    money        NULL,
+    PayCredit   money        NULL,
+    Void        bit          NULL,
+    VoidEmpID   int          NULL,
+    ZeroPay     money        NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SalesInvoiceItem (
+    ID          uniqueidentifier NOT NULL PRIMARY KEY,
+    InvoiceID   uniqueidentifier NULL,
+    ReceiptNo   varchar(10)  NULL,
+    SerialNo    int          NULL,
+    Description varchar(50)  NULL,
+    UnitPiece   int          NULL,
+    UnitPrice   money        NULL,
+    Quantity    int          NULL,
+    TotalPieces int          NULL,
+    TotalAmount money        NULL,
+    ItemID      int          NULL,
+    Ext02       int          NULL,
+    Discount    money        NOT NULL DEFAULT 0
+);
+
+CREATE TABLE SalesItem (
+    ID            int          IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    Description   varchar(50)  NULL,
+    UPC           varchar(20)  NULL,
+    ItemNumber    varchar(20)  NULL,
+    SalesCategory int          NULL,
+    SalesPrice    money        NULL,
+    TaxRate       real         NULL,
+    Price1        money        NULL,
+    Price2        money        NULL,
+    Price3        money        NULL,
+    Price4        money        NULL,
+    Price5        money        NULL,
+    CostPrice     money        NULL,
+    StockLevel    int          NULL,
+    MinStockLevel int          NULL,
+    Manufacturer  int          NULL,
+    Supplier      int          NOT NULL,
+    DisplayOrder  int          NULL,
+    Active        bit          NULL
+);
 GO
 
 -- ---------------------------------------------------------------------------------------------
@@ -555,6 +778,41 @@ GO
 -- ---------------------------------------------------------------------------------------------
 INSERT INTO Employee (Name, Password, Authority, EmpLevel, CreateDate, Active)
 VALUES ('Owner', '1234', '11111111100000000000', 0, GETDATE(), 'True');
+
+-- ---------------------------------------------------------------------------------------------
+-- Rows that the program reads and that no screen adds (the screens only edit them).
+-- ---------------------------------------------------------------------------------------------
+
+-- The one store-wide discount row (Setup's discount dialog edits it): no discount to start with.
+INSERT INTO Discount (DCPrepay, LDPrepay, ALPrepay, POPrepay, OTPrepay, ShirtPrepay,
+                      DCPickup, LDPickup, ALPickup, POPickup, OTPickup, ShirtPickup, ShirtPickupAmt,
+                      Prepay, Everyday, Sunday, Monday, Tuesday, Wednesday, Thursday, Friday, Saturday)
+VALUES (0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
+        'False', 'False', 'False', 'False', 'False', 'False', 'False', 'False', 'False');
+
+-- The item categories of the drop-off's group buttons, in button order: the drop-off finds them
+-- by CategoryID (10 to 50) and by position (DisplayOrder); the tax setup sets their TaxRate.
+INSERT INTO ItemGroup (CategoryID, Description, TaxRate, DisplayOrder, Active) VALUES
+(10, 'Dry Clean', 0, 1, 'True'),
+(20, 'Laundry', 0, 2, 'True'),
+(30, 'Alteration', 0, 3, 'True'),
+(40, 'Press Only', 0, 4, 'True'),
+(50, 'Others', 0, 5, 'True');
+
+-- Mobile carriers offered on the customer screens (a new customer gets the first one).
+INSERT INTO CellCarrier (CarrierName, TextString, Active) VALUES
+('Other', '', 'True'),
+('AT&T', '@txt.att.net', 'True'),
+('Verizon', '@vtext.com', 'True'),
+('T-Mobile', '@tmomail.net', 'True'),
+('Sprint', '@messaging.sprintpcs.com', 'True'),
+('US Cellular', '@email.uscc.net', 'True');
+
+-- The holidays that the Utility screen's holiday button adds when it creates the table.
+INSERT INTO Holidays (Description, HolidayDate, Comment) VALUES
+('New Year''s Day', '01/01', ''),
+('Indenpence Day', '07/04', ''),
+('Christmas Day', '12/25', '');
 
 -- ---------------------------------------------------------------------------------------------
 -- Setting rows, ID = OrderNo. Rows 1 to 6 hold the store's name and address and 7 to 13 the
