@@ -7,9 +7,10 @@ namespace MainModule.Drop
 {
     /// <summary>
     /// Discount for the ticket being dropped off. PercentOrAmount is 1 for percents
-    /// (DiscountDC ... DiscountOT) and 2 for dollar amounts (DiscountDCAmt ... DiscountOTAmt),
-    /// one per group: dry clean, laundry, press only, alteration, others. Total 1 gives one
-    /// discount, TotalAmt, to the whole invoice. RemoveDiscount 1 asks to take the discount off.
+    /// (DiscountDC ... DiscountOT), one per group: dry clean, laundry, press only, alteration,
+    /// others; Total 1 gives one percent, TotalAmt, to the whole invoice. PercentOrAmount 2 is
+    /// dollars: TotalAmt is the amount to spread and DiscountDCAmt ... DiscountOTAmt are 1 for
+    /// the groups it goes to. RemoveDiscount 1 asks to take the discount off.
     /// </summary>
     public partial class dlgDropDiscount : Form
     {
@@ -84,11 +85,14 @@ namespace MainModule.Drop
             }
             else
             {
-                DiscountDCAmt = dc;
-                DiscountLDAmt = ld;
-                DiscountPOAmt = po;
-                DiscountALAmt = al;
-                DiscountOTAmt = ot;
+                // The whole invoice spreads its amount over every group; otherwise the groups'
+                // amounts add up to the amount spread over the groups given one.
+                TotalAmt = chkTotal.Checked ? total : dc + ld + po + al + ot;
+                DiscountDCAmt = chkTotal.Checked || dc > 0 ? 1 : 0;
+                DiscountLDAmt = chkTotal.Checked || ld > 0 ? 1 : 0;
+                DiscountPOAmt = chkTotal.Checked || po > 0 ? 1 : 0;
+                DiscountALAmt = chkTotal.Checked || al > 0 ? 1 : 0;
+                DiscountOTAmt = chkTotal.Checked || ot > 0 ? 1 : 0;
             }
 
             this.DialogResult = DialogResult.OK;

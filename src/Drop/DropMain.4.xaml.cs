@@ -252,7 +252,7 @@ namespace MainModule.Drop
                 // culture.
                 txtYTD.Text = decimal.Parse(customer.YTD).ToString("0.00", CultureInfo.InvariantCulture);
                 txtAccountBalance.Text = decimal.Parse(customer.AccountBalance).ToString("0.00", CultureInfo.InvariantCulture);
-                txtLastVisit.Text = getLastVisit(strCustomerID);
+                txtLastVisit.Text = getLastVisit(customer.CustomerID);
 
                 txtStarchInfo.Text = getStarchInfo(customer.StarchInfo);
                 txtCredit.Text = decimal.Parse(customer.Credit).ToString("0.00", CultureInfo.InvariantCulture);

@@ -321,6 +321,7 @@ namespace MainModule.Drop
             cvCustomerInfo.Visibility = Visibility.Visible;
             cvCustomerList.Visibility = Visibility.Hidden;
             clearCustomerInfo();
+            CustomerID = -1;
 
             if (strSearch.Length > 1 && (strSearch[0] == 'C' || strSearch[0] == 'c') && strSearch.Substring(1).All(char.IsDigit))
                 findCustomerWithCustomerID();
@@ -407,7 +408,7 @@ namespace MainModule.Drop
                     txtYTD.Text             = Convert.ToDecimal(ds.Tables[0].Rows[0]["YTD"]).ToString("0.00", CultureInfo.InvariantCulture);
                     txtAccountBalance.Text  = Convert.ToDecimal(ds.Tables[0].Rows[0]["AccountBalance"]).ToString("0.00", CultureInfo.InvariantCulture);
 
-                    txtLastVisit.Text = getLastVisit(parCustomerID);
+                    txtLastVisit.Text = getLastVisit(Convert.ToInt32(ds.Tables[0].Rows[0]["CustomerID"]));
 
                     txtStarchInfo.Text      = getStarchInfo(ds.Tables[0].Rows[0]["StarchInfo"].ToString());
                     txtCredit.Text          = Convert.ToDecimal(ds.Tables[0].Rows[0]["Credit"]).ToString("0.00", CultureInfo.InvariantCulture);

@@ -385,9 +385,9 @@ namespace MainModule.Drop
                             totalAmt = dialog.TotalAmt;
 
                             // PercentOrAmount 1 is percent mode, which also recounts through
-                            // resetCount; 2 is dollar mode, which copies the per-category amounts
-                            // and their total. Any other value stores the percents but does not
-                            // regrid.
+                            // resetCount; 2 is dollar mode, which copies the per-category flags
+                            // (1 = the group shares the amount) and the amount to spread. Any
+                            // other value stores the percents but does not regrid.
                             if (dialog.PercentOrAmount == 1) // %
                             {
                                 customer.DiscountPercentOrAmount = 1;

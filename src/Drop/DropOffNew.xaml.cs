@@ -42,6 +42,7 @@ namespace MainModule.Drop
         private bool Page_boHoldMode = false;
         private bool Page_boQuickMode = false;
         private bool Page_boReprint = false;
+        private bool Page_boCopiesCancelled = false;
         private Int32 Page_intQuickTotalPcs = 0;
         private Int32 Page_intInvoicePID = 0;
         private decimal Page_currentItemTaxRate = 0;

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Windows;
 using System.Windows.Controls;
 using MainModule.Common;
@@ -7,7 +8,8 @@ namespace MainModule.Drop
 {
     /// <summary>
     /// Finishing a drop-off from the Print button: the ticket is checked, saved and printed by the
-    /// printer routine, the tags follow, and the return dialog says where the staff go next.
+    /// printer routine, the held prepayments, the store credit used and the visit are recorded,
+    /// the tags follow, and the return dialog says where the staff go next.
     /// </summary>
     public partial class DropOffNew : UserControl
     {
@@ -52,6 +54,17 @@ namespace MainModule.Drop
                 {
                     Print_T20Series();
                 }
+
+                // A reprint has printed its copies and tags and gone back to History; a cancelled
+                // copies dialog has saved nothing.
+                if (Page_boReprint || Page_boCopiesCancelled)
+                    return;
+
+                updatePrepayInvoiceNo();
+                // The credit the loaded invoice already carries was taken when it was saved.
+                if (slip.Credit > 0 && slip.Credit != Page_PrepaidCredit)
+                    updateCredit();
+                updateCustomerInfo();
 
                 if (SettingInfo.TagPrinterOption != "0")
                     if (btnNoTag.IsChecked == false)
@@ -121,6 +134,68 @@ namespace MainModule.Drop
         private void PrintSeperate()
         {
             printNoSeperate();
+        }
+
+        /// <summary>
+        /// Records the store credit this ticket used (a Credit row) and takes it off the
+        /// customer's credit.
+        /// </summary>
+        void updateCredit()
+        {
+            try
+            {
+                SqlConnection cnn = new SqlConnection(connectionString);
+                cnn.Open();
+                SqlCommand myCommand = cnn.CreateCommand();
+                myCommand.CommandText = "insert into Credit " +
+                                        "( CustomerID, Amount, Used, Balance, Reason, CreatedDate, EmpID, Type, StrCom1 ) " +
+                                        " values " +
+                                        "(@CustomerID, @Amount, @Used, @Balance, @Reason, @CreatedDate, @EmpID, @Type, @StrCom1 ) ";
+                myCommand.Parameters.AddWithValue("@CustomerID", Page_customerID);
+                myCommand.Parameters.AddWithValue("@Amount", Convert.ToDecimal(customer.Credit));
+                myCommand.Parameters.AddWithValue("@Used", slip.Credit);
+                myCommand.Parameters.AddWithValue("@Balance", Convert.ToDecimal(customer.Credit) - slip.Credit);
+                myCommand.Parameters.AddWithValue("@Reason", "Used in prepay");
+                myCommand.Parameters.AddWithValue("@CreatedDate", DateTime.Now);
+                myCommand.Parameters.AddWithValue("@EmpID", SettingInfo.EmployeeID);
+                myCommand.Parameters.AddWithValue("@Type", 10);
+                myCommand.Parameters.AddWithValue("@StrCom1", Page_invoiceNo.ToString());
+                myCommand.ExecuteNonQuery();
+
+                myCommand.CommandText = "Update Customer set Credit=@Credit Where ID = @CustID ";
+                myCommand.Parameters.AddWithValue("@Credit", Convert.ToDecimal(customer.Credit) - slip.Credit);
+                myCommand.Parameters.AddWithValue("@CustID", Page_customerID);
+                myCommand.ExecuteNonQuery();
+                cnn.Close();
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("updateCredit() : " + ex.Message.ToString());
+                MessageBox.Show("updateCredit() : " + ex.Message.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Stamps the customer's LastVisit with the time of this drop-off.
+        /// </summary>
+        void updateCustomerInfo()
+        {
+            try
+            {
+                SqlConnection cnn = new SqlConnection(connectionString);
+                cnn.Open();
+                SqlCommand myCommand = cnn.CreateCommand();
+                myCommand.CommandText = "Update Customer set LastVisit=@LastVisit Where ID = @CustID ";
+                myCommand.Parameters.AddWithValue("@LastVisit", DateTime.Now);
+                myCommand.Parameters.AddWithValue("@CustID", Page_customerID);
+                myCommand.ExecuteNonQuery();
+                cnn.Close();
+            }
+            catch (Exception ex)
+            {
+                GlobalModules.writeMessageToFile("updateCustomerInfo() : " + ex.Message.ToString());
+                MessageBox.Show("updateCustomerInfo() : " + ex.Message.ToString());
+            }
         }
 
         /// <summary>

@@ -918,6 +918,7 @@ namespace MainModule.Drop
                 // These defaults cover new, held and quick tickets, which never open the copies
                 // dialog. WhatCopies 2 means the store-format copy.
                 EditCopies = 0;
+                Page_boCopiesCancelled = false;
                 PrintAlterPriceMessage = 1;
                 int intWhatCopies = 2;
                 if (Page_boEditMode)
@@ -949,6 +950,7 @@ namespace MainModule.Drop
                     }
                     else if (dlgCopies.DialogResult == System.Windows.Forms.DialogResult.Cancel)
                     {
+                        Page_boCopiesCancelled = true;
                         if (Page_boReprint)
                         {
                             returnToHistory();
