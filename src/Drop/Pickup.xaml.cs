@@ -668,17 +668,57 @@ namespace MainModule.Drop
         }
 
         /// <summary>
+        /// Makes the same checks as Pay Only, then pays for the selected invoices and picks them
+        /// up.
+        /// </summary>
+        private void btnPay_Click(object sender, RoutedEventArgs e)
+        {
+            if (decAmountDue > 0 && decTendered == 0)
+            {
+                dlgOK dlgOK = new dlgOK();
+                dlgOK.StrInformation = "Please enter an amount";
+                dlgOK.ShowDialog();
+                return;
+            }
+
+            if (grdInventory.SelectedItems.Count == 0)
+            {
+                dlgOK dlgOK = new dlgOK();
+                dlgOK.StrInformation = "Please select an invoice";
+                dlgOK.ShowDialog();
+                return;
+            }
+
+            processPay("Pay");
+        }
+
+        /// <summary>
         /// Records the payment of the selected invoices with the tenders on screen ("Pay Only"
-        /// leaves the pieces on hand), writes the credit used, then asks where to go next as after
-        /// a pickup.
+        /// leaves the pieces on hand, "Pay" picks them up and stamps the customer's visit). An
+        /// account tender instead charges the invoices to the customer's account and picks them
+        /// up: the second character of strCustomerInfo, 1 or 2, picks the individual or the group
+        /// account. Then writes the credit used and asks where to go next as after a pickup.
         /// </summary>
         private void processPay(string parWhatButton)
         {
             try
             {
-                if (parWhatButton == "Pay Only")
+                if (decAccount > 0)
+                {
+                    processChargeAccount(Convert.ToInt32(strCustomerInfo.Substring(1, 1)));
+                }
+                else if (parWhatButton == "Pay Only")
                 {
                     PayOnlyProcessSimple(decAmountDue, decTendered, getPayType(), decCash, decCreditcard, decCheck, decCredit, Page_CheckNo, decZeroPay, decDiscount);
+                }
+                else if (parWhatButton == "Pay")
+                {
+                    PaymentProcessSimple(parWhatButton, decAmountDue, decTendered, getPayType(), decCash, decCreditcard, decCheck, decCredit, Page_CheckNo, decZeroPay, decDiscount);
+                }
+
+                if (parWhatButton == "Pay")
+                {
+                    updateCustomerInfo();
                 }
 
                 if (decCredit > 0)
