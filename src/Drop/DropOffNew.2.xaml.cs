@@ -555,6 +555,7 @@ namespace MainModule.Drop {
                 customer.StarchInfo = ds.Tables[0].Rows[0]["StarchInfo"].ToString();
                 customer.YTD = ds.Tables[0].Rows[0]["YTD"].ToString();
                 customer.Account = ds.Tables[0].Rows[0]["Account"].ToString();
+                customer.GroupAccountID = ds.Tables[0].Rows[0]["BillingGroupID"] == DBNull.Value ? 0 : Convert.ToInt32(ds.Tables[0].Rows[0]["BillingGroupID"]);
 
                 customer.DiscountDC = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountDC"]);
                 customer.DiscountLD = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountLD"]);

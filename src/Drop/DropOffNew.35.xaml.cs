@@ -278,7 +278,8 @@ namespace MainModule.Drop
                 pickup.CustomerName = lblCustomerInfo.Content.ToString();
 
                 // Builds a two-character flag for the pickup screen. The first character is "1"
-                // when the option label contains 'D', and the second is "1" when it contains 'A'.
+                // when the option label contains 'D', and the second is "1" when it contains 'A'
+                // and "2" when it contains 'G' (group account).
                 string info = "";
                 if (lblCustomerOption.Content.ToString().Contains('D'))
                 {
@@ -292,11 +293,16 @@ namespace MainModule.Drop
                 {
                     info += "1";
                 }
+                else if (lblCustomerOption.Content.ToString().Contains('G'))
+                {
+                    info += "2";
+                }
                 else
                 {
                     info += "0";
                 }
                 pickup.StrCustomerInfo = info;
+                pickup.GroupAccountID = customer.GroupAccountID;
                 pickup.CustomerCredit = customer.Credit;
 
                 MainModule.Common.GlobalModules.JumpToWindow(this, pickup);
