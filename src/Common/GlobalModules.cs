@@ -76,15 +76,26 @@ namespace MainModule.Common
         }
 
         /// <summary>
-        /// Writes the customer just served to customerID.txt beside the program, for programs
-        /// that follow the counter (e.g. the customer display): the ID and the kind
-        /// (1 drop-off, 2 pickup, 3 new customer).
+        /// Records the visit of the customer just served in SearchHistory (CustomerID, VisitDate
+        /// now, DropOrPickup = kind: 1 drop-off, 2 pickup), the rows that the Last History lists
+        /// of DropSearch and SearchCustomer show. Kind 3 (a new customer saved) is no drop-off or
+        /// pickup, and is not recorded.
         /// </summary>
         public static void writeCustomerID(string customerID, int kind)
         {
+            if (kind != (int)DropOrPickup.DROP && kind != (int)DropOrPickup.PICKUP)
+                return;
             try
             {
-                File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "customerID.txt"), customerID + "," + kind.ToString(CultureInfo.InvariantCulture));
+                using (SqlConnection connection = new SqlConnection(DBConnectionInfo.dbConnectionString))
+                {
+                    SqlCommand command = new SqlCommand("insert into SearchHistory ( CustomerID, VisitDate, DropOrPickup ) values ( @CustomerID, @VisitDate, @DropOrPickup )", connection);
+                    command.Parameters.AddWithValue("@CustomerID", Convert.ToInt32(customerID, CultureInfo.InvariantCulture));
+                    command.Parameters.AddWithValue("@VisitDate", DateTime.Now);
+                    command.Parameters.AddWithValue("@DropOrPickup", (short)kind);
+                    connection.Open();
+                    command.ExecuteNonQuery();
+                }
             }
             catch (Exception ex)
             {

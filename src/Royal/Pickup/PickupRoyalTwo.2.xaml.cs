@@ -716,6 +716,11 @@ namespace MainModule.Royal.Pickup
             // the tendered amount.
             decimal Page_Total = Page_Cash + Page_Check + Page_Card + Page_Charge;
 
+            // The card surcharge is a percentage of the card amount, rounded half away from zero
+            // to cents, as the drop-off computes it. At 3%, 45.25 on card gives 1.36.
+            decZeropay = Math.Round(Page_Card * _zeropayRate * 0.01M, 2, MidpointRounding.AwayFromZero);
+            lblZeropay.Text = decZeropay.ToString("0.00", CultureInfo.InvariantCulture);
+
             // The card terminal runs only for a positive card amount with integration turned on. A
             // cancelled terminal dialog aborts the whole pickup before anything is recorded.
             if ((Page_Card > 0) && (SettingInfo.CCIntegration == "1"))

@@ -143,7 +143,7 @@ namespace MainModule.Royal.Pickup
                 setDBConnetionInfoString();
                 conNew = new SqlConnection(connectionString);
                 PrinterName = SettingInfo.InvoicePrinterName;
-                decimal.TryParse(Options.ZeroPayRate, NumberStyles.Number, CultureInfo.InvariantCulture, out _zeropayRate);
+                decimal.TryParse(Options.ZeroPayRate.Replace("$", ""), NumberStyles.Number, CultureInfo.InvariantCulture, out _zeropayRate);
 
                 getCustomerInfoUsingID(customerID);
                 if (string.IsNullOrEmpty(customerName))
@@ -152,6 +152,8 @@ namespace MainModule.Royal.Pickup
                     customerCredit = customer.Credit;
                 if (groupAccountID == 0)
                     groupAccountID = customer.GroupAccountID;
+                // Delivery flag, then account kind (1 charge account, 2 group account, 0 none).
+                strCustomerInfo = (customer.Delivery == "True" ? "1" : "0") + (customer.Account == "1" || customer.Account == "2" ? customer.Account : "0");
                 lblName.Content = customerName;
                 lblCredit.Text = customerCredit;
                 lblPickupInfo.Content = PickupInfo;
@@ -253,6 +255,7 @@ namespace MainModule.Royal.Pickup
                     newPickupData.TotalPcs = Convert.ToInt32(row["Pieces"]);
                     newPickupData.RemainPieces = Convert.ToInt32(row["RemainPieces"]);
                     newPickupData.SplitPieces = Convert.ToInt32(row["SplitPieces"]);
+                    newPickupData.IsStorage = row["IsStorage"] != DBNull.Value && Convert.ToBoolean(row["IsStorage"]);
                     newPickupData.PiecesRemaining = row["Pieces"].ToString() + "\n" + row["RemainPieces"].ToString();
                     newPickupData.Subtotal = Convert.ToDecimal(row["SubTotal"]);
                     newPickupData.Discount = Convert.ToDecimal(row["Discount"]);
@@ -345,8 +348,8 @@ namespace MainModule.Royal.Pickup
 
         /// <summary>
         /// Puts the selected invoices on the customer's charge account (1) or its group account
-        /// (2): one unpaid AccountInvoice row per invoice balance, and the invoice is marked
-        /// picked up with pay type 10 (Account).
+        /// (2): one unpaid AccountInvoice row per invoice balance, and the invoice gets pay type 10
+        /// (Account) and loses the pieces selected in the details grid.
         /// </summary>
         private void processChargeAccount(int parIndividualOrGroup)
         {
@@ -367,8 +370,7 @@ namespace MainModule.Royal.Pickup
                         SqlCommand cmd = cnn.CreateCommand();
                         cmd.CommandText = "insert into AccountInvoice ( CustomerID, InvoiceNo, TotalAmount, Paid, Balance, DropDate, CreateDate, CreateEmp, Comment1, Comment2, Comment3, GroupID, Active, PickupDate ) values ( " +
                                           "@CustomerID, @InvoiceNo, @Balance, 0, @Balance, @DropDate, @CreateDate, @CreateEmp, @Comment1, '', '', @GroupID, 'True', @PickupDate ); " +
-                                          "update Invoice set PaymentType = 10, RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @CreateEmp where ID = @ID; " +
-                                          "update InvoiceItem set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @CreateEmp where InvoiceID = @ID;";
+                                          "update Invoice set PaymentType = 10, RemainPieces = RemainPieces - @Pieces, SplitPieces = SplitPieces + @Pieces, PickupDate = @PickupDate, PickupEmpID = @CreateEmp where ID = @ID;";
                         cmd.Parameters.Add("@CustomerID", SqlDbType.Int).Value = customerID;
                         cmd.Parameters.Add("@InvoiceNo", SqlDbType.Int).Value = Convert.ToInt32(invoice.InvoiceNo);
                         cmd.Parameters.Add("@Balance", SqlDbType.Money).Value = invoice.Balance;
@@ -379,6 +381,7 @@ namespace MainModule.Royal.Pickup
                         cmd.Parameters.Add("@GroupID", SqlDbType.Int).Value = parIndividualOrGroup == 2 ? groupAccountID : 0;
                         cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
                         cmd.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = invoice.InvoiceGuid;
+                        cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = countOffSelectedPieces(cnn, invoice.InvoiceGuid);
                         cmd.ExecuteNonQuery();
                     }
                 }
@@ -392,8 +395,8 @@ namespace MainModule.Royal.Pickup
         }
 
         /// <summary>
-        /// Releases the selected invoices without payment: their pieces are marked picked up and
-        /// the balance stays owed on the invoice.
+        /// Releases the pieces selected in the details grid without payment: they are marked picked
+        /// up and the balance stays owed on the invoice.
         /// </summary>
         private void processDebit()
         {
@@ -406,11 +409,11 @@ namespace MainModule.Royal.Pickup
                     {
                         GridPickupInvoice invoice = (GridPickupInvoice)grdInventory.SelectedItems[i];
                         SqlCommand cmd = cnn.CreateCommand();
-                        cmd.CommandText = "update Invoice set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID; " +
-                                          "update InvoiceItem set RemainPieces = 0, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where InvoiceID = @ID;";
+                        cmd.CommandText = "update Invoice set RemainPieces = RemainPieces - @Pieces, SplitPieces = SplitPieces + @Pieces, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID;";
                         cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
                         cmd.Parameters.Add("@PickupEmp", SqlDbType.Int).Value = SettingInfo.EmployeeID;
                         cmd.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = invoice.InvoiceGuid;
+                        cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = countOffSelectedPieces(cnn, invoice.InvoiceGuid);
                         cmd.ExecuteNonQuery();
                     }
                 }
@@ -421,6 +424,31 @@ namespace MainModule.Royal.Pickup
                 GlobalModules.writeMessageToFile(" Pickup - processDebit() : " + ex.Message.ToString());
                 MessageBox.Show(" Pickup - processDebit() : " + ex.Message.ToString());
             }
+        }
+
+        /// <summary>
+        /// Counts off the pieces selected in the details grid for one invoice, as the payment step
+        /// does: each selected item ("taken/remaining") loses the pieces taken, items not selected
+        /// keep theirs. Returns the pieces taken from the invoice.
+        /// </summary>
+        private int countOffSelectedPieces(SqlConnection cnn, Guid parInvoiceID)
+        {
+            int pieces = 0;
+            foreach (GridItem selItem in grdDetails.SelectedItems)
+            {
+                if (selItem.InvoiceID != parInvoiceID)
+                    continue;
+                int taken = Convert.ToInt16(selItem.Pieces.Split('/')[0].Trim());
+                SqlCommand cmd = cnn.CreateCommand();
+                cmd.CommandText = "update InvoiceItem set RemainPieces = RemainPieces - @Pieces, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID;";
+                cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = taken;
+                cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
+                cmd.Parameters.Add("@PickupEmp", SqlDbType.Int).Value = SettingInfo.EmployeeID;
+                cmd.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = selItem.ItemID;
+                cmd.ExecuteNonQuery();
+                pieces += taken;
+            }
+            return pieces;
         }
 
         private bool cameraExist()
