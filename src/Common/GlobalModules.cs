@@ -77,14 +77,11 @@ namespace MainModule.Common
 
         /// <summary>
         /// Records the visit of the customer just served in SearchHistory (CustomerID, VisitDate
-        /// now, DropOrPickup = kind: 1 drop-off, 2 pickup), the rows that the Last History lists
-        /// of DropSearch and SearchCustomer show. Kind 3 (a new customer saved) is no drop-off or
-        /// pickup, and is not recorded.
+        /// now, DropOrPickup = kind: 1 drop-off, 2 pickup, 3 new customer), the rows that the
+        /// Last History lists of DropSearch and SearchCustomer show.
         /// </summary>
         public static void writeCustomerID(string customerID, int kind)
         {
-            if (kind != (int)DropOrPickup.DROP && kind != (int)DropOrPickup.PICKUP)
-                return;
             try
             {
                 using (SqlConnection connection = new SqlConnection(DBConnectionInfo.dbConnectionString))

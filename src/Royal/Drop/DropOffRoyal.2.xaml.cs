@@ -679,6 +679,7 @@ namespace MainModule.Royal.Drop
 				if (flag2)
 				{
 					this.PopupNote();
+					GlobalModules.writeCustomerID(this.customer.ID.ToString(), 1);
 				}
 				this.PrinterName = SettingInfo.InvoicePrinterName;
 				this.Page_CustomerCredit = Convert.ToDecimal(this.customer.Credit);
