@@ -1,7 +1,8 @@
 namespace MainModule.Common
 {
     /// <summary>
-    /// The mail account that statements are sent from.
+    /// The mail account that statements are sent from: zSetting rows 164 to 167, read by
+    /// GlobalModules.getSettingValues.
     /// </summary>
     public static class EmailInfo
     {

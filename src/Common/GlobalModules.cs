@@ -480,6 +480,12 @@ namespace MainModule.Common
                     case 161: Options.SMS_MessageLimit = toInt(value, Options.SMS_MessageLimit); break;
                     case 162: Options.AskHowManyInvoices = toInt(value, Options.AskHowManyInvoices); break;
 
+                    // The mail account that statements are sent from
+                    case 164: EmailInfo.SenderEmail = value; break;
+                    case 165: EmailInfo.EmailPassword = value; break;
+                    case 166: EmailInfo.SMTPserver = value; break;
+                    case 167: EmailInfo.SMTPport = value; break;
+
                     case 501: Options.RPickupReturnScreen = toInt(value, Options.RPickupReturnScreen); break;
                     case 502: Options.RAlterationPopup = toInt(value, Options.RAlterationPopup); break;
                     case 504: Options.RSeperateWFReport = toInt(value, Options.RSeperateWFReport); break;

@@ -7,9 +7,9 @@ namespace MainModule.Common
         /// </summary>
         public enum statementKinds
         {
-            view = 0,
-            printSave = 1,
-            save = 2
+            view = 1,
+            printSave = 2,
+            save = 3
         }
     }
 }

@@ -56,7 +56,6 @@ namespace MainModule.Report
             connectionString = connectionString + "Password=" + DBConnectionInfo.password + ";";
             connectionString = connectionString + "User Id=" + DBConnectionInfo.userID + ";";
             connectionString += "Initial Catalog=TalneNo;";
-            connectionString += "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
             connectionString = connectionString + "Data Source=" + DBConnectionInfo.ipAddress + "," + DBConnectionInfo.portNo;
         }
 

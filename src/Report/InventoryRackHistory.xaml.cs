@@ -558,7 +558,15 @@ namespace MainModule.Report
         {
             try
             {
+                if (grdInvoice.SelectedItems.Count == 0)
+                {
+                    return;
+                }
+                ReportTemplate reportTemplate = (ReportTemplate)grdInvoice.SelectedItems[0];
                 InvoiceDetails invoiceDetails = new InvoiceDetails();
+                invoiceDetails.invoice = new MainModule.Model.Invoice() { InvoiceNum = Convert.ToInt32(reportTemplate.Column02), RackNo = reportTemplate.Column01 };
+                invoiceDetails.CustomerName = reportTemplate.Column03;
+                invoiceDetails.CustomerPhoneNo = reportTemplate.Column13;
                 invoiceDetails.ShowDialog();
             }
             catch(Exception ex)

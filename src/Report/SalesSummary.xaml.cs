@@ -22,8 +22,9 @@ namespace MainModule.Report
         public int FromScreen { get; set; }
 
         /// <summary>
-        /// Set by the constructor that takes a group button ID; Return then goes back to the
-        /// report main screen.
+        /// Set by the constructor that takes a group button ID (a number above 900 there is the
+        /// manager screen it came from, kept in FromScreen); Return then goes back to the report
+        /// main screen.
         /// </summary>
         private int Page_GroupButtonID = -1; // -1 = not using GroupButtonID
 
@@ -41,7 +42,14 @@ namespace MainModule.Report
 
         public SalesSummary(int parGroupButtonID)
         {
-            Page_GroupButtonID = parGroupButtonID;
+            if (parGroupButtonID > 900)
+            {
+                FromScreen = parGroupButtonID;
+            }
+            else
+            {
+                Page_GroupButtonID = parGroupButtonID;
+            }
             InitializeComponent();
         }
 

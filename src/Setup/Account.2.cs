@@ -259,8 +259,8 @@ namespace MainModule.Setup
 					pdfDocument.Pages[0].Canvas.DrawString(s3, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
 				}
 				// The path is relative to the process's current directory and is named by today's
-				// date and the trimmed customer name. SaveToFile requires the Statements folder to
-				// already exist.
+				// date and the trimmed customer name. SaveToFile writes into the Statements folder
+				// that the screen makes when it opens.
 				path = "Statements\\" + DateTime.Today.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture) + "-" + this.customerName.Trim() + ".pdf";
 				pdfDocument.SaveToFile(path);
 				// Printing goes to the default printer after saving. A save failure skips

@@ -393,8 +393,8 @@ namespace MainModule.Setup
                         break;
                     case 2:
                         // The file name is relative to the working directory and uses the customer
-                        // name unaltered. Saving fails if the Statements folder does not exist or
-                        // the name contains characters not allowed in file names.
+                        // name unaltered. Saving fails if the name contains characters not
+                        // allowed in file names.
                         filename = "Statements\\" + DateTime.Today.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture) + "-" + customerName.Trim() + ".pdf";
                         pdf.SaveToFile(filename);
                         // Waits three seconds between saving and sending to the printer. The print

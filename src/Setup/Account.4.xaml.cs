@@ -310,8 +310,8 @@ namespace MainModule.Setup
 
                 // Save the pdf document.
                 String fileName = "Statements\\" + DateTime.Today.ToString("MM.dd.yyyy", CultureInfo.InvariantCulture) + "-" + customerName.Trim() + ".pdf";
-                // The path is relative to the process's current directory, and the Statements
-                // folder isn't created here. The file is named with the date first, for example
+                // The path is relative to the process's current directory, where the constructor
+                // makes the Statements folder. The file is named with the date first, for example
                 // 03.01.2024-Name.pdf.
                 doc.SaveToFile(fileName);
             }

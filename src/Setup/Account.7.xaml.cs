@@ -205,8 +205,8 @@ namespace MainModule.Setup
 
                     string sPathBack = Environment.CurrentDirectory;
                     // The file is written under the process's current working directory, not the
-                    // executable's folder. A Statements subfolder must exist there or SaveToFile
-                    // fails. Each run overwrites summary.pdf.
+                    // executable's folder. The screen makes the Statements subfolder there when
+                    // it opens. Each run overwrites summary.pdf.
                     string sFileName = sPathBack + @"\Statements\summary.pdf";
 
                     doc.SaveToFile(sFileName);

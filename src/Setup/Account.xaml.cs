@@ -106,6 +106,7 @@ namespace MainModule.Setup
 
             setConnectionStrings();
             setDefaultPeriodDate();
+            System.IO.Directory.CreateDirectory("Statements"); // the statements are saved here
         }
 
         /// <summary>

@@ -306,8 +306,8 @@ namespace MainModule.Setup
                         doc.SaveToFile(path);
                         break;
                     case 2:
-                        // The path is relative to the current directory, so a "Statements" folder
-                        // must exist there. The customer's trimmed name becomes part of the file
+                        // The path is relative to the current directory, where the screen makes its
+                        // "Statements" folder. The customer's trimmed name becomes part of the file
                         // name, and the date uses dots because slashes cannot appear in a file
                         // name.
                         path = "Statements\\" + DateTime.Today.ToString("MM.dd.yyyy", System.Globalization.CultureInfo.InvariantCulture) + "-" + customerName.Trim() + ".pdf";

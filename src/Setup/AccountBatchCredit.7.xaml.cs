@@ -504,8 +504,8 @@ namespace MainModule.Setup
                 page.Canvas.DrawString(" Total : ", font12B, new PdfSolidBrush(Color.Black), 400, y);
                 page.Canvas.DrawString(string.Format("{0:C}", decTotalAmt).PadLeft(9), font12B, new PdfSolidBrush(Color.Black), 490, y);
 
-                // The summary file is overwritten on each run, and the Statements folder under the
-                // current directory has to exist already.
+                // The summary file is overwritten on each run, into the Statements folder under the
+                // current directory that the screen makes when it opens.
                 string strFileName = Environment.CurrentDirectory + "\\Statements\\summary.pdf";
                 doc.SaveToFile(strFileName);
 

@@ -90,6 +90,7 @@ namespace MainModule.Setup
             InitializeComponent();
             setConnectionStrings();
             setDefaultPeriodDate();
+            System.IO.Directory.CreateDirectory("Statements"); // the statements are saved here
         }
 
         private void AccountBilling_Loaded(object sender, RoutedEventArgs e)

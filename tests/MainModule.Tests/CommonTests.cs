@@ -39,6 +39,10 @@ namespace MainModule.Tests
                 new object[] { 85, "7" },
                 new object[] { 99, "1010" },
                 new object[] { 131, "0" },
+                new object[] { 164, "shop@example.com" },
+                new object[] { 165, "secret" },
+                new object[] { 166, "smtp.example.com" },
+                new object[] { 167, "587" },
                 new object[] { 902, "5" },
                 new object[] { 928, "2" }));
 
@@ -52,6 +56,18 @@ namespace MainModule.Tests
             Assert.Equal("0", SettingInfo.TagShirtPrint);
             Assert.Equal(5, MenuOptions.MenuC2);
             Assert.Equal(2, MenuOptions.MenuMR1);
+            Assert.Equal("shop@example.com", EmailInfo.SenderEmail);
+            Assert.Equal("secret", EmailInfo.EmailPassword);
+            Assert.Equal("smtp.example.com", EmailInfo.SMTPserver);
+            Assert.Equal("587", EmailInfo.SMTPport);
+        }
+
+        [Fact]
+        public void StatementKinds_AreNumberedAsTheStatementCallersPassThem()
+        {
+            // The account screen passes 1 to view, 2 to print and save, 3 to save (and e-mail).
+            Assert.Equal(new[] { 1, 2, 3 }, new[] { (int)GlobalVariables.statementKinds.view,
+                (int)GlobalVariables.statementKinds.printSave, (int)GlobalVariables.statementKinds.save });
         }
 
         [Fact]

@@ -41,6 +41,7 @@ namespace MainModule.Tests
         {
             DataTable rows = settingRows(readScript());
             Assert.True(rows.Rows.Count > 150);
+            EmailInfo.SenderEmail = EmailInfo.EmailPassword = EmailInfo.SMTPserver = EmailInfo.SMTPport = null;
 
             GlobalModules.setSettingValues(rows);
 
@@ -49,6 +50,7 @@ namespace MainModule.Tests
             Assert.Equal("101", Convert.ToString(rows.Select("OrderNo = 999")[0]["Value"]));
             Assert.Equal(@"c:\Backup\", SettingInfo.BackupDestination);
             Assert.Equal("We're not responsible for articles", Options.Endline1);
+            Assert.Equal(new[] { "", "", "", "" }, new[] { EmailInfo.SenderEmail, EmailInfo.EmailPassword, EmailInfo.SMTPserver, EmailInfo.SMTPport });
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
 using System.Windows.Forms;
 using MainModule.Common;
 
@@ -15,6 +16,7 @@ namespace MainModule.Setup
     {
         private DataTable settingTable = new DataTable();
         private readonly string whereClause;
+        private readonly int[] orderNos = new int[0];
 
         /// <summary>
         /// parWhere is a fixed condition on zSetting written by the deriving screen, never user
@@ -28,11 +30,17 @@ namespace MainModule.Setup
         }
 
         /// <summary>
-        /// The rows with these OrderNo values.
+        /// The rows with these OrderNo values, passed to the query as parameters.
         /// </summary>
-        protected static string OrderNos(params int[] parOrderNos)
+        protected dlgSettingRows(string parTitle, int[] parOrderNos)
+            : this(parTitle, "OrderNo in (@OrderNo" + string.Join(", @OrderNo", Enumerable.Range(0, parOrderNos.Length)) + ")")
         {
-            return "OrderNo in (" + string.Join(", ", parOrderNos) + ")";
+            orderNos = parOrderNos;
+        }
+
+        protected static int[] OrderNos(params int[] parOrderNos)
+        {
+            return parOrderNos;
         }
 
         private void dlgSettingRows_Load(object sender, EventArgs e)
@@ -42,6 +50,8 @@ namespace MainModule.Setup
                 using (SqlConnection conn = new SqlConnection(DBConnectionInfo.dbConnectionString))
                 {
                     SqlCommand cmd = new SqlCommand("Select OrderNo, Description, Value, Comment From zSetting where " + whereClause + " order by OrderNo", conn);
+                    for (int i = 0; i < orderNos.Length; i++)
+                        cmd.Parameters.AddWithValue("@OrderNo" + i, orderNos[i]);
                     new SqlDataAdapter(cmd).Fill(settingTable);
                 }
                 settingTable.AcceptChanges();
