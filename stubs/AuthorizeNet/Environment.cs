@@ -1,21 +1,12 @@
-// Stand-in for the Authorize.Net SDK's environments: names only, nothing is ever sent to them.
+// Stand-in for the Authorize.Net SDK's environments: nothing is ever sent to them.
 namespace AuthorizeNet
 {
     public class Environment
     {
-        public static readonly Environment SANDBOX = new Environment("SANDBOX");
-        public static readonly Environment PRODUCTION = new Environment("PRODUCTION");
+        public static readonly Environment PRODUCTION = new Environment();
 
-        private readonly string name;
-
-        private Environment(string name)
+        private Environment()
         {
-            this.name = name;
-        }
-
-        public override string ToString()
-        {
-            return name;
         }
     }
 }

@@ -54,12 +54,7 @@ namespace Microsoft.Reporting.WinForms
     {
         public ReportDataSource(string name, object dataSourceValue)
         {
-            Name = name;
-            Value = dataSourceValue;
         }
-
-        public string Name { get; set; }
-        public object Value { get; set; }
     }
 
     public class ReportDataSourceCollection : Collection<ReportDataSource>

@@ -78,8 +78,7 @@ namespace POSLink
 
     public enum EDCType
     {
-        CREDIT,
-        DEBIT
+        CREDIT
     }
 
     public enum TransType

@@ -29,7 +29,7 @@ namespace Spire.Pdf
             FontFileResolver.Register();
             using (PdfSharp.Pdf.PdfDocument pdf = new PdfSharp.Pdf.PdfDocument())
             {
-                foreach (PdfPageBase page in Pages)
+                foreach (PdfPageBase page in Pages.pages)
                 {
                     page.WriteTo(pdf);
                 }

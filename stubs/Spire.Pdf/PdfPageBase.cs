@@ -16,7 +16,7 @@ namespace Spire.Pdf
             this.size = size;
             marginLeft = margins.Left;
             marginTop = margins.Top;
-            Canvas = new PdfCanvas(new SizeF(size.Width - margins.Left - margins.Right, size.Height - margins.Top - margins.Bottom));
+            Canvas = new PdfCanvas(new SizeF(size.Width - margins.Left, size.Height - margins.Top));
         }
 
         public PdfCanvas Canvas { get; private set; }

@@ -1,14 +1,13 @@
 // Stand-in for the Spire.Pdf page collection: pages are added with a size and margins and read back by index.
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using Spire.Pdf.Graphics;
 
 namespace Spire.Pdf
 {
-    public class PdfPageCollection : IEnumerable
+    public class PdfPageCollection
     {
-        private readonly List<PdfPageBase> pages = new List<PdfPageBase>();
+        internal readonly List<PdfPageBase> pages = new List<PdfPageBase>();
 
         public PdfPageBase this[int index]
         {
@@ -20,11 +19,6 @@ namespace Spire.Pdf
             PdfPageBase page = new PdfPageBase(size, margins);
             pages.Add(page);
             return page;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return pages.GetEnumerator();
         }
     }
 }

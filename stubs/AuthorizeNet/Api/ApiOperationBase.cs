@@ -9,15 +9,8 @@ namespace AuthorizeNet.Api.Controllers.Bases
     {
         private TS response;
 
-        protected ApiOperationBase(TQ apiRequest)
-        {
-            ApiRequest = apiRequest;
-        }
-
         public static Environment RunEnvironment { get; set; }
         public static merchantAuthenticationType MerchantAuthentication { get; set; }
-
-        protected TQ ApiRequest { get; private set; }
 
         /// <summary>Sends nothing: the answer is a decline.</summary>
         public void Execute()
@@ -50,7 +43,6 @@ namespace AuthorizeNet.Api.Controllers
     public class createTransactionController : ApiOperationBase<createTransactionRequest, createTransactionResponse>
     {
         public createTransactionController(createTransactionRequest apiRequest)
-            : base(apiRequest)
         {
         }
 
@@ -70,7 +62,6 @@ namespace AuthorizeNet.Api.Controllers
     public class createCustomerProfileController : ApiOperationBase<createCustomerProfileRequest, createCustomerProfileResponse>
     {
         public createCustomerProfileController(createCustomerProfileRequest apiRequest)
-            : base(apiRequest)
         {
         }
 
@@ -83,7 +74,6 @@ namespace AuthorizeNet.Api.Controllers
     public class updateCustomerPaymentProfileController : ApiOperationBase<updateCustomerPaymentProfileRequest, updateCustomerPaymentProfileResponse>
     {
         public updateCustomerPaymentProfileController(updateCustomerPaymentProfileRequest apiRequest)
-            : base(apiRequest)
         {
         }
 

@@ -95,8 +95,6 @@ namespace AuthorizeNet.Api.Contracts.V1
 
     public enum validationModeEnum
     {
-        none,
-        testMode,
         liveMode
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Windows API Code Pack open dialog: it opens the plain Windows Forms folder or file dialog.
+// Stand-in for the Windows API Code Pack open dialog: it opens the plain Windows Forms folder dialog.
 using System.Windows;
 using System.Windows.Interop;
 
@@ -6,7 +6,6 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
 {
     public enum CommonFileDialogResult
     {
-        None = 0,
         Ok = 1,
         Cancel = 2
     }
@@ -27,27 +26,14 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
             }
             try
             {
-                if (IsFolderPicker)
+                using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
                 {
-                    using (System.Windows.Forms.FolderBrowserDialog dialog = new System.Windows.Forms.FolderBrowserDialog())
-                    {
-                        dialog.SelectedPath = InitialDirectory ?? "";
-                        if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
-                        {
-                            return CommonFileDialogResult.Cancel;
-                        }
-                        FileName = dialog.SelectedPath;
-                        return CommonFileDialogResult.Ok;
-                    }
-                }
-                using (System.Windows.Forms.OpenFileDialog dialog = new System.Windows.Forms.OpenFileDialog())
-                {
-                    dialog.InitialDirectory = InitialDirectory ?? "";
+                    dialog.SelectedPath = InitialDirectory ?? "";
                     if (dialog.ShowDialog(owner) != System.Windows.Forms.DialogResult.OK)
                     {
                         return CommonFileDialogResult.Cancel;
                     }
-                    FileName = dialog.FileName;
+                    FileName = dialog.SelectedPath;
                     return CommonFileDialogResult.Ok;
                 }
             }

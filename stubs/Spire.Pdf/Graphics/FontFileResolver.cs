@@ -1,4 +1,4 @@
-// Finds TrueType files for the standard PDF fonts in the usual font folders of Windows and Linux, for PDFsharp.
+// Stand-in for the standard fonts built into Spire.Pdf: finds TrueType files for Helvetica and Courier in the usual font folders of Windows and Linux, for PDFsharp.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,22 +10,18 @@ namespace Spire.Pdf.Graphics
     {
         private static readonly object sync = new object();
 
-        // Per family: regular, bold, italic, bold italic; first found wins.
+        // Per family: regular, bold; first found wins.
         private static readonly Dictionary<string, string[][]> faces = new Dictionary<string, string[][]>(StringComparer.OrdinalIgnoreCase)
         {
             { "Helvetica", new[]
                 {
                     new[] { "arial.ttf", "LiberationSans-Regular.ttf", "DejaVuSans.ttf", "FreeSans.ttf" },
-                    new[] { "arialbd.ttf", "LiberationSans-Bold.ttf", "DejaVuSans-Bold.ttf", "FreeSansBold.ttf" },
-                    new[] { "ariali.ttf", "LiberationSans-Italic.ttf", "DejaVuSans-Oblique.ttf", "FreeSansOblique.ttf" },
-                    new[] { "arialbi.ttf", "LiberationSans-BoldItalic.ttf", "DejaVuSans-BoldOblique.ttf", "FreeSansBoldOblique.ttf" }
+                    new[] { "arialbd.ttf", "LiberationSans-Bold.ttf", "DejaVuSans-Bold.ttf", "FreeSansBold.ttf" }
                 } },
             { "Courier", new[]
                 {
                     new[] { "cour.ttf", "LiberationMono-Regular.ttf", "DejaVuSansMono.ttf", "FreeMono.ttf" },
-                    new[] { "courbd.ttf", "LiberationMono-Bold.ttf", "DejaVuSansMono-Bold.ttf", "FreeMonoBold.ttf" },
-                    new[] { "couri.ttf", "LiberationMono-Italic.ttf", "DejaVuSansMono-Oblique.ttf", "FreeMonoOblique.ttf" },
-                    new[] { "courbi.ttf", "LiberationMono-BoldItalic.ttf", "DejaVuSansMono-BoldOblique.ttf", "FreeMonoBoldOblique.ttf" }
+                    new[] { "courbd.ttf", "LiberationMono-Bold.ttf", "DejaVuSansMono-Bold.ttf", "FreeMonoBold.ttf" }
                 } }
         };
 
@@ -50,17 +46,16 @@ namespace Spire.Pdf.Graphics
             {
                 return null;
             }
-            int wanted = (isBold ? 1 : 0) + (isItalic ? 2 : 0);
-            string path = Find(family[wanted]);
+            string path = Find(family[isBold ? 1 : 0]);
             if (path != null)
             {
                 return new FontResolverInfo(path);
             }
-            // No such face: the regular one, made bold or slanted by PDFsharp.
+            // No such face: the regular one, made bold by PDFsharp.
             path = Find(family[0]);
             if (path != null)
             {
-                return new FontResolverInfo(path, isBold, isItalic);
+                return new FontResolverInfo(path, isBold, false);
             }
             throw new InvalidOperationException("No TrueType font found for " + familyName + " (looked for " + string.Join(", ", family[0]) + ").");
         }

@@ -39,8 +39,7 @@ namespace Spire.Pdf.Graphics
             XStringFormat xformat = new XStringFormat();
             xformat.Alignment = format.Alignment == PdfTextAlignment.Center ? XStringAlignment.Center
                 : format.Alignment == PdfTextAlignment.Right ? XStringAlignment.Far : XStringAlignment.Near;
-            xformat.LineAlignment = format.LineAlignment == PdfVerticalAlignment.Middle ? XLineAlignment.Center
-                : format.LineAlignment == PdfVerticalAlignment.Bottom ? XLineAlignment.Far : XLineAlignment.Near;
+            xformat.LineAlignment = format.LineAlignment == PdfVerticalAlignment.Middle ? XLineAlignment.Center : XLineAlignment.Near;
             drawings.Add(gfx => gfx.DrawString(s, font.ToXFont(), brush.ToXBrush(), new XRect(x, y, 0, 0), xformat));
         }
 

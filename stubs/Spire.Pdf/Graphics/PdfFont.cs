@@ -14,8 +14,7 @@ namespace Spire.Pdf.Graphics
     public enum PdfFontStyle
     {
         Regular = 0,
-        Bold = 1,
-        Italic = 2
+        Bold = 1
     }
 
     public abstract class PdfFontBase
@@ -53,10 +52,6 @@ namespace Spire.Pdf.Graphics
             if ((Style & PdfFontStyle.Bold) != 0)
             {
                 style |= XFontStyleEx.Bold;
-            }
-            if ((Style & PdfFontStyle.Italic) != 0)
-            {
-                style |= XFontStyleEx.Italic;
             }
             return new XFont(FontFamily.ToString(), Size, style);
         }

@@ -5,7 +5,5 @@ namespace Spire.Pdf.Graphics
     {
         public float Left { get; set; }
         public float Top { get; set; }
-        public float Right { get; set; }
-        public float Bottom { get; set; }
     }
 }

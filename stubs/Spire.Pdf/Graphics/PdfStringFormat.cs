@@ -11,8 +11,7 @@ namespace Spire.Pdf.Graphics
     public enum PdfVerticalAlignment
     {
         Top = 0,
-        Middle = 1,
-        Bottom = 2
+        Middle = 1
     }
 
     public class PdfStringFormat
