@@ -643,7 +643,7 @@ namespace MainModule.Drop
 
         /// <summary>
         /// Allows a zero tender only when nothing is due. An invoice must be selected before
-        /// payment goes ahead.
+        /// payment goes ahead. The Pay button comes here too: it also picks the invoices up.
         /// </summary>
         private void btnPayOnly_Click(object sender, RoutedEventArgs e)
         {
@@ -663,33 +663,8 @@ namespace MainModule.Drop
                 return;
             }
 
-            processPay("Pay Only");
+            processPay(sender == btnPay ? "Pay" : "Pay Only");
 
-        }
-
-        /// <summary>
-        /// Makes the same checks as Pay Only, then pays for the selected invoices and picks them
-        /// up.
-        /// </summary>
-        private void btnPay_Click(object sender, RoutedEventArgs e)
-        {
-            if (decAmountDue > 0 && decTendered == 0)
-            {
-                dlgOK dlgOK = new dlgOK();
-                dlgOK.StrInformation = "Please enter an amount";
-                dlgOK.ShowDialog();
-                return;
-            }
-
-            if (grdInventory.SelectedItems.Count == 0)
-            {
-                dlgOK dlgOK = new dlgOK();
-                dlgOK.StrInformation = "Please select an invoice";
-                dlgOK.ShowDialog();
-                return;
-            }
-
-            processPay("Pay");
         }
 
         /// <summary>
