@@ -33,7 +33,7 @@ namespace MainModule.Common
             PICKUP = 2
         }
 
-        private static DataTable memoTable = new DataTable();
+        internal static DataTable memoTable = new DataTable();
 
         #region Log files
         private static string logFolder()

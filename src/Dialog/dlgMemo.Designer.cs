@@ -19,6 +19,10 @@ namespace MainModule.Common
             this.txtInvoiceMemo = new System.Windows.Forms.TextBox();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.lblMemoChoices = new System.Windows.Forms.Label();
+            this.lstMemo = new System.Windows.Forms.ListBox();
+            this.btnAddMemo = new System.Windows.Forms.Button();
+            this.btnDeleteMemo = new System.Windows.Forms.Button();
             this.SuspendLayout();
             //
             // lblItemMemo
@@ -71,10 +75,46 @@ namespace MainModule.Common
             this.btnCancel.Text = "Cancel";
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             //
+            // lblMemoChoices
+            //
+            this.lblMemoChoices.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Bold);
+            this.lblMemoChoices.Location = new System.Drawing.Point(484, 12);
+            this.lblMemoChoices.Name = "lblMemoChoices";
+            this.lblMemoChoices.Size = new System.Drawing.Size(270, 28);
+            this.lblMemoChoices.Text = "Memo Choices";
+            //
+            // lstMemo
+            //
+            this.lstMemo.DisplayMember = "Description";
+            this.lstMemo.Font = new System.Drawing.Font("Arial", 14F);
+            this.lstMemo.IntegralHeight = false;
+            this.lstMemo.Location = new System.Drawing.Point(484, 42);
+            this.lstMemo.Name = "lstMemo";
+            this.lstMemo.Size = new System.Drawing.Size(270, 223);
+            this.lstMemo.Click += new System.EventHandler(this.lstMemo_Click);
+            //
+            // btnAddMemo
+            //
+            this.btnAddMemo.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
+            this.btnAddMemo.Location = new System.Drawing.Point(484, 280);
+            this.btnAddMemo.Name = "btnAddMemo";
+            this.btnAddMemo.Size = new System.Drawing.Size(130, 56);
+            this.btnAddMemo.Text = "Add";
+            this.btnAddMemo.Click += new System.EventHandler(this.btnAddMemo_Click);
+            //
+            // btnDeleteMemo
+            //
+            this.btnDeleteMemo.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
+            this.btnDeleteMemo.Location = new System.Drawing.Point(624, 280);
+            this.btnDeleteMemo.Name = "btnDeleteMemo";
+            this.btnDeleteMemo.Size = new System.Drawing.Size(130, 56);
+            this.btnDeleteMemo.Text = "Delete";
+            this.btnDeleteMemo.Click += new System.EventHandler(this.btnDeleteMemo_Click);
+            //
             // dlgMemo
             //
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(480, 350);
+            this.ClientSize = new System.Drawing.Size(766, 350);
             this.ControlBox = false;
             this.Controls.Add(this.lblItemMemo);
             this.Controls.Add(this.txtItemMemo);
@@ -82,6 +122,10 @@ namespace MainModule.Common
             this.Controls.Add(this.txtInvoiceMemo);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.btnCancel);
+            this.Controls.Add(this.lblMemoChoices);
+            this.Controls.Add(this.lstMemo);
+            this.Controls.Add(this.btnAddMemo);
+            this.Controls.Add(this.btnDeleteMemo);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "dlgMemo";
             this.ShowInTaskbar = false;
@@ -99,5 +143,9 @@ namespace MainModule.Common
         private System.Windows.Forms.TextBox txtInvoiceMemo;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
+        private System.Windows.Forms.Label lblMemoChoices;
+        private System.Windows.Forms.ListBox lstMemo;
+        private System.Windows.Forms.Button btnAddMemo;
+        private System.Windows.Forms.Button btnDeleteMemo;
     }
 }
