@@ -69,6 +69,11 @@ namespace MainModule.Drop
 
         private void btnEditDetail_Click(object sender, RoutedEventArgs e)
         {
+            if (Page_intCurrentGridIndex < 0 || Page_intCurrentGridIndex >= slipItems.Count)
+            {
+                btnEditDetail.IsChecked = false;
+                return;
+            }
             Model.SlipItem item = slipItems[Page_intCurrentGridIndex];
             // An item without an option list cannot enter edit-detail mode, so the toggle is
             // pushed back to unchecked.
@@ -275,6 +280,7 @@ namespace MainModule.Drop
                     if (dlg.IsAlterFuturePrice)
                         slip.InvoiceStatusCode = 1;
 
+                    slipItem.Discount = slipItem.Discount - slipItem.listSlipItemOptions.Where(o => o.IsAlteration == true).Sum(o => getRemovedAlterationDiscount(o.Subtotal));
                     if (slipItem.listSlipItemOptions.Count == 0)
                     {
                         foreach (Model.AlterationOption gia in dlg.GridAlterationOptions)
@@ -336,7 +342,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * sio.Subtotal);
+                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * slipItem.SubtotalAL);
                         }
                     }
                     else
@@ -415,7 +421,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * sio.Subtotal);
+                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * slipItem.SubtotalAL);
                         }
                     }
                 }
@@ -481,6 +487,7 @@ namespace MainModule.Drop
                     if (dlg.IsAlterFuturePrice)
                         slip.InvoiceStatusCode = 1;
 
+                    slipItem.Discount = slipItem.Discount - slipItem.listSlipItemOptions.Where(o => o.IsAlteration == true).Sum(o => getRemovedAlterationDiscount(o.Subtotal));
                     if (slipItem.listSlipItemOptions.Count == 0)
                     {
                         // An alteration-only item drops every dry-cleaning amount to zero, so the
@@ -555,7 +562,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * sio.Subtotal);
+                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * slipItem.SubtotalAL);
                         }
                     }
                     else
@@ -634,7 +641,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * sio.Subtotal);
+                            slipItem.ALAmount = slipItem.SubtotalAL - (disRate * slipItem.SubtotalAL);
                         }
                     }
                 }
@@ -822,6 +829,8 @@ namespace MainModule.Drop
                     // Only the first matching line is updated.
                     sli[0].SubtotalButAL = SubtotalButAL * Convert.ToDecimal(Common.Options.dEnvRate * 0.01);
                     sli[0].Subtotal = sli[0].SubtotalButAL;
+                    sli[0].FinalPrice = Math.Round(sli[0].Subtotal - sli[0].Discount + sli[0].Tax, 2);
+                    sli[0].UnitPrice = sli[0].Subtotal;
                 }
 
                 else
@@ -867,6 +876,14 @@ namespace MainModule.Drop
                 }
                 reOrganizeInVoiceGrid();
             }
+        }
+
+        private decimal getRemovedAlterationDiscount(decimal subtotal)
+        {
+            decimal discount = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(((decimal)customer.DiscountAL) * 0.01m * subtotal, 2));
+            if (Common.Options.Rounding == 1)
+                discount = treatRounding(discount);
+            return discount;
         }
 
         /// <summary>
