@@ -25,12 +25,15 @@ namespace MainModule.Drop
         {
             #region InvoiceTable
 
+            SqlTransaction tran = null;
             try
             {
                 SqlConnection cnn = new SqlConnection(connectionString);
                 cnn.Open();
+                tran = cnn.BeginTransaction();
 
                 SqlCommand cmd = cnn.CreateCommand();
+                cmd.Transaction = tran;
 
                 cmd.CommandText = "insert into Invoice " +
                     "(ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge," +
@@ -238,6 +241,7 @@ namespace MainModule.Drop
                 foreach (SlipItem si in slipItems)
                 {
                     SqlCommand command = cnn.CreateCommand();
+                    command.Transaction = tran;
 
                     command.CommandText = "insert into InvoiceItem " +
                         "( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, " +
@@ -335,6 +339,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption sio in si.listSlipItemOptions)
                         {
                             SqlCommand cmdOption = cnn.CreateCommand();
+                            cmdOption.Transaction = tran;
 
                             cmdOption.CommandText = "insert into InvoiceItemDetails " +
                                 "( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID " +
@@ -421,12 +426,26 @@ namespace MainModule.Drop
                 #endregion InvoiceItemTable
 
 
-                // The connection is closed only on the success path.
+                // The rows are committed only when every insert has run.
+                tran.Commit();
                 cnn.Close();
             }catch(Exception error)
             {
                 // The message goes both to the log file and to the screen. Rows inserted before
-                // the failure are not removed here.
+                // the failure are rolled back here.
+                try
+                {
+                    if (tran != null && tran.Connection != null)
+                    {
+                        SqlConnection tranCnn = tran.Connection;
+                        tran.Rollback();
+                        tranCnn.Close();
+                    }
+                }
+                catch (Exception rollbackError)
+                {
+                    GlobalModules.writeMessageToFile("Drop-Off : saveNewInvoice rollback " + rollbackError.Message.ToString());
+                }
                 GlobalModules.writeMessageToFile("Drop-Off : saveNewInvoice " + error.Message.ToString());
                 MessageBox.Show("Drop-Off : saveNewInvoice " + error.Message.ToString());
             }
