@@ -123,14 +123,17 @@ namespace MainModule.Drop
                 {
                     pa.AppointmentDateStr = pa.AppointmentDate.ToString("MM/dd/yy");
 
-                    // If no local customer matches, cs is null. The loop then stops, and any
-                    // appointments after that point are not shown.
+                    // If no local customer matches, cs is null, and the customer details are
+                    // left empty.
                     CustomerSimply cs = customers.Find(x => x.CustomerID == pa.CustomerID);
-                    pa.PhoneNo = cs.PhoneArea + "-" + cs.PhoneMid + "-" + cs.PhoneLast;               
-                    pa.CustomerName = cs.LastName + ", " + cs.FirstName;                
-                    // Joins the address parts without trimming them, so empty parts leave extra
-                    // spaces behind.
-                    pa.Address = cs.Address + "  " + cs.Address2 + " " + cs.City;
+                    if (cs != null)
+                    {
+                        pa.PhoneNo = cs.PhoneArea + "-" + cs.PhoneMid + "-" + cs.PhoneLast;
+                        pa.CustomerName = cs.LastName + ", " + cs.FirstName;
+                        // Joins the address parts without trimming them, so empty parts leave extra
+                        // spaces behind.
+                        pa.Address = cs.Address + "  " + cs.Address2 + " " + cs.City;
+                    }
 
                     pickupAppointments.Add(pa);
                 }
