@@ -230,27 +230,35 @@ namespace MainModule.Drop
 
             if (rbDiscount.IsChecked == true)
             {            
-                // The button number is used directly as a position in the whole list, which is
-                // ordered by Kinds and then ButtonIndex. That only matches the button captions
-                // when the rows sit in slots one through eight with no gaps.
-                SelectedDiscountReserved.ID = discountReserveds[index - 1].ID;
-                SelectedDiscountReserved.DiscountName = discountReserveds[index - 1].DiscountName;
-                SelectedDiscountReserved.DiscountNo = discountReserveds[index - 1].DiscountNo;
-                SelectedDiscountReserved.Basis = discountReserveds[index - 1].Basis;
-                SelectedDiscountReserved.Kinds = discountReserveds[index - 1].Kinds;
+                // The discount row whose ButtonIndex matches the button number is used, the same
+                // row whose name is shown as the button caption.
+                DiscountReserved preset = findPreset((int)DiscountReserved.KINDS.DISCOUNT, index);
+                if (preset == null)
+                {
+                    return;
+                }
+                SelectedDiscountReserved.ID = preset.ID;
+                SelectedDiscountReserved.DiscountName = preset.DiscountName;
+                SelectedDiscountReserved.DiscountNo = preset.DiscountNo;
+                SelectedDiscountReserved.Basis = preset.Basis;
+                SelectedDiscountReserved.Kinds = preset.Kinds;
 
                 PickupDC_Kind = "Discount";
             }
             else if (rbCoupon.IsChecked == true)
             {
-                // Coupons are looked up as index + 7, which is the same as (index - 1) + 8. This
-                // relies on the loaded list holding exactly eight discount rows ahead of the
-                // coupons, because the query orders by Kinds and then ButtonIndex.
-                SelectedDiscountReserved.ID = discountReserveds[index + 7].ID;
-                SelectedDiscountReserved.DiscountName = discountReserveds[index + 7].DiscountName;
-                SelectedDiscountReserved.DiscountNo = discountReserveds[index + 7].DiscountNo;
-                SelectedDiscountReserved.Basis = discountReserveds[index + 7].Basis;
-                SelectedDiscountReserved.Kinds = discountReserveds[index + 7].Kinds;
+                // The coupon row whose ButtonIndex matches the button number is used, the same
+                // row whose name is shown as the button caption.
+                DiscountReserved preset = findPreset((int)DiscountReserved.KINDS.COUPON, index);
+                if (preset == null)
+                {
+                    return;
+                }
+                SelectedDiscountReserved.ID = preset.ID;
+                SelectedDiscountReserved.DiscountName = preset.DiscountName;
+                SelectedDiscountReserved.DiscountNo = preset.DiscountNo;
+                SelectedDiscountReserved.Basis = preset.Basis;
+                SelectedDiscountReserved.Kinds = preset.Kinds;
 
                 PickupDC_Kind = "Coupon";
             }
@@ -284,10 +292,15 @@ namespace MainModule.Drop
                 txtRate.Text = amount.ToString();
             }
 
-            // For a percent preset, PickupDiscount receives the rate and not the dollar amount.
-            // AppliedAmount holds the dollar figure.
-            PickupDiscount = amount;
+            // For a percent preset, PickupDiscount receives the dollar amount from SubTotal, as
+            // on the OK path. AppliedAmount holds the dollar figure rounded to cents.
+            PickupDiscount = SelectedDiscountReserved.Basis == (int)DiscountReserved.BASIS.Percent ? SubTotal * amount * 0.01m : amount;
             OK_Close();
+        }
+
+        private DiscountReserved findPreset(int kinds, int buttonIndex)
+        {
+            return discountReserveds.LastOrDefault(discount => discount.Kinds == kinds && discount.ButtonIndex == buttonIndex);
         }
 
         private void btnRemove_Click(object sender, RoutedEventArgs e)
