@@ -188,12 +188,12 @@ namespace MainModule.Drop
                                             //check if there's a later price on any of the option items. if yes, print the price approp. on the 1st option line
                                             if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice == true).Count() > 0)
                                             {
-                                                alteration_Single = alteration_Single.PadRight(38) + "A: LATER".PadLeft(10);
+                                                alteration_Single = alteration_Single.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2; //2019-08-19
                                             }
                                             else
                                             {
-                                                alteration_Single = alteration_Single.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                                alteration_Single = alteration_Single.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                             }
                                         }
                                         else
@@ -553,12 +553,12 @@ namespace MainModule.Drop
                                             //check if there's a later price on any of the option items. if yes, print the price approp. on the 1st option line
                                             if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice == true).Count() > 0)
                                             {
-                                                alteration_Single = alteration_Single.PadRight(38) + "A: LATER".PadLeft(10);
+                                                alteration_Single = alteration_Single.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2; //2019-08-19
                                             }
                                             else
                                             {
-                                                alteration_Single = alteration_Single.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                                alteration_Single = alteration_Single.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                             }
                                         }
                                         else
