@@ -90,6 +90,7 @@ namespace MainModule.Drop
                         customer.City = ds.Tables[0].Rows[i]["City"].ToString();
                         customer.Delivery = ds.Tables[0].Rows[i]["Delivery"].ToString();
                         customer.PopupNote = ds.Tables[0].Rows[i]["PopupNote"].ToString();
+                        customer.StarchInfo = ds.Tables[0].Rows[i]["StarchInfo"].ToString();
                         // A null StrCom3 becomes an empty string, so later concatenations with the
                         // popup note never see DBNull.
                         if (ds.Tables[0].Rows[i]["StrCom3"] != DBNull.Value)
@@ -268,15 +269,15 @@ namespace MainModule.Drop
                 if (customer.DiscountDC > 0)
                     strDiscount = System.Convert.ToString(customer.DiscountDC) + "%";
                 if (customer.DiscountLD > 0)
-                    strDiscount = System.Convert.ToString(customer.DiscountLD) + "%";
+                    strDiscount = strDiscount + " " + System.Convert.ToString(customer.DiscountLD) + "%";
                 if (customer.DiscountPO > 0)
-                    strDiscount = System.Convert.ToString(customer.DiscountPO) + "%";
+                    strDiscount = strDiscount + " " + System.Convert.ToString(customer.DiscountPO) + "%";
                 if (customer.DiscountAL > 0)
-                    strDiscount = System.Convert.ToString(customer.DiscountAL) + "%";
+                    strDiscount = strDiscount + " " + System.Convert.ToString(customer.DiscountAL) + "%";
                 if (customer.DiscountOT > 0)
-                    strDiscount = System.Convert.ToString(customer.DiscountOT) + "%";
+                    strDiscount = strDiscount + " " + System.Convert.ToString(customer.DiscountOT) + "%";
                 if (customer.DiscountShirt > 0)
-                    strDiscount = System.Convert.ToString(customer.DiscountShirt) + "%";
+                    strDiscount = strDiscount + " " + System.Convert.ToString(customer.DiscountShirt) + "%";
 
 
 
@@ -720,7 +721,9 @@ namespace MainModule.Drop
                 return;
             for (int i = 0; i < grdInventory.Items.Count; i++)
             {
-                ((DataGridRow)grdInventory.ItemContainerGenerator.ContainerFromIndex(i)).Background = System.Windows.Media.Brushes.Red;
+                DataGridRow row = (DataGridRow)grdInventory.ItemContainerGenerator.ContainerFromIndex(i);
+                if (row != null)
+                    row.Background = System.Windows.Media.Brushes.Red;
             }
         }
         /// <summary>
