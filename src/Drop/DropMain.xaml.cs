@@ -39,8 +39,9 @@ namespace MainModule.Drop
             // The clock updates once a minute, so the shown time can trail the real time by up to
             // a minute; Loaded writes the first value straight away.
             timer.Interval = TimeSpan.FromMinutes(1);
-            // Each call adds another handler, so startClock must run only once per control or the
-            // tick handler will fire more than once.
+            // The handler is removed before it is added, so calling startClock again does not make
+            // the tick handler fire more than once.
+            timer.Tick -= tickevent;
             timer.Tick += tickevent;
             timer.Start();
         }
@@ -207,6 +208,11 @@ namespace MainModule.Drop
                 { 
                     dt1Min.Start();
                 }
+
+                System.Windows.Threading.DispatcherTimer pollTimer = dt1Min;
+                RoutedEventHandler onUnloaded = null;
+                onUnloaded = (s, a) => { timer.Stop(); dispatcherTimer.Stop(); pollTimer.Stop(); Unloaded -= onUnloaded; };
+                Unloaded += onUnloaded;
 
                 // The request button starts hidden and nothing shown here makes it visible again;
                 // the polling only updates its text.
