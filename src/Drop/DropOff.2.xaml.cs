@@ -77,9 +77,12 @@ namespace MainModule.Drop
                             SelectedSlip.SubtotalAL = SelectedSlip.Subtotal;
                         }
 
-                        // getDicsountRate(0) is scaled by the current page group, not by intGroup
-                        // from the dialog.
+                        // The page group is swapped to intGroup from the dialog only while the
+                        // discount rate is read, then restored.
+                        int intTempCurrentRep = Page_intCurrentGroup;
+                        Page_intCurrentGroup = intGroup;
                         decimal decDiscount = (decimal)getDicsountRate(0) * SelectedSlip.Subtotal;
+                        Page_intCurrentGroup = intTempCurrentRep;
                         // FormatNumber to two decimals and back rounds the discount to cents, so a
                         // rate of 0.15 on 12.99 (1.9485) becomes 1.95. The text passes through the
                         // current culture's number format in both directions.
@@ -252,9 +255,10 @@ namespace MainModule.Drop
                         // label. Convert.ToInt16 throws if the label holds more than 32767 or is
                         // not a number.
                         SelectedItem.ItemID = 99999 + Convert.ToInt16(lblTotalPcs.Content);
-                        // This runs before the NC/PL check, so Convert.ToDecimal throws on "NC" or
-                        // "PL" when the description has also changed.
-                        SelectedItem.UnitPrice = Convert.ToDecimal(dlg.ChangePrice);
+                        // "NC" and "PL" carry no numeric price, so the unit price is set only
+                        // from other values.
+                        if (dlg.ChangePrice != "NC" && dlg.ChangePrice != "PL")
+                            SelectedItem.UnitPrice = Convert.ToDecimal(dlg.ChangePrice);
                     }
 
                     // Pieces is rebuilt from UnitPieces, so 4 units of 2 pieces gives 8. The price
@@ -490,15 +494,15 @@ namespace MainModule.Drop
 
                 if (dlg.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
-                    // A cancelled dialog leaves strItemMemo at its previous value, so that memo is
-                    // applied again below unless it is empty.
+                    // A cancelled dialog leaves strItemMemo at its previous value, and nothing is
+                    // applied below.
                     strItemMemo = dlg.StrItemMemo == null ? "" : dlg.StrItemMemo;
                     strInvoiceMemo = dlg.StrInvoiceMemo;
                 }
 
                 // An empty memo never creates or changes an option, so a memo cannot be cleared
                 // this way.
-                if (strItemMemo == "")
+                if (dlg.DialogResult != System.Windows.Forms.DialogResult.OK || strItemMemo == "")
                     return;
 
                 MemoSelected();
