@@ -353,10 +353,10 @@ namespace MainModule.Drop
                 DataSet dsLoadCustomer = new DataSet();
                 da.Fill(dsLoadCustomer);
 
-                // The ID is set from the argument before any column is read. A failure part way
-                // through leaves a customer object that is only partly filled but already has its
-                // ID.
-                customer.ID = parCustomerID;
+                // The ID is read from the row first, so it is only set when an active row exists.
+                // A failure part way through leaves a customer object that is only partly filled
+                // but already has its ID.
+                customer.ID = Convert.ToInt32(dsLoadCustomer.Tables[0].Rows[0]["ID"]);
                 customer.Address = dsLoadCustomer.Tables[0].Rows[0]["Address"].ToString() + " "
                     + dsLoadCustomer.Tables[0].Rows[0]["Address2"].ToString()
                     + ", " + dsLoadCustomer.Tables[0].Rows[0]["City"].ToString()
@@ -436,8 +436,7 @@ namespace MainModule.Drop
                 if (dsLoadCustomer.Tables[0].Rows.Count > 0)
                 {
                     customer.ID = Convert.ToInt32(dsLoadCustomer.Tables[0].Rows[0]["ID"]);
-                    // This lookup reads Address only, with no city or zip. It also leaves
-                    // DiscountShirt, DiscountShirtAmt and PriceGroupID at their defaults.
+                    // This lookup reads Address only, with no city or zip.
                     customer.Address = dsLoadCustomer.Tables[0].Rows[0]["Address"].ToString();
                     customer.Delivery = dsLoadCustomer.Tables[0].Rows[0]["Delivery"].ToString();
                     customer.EMail = dsLoadCustomer.Tables[0].Rows[0]["EMail"].ToString();
@@ -454,6 +453,9 @@ namespace MainModule.Drop
                     customer.DiscountAL = Convert.ToInt16(dsLoadCustomer.Tables[0].Rows[0]["DiscountAL"]);
                     customer.DiscountPO = Convert.ToInt16(dsLoadCustomer.Tables[0].Rows[0]["DiscountPO"]);
                     customer.DiscountOT = Convert.ToInt16(dsLoadCustomer.Tables[0].Rows[0]["DiscountOT"]);
+                    customer.DiscountShirt = Convert.ToInt16(dsLoadCustomer.Tables[0].Rows[0]["DiscountShirt"]);
+                    customer.DiscountShirtAmt = Convert.ToDecimal(dsLoadCustomer.Tables[0].Rows[0]["DiscountShirtAmt"]);
+                    customer.PriceGroupID = Convert.ToString(dsLoadCustomer.Tables[0].Rows[0]["PriceGroupID"]);
                     customer.DiscountFrom = Convert.ToDateTime(dsLoadCustomer.Tables[0].Rows[0]["DiscountFrom"]);
                     customer.DiscountTo = Convert.ToDateTime(dsLoadCustomer.Tables[0].Rows[0]["DiscountTo"]);
                     customer.PopupNote = Convert.ToString(dsLoadCustomer.Tables[0].Rows[0]["PopupNote"]) ?? "";
