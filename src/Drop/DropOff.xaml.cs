@@ -368,17 +368,14 @@ namespace MainModule.Drop
                 }
                 
                 // The SHIRT marker goes on the store copy only when every piece is a shirt, for
-                // example 5 total and 5 shirts. Inside that branch strTemp3 is overwritten, which
-                // replaces the customer trailer built above. Because the endline text is appended
-                // to strTemp3 afterwards, the customer copy in this case carries the shirt/box
-                // lines and endlines but loses the business hours and credit line.
+                // example 5 total and 5 shirts. The customer trailer built above is left as it is,
+                // so the customer copy carries no shirt/box lines.
                 if (Options.NoOfShirtCopies > 0 && Page_intShirtPcs > 0 && Convert.ToInt16(lblTotalPcs.Content.ToString()) - this.Page_intShirtPcs == 0)
                 {
                     strTemp2 += "\n";
                     if (this.Page_boBox)
                     {
-                        strTemp3 = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBarcodeNo02 + "SHIRT \n";
-                        strTemp2 += strTemp3;
+                        strTemp2 = strTemp2 + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBarcodeNo02 + "SHIRT \n";
                         strTemp2 = strTemp2 + RawPrinterHelper.escBarcodeNo02 + "BOX * BOX";
                         strTemp2 += "\n\n";
                     }
