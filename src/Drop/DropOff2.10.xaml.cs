@@ -49,7 +49,7 @@ namespace MainModule.Drop
                     case "btnBothItemU":
                         // Example: in a name where the character at 19 is "A", the button number
                         // starts at 20. Otherwise it starts at 19.
-                        if (textName.Substring(19) == "A")
+                        if (textName.Substring(19, 1) == "A")
                         {
                             intButtonIndex = Convert.ToInt16(textName.Substring(20));
                         }
@@ -92,7 +92,7 @@ namespace MainModule.Drop
                         break;
 
                     case "btnBothItemC":
-                        if (textName.Substring(16) == "A")
+                        if (textName.Substring(16, 1) == "A")
                         {
                             intButtonIndex = Convert.ToInt16(textName.Substring(17));
                         }
@@ -272,15 +272,14 @@ namespace MainModule.Drop
                     intCount = Convert.ToInt16(lblCount.Content);
                     cItemOption.Quantity = cItemOption.Quantity + intCount;
                     cItemOption.Pieces = cItemOption.Pieces + (intExtraPieces * intCount);
-                    // Subtotal is recomputed over the whole quantity, but for starch the "unit
-                    // price" is an already-multiplied difference. The line totals below therefore
-                    // add only the amount from this click.
-                    cItemOption.Subtotal = decItemOptUnitPrc * Convert.ToDecimal(cItemOption.Quantity);
+                    // Subtotal is recomputed over the whole quantity. For starch the stored level
+                    // price is used, since decItemOptUnitPrc is an already-multiplied difference.
+                    // The line totals below therefore add only the amount from this click.
+                    cItemOption.Subtotal = (isStarch ? cItemOption.UnitPrice : decItemOptUnitPrc) * Convert.ToDecimal(cItemOption.Quantity);
                 }
                 // Two branches follow: one for the last line on the ticket, one for the row
-                // selected in the grid. Only this first branch zeroes the discount for leather
-                // options. The second branch always applies getDicsountRate, so a leather option
-                // added to an earlier line is still discounted.
+                // selected in the grid. In both branches a leather option clears the line's
+                // discount.
                 if (Page_intCurrentGridIndex == this.slipItems.Count - 1)
                 {
                     Model.SlipItem slipItem = this.slipItems.LastOrDefault();
@@ -378,14 +377,14 @@ namespace MainModule.Drop
                     slipItem.Subtotal += currentItemSubTotal;
                     slipItem.SubtotalButAL += currentItemSubTotal;
                     slipItem.Pieces += currentItemPieces;
-                    decimal decilentItemDisc = this.getDicsountRate() * currentItemSubTotal;
+                    decimal decilentItemDisc = (isLeatherFlag ? 0m : this.getDicsountRate()) * currentItemSubTotal;
                     object val2 = Microsoft.VisualBasic.Strings.FormatNumber(decilentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
                     decilentItemDisc = Convert.ToDecimal(val2);
                     if (Options.Rounding == 1)
                     {
                         decilentItemDisc = treatRounding(decilentItemDisc);
                     }
-                    slipItem.Discount += decilentItemDisc;
+                    slipItem.Discount = isLeatherFlag ? 0m : slipItem.Discount + decilentItemDisc;
                     slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                     if (slipItem.intButtonIndex != 0)
                     {
