@@ -307,11 +307,31 @@ namespace MainModule.Drop
                         // The option's amounts must be taken off before RemoveAt, because removing
                         // first would shift the index onto a different option. Subtotal is rebuilt
                         // as SubtotalButAL + SubtotalAL, and FinalPrice as Subtotal − Discount.
-                        slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration == true)
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalAL = slipItems[dgInvoice.SelectedIndex].SubtotalAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
+                        else
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
+                        bool boAlteration = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration;
+                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
+                        if (MainModule.Common.Options.Rounding == 1)
+                        {
+                            discountPrice = treatRounding(discountPrice);
+                        }
+                        slipItems[dgInvoice.SelectedIndex].Discount = slipItems[dgInvoice.SelectedIndex].Discount - discountPrice;
                         slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                         slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount;
+                        Page_currentItemTaxRate = slipItems[dgInvoice.SelectedIndex].intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[slipItems[dgInvoice.SelectedIndex].intButtonIndex - 1].TaxRate) * 0.01m : 0m;
+                        slipItems[dgInvoice.SelectedIndex].Tax = Math.Round(slipItems[dgInvoice.SelectedIndex].Tax - ((slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal - discountPrice) * (boAlteration ? getTaxRateForAlter(slipItems[dgInvoice.SelectedIndex].ItemDescription) : Page_currentItemTaxRate)), 2);
                         slipItems[dgInvoice.SelectedIndex].Pieces = slipItems[dgInvoice.SelectedIndex].Pieces - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Pieces;
 
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration == true && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions != null && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.Count > dgUpcharge.SelectedIndex)
+                        {
+                            slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
+                        }
                         slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
                         
                         reOrganizeUpchargeGrid(slipItems[dgInvoice.SelectedIndex]);
@@ -534,12 +554,12 @@ namespace MainModule.Drop
                         // TaxRate is a percentage, for example 8.25 becomes 0.0825. intButtonIndex
                         // is 1-based, hence the −1.
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
-                        decimal taxPrice = slipItems[Page_intCurrentGridIndex].FinalPrice * Page_currentItemTaxRate;
+                        decimal taxPrice = (slipItems[Page_intCurrentGridIndex].UnitPrice - discountPrice) * Page_currentItemTaxRate;
                         taxPrice = Math.Round(taxPrice, 2);
 
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - taxPrice;
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + taxPrice;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice - taxPrice;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
 
@@ -572,7 +592,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + temppRice;
                         }
 
-                        decimal discountPrice = getDicsountRate() * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * temppRice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)
@@ -584,7 +604,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         // Tax for the added unit is (price − discount) × rate. For example, (5.00
                         // − 0.50) × 0.08 = 0.36.
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + ((temppRice - discountPrice) * Page_currentItemTaxRate);
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + ((temppRice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
@@ -631,14 +651,14 @@ namespace MainModule.Drop
                             discountPrice = treatRounding(discountPrice);
                         }
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - discountPrice;
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - discountPrice;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
 
-                        decimal taxPrice = (slipItems[Page_intCurrentGridIndex].Subtotal - discountPrice) * Page_currentItemTaxRate;
+                        decimal taxPrice = (slipItems[Page_intCurrentGridIndex].UnitPrice - discountPrice) * Page_currentItemTaxRate;
 
                         slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - taxPrice;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice - taxPrice;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
 
@@ -667,7 +687,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL - temppRice;
                         }
 
-                        decimal discountPrice = getDicsountRate() * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * temppRice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)
@@ -677,7 +697,7 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - discountPrice;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - ((temppRice - discountPrice) * Page_currentItemTaxRate);
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - ((temppRice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
