@@ -302,7 +302,7 @@ namespace MainModule.Drop
                                     
                                     // For boxed shirts, the box count comes from the first option
                                     // only, so the starch option is expected to come first.
-                                    if (si.listSlipItemOptions != null)
+                                    if (si.listSlipItemOptions != null && si.listSlipItemOptions.Count > 0)
                                     {
                                         if (si.listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                             intNoBox += si.listSlipItemOptions[0].Quantity;
@@ -310,7 +310,7 @@ namespace MainModule.Drop
                                             intLgtBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             intHvyBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             intExtHvyBox += si.listSlipItemOptions[0].Quantity;
@@ -345,7 +345,7 @@ namespace MainModule.Drop
                                                 intLgtBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                                 intHvyBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                                 intExtHvyBox += si.listSlipItemOptions[0].Quantity;                                            
@@ -402,7 +402,7 @@ namespace MainModule.Drop
                                     Page_boBox = true;
                                     Page_intBoxPcs += si.UnitPieces * si.Quantity;
 
-                                    if (si.listSlipItemOptions != null)
+                                    if (si.listSlipItemOptions != null && si.listSlipItemOptions.Count > 0)
                                     {
                                         if (si.listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                             intNoBox += si.listSlipItemOptions[0].Quantity;
@@ -410,7 +410,7 @@ namespace MainModule.Drop
                                             intLgtBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             intHvyBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             intExtHvyBox += si.listSlipItemOptions[0].Quantity;
@@ -442,7 +442,7 @@ namespace MainModule.Drop
                                                 intLgtBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                                 intHvyBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                                 intExtHvyBox += si.listSlipItemOptions[0].Quantity;
@@ -455,16 +455,16 @@ namespace MainModule.Drop
                             break;
 
                         case "AP":
-                            noDC += si.UnitPieces * si.Quantity;
+                            noPO += si.UnitPieces * si.Quantity;
                             noAL += getAlterationPieceCount(si.listAlterationItemOptions);
-                            dcAmt += si.SubtotalButAL;
+                            poAmt += si.SubtotalButAL;
                             alAmt += si.SubtotalAL;
                             break;
 
                         case "AO":
-                            noDC += si.UnitPieces * si.Quantity;
+                            noOT += si.UnitPieces * si.Quantity;
                             noAL += getAlterationPieceCount(si.listAlterationItemOptions);
-                            dcAmt += si.SubtotalButAL;
+                            otAmt += si.SubtotalButAL;
                             alAmt += si.SubtotalAL;
                             Page_intHHPcs += si.UnitPieces * si.Quantity;
                             break;
@@ -491,15 +491,15 @@ namespace MainModule.Drop
 
                                 if (slipItemOption.Description.ToUpper().Contains("STARCH"))
                                 {
-                                    if (strStarch.ToUpper().Contains("NO"))
+                                    if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("NO"))
                                         intNoStarch += slipItemOption.Quantity;
-                                    else if (strStarch.ToUpper().Contains("LGT"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("LGT"))
                                         intLgtStarch += slipItemOption.Quantity;
-                                    else if (strStarch.ToUpper().Contains("MED"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("MED"))
                                         intMedStarch += slipItemOption.Quantity;
-                                    else if (strStarch.ToUpper().Contains("HVY"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
                                         intHvyStarch += slipItemOption.Quantity;
-                                    else if (strStarch.ToUpper().Contains("EXTRA"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
                                         intExtHvyStarch += slipItemOption.Quantity;
                                 }
                             }
