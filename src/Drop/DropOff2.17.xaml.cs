@@ -194,8 +194,8 @@ namespace MainModule.Drop
 
                             Page_intHHPcs += slipItem.UnitPieces * slipItem.Quantity;
                             break;
-                        // "AD", "AP" and "AO" all add their base pieces and SubtotalButAL to dry
-                        // cleaning, not to press or others. "AO" also adds to the household piece
+                        // "AD" adds its base pieces and SubtotalButAL to dry cleaning, "AP" to
+                        // press and "AO" to others. "AO" also adds to the household piece
                         // count.
                         case "AD":
                             DCPcs += slipItem.UnitPieces * slipItem.Quantity;
@@ -277,15 +277,15 @@ namespace MainModule.Drop
                             decALTotal += slipItem.SubtotalAL;
                             break;
                         case "AP":
-                            DCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            POPcs += slipItem.UnitPieces * slipItem.Quantity;
                             ALTPcs += getAlterationPieceCount(slipItem.listAlterationItemOptions);
-                            decDCTotal += slipItem.SubtotalButAL;
+                            decPOTotal += slipItem.SubtotalButAL;
                             decALTotal += slipItem.SubtotalAL;
                             break;
                         case "AO":
-                            DCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            OTPcs += slipItem.UnitPieces * slipItem.Quantity;
                             ALTPcs += getAlterationPieceCount(slipItem.listAlterationItemOptions);
-                            decDCTotal += slipItem.SubtotalButAL;
+                            decOthersTotal += slipItem.SubtotalButAL;
                             decALTotal += slipItem.SubtotalAL;
 
                             Page_intHHPcs += slipItem.UnitPieces * slipItem.Quantity;
@@ -371,7 +371,13 @@ namespace MainModule.Drop
                                 }
                                 else if (slipItem.ItemCode.Substring(0, 1) == "A")
                                 {
-                                    if (strRow.Length < 38)
+                                    if (slipItem.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
+                                    {
+                                        strRow = strRow.PadRight(38) + "A: LATER".PadLeft(10) + System.Environment.NewLine;
+                                        slip.InvoiceStatusCode = 2;
+                                        intRowCount++;
+                                    }
+                                    else if (strRow.Length < 38)
                                     {
                                         // When there are several options, the price line ends with
                                         // a newline so that later options start below it.
@@ -513,18 +519,20 @@ namespace MainModule.Drop
                             int count_space = 0;
                             string strRow_Other = "";
 
-                            // The scan walks back up to 10 characters from just before "STARCH" to
-                            // find the second space. That position is where the "qty level" phrase
-                            // begins. Because it is bounded by 10, a level word longer than that
-                            // is not found cleanly, and if "STARCH" sits near the start the
-                            // indexes go negative and throw.
-                            for (int i = star_index - 2; i > star_index - 12; i--)
+                            // The scan walks back up to 10 characters (16 for "Extra Heavy") from
+                            // just before "STARCH" to find the second space (third for "Extra
+                            // Heavy"). That position is where the "qty level" phrase begins.
+                            // Because it is bounded, a level word longer than that is not found
+                            // cleanly, and if "STARCH" sits near the start the indexes go negative
+                            // and throw.
+                            int spaces_needed = strRow.ToUpper().Substring(0, star_index).EndsWith("EXTRA HEAVY ") ? 3 : 2;
+                            for (int i = star_index - 2; i > star_index - (spaces_needed == 3 ? 18 : 12); i--)
                             {
                                 if (strRow[i] == ' ')
                                 {
                                     count_index = i;
                                     count_space++;
-                                    if (count_space == 2)
+                                    if (count_space == spaces_needed)
                                         break;
                                 }
                             }
@@ -672,6 +680,7 @@ namespace MainModule.Drop
                                     strStar = "HVY STARCH";
                                     intHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
                                     break;
+                                case "EXTRA":
                                 case "EXT":
                                     strStar = "EXT HVY STARCH";
                                     intExtHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
