@@ -99,7 +99,7 @@ namespace MainModule.Drop
                                     {
                                         intMedBox += si.listSlipItemOptions[0].Quantity;
                                     }
-                                    else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                    else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                     {
                                         intHvyBox += si.listSlipItemOptions[0].Quantity;
                                     }
@@ -131,7 +131,7 @@ namespace MainModule.Drop
                                           {
                                               intMedBox += si.listSlipItemOptions[0].Quantity;
                                           }
-                                          else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                          else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                           {
                                               intHvyBox += si.listSlipItemOptions[0].Quantity;
                                           }
@@ -192,15 +192,15 @@ namespace MainModule.Drop
                           alAmount = alAmount + si.SubtotalAL;
                           break;
                       case "AP":
-                          intDC += si.UnitPieces * si.Quantity;
+                          intPO += si.UnitPieces * si.Quantity;
                           intAL += si.UnitPieces * si.Quantity;
-                          dcAmount = dcAmount + si.SubtotalButAL;
+                          poAmount = poAmount + si.SubtotalButAL;
                           alAmount = alAmount + si.SubtotalAL;
                           break;
                       case "AO":
-                          intDC += si.UnitPieces * si.Quantity;
+                          intOT += si.UnitPieces * si.Quantity;
                           intAL += si.UnitPieces * si.Quantity;
-                          dcAmount = dcAmount + si.SubtotalButAL;
+                          otAmount = otAmount + si.SubtotalButAL;
                           alAmount = alAmount + si.SubtotalAL;
                           Page_intHHPcs += si.UnitPieces * si.Quantity;
                           break;
@@ -215,7 +215,7 @@ namespace MainModule.Drop
                       foreach (SlipItemOption op in si.listSlipItemOptions)
                       {
                           // add the comment to the description
-                          if (op.Comment != "")
+                          if (op.Comment != "" && !op.Description.EndsWith(op.Comment ?? "", StringComparison.Ordinal))
                               op.Description = op.Description + op.Comment;
                           int siCurLine = 0;
                           int opCurLine = 0;
