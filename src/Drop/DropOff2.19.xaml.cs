@@ -365,6 +365,10 @@ namespace MainModule.Drop
 									int priceIndex = optionText.IndexOf("A:");
 									if (priceIndex > 15)
 									{
+										if (optionText.Substring(priceIndex + 5, 1) == ".")
+										{
+											optionText = optionText.Substring(0, priceIndex) + "        " + optionText.Substring(priceIndex + 8);
+										}
 										if (optionText.Substring(priceIndex + 6, 1) == ".")
 										{
 											optionText = optionText.Substring(0, priceIndex) + "         " + optionText.Substring(priceIndex + 9);
@@ -453,6 +457,11 @@ namespace MainModule.Drop
 								shirtPcs += slipItem.UnitPieces * slipItem.Quantity;
 								shirtAmt += slipItem.ShirtAmount;
 								Page_intShirtPcs += slipItem.UnitPieces * slipItem.Quantity;
+								if (slipItem.ItemDescription.ToUpper().Contains("BOX"))
+								{
+									Page_boBox = true;
+									Page_intBoxPcs += slipItem.UnitPieces * slipItem.Quantity;
+								}
 								break;
 							}
 						case "A":
