@@ -294,19 +294,19 @@ namespace MainModule.Drop
                                     int iStarchIndexPosition = sTempOption.ToUpper().IndexOf("STARCH");
                                     int iTempPosition = 0;
                                     int iTemp = 0;
-                                    // Scans left from two characters before "STARCH", over at most
-                                    // 10 characters, and stops at the second space found. For "
+                                    // Scans left from two characters before "STARCH" and stops at
+                                    // the space just before the quantity. For "
                                     // 2 Light Starch", the first space is the one before "Light"
-                                    // and the second is the one before "2". That captures " 2
-                                    // Light Starch". If fewer than two spaces are found, the last
+                                    // and the next is the one before "2". That captures " 2
+                                    // Light Starch". If no such space is found, the last
                                     // space found is used, or position 0 if none is found.
-                                    for (int i = iStarchIndexPosition - 2; i > iStarchIndexPosition - 12; i--)
+                                    for (int i = iStarchIndexPosition - 2; i >= 0; i--)
                                     {
                                         if (sTempOption[i] == ' ')
                                         {
                                             iTempPosition = i;
                                             iTemp++;
-                                            if (iTemp == 2)
+                                            if (char.IsDigit(sTempOption[i + 1]))
                                                 break;
                                         }
                                     }
@@ -484,7 +484,7 @@ namespace MainModule.Drop
                     if (slipItem.ItemCode.Contains("L"))
                     {
                         //Checo que la prenda tenga box
-                        for (int i = 0; i < slipItem.listSlipItemOptions.Count; i++)
+                        for (int i = 0; slipItem.listSlipItemOptions != null && i < slipItem.listSlipItemOptions.Count; i++)
                         {
                             // Only the first box option counts. Its quantity becomes the box count
                             // shown on the header.
@@ -589,7 +589,7 @@ namespace MainModule.Drop
                                 string sTempOption = "";
                                 foreach (SlipItemOption itemOption in slipItem.listSlipItemOptions)
                                 {
-                                    if (itemOption.Comment != "")
+                                    if (itemOption.Comment != "" && !itemOption.Description.EndsWith(itemOption.Comment ?? "", StringComparison.Ordinal))
                                     {
                                         itemOption.Description = itemOption.Description + itemOption.Comment;
                                     }
@@ -629,7 +629,7 @@ namespace MainModule.Drop
                                                     // item print LATER and sets status code 2.
                                                     if (slipItem.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                                     {
-                                                        sTempOption = sTempOption.PadRight(33 + 5) + "A: LATER".PadLeft(10);
+                                                        sTempOption = sTempOption.PadRight(33 + 5) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                         slip.InvoiceStatusCode = 2;
                                                     }
                                                     else
@@ -701,15 +701,15 @@ namespace MainModule.Drop
                                     int iTempPosition = 0;
                                     int iTemp = 0;
                                     // Same backwards scan as the shirt section. It stops at the
-                                    // second space within 10 characters before "STARCH", which
+                                    // space just before the quantity ahead of "STARCH", which
                                     // takes in the quantity and the level word.
-                                    for (int i = iStarchIndexPosition - 2; i > iStarchIndexPosition - 12; i--)
+                                    for (int i = iStarchIndexPosition - 2; i >= 0; i--)
                                     {
                                         if (sTempOption[i] == ' ')
                                         {
                                             iTempPosition = i;
                                             iTemp++;
-                                            if (iTemp == 2)
+                                            if (char.IsDigit(sTempOption[i + 1]))
                                                 break;
                                         }
                                     }
@@ -794,10 +794,14 @@ namespace MainModule.Drop
                                     if (sTempOption != "")
                                     {
                                         Int32 iLocationPricePosition = sTempOption.IndexOf("A:");
-                                        // Same price blanking as the shirt section, for 9- or
+                                        // Same price blanking as the shirt section, for 8-, 9- or
                                         // 10-character prices that sit past column 15.
                                         if (iLocationPricePosition > 20 - 5)
                                         {
+                                            if (sTempOption.Substring(iLocationPricePosition + 1 + 4, 1) == ".")
+                                            {
+                                                sTempOption = sTempOption.Substring(0, iLocationPricePosition) + "        " + sTempOption.Substring(iLocationPricePosition + 1 + 7);
+                                            }
                                             if (sTempOption.Substring(iLocationPricePosition + 1 + 5, 1) == ".")
                                             {
                                                 sTempOption = sTempOption.Substring(0, iLocationPricePosition) + "         " + sTempOption.Substring(iLocationPricePosition + 1 + 8);
