@@ -508,7 +508,7 @@ namespace MainModule.Drop
         /// <summary>
         /// Fills customer from the active Customer row with this id, then writes the name and the
         /// account, delivery and starch codes to the labels. With no matching row, Rows[0] throws
-        /// and the catch shows the message. By then customer.ID has already been set.
+        /// and the catch shows the message, and customer.ID is left unset.
         /// </summary>
         private void getCustomerInfoUsingID(int parCustomerID)
         {
@@ -533,7 +533,7 @@ namespace MainModule.Drop
 
                 sqlDa.Fill(ds);
 
-                customer.ID = parCustomerID;
+                customer.ID = System.Convert.ToInt32(ds.Tables[0].Rows[0]["ID"]);
                 // Builds the address as "Address Address2, City State Zipcode". With an empty
                 // Address2, two spaces come before the comma.
                 customer.Address = ds.Tables[0].Rows[0]["Address"].ToString() + " " +
@@ -700,6 +700,9 @@ namespace MainModule.Drop
                     customer.DiscountAL = System.Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountAL"]);
                     customer.DiscountPO = System.Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountPO"]);
                     customer.DiscountOT = System.Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountOT"]);
+                    customer.DiscountShirt = System.Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountShirt"]);
+                    customer.DiscountShirtAmt = System.Convert.ToDecimal(ds.Tables[0].Rows[0]["DiscountShirtAmt"]);
+                    customer.PriceGroupID = System.Convert.ToString(ds.Tables[0].Rows[0]["PriceGroupID"]);
                     customer.DiscountFrom = System.Convert.ToDateTime(ds.Tables[0].Rows[0]["DiscountFrom"]);
                     customer.DiscountTo = System.Convert.ToDateTime(ds.Tables[0].Rows[0]["DiscountTo"]);
                     customer.PopupNote = System.Convert.ToString(ds.Tables[0].Rows[0]["PopupNote"])??"";
