@@ -166,10 +166,10 @@ namespace MainModule.Drop {
                                         if (PrintFlag == 1 && slipItem2.ItemCode.Contains('A'))  {  //print only Alteration Amount - once
                                             if (slipItem3.isFuturePrice){
                                                 if(slipItem2.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice == true).Count() > 0){
-                                                    tItemDetails = tItemDetails.PadRight(38) + "A: LATER".PadLeft(10);                                                 
+                                                    tItemDetails = tItemDetails.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }else{
-                                                    tItemDetails = tItemDetails.PadRight(38) + ("A: $" + slipItem2.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                                    tItemDetails = tItemDetails.PadRight(38) + ("A: $" + slipItem2.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                                 }                                               
                                             }else if(slipItem2.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice == true).Count() > 0) 
                                             {
@@ -263,10 +263,9 @@ namespace MainModule.Drop {
                                     shirtBody = Overall_split[0] + " / " + Part1;
                                     shirtBody = shirtBody.PadRight(shirtBodyLength);
                                     // Overall_split[1] is the empty text after the header's
-                                    // trailing "\n". Adding it does not put the line break back,
-                                    // so any remaining options print on the same line as the
-                                    // header.
-                                    shirtBody += Overall_split[1];
+                                    // trailing "\n". The line break is put back before it, so any
+                                    // remaining options print on the line below the header.
+                                    shirtBody += "\n" + Overall_split[1];
 
                                     tItemDetails = tItemDetails.TrimEnd(new char[0]);
                                     if(tItemDetails != "")
@@ -302,9 +301,9 @@ namespace MainModule.Drop {
         {
             try
             {
-                slip.Subtotal = System.Convert.ToDecimal(lblSubtotal.Content.ToString());
-                slip.Discount = System.Convert.ToDecimal(lblDiscount.Content.ToString());
-                slip.Tax = System.Convert.ToDecimal(lblTax.Content.ToString());
+                slip.Subtotal = System.Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture);
+                slip.Discount = System.Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                slip.Tax = System.Convert.ToDecimal(lblTax.Content.ToString(), CultureInfo.InvariantCulture);
                 slip.EnvCharge = 0;
                 slip.Pieces = System.Convert.ToInt16(lblTotalPcs.Content.ToString());
 
@@ -312,12 +311,12 @@ namespace MainModule.Drop {
                 {
                     // Substring(1) drops the first character of the total label, taken to be a
                     // currency symbol. A label with no symbol would lose its first digit.
-                    slip.Amount = System.Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));
+                    slip.Amount = System.Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture);
                     slip.Balance = slip.Amount - slip.DepositCash - slip.DepositCheck - slip.DepositCredit - slip.Credit; // for Partial Payment
                 }
                 else
                 {
-                    slip.Amount = System.Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));
+                    slip.Amount = System.Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture);
                     slip.Balance = slip.Amount - slip.DepositCash - slip.DepositCheck - slip.DepositCredit - slip.Credit;
                     // When an existing ticket is edited, the prepaid amount is spread over the
                     // items in list order. Each item is paid in full while the money lasts. For
