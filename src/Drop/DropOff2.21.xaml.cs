@@ -25,18 +25,21 @@ namespace MainModule.Drop
             // item, then one InvoiceItemDetails row per option of that item. Any exception is
             // logged and shown, and the method returns without rethrowing, so the caller sees no
             // failure.
+            SqlConnection con = null;
             try
             {
                 
                 // All inserts below share this one connection, so it has to stay open until the
-                // last option row is written. Each ExecuteNonQuery stands alone, so rows already
-                // inserted stay in the table if a later insert throws.
-                var con = new SqlConnection(connectionString);
+                // last option row is written. All inserts run in one transaction, so nothing is
+                // kept in the tables if a later insert throws.
+                con = new SqlConnection(connectionString);
                 con.Open();
+                var tran = con.BeginTransaction();
 
                 #region Invoice
 
                 var cmdInvoice = con.CreateCommand();
+                cmdInvoice.Transaction = tran;
                 cmdInvoice.CommandText =
            @"insert into Invoice
              (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount,
@@ -212,6 +215,7 @@ namespace MainModule.Drop
                     // Add. Reusing one command across items would add "@ID" and the rest a second
                     // time.
                     var cmdInvoiceItem = con.CreateCommand();
+                    cmdInvoiceItem.Transaction = tran;
                     cmdInvoiceItem.CommandText =
                 @"insert into InvoiceItem
                 ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, 
@@ -311,6 +315,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption opt in item.listSlipItemOptions)
                         {
                             var cmdInvoiceItemDetail = con.CreateCommand();
+                            cmdInvoiceItemDetail.Transaction = tran;
                             cmdInvoiceItemDetail.CommandText =
                         @"insert into InvoiceItemDetails
                         ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, 
@@ -363,7 +368,8 @@ namespace MainModule.Drop
 
                     #endregion
                 }
-                // The connection is closed only on this success path.
+                // The connection is also released in the finally block on every path.
+                tran.Commit();
                 con.Close();
 
                 // memorize values for repetititve usage
@@ -378,6 +384,10 @@ namespace MainModule.Drop
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + e.Message.ToString());
                 MessageBox.Show("Drop-Off : saveInvoice " + e.Message.ToString());
                 return;
+            }
+            finally
+            {
+                if (con != null) con.Dispose();
             }
         }
         #endregion
