@@ -30,7 +30,12 @@ namespace MainModule.Drop
 
                 // Discount shown before the prepay discount is calculated. The cancel branch puts
                 // this value back on both discount labels and in decCurrentDiscountAmt.
-                decimal tempDiscount = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decimal tempDiscount = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                var oldDiscountDC = customer.DiscountDC;
+                var oldDiscountLD = customer.DiscountLD;
+                var oldDiscountPO = customer.DiscountPO;
+                var oldDiscountAL = customer.DiscountAL;
+                var oldDiscountOT = customer.DiscountOT;
 
                 // This must run before reOrganizeSlipObject and before the labels are read below,
                 // so that the dialog receives the discounted subtotal, tax and total.
@@ -44,14 +49,14 @@ namespace MainModule.Drop
 
                 tempWindow.CustomerID = Page_customerID;
                 tempWindow.CustomerName = customer.LastName + ", " + customer.FirstName;
-                tempWindow.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString());
-                tempWindow.Discount = Convert.ToDecimal(lblDiscount.Content.ToString());
-                tempWindow.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString());
-                tempWindow.Tax = Convert.ToDecimal(lblTax.Content.ToString());
+                tempWindow.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture);
+                tempWindow.Discount = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                tempWindow.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString(), CultureInfo.InvariantCulture);
+                tempWindow.Tax = Convert.ToDecimal(lblTax.Content.ToString(), CultureInfo.InvariantCulture);
                 // The total label carries a one-character prefix in front of the amount, and
                 // Substring(1) drops it before parsing. Example: a label of "$12.50" becomes
                 // 12.50. If the label format ever loses that prefix, this parse will fail.
-                tempWindow.Total = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));
+                tempWindow.Total = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture);
 
                 if (Options.PrepayHold == 1)
                 {
@@ -98,7 +103,7 @@ namespace MainModule.Drop
 
                 // Current discount recorded before the dialog opens. The cancel path replaces it
                 // with the pre-prepay value.
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
 
                 tempWindow.ShowDialog();
 
@@ -147,15 +152,15 @@ namespace MainModule.Drop
                     {
                         // If the customer pays less than the total while a prepay discount is
                         // active, that discount is withdrawn. The customer's category discounts
-                        // are zeroed and the items are restored from the snapshot. The slip itself
-                        // is still saved and printed afterwards.
+                        // are restored and the items are restored from the snapshot. The slip
+                        // itself is still saved and printed afterwards.
                         if (tempWindow.Deposit < tempWindow.Total && discountPrepayPercent != "")
                         {
-                            customer.DiscountDC = 0;
-                            customer.DiscountLD = 0;
-                            customer.DiscountPO = 0;
-                            customer.DiscountAL = 0;
-                            customer.DiscountOT = 0;
+                            customer.DiscountDC = oldDiscountDC;
+                            customer.DiscountLD = oldDiscountLD;
+                            customer.DiscountPO = oldDiscountPO;
+                            customer.DiscountAL = oldDiscountAL;
+                            customer.DiscountOT = oldDiscountOT;
                             for (int i = 0; i < slipItems.Count; i++)
                             {
                                 // Restoring by index relies on slipItems holding the same number
@@ -295,13 +300,13 @@ namespace MainModule.Drop
                 }
                 else
                 {
-                    // On cancel, the customer's discounts are zeroed and the labels, current
-                    // discount amount and items are put back to their pre-prepay values.
-                    customer.DiscountDC = 0;
-                    customer.DiscountLD = 0;
-                    customer.DiscountPO = 0;
-                    customer.DiscountAL = 0;
-                    customer.DiscountOT = 0;
+                    // On cancel, the customer's discounts, the labels, current discount amount
+                    // and items are put back to their pre-prepay values.
+                    customer.DiscountDC = oldDiscountDC;
+                    customer.DiscountLD = oldDiscountLD;
+                    customer.DiscountPO = oldDiscountPO;
+                    customer.DiscountAL = oldDiscountAL;
+                    customer.DiscountOT = oldDiscountOT;
                     decCurrentDiscountAmt = tempDiscount;
                     lblDiscount2.Content = lblDiscount.Content = tempDiscount.ToString("0.00", CultureInfo.InvariantCulture);
 
@@ -646,8 +651,11 @@ namespace MainModule.Drop
                         adapterLocal.UpdateCommand.Parameters.AddWithValue("@ID", i.ID.ToString());
                         adapterLocal.UpdateCommand.ExecuteNonQuery();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        GlobalModules.writeMessageToFile("Drop-Off : makePickupPayWithPrepay() " + ex.Message.ToString());
+                        System.Windows.MessageBox.Show("Drop-Off : makePickupPayWithPrepay() " + ex.Message.ToString());
+                        continue;
                     }
 
                     //SAVE DEPOSIT..
