@@ -390,11 +390,11 @@ public partial class DropOff2
 
             SqlCommand sqlUpdateInvoiceItemDetail = con.CreateCommand();
             sqlUpdateInvoiceItemDetail.CommandText =
-                "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID = @InvoiceItemID;";
-            sqlUpdateInvoiceItemDetail.Parameters.Add("@InvoiceItemID", SqlDbType.UniqueIdentifier);
-            // Only the options of the single item whose old ID was kept in OLDSlipItemGuid are
-            // deactivated by this update.
-            sqlUpdateInvoiceItemDetail.Parameters["@InvoiceItemID"].Value = OLDSlipItemGuid;
+                "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID IN (SELECT ID FROM InvoiceItem WHERE InvoiceID = @InvoiceID);";
+            sqlUpdateInvoiceItemDetail.Parameters.Add("@InvoiceID", SqlDbType.UniqueIdentifier);
+            // The options of every item belonging to the old invoice are deactivated by this
+            // update.
+            sqlUpdateInvoiceItemDetail.Parameters["@InvoiceID"].Value = OLDSlipGuid;
             sqlUpdateInvoiceItemDetail.ExecuteNonQuery();
 
             con.Close();
@@ -474,9 +474,12 @@ public partial class DropOff2
                     }
 
                     //Discount
+                    var intTempCurrentRep = Page_intCurrentGroup;
+                    Page_intCurrentGroup = group;
                     var discount =
                         getDicsountRate() * newItem
                             .Subtotal;
+                    Page_intCurrentGroup = intTempCurrentRep;
                     // The discount is cut to two decimals through a formatted string, then
                     // optionally rounded by the shop's rounding rule. For example, a rate of 0.1
                     // on 12.35 gives 1.235, which becomes 1.24 before any rounding rule applies.
@@ -571,6 +574,7 @@ public partial class DropOff2
 
                 btnMerge.IsChecked = true;
                 btnMerge.Content = "Merge";
+                Page_intMergeOrSeperate = 0;
 
                 // This index is one past the last row and is replaced below once the new item's
                 // position is found.
@@ -665,10 +669,12 @@ public partial class DropOff2
                 {
                     // An edited description turns the item into a custom entry. Its ItemID moves
                     // to 99999 plus the current total pieces, and the typed price becomes its unit
-                    // price. If that price is "NC" or "PL", the conversion throws and the edit
-                    // ends with an error message.
+                    // price. If that price is "NC" or "PL", the unit price is left as it was.
                     slipItem.ItemID = 99999 + Convert.ToInt16(lblTotalPcs.Content);
-                    slipItem.UnitPrice = Convert.ToDecimal(dlgForm.ChangePrice);
+                    if (dlgForm.ChangePrice != "NC" && dlgForm.ChangePrice != "PL")
+                    {
+                        slipItem.UnitPrice = Convert.ToDecimal(dlgForm.ChangePrice);
+                    }
                 }
 
                 if (dlgForm.TotalQtyOnly != slipItem.Quantity)
