@@ -87,8 +87,8 @@ namespace MainModule.Drop
                 }
 
                 // strItemMemo keeps its value from an earlier call when the dialog is not OK, so
-                // only an empty value stops here.
-                if (strItemMemo == "")  // memo cancel button
+                // that case stops here as well as an empty value.
+                if (dlgMemo.DialogResult != System.Windows.Forms.DialogResult.OK || strItemMemo == "")  // memo cancel button
                     return;
 
                 MemoSelected();
@@ -168,7 +168,7 @@ namespace MainModule.Drop
                     // intButtonIndex is treated as one-based: a line made from the first button
                     // has index 1 and reads itemButtons[0]. TaxRate is a percentage, so 8.25
                     // becomes 0.0825.
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[x.intButtonIndex - 1].TaxRate) * 0.01m;
+                    Page_currentItemTaxRate = x.intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[x.intButtonIndex - 1].TaxRate) * 0.01m : 0m;
                     // Tax only grows by the taxed part of the option's net price, then the running
                     // total is rounded to cents. Example: option 10.00, discount 1.00, rate 0.0825
                     // gives 0.7425 more tax before rounding.
@@ -223,7 +223,7 @@ namespace MainModule.Drop
                     x.Discount += DiscountRate;
                     x.FinalPrice = x.Subtotal - x.Discount;
 
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[x.intButtonIndex - 1].TaxRate) * 0.01m;
+                    Page_currentItemTaxRate = x.intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[x.intButtonIndex - 1].TaxRate) * 0.01m : 0m;
                     x.Tax = x.Tax + ((SlipItemOption.Subtotal - DiscountRate) * Page_currentItemTaxRate);
                     x.Tax = System.Math.Round(x.Tax, 2);
                     x.FinalPrice += x.Tax;
@@ -292,8 +292,8 @@ namespace MainModule.Drop
                     // empty check does not use one.
                     Page_invoiceNo = getInvoiceNo();
 
-                    // saveHoldInvoice reports its own errors and does not rethrow, so the screen
-                    // moves on to DropMain even when the save failed.
+                    // saveHoldInvoice reports its own errors and then rethrows, so the screen
+                    // moves on to DropMain only when the save succeeded.
                     saveHoldInvoice();
 
                     DropMain dropMain = new DropMain(Page_customerID, 1);
@@ -308,17 +308,21 @@ namespace MainModule.Drop
         }
         /// <summary>
         /// Writes the held ticket as one Invoice row, then one InvoiceItem row per line, then one
-        /// InvoiceItemDetails row per line option. Each insert runs on its own with no transaction,
-        /// so a failure part way leaves the rows already written.
+        /// InvoiceItemDetails row per line option. All inserts run in one transaction, so a
+        /// failure part way rolls back the rows already written and is passed on to the caller.
         /// </summary>
         private void saveHoldInvoice()
         {
+            SqlConnection Conn = null;
+            SqlTransaction tran = null;
             try
             {
-                SqlConnection Conn = new SqlConnection(connectionString);
+                Conn = new SqlConnection(connectionString);
                 Conn.Open();
+                tran = Conn.BeginTransaction();
 
                 SqlCommand DataCmd = Conn.CreateCommand();
+                DataCmd.Transaction = tran;
                 DataCmd.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge," +
                         "Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck, " +
                         " PaymentCredit, Sign, Pieces, RemainPieces, DropDate, DropEmpID, DueDate, Voided, " +
@@ -418,7 +422,7 @@ namespace MainModule.Drop
                 // Nothing has been picked up yet, so the remaining pieces equal all pieces.
                 DataCmd.Parameters["@RemainPieces"].Value = slip.Pieces;
                 DataCmd.Parameters["@DropDate"].Value = DateTime.Now;
-                DataCmd.Parameters["@DropEmpID"].Value = 1;
+                DataCmd.Parameters["@DropEmpID"].Value = SettingInfo.EmployeeID;
                 DataCmd.Parameters["@DueDate"].Value = makeDueDateTime();
                 DataCmd.Parameters["@Voided"].Value = false;
                 // IsHold marks this invoice as held rather than a finished drop-off, and all
@@ -432,7 +436,7 @@ namespace MainModule.Drop
                 DataCmd.Parameters["@IsQuickDrop"].Value = false;
                 DataCmd.Parameters["@QuickDropPcs"].Value = 0;
                 DataCmd.Parameters["@SplitPieces"].Value = 0;
-                DataCmd.Parameters["@InvoiceMemo"].Value = "";
+                DataCmd.Parameters["@InvoiceMemo"].Value = strInvoiceMemo == null ? "" : strInvoiceMemo;
                 DataCmd.Parameters["@IsStorage"].Value = slip.IsStorage;
                 // The storage due date is filled with the same value as the due date.
                 DataCmd.Parameters["@StorageDueDate"].Value = makeDueDateTime();
@@ -458,6 +462,7 @@ namespace MainModule.Drop
                 foreach (var itemRow in slipItems)
                 {
                     SqlCommand DataCmd2 = Conn.CreateCommand();
+                    DataCmd2.Transaction = tran;
                     DataCmd2.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, " +
                                 " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, " +
                                 " Subtotal, SubtotalButAL, SubtotalAL, ALCode, Discount, Tax, FinalPrice, " +
@@ -542,6 +547,7 @@ namespace MainModule.Drop
                         foreach (var itemRow2 in itemRow.listSlipItemOptions)
                         {
                             SqlCommand DataCmd3 = Conn.CreateCommand();
+                            DataCmd3.Transaction = tran;
                             DataCmd3.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ," +
                                 " Description ,Quantity ,Comment, " +
                                 " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active) " +
@@ -591,8 +597,9 @@ namespace MainModule.Drop
                     }
                 }
 
-                // The connection is closed only on success; when an insert throws, the catch below
-                // does not close it.
+                // The transaction is committed and the connection closed on success; when an
+                // insert throws, the catch below rolls back and closes it.
+                tran.Commit();
                 Conn.Close();
 
 
@@ -601,6 +608,11 @@ namespace MainModule.Drop
             {
                 writeMessageToFile("Drop-Off : saveHoldInvoice " + ex.Message);
                 MessageBox.Show("Drop-Off : saveHoldInvoice " + ex.Message);
+                if (tran != null)
+                    tran.Rollback();
+                if (Conn != null)
+                    Conn.Close();
+                throw;
             }
         }
     }
