@@ -204,19 +204,28 @@ namespace MainModule.Drop
             {
                 sParItemDiscount = sParItemDiscount.Substring(0, sParItemDiscount.Length - 1);
                 sParItemDiscount += "0";
-                decItemDiscount = Convert.ToDecimal(sParItemDiscount);
+                decItemDiscount = Convert.ToDecimal(sParItemDiscount, CultureInfo.InvariantCulture);
             }
             else if (iLastValue == 5)
             {
-                decItemDiscount = Convert.ToDecimal(sParItemDiscount);
+                decItemDiscount = Convert.ToDecimal(sParItemDiscount, CultureInfo.InvariantCulture);
             }
             else if (iLastValue >= 6 && iLastValue <= 9)
             {
                 sParItemDiscount = sParItemDiscount.Substring(0, sParItemDiscount.Length - 1);
                 sParItemDiscount += "0";
-                decItemDiscount = Convert.ToDecimal(sParItemDiscount) + 0.10M;
+                decItemDiscount = Convert.ToDecimal(sParItemDiscount, CultureInfo.InvariantCulture) + 0.10M;
             }
             return decItemDiscount;
+        }
+
+        // Undiscounted tax on the non-alteration part, using the first matching category in the order D, L, P, O
+        private decimal getServiceTax(SlipItem item)
+        {
+            int idx = item.ItemCode.Contains('D') ? 0 : item.ItemCode.Contains('L') ? 1 : item.ItemCode.Contains('P') ? 3 : item.ItemCode.Contains('O') ? 4 : -1;
+            if (idx < 0)
+                return 0.0M;
+            return Math.Round(item.SubtotalButAL * Convert.ToDecimal(itemCategories[idx].TaxRate * .01), 2);
         }
 
         private void reOrganizeInVoiceDiscountPercentAndGrid()
@@ -235,7 +244,7 @@ namespace MainModule.Drop
                 // The discount shown before the rebuild is captured before the labels are reset,
                 // because the prepaid and extra-discount adjustments after the loop are based on
                 // this earlier value.
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
                 
                 this.resetTotalLabels();
 
@@ -248,6 +257,8 @@ namespace MainModule.Drop
                     // active percentage ends with a zero discount instead of keeping the old
                     // value.
                     item.Discount = 0.0M;
+                    if (item.ItemCode.Contains('A'))
+                        item.Tax = getServiceTax(item);
 
                     // The category branches are exclusive and are checked in the order D, L, P, O,
                     // so a code with several of these letters is discounted only by the first
