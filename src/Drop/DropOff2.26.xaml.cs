@@ -52,11 +52,10 @@ namespace MainModule.Drop
 							{
 								slipItem.Discount = remainingDiscount;
 								remainingDiscount = default(decimal);
-								// remainingDiscount is already zero here, so tax is worked out on
-								// the full SubtotalButAL and not on the discounted amount.
+								// Tax is worked out on SubtotalButAL less this line's discount.
 								// Example: SubtotalButAL 20.00, rate 0.08, discount 5.00 gives tax
-								// 1.60, not 1.20.
-								decimal itemTax = (slipItem.SubtotalButAL - remainingDiscount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+								// 1.20.
+								decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
 								itemTax = Math.Round(itemTax, 2);
 								slipItem.Tax = itemTax;
 								slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + itemTax;
@@ -65,7 +64,7 @@ namespace MainModule.Drop
 							{
 								slipItem.Discount = remainingDiscount;
 								remainingDiscount = default(decimal);
-								decimal itemTax = (slipItem.SubtotalButAL - remainingDiscount) * Convert.ToDecimal(itemCategories[1].TaxRate);
+								decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
 								itemTax = Math.Round(itemTax, 2);
 								slipItem.Tax = itemTax;
 								slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + itemTax;
@@ -74,7 +73,7 @@ namespace MainModule.Drop
 							{
 								slipItem.Discount = remainingDiscount;
 								remainingDiscount = default(decimal);
-								decimal itemTax = (slipItem.SubtotalButAL - remainingDiscount) * Convert.ToDecimal(itemCategories[3].TaxRate);
+								decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
 								itemTax = Math.Round(itemTax, 2);
 								slipItem.Tax = itemTax;
 								slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + itemTax;
@@ -83,7 +82,7 @@ namespace MainModule.Drop
 							{
 								slipItem.Discount = remainingDiscount;
 								remainingDiscount = default(decimal);
-								decimal itemTax = (slipItem.SubtotalButAL - remainingDiscount) * Convert.ToDecimal(itemCategories[4].TaxRate);
+								decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
 								itemTax = Math.Round(itemTax, 2);
 								slipItem.Tax = itemTax;
 								slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + itemTax;
@@ -92,9 +91,9 @@ namespace MainModule.Drop
 							{
 								slipItem.Discount = remainingDiscount;
 								remainingDiscount = default(decimal);
-								// The 'A' lines use the rate from itemCategories[0] here, while
-								// the surcharge and reset paths use itemCategories[2].
-								decimal itemTax = (slipItem.SubtotalAL - remainingDiscount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+								// The 'A' lines use the rate from itemCategories[2] here, as
+								// the surcharge and reset paths do.
+								decimal itemTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 								itemTax = Math.Round(itemTax, 2);
 								slipItem.Tax = itemTax;
 								slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + itemTax;
@@ -103,62 +102,61 @@ namespace MainModule.Drop
 						else if (slipItem.ItemCode.Contains('D') && (customer.DiscountDCAmt == 1))
 						{
 							// The pool is bigger than this line, so the line absorbs its whole
-							// SubtotalButAL and the pool shrinks by that much. Tax comes out as
-							// zero because the base becomes SubtotalButAL minus itself.
-							slipItem.Discount = slipItem.SubtotalButAL;
+							// SubtotalButAL, at most what is left, and the pool shrinks by that
+							// much.
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, remainingDiscount);
 							remainingDiscount -= slipItem.Discount;
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
-							// FinalPrice here leaves the discount out, unlike the branches above
-							// that subtract it.
-							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL + itemTax;
+							// FinalPrice here subtracts the discount, like the branches above.
+							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('L') && (customer.DiscountLDAmt == 1))
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, remainingDiscount);
 							remainingDiscount -= slipItem.Discount;
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
-							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL + itemTax;
+							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('P') && (customer.DiscountPOAmt == 1))
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, remainingDiscount);
 							remainingDiscount -= slipItem.Discount;
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
-							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL + itemTax;
+							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('O') && (customer.DiscountOTAmt == 1))
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, remainingDiscount);
 							remainingDiscount -= slipItem.Discount;
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
-							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL + itemTax;
+							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('A') && (customer.DiscountALAmt == 1))
 						{
-							// For 'A' lines the full SubtotalAL is taken as the discount instead
-							// of SubtotalButAL.
-							slipItem.Discount = slipItem.SubtotalAL;
+							// For 'A' lines SubtotalAL, at most what is left, is taken as the
+							// discount instead of SubtotalButAL.
+							slipItem.Discount = Math.Min(slipItem.SubtotalAL, remainingDiscount);
 							remainingDiscount -= slipItem.Discount;
-							decimal itemTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal itemTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
-							slipItem.FinalPrice = slipItem.SubtotalButAL + slipItem.SubtotalAL + itemTax;
+							slipItem.FinalPrice = slipItem.SubtotalButAL + slipItem.SubtotalAL - slipItem.Discount + itemTax;
 						}
 						// Alteration lines show two prices: the service price and the alteration
 						// price. If any option has a future price, the alteration shows "LATER"
-						// and the slip status is set to 2. listSlipItemOptions is read here
-						// without the null check used further down.
+						// and the slip status is set to 2. A missing option list counts as no
+						// future price.
 						if (slipItem.ItemCode.Contains('A'))
 						{
-							if (slipItem.listSlipItemOptions.Where((SlipItemOption slipItemOption) => slipItemOption.isFuturePrice).Count() > 0)
+							if (slipItem.listSlipItemOptions != null && slipItem.listSlipItemOptions.Where((SlipItemOption slipItemOption) => slipItemOption.isFuturePrice).Count() > 0)
 							{
 								gridItem.Price = ("$" + slipItem.SubtotalButAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n" + "A: LATER".PadLeft(10);
 								slip.InvoiceStatusCode = 2;
@@ -337,13 +335,13 @@ namespace MainModule.Drop
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + itemTax;
 						}
 						// This is a separate if, not an else, so an 'A' line that also matches
-						// D/L/P/O gets both taxes added together. For an 'A'-only line, Tax still
-						// holds its earlier value before this addition.
+						// D/L/P/O gets both taxes added together. An 'A'-only line starts from
+						// zero tax.
 						if (slipItem.ItemCode.Contains('A'))
 						{
-							decimal itemTax = (slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate);
+							decimal itemTax = (slipItem.ItemCode.IndexOfAny(new char[] { 'D', 'L', 'P', 'O' }) >= 0 ? slipItem.SubtotalAL : slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate);
 							itemTax = Math.Round(itemTax, 2);
-							slipItem.Tax += itemTax;
+							slipItem.Tax = ((slipItem.ItemCode.Contains('D') || slipItem.ItemCode.Contains('L') || slipItem.ItemCode.Contains('P') || slipItem.ItemCode.Contains('O')) ? slipItem.Tax : decimal.Zero) + itemTax;
 							// This FinalPrice covers both subtotals and the whole accumulated Tax,
 							// which replaces the value set in the branch above.
 							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge + slipItem.Tax;
@@ -434,8 +432,8 @@ namespace MainModule.Drop
 
 		/// <summary>
 		/// Sets every line's discount back to zero, works out tax again and redraws the totals. The
-		/// rates here are multiplied by 0.01, so TaxRate is taken as a percent, unlike the two
-		/// methods above.
+		/// rates here are multiplied by 0.01, so TaxRate is taken as a percent, unlike the
+		/// surcharge method above.
 		/// </summary>
 		private void resetDiscount()
 		{
@@ -460,9 +458,13 @@ namespace MainModule.Drop
 						gridItem.Description = slipItem.ItemDescription + Environment.NewLine;
 						gridItem.Quantity = slipItem.Quantity.ToString();
 						// The discount is cleared for every line before the branches run. A line
-						// outside the categories below keeps its old Tax and FinalPrice.
+						// outside the categories below that carried no discount keeps its old Tax
+						// and FinalPrice.
+						decimal decPreviousDiscount = slipItem.Discount;
 						slipItem.Discount = decimal.Zero;
-						if (slipItem.ItemCode.Contains('D') && (customer.DiscountDC > 0))
+						if (slipItem.ItemCode.Contains('A'))
+							slipItem.Tax = getServiceTax(slipItem);
+						if (slipItem.ItemCode.Contains('D') && (customer.DiscountDC > 0 || decPreviousDiscount > 0))
 						{
 							decimal itemDiscount = default(decimal);
 							slipItem.Discount = itemDiscount;
@@ -471,7 +473,7 @@ namespace MainModule.Drop
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - itemDiscount) + itemTax;
 						}
-						else if (slipItem.ItemCode.Contains('L') && (customer.DiscountLD > 0))
+						else if (slipItem.ItemCode.Contains('L') && (customer.DiscountLD > 0 || decPreviousDiscount > 0))
 						{
 							decimal itemDiscount = default(decimal);
 							slipItem.Discount = itemDiscount;
@@ -480,7 +482,7 @@ namespace MainModule.Drop
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - itemDiscount) + itemTax;
 						}
-						else if (slipItem.ItemCode.Contains('P') && (customer.DiscountPO > 0))
+						else if (slipItem.ItemCode.Contains('P') && (customer.DiscountPO > 0 || decPreviousDiscount > 0))
 						{
 							decimal itemDiscount = default(decimal);
 							slipItem.Discount = itemDiscount;
@@ -489,7 +491,7 @@ namespace MainModule.Drop
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - itemDiscount) + itemTax;
 						}
-						else if (slipItem.ItemCode.Contains('O') && (customer.DiscountOT > 0))
+						else if (slipItem.ItemCode.Contains('O') && (customer.DiscountOT > 0 || decPreviousDiscount > 0))
 						{
 							decimal itemDiscount = default(decimal);
 							slipItem.Discount = itemDiscount;
@@ -504,14 +506,14 @@ namespace MainModule.Drop
 							slipItem.Discount = itemDiscount;
 							decimal itemTax = (slipItem.SubtotalAL - itemDiscount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
-							// Tax is added on top of whatever Tax the line already had. An
-							// 'A'-only line can carry tax left over from an earlier calculation.
-							slipItem.Tax += itemTax;
+							// Tax is added on top of the Tax the line already had. An 'A'-only
+							// line starts from zero tax.
+							slipItem.Tax = ((slipItem.ItemCode.Contains('D') || slipItem.ItemCode.Contains('L') || slipItem.ItemCode.Contains('P') || slipItem.ItemCode.Contains('O')) ? slipItem.Tax : decimal.Zero) + itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + slipItem.Tax;
 						}
 						if (slipItem.ItemCode.Contains('A'))
 						{
-							if (slipItem.listSlipItemOptions.Where((SlipItemOption slipItemOption) => slipItemOption.isFuturePrice).Count() > 0)
+							if (slipItem.listSlipItemOptions != null && slipItem.listSlipItemOptions.Where((SlipItemOption slipItemOption) => slipItemOption.isFuturePrice).Count() > 0)
 							{
 								gridItem.Price = ("$" + slipItem.SubtotalButAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n" + "A: LATER".PadLeft(10);
 								slip.InvoiceStatusCode = 2;
@@ -535,6 +537,7 @@ namespace MainModule.Drop
 						discount += slipItem.Discount;
 						upcharge += slipItem.Upcharge;
 						tax += slipItem.Tax;
+						gridItems.Add(gridItem);
 						((ContentControl)lblTotalPcs).Content = totalPieces;
 						((ContentControl)lblSubtotal).Content = subtotal.ToString("0.00", CultureInfo.InvariantCulture);
 						((ContentControl)lblDiscount).Content = discount.ToString("0.00", CultureInfo.InvariantCulture);
