@@ -84,7 +84,7 @@ namespace MainModule.Drop
                 // UnitPieces holds the base weight rounded up to a whole number. For example, 7.5
                 // lbs becomes 8.
                 sItem.UnitPieces = (int)Math.Ceiling(Convert.ToDecimal(byPounds[cboByPound.SelectedIndex].UpTolbs));
-                decimal UnitPrice = Convert.ToDecimal(txtByPoundPrice.Text);
+                decimal UnitPrice = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture);
                 sItem.UnitPrice = UnitPrice;
                 // A by-the-pound line is a single unit, so the subtotal and the final price both
                 // equal the computed price.
@@ -122,6 +122,7 @@ namespace MainModule.Drop
             // throw.
             if (cboByPound.SelectedIndex < 0) { return; }
             lblBFDetails.Content = " $" + byPounds[cboByPound.SelectedIndex].UpToPrice + " Up to " + byPounds[cboByPound.SelectedIndex].UpTolbs + "lbs, Additional $" + byPounds[cboByPound.SelectedIndex].AdditionalPrice + "/lb";
+            txtByPound_TextChanged(txtByPound, null);
         }
 
         private void txtByPound_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
