@@ -291,8 +291,15 @@ namespace MainModule.Drop
             int i = 0;
             try
             {
-                // These buttons are not cleared here, so spare buttons keep whatever they held
+                // The buttons are cleared first so spare buttons do not keep whatever they held
                 // before.
+                foreach (UpchargeButton ub in itemBothItemUpchargeA_Buttons.Concat(itemBothItemColorA_Buttons))
+                {
+                    ub.LabelDescription.Text = "";
+                    ub.LabelPrice.Content = "";
+                    ub.UpchargeID = -1;
+                    ub.ExtraPieces = 0;
+                }
                 i = 0;
                 foreach (ItemUpcharge iu in itemUpchargesByItem)
                 {
