@@ -40,7 +40,7 @@ namespace MainModule.Drop {
                 switch (strUpchargeGroupCode)
                 {
                     case "btnBothItemU":
-                        if (strUpchargeName.Substring(19) == "A") {
+                        if (strUpchargeName.Substring(19, 1) == "A") {
                             // The digits after the prefix are a 1-based button number, so every
                             // lookup below uses intButtonIndex - 1.
                             intButtonIndex = System.Convert.ToInt16(strUpchargeName.Substring(20));
@@ -90,7 +90,7 @@ namespace MainModule.Drop {
                         }
                         break;
                     case "btnBothItemC":
-                        if (strUpchargeName.Substring(16) == "A") {
+                        if (strUpchargeName.Substring(16, 1) == "A") {
                             intButtonIndex = System.Convert.ToInt16(strUpchargeName.Substring(17));
                         } else {
                             intButtonIndex = System.Convert.ToInt16(strUpchargeName.Substring(16));
@@ -306,8 +306,9 @@ namespace MainModule.Drop {
                     currentSlipItemOption.Quantity = currentSlipItemOption.Quantity + intCopies;
                     currentSlipItemOption.Pieces = currentSlipItemOption.Pieces + (pieces * intCopies);
                     // Subtotal is rebuilt from the whole quantity at the current cost, not added
-                    // to.
-                    currentSlipItemOption.Subtotal = decCost * currentSlipItemOption.Quantity;
+                    // to. For starch the stored level price is used, since decCost is an
+                    // already-multiplied difference.
+                    currentSlipItemOption.Subtotal = (isStarch ? currentSlipItemOption.UnitPrice : decCost) * currentSlipItemOption.Quantity;
                 }
 
                 #region DropOff 제일 밑에 남아있는 SlipItem의 옵션/금액 변경
