@@ -154,7 +154,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = (decimal)getItemTaxRate(parSlipItem.ItemID, 10);
                         _AL_Tax_Rate = (decimal)getItemTaxRate(parSlipItem.ItemID, 30);
                         if (Page_currentItemTaxRate != 0)
-                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
+                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount + _AL_Tax) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
                         else
                             parSlipItem.Tax = 0;
                         break;
@@ -203,7 +203,8 @@ namespace MainModule.Drop
                                 // The two parts are discounted the same way as in "AD", but here
                                 // with Page_DiscountLD for the main part.
                                 parSlipItem.Discount = parSlipItem.SubtotalButAL * Page_DiscountLD * 0.01M;
-                                parSlipItem.Discount += parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                _AL_Tax = parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                parSlipItem.Discount += _AL_Tax;
                             }
                             else if (customer.DiscountPercentOrAmount == 2)
                             {
@@ -245,7 +246,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = (decimal)getItemTaxRate(parSlipItem.ItemID, 20);
                         _AL_Tax_Rate = (decimal)getItemTaxRate(parSlipItem.ItemID, 30);
                         if (Page_currentItemTaxRate != 0)
-                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
+                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount + _AL_Tax) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
                         else
                             parSlipItem.Tax = 0;
                         break;
@@ -290,7 +291,8 @@ namespace MainModule.Drop
                             if (customer.DiscountPercentOrAmount == 1)
                             {
                                 parSlipItem.Discount = parSlipItem.SubtotalButAL * Page_DiscountPO * 0.01M;
-                                parSlipItem.Discount += parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                _AL_Tax = parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                parSlipItem.Discount += _AL_Tax;
                             }
                             else if (customer.DiscountPercentOrAmount == 2)
                             {
@@ -332,7 +334,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = (decimal)getItemTaxRate(parSlipItem.ItemID, 40);
                         _AL_Tax_Rate = (decimal)getItemTaxRate(parSlipItem.ItemID, 30);
                         if (Page_currentItemTaxRate != 0)
-                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
+                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount + _AL_Tax) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
                         else
                             parSlipItem.Tax = 0;
                         break;
@@ -377,7 +379,8 @@ namespace MainModule.Drop
                             if (customer.DiscountPercentOrAmount == 1)
                             {
                                 parSlipItem.Discount = parSlipItem.SubtotalButAL * Page_DiscountOT * 0.01M;
-                                parSlipItem.Discount += parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                _AL_Tax = parSlipItem.SubtotalAL * Page_DiscountAL * 0.01M;
+                                parSlipItem.Discount += _AL_Tax;
                             }
                             else if (customer.DiscountPercentOrAmount == 2)
                             {
@@ -421,7 +424,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = (decimal)getItemTaxRate(parSlipItem.ItemID, 50);
                         _AL_Tax_Rate = (decimal)getItemTaxRate(parSlipItem.ItemID, 30);
                         if (Page_currentItemTaxRate != 0)
-                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
+                            parSlipItem.Tax = (parSlipItem.SubtotalButAL - parSlipItem.Discount + _AL_Tax) * Page_currentItemTaxRate + (parSlipItem.SubtotalAL - _AL_Tax) * _AL_Tax_Rate;
                         else
                             parSlipItem.Tax = 0;
                         break;
@@ -676,7 +679,7 @@ namespace MainModule.Drop
                 // The total is computed from the already formatted two-decimal label values, so
                 // the amount shown always equals subtotal - discount + tax as displayed, not as
                 // the unrounded sums.
-                lblTotalAmt.Content = Convert.ToDecimal(lblSubtotal.Content) - Convert.ToDecimal(lblDiscount.Content) + Convert.ToDecimal(lblTax.Content);
+                lblTotalAmt.Content = Convert.ToDecimal(lblSubtotal.Content, CultureInfo.InvariantCulture) - Convert.ToDecimal(lblDiscount.Content, CultureInfo.InvariantCulture) + Convert.ToDecimal(lblTax.Content, CultureInfo.InvariantCulture);
 
                 // The second set of labels mirrors the first, so both show the same figures.
                 lblTotalPcs2.Content = lblTotalPcs.Content;
@@ -871,7 +874,7 @@ namespace MainModule.Drop
                 lblTax.Content = _Tax.ToString("0.00", CultureInfo.InvariantCulture);
                 // The total is built from the formatted label values, so it matches the subtotal,
                 // discount and tax shown.
-                lblTotalAmt.Content = Convert.ToDecimal(lblSubtotal.Content) - Convert.ToDecimal(lblDiscount.Content) + Convert.ToDecimal(lblTax.Content);
+                lblTotalAmt.Content = Convert.ToDecimal(lblSubtotal.Content, CultureInfo.InvariantCulture) - Convert.ToDecimal(lblDiscount.Content, CultureInfo.InvariantCulture) + Convert.ToDecimal(lblTax.Content, CultureInfo.InvariantCulture);
 
                 lblTotalPcs2.Content = lblTotalPcs.Content;
                 lblSubtotal2.Content = lblSubtotal.Content;
