@@ -371,11 +371,22 @@ namespace MainModule.Drop
 
                     if (win.DialogResult == "Yes")
                     {
-                        // Removing an extra subtracts its subtotal from the non-alteration part.
+                        // Removing an extra subtracts its subtotal from the alteration part when it
+                        // is an alteration, otherwise from the non-alteration part.
                         // The item subtotal is then rebuilt as SubtotalButAL + SubtotalAL, and the
                         // final price as subtotal − discount. The pieces are lowered before the
                         // option is removed, because its values are read at that index.
-                        this.slipItems[dgInvoice.SelectedIndex].SubtotalButAL = this.slipItems[dgInvoice.SelectedIndex].SubtotalButAL - this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        if (this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration == true)
+                        {
+                            this.slipItems[dgInvoice.SelectedIndex].SubtotalAL = this.slipItems[dgInvoice.SelectedIndex].SubtotalAL - this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                            // The alteration list holds only the alteration options, in the same
+                            // order, so its index is the number of alterations before this row.
+                            this.slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.RemoveAt(this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Take(dgUpcharge.SelectedIndex).Count(x => x.IsAlteration));
+                        }
+                        else
+                        {
+                            this.slipItems[dgInvoice.SelectedIndex].SubtotalButAL = this.slipItems[dgInvoice.SelectedIndex].SubtotalButAL - this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
                         this.slipItems[dgInvoice.SelectedIndex].Subtotal = this.slipItems[dgInvoice.SelectedIndex].SubtotalButAL + this.slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                         this.slipItems[dgInvoice.SelectedIndex].FinalPrice = this.slipItems[dgInvoice.SelectedIndex].Subtotal - this.slipItems[dgInvoice.SelectedIndex].Discount;
                         this.slipItems[dgInvoice.SelectedIndex].Pieces = this.slipItems[dgInvoice.SelectedIndex].Pieces - this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Pieces;
@@ -816,6 +827,12 @@ namespace MainModule.Drop
         /// </summary>
         private void btnEditDetail_Click(object sender, RoutedEventArgs e)
         {
+            if (Page_intCurrentGridIndex < 0 || Page_intCurrentGridIndex >= slipItems.Count)
+            {
+                btnEditDetail.IsChecked = false;
+                return;
+            }
+
             SlipItem slipItem = slipItems[Page_intCurrentGridIndex];
 
             // A garment with no extras list cannot enter the mode, so the toggle is unchecked
