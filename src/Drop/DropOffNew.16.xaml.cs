@@ -357,14 +357,14 @@ namespace MainModule.Drop
 
                             if (slipItem.SubtotalAL > 0)
                             {
-                                slipItem.Tax = slipItem.Tax + slipItem.SubtotalAL * alterTax;
+                                slipItem.Tax = slipItem.Tax + slipItemOption.Subtotal * alterTax;
                                 slipItem.Tax = Math.Round(slipItem.Tax, 2);
                             }
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = (slipItem.SubtotalAL * 1) - discountRateAL * slipItemOption.Subtotal;
+                            slipItem.ALAmount = (slipItem.SubtotalAL * 1) - discountRateAL * slipItem.SubtotalAL;
 
                         }
                     }
@@ -636,6 +636,8 @@ namespace MainModule.Drop
                 {
                     _environmentItem[0].SubtotalButAL = environmentCharge * System.Convert.ToDecimal(Options.dEnvRate * 0.01);
                     _environmentItem[0].Subtotal = _environmentItem[0].SubtotalButAL;
+                    _environmentItem[0].FinalPrice = Math.Round(_environmentItem[0].Subtotal - _environmentItem[0].Discount + _environmentItem[0].Tax, 2, MidpointRounding.AwayFromZero);
+                    _environmentItem[0].UnitPrice = _environmentItem[0].Subtotal;
                 }
                 else
                 {
