@@ -604,6 +604,7 @@ namespace MainModule.Drop
                 }
                 else
                 {
+                    this.saveInvoice();
                     int num5 = 0;
                     int noOfDropCopies = 0;
                     // Starting the counter at 1 skips copy 0, which is the only customer copy, so
