@@ -192,11 +192,10 @@ namespace MainModule.Drop
 
                                         intAlterationCount--;
                                         // Prefixing "AL ONLY" adds a trailing comma after the last
-                                        // field, so "strLine" ends in ",,". Collapsing to a single
+                                        // field, so "strLine" ends in ",,". Dropping that last
                                         // comma keeps the field count the same as the unmodified
-                                        // line. Any ",," left inside by an empty name part is
-                                        // collapsed too.
-                                        strLine = strLine.Replace(",,", ",");
+                                        // line.
+                                        strLine = strLine.Substring(0, strLine.Length - 1);
                                     }
                                     else
                                     {
@@ -224,7 +223,7 @@ namespace MainModule.Drop
                                         }
 
                                         intPressOnlyCount--;
-                                        strLine = strLine.Replace(",,", ",");
+                                        strLine = strLine.Substring(0, strLine.Length - 1);
                                     }
                                     else
                                     {
@@ -258,15 +257,15 @@ namespace MainModule.Drop
                                     sw.WriteLine(strTmp);
                                 }
                             }
+                            strLine = strA;
                         }
 
                         if (Common.Options.TagOptions != 1)
                         {
                             for (int i = 0; i < intLDCount; i++)
                             {
-                                // Shirt tags build on "strLine" as it stands after the DC loop. If
-                                // that loop ended on an alteration or press-only tag, its modified
-                                // line carries into every LD tag here.
+                                // Shirt tags build on "strLine", restored to the plain line after
+                                // the DC loop.
                                 string strTmp1 = strLine + "LD,";
                                 if (Page_intBoxPcs == 0)
                                 {
