@@ -115,9 +115,8 @@ namespace MainModule.Drop
                                     Page_boBox = true;
                                     Page_intBoxPcs += (tmpSlipItem.UnitPieces * tmpSlipItem.Quantity);
 
-                                    // A non-null list with no entries throws at index 0, and the
-                                    // catch then stops the whole body.
-                                    if (tmpSlipItem.listSlipItemOptions != null)
+                                    // A list with no entries adds nothing to the box tally.
+                                    if (tmpSlipItem.listSlipItemOptions != null && tmpSlipItem.listSlipItemOptions.Count > 0)
                                     {
                                         // Starch level comes only from the first option. "HEAVY"
                                         // has to exclude "EXTRA HEAVY", because the shorter text
@@ -241,7 +240,7 @@ namespace MainModule.Drop
                                     Page_boBox = true;
                                     Page_intBoxPcs += (tmpSlipItem.UnitPieces * tmpSlipItem.Quantity);
 
-                                    if (tmpSlipItem.listSlipItemOptions != null)
+                                    if (tmpSlipItem.listSlipItemOptions != null && tmpSlipItem.listSlipItemOptions.Count > 0)
                                     {
                                         if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                         {
@@ -356,16 +355,13 @@ namespace MainModule.Drop
 
                                     if (tmpSlipItemOption.Description.ToUpper().Contains("STARCH"))
                                     {
-                                        // These tests run on the whole accumulated tmpStarchOrBox
-                                        // text, not on the current option. So a second starch
-                                        // option on the same item is counted under the first
-                                        // option's level. "NO" is tested first, and any text
-                                        // holding "NO" wins over every later level.
-                                        if (tmpStarchOrBox.ToUpper().Contains("NO")) intNoStarch += tmpSlipItemOption.Quantity;
-                                        else if (tmpStarchOrBox.ToUpper().Contains("LGT")) intLgtStarch += tmpSlipItemOption.Quantity;
-                                        else if (tmpStarchOrBox.ToUpper().Contains("MED")) intMedStarch += tmpSlipItemOption.Quantity;
-                                        else if (tmpStarchOrBox.ToUpper().Contains("HVY")) intHvyStarch += tmpSlipItemOption.Quantity;
-                                        else if (tmpStarchOrBox.ToUpper().Contains("EXTRA")) intExtHvyStarch += tmpSlipItemOption.Quantity;
+                                        // These tests run on the current option's text, so each
+                                        // starch option is counted under its own level.
+                                        if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("NO")) intNoStarch += tmpSlipItemOption.Quantity;
+                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("LGT")) intLgtStarch += tmpSlipItemOption.Quantity;
+                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("MED")) intMedStarch += tmpSlipItemOption.Quantity;
+                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXTRA")) intHvyStarch += tmpSlipItemOption.Quantity;
+                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXTRA")) intExtHvyStarch += tmpSlipItemOption.Quantity;
                                     }
                                 }
                             }
