@@ -374,7 +374,7 @@ namespace MainModule.Drop
                             else
                             {
                                 strRow = strRow.TrimEnd() + " / " + box.TrimStart().ToUpper();
-                                strRow = strRow.PadRight(33);
+                                strRow = strRow.PadRight(33) + "\n";
                             }
 
                         }
