@@ -200,7 +200,7 @@ namespace MainModule.Drop
                                                 // future-priced, not just the one being added.
                                                 if (mySlipItem.listSlipItemOptions.Where(futureOption => futureOption.isFuturePrice == true).Count() > 0)
                                                 {
-                                                    OptionsRowsString = OptionsRowsString.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    OptionsRowsString = OptionsRowsString.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }
                                                 else
@@ -272,17 +272,17 @@ namespace MainModule.Drop
                                     int firstChar = 0;
                                     int SpaceCount = 0;
                                     // Walks back from the character before the space in front of
-                                    // "Starch", over at most ten positions, and stops at the
-                                    // second space. That space comes just before the option's
+                                    // "Starch", over at most sixteen positions, and stops at the
+                                    // space that comes just before the option's
                                     // quantity. Example: in "     1 Light Starch", Starch is at
                                     // 13, spaces are found at 6 and then 4, so firstChar = 4.
-                                    for (int i = lastThree - 2; i > lastThree - 12; i--)
+                                    for (int i = lastThree - 2; i > lastThree - 18; i--)
                                     {
                                         if (OptionsRowsString[i] == ' ')
                                         {
                                             firstChar = i;
                                             SpaceCount = SpaceCount + 1;
-                                            if (SpaceCount == 2)
+                                            if (char.IsDigit(OptionsRowsString[i + 1]))
                                             {
                                                 break;
                                             }
@@ -449,7 +449,7 @@ namespace MainModule.Drop
                     if (mySlipItem.ItemCode.Contains("L"))
                     {
                         //we need to get the qty of the box options
-                        for (int i = 0; i < mySlipItem.listSlipItemOptions.Count; i++)
+                        for (int i = 0; mySlipItem.listSlipItemOptions != null && i < mySlipItem.listSlipItemOptions.Count; i++)
                         {
                             // Takes the quantity of the first option whose description contains
                             // BOX, case-insensitively.
@@ -571,7 +571,7 @@ namespace MainModule.Drop
                                             {
                                                 if (mySlipItem.listSlipItemOptions.Where(futureOption => futureOption.isFuturePrice == true).Count() > 0)
                                                 {
-                                                    OptionsRowsString = OptionsRowsString.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    OptionsRowsString = OptionsRowsString.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }
                                                 else
@@ -634,13 +634,13 @@ namespace MainModule.Drop
                                     int lastThree = OptionsRowsString.ToUpper().IndexOf("STARCH");
                                     int firstChar = 0;
                                     int SpaceCount = 0;
-                                    for (int i = lastThree - 2; i > lastThree - 12; i--)
+                                    for (int i = lastThree - 2; i > lastThree - 18; i--)
                                     {
                                         if (OptionsRowsString[i] == ' ')
                                         {
                                             firstChar = i;
                                             SpaceCount = SpaceCount + 1;
-                                            if (SpaceCount == 2)
+                                            if (char.IsDigit(OptionsRowsString[i + 1]))
                                             {
                                                 break;
                                             }
@@ -711,6 +711,10 @@ namespace MainModule.Drop
                                         int SpaceIndex = OptionsRowsString.IndexOf("A:");
                                         if (SpaceIndex > 15)
                                         {
+                                            if (OptionsRowsString.Substring(SpaceIndex + 5, 1) == ".")
+                                            {
+                                                OptionsRowsString = OptionsRowsString.Substring(0, SpaceIndex) + "        " + OptionsRowsString.Substring(SpaceIndex + 8);
+                                            }
                                             if (OptionsRowsString.Substring(SpaceIndex + 6, 1) == ".")
                                             {
                                                 OptionsRowsString = OptionsRowsString.Substring(0, SpaceIndex) + "         " + OptionsRowsString.Substring(SpaceIndex + 9);
@@ -891,8 +895,13 @@ namespace MainModule.Drop
                                     returnOptionsSecondRow += "\n";
                                 }
                                 // The order printed is header, then alterations, then other
-                                // options. An item whose options list is null adds nothing here.
+                                // options. An item whose options list is null prints only its
+                                // header, below.
                                 ReturnString = ReturnString + returnStr + strAlterations + returnOptionsSecondRow;
+                            }
+                            else
+                            {
+                                ReturnString = ReturnString + returnStr.TrimEnd() + "\n";
                             }
                         }
                     }
