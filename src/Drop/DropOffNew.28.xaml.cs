@@ -216,13 +216,13 @@ namespace MainModule.Drop
                                                         // future-priced, not only the current one.
                                                         if (s.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                                         {
-                                                            allOption = allOption.PadRight(38) + "A: LATER".PadLeft(10);
+                                                            allOption = allOption.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                             slip.InvoiceStatusCode = 2;
                                                         }
                                                         else
                                                         {
                                                             allOption = allOption.PadRight(38) + ("A: $" +
-                                                            s.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                                            s.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                                         }
                                                     }                                        
                                                     else if (s.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
@@ -389,7 +389,7 @@ namespace MainModule.Drop
                                     // PadRight never shortens, so a long label widens the line.
                                     printStr = header[0] + " / " + ShirtStarch;
                                     printStr = printStr.PadRight(headerlenght);
-                                    printStr += header[1];
+                                    printStr += "\n" + header[1];
 
                                     allOption = allOption.TrimEnd(new char[0]);
 
@@ -491,10 +491,10 @@ namespace MainModule.Drop
                 // than from the item sums, so the labels must be current before this runs. The
                 // item-summed values are replaced here.
                 slip.Pieces = Convert.ToInt16(lblTotalPcs.Content.ToString());
-                slip.Subtotal = Convert.ToDecimal(lblSubtotal.Content);
+                slip.Subtotal = Convert.ToDecimal(lblSubtotal.Content, System.Globalization.CultureInfo.InvariantCulture);
                 slip.Upcharge = Math.Round(slip.Upcharge, 2, MidpointRounding.AwayFromZero);
-                slip.Discount = Convert.ToDecimal(lblDiscount.Content);
-                slip.Tax = Convert.ToDecimal(lblTax.Content);
+                slip.Discount = Convert.ToDecimal(lblDiscount.Content, System.Globalization.CultureInfo.InvariantCulture);
+                slip.Tax = Convert.ToDecimal(lblTax.Content, System.Globalization.CultureInfo.InvariantCulture);
                 slip.Credit = Math.Round(slip.Credit, 2, MidpointRounding.AwayFromZero);
                 // The Zeropay deposit is added into the amount and taken off again in the balance,
                 // so it has no net effect on the balance.
