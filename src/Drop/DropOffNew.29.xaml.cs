@@ -20,12 +20,15 @@ namespace MainModule.Drop
         /// </summary>
         private void saveInvoice()
         {
+            SqlTransaction tx = null;
             try
             {
 
                 SqlConnection cn = new SqlConnection(connectionString);
                 cn.Open();
+                tx = cn.BeginTransaction();
                 SqlCommand cmd1 = cn.CreateCommand();
+                cmd1.Transaction = tx;
                 cmd1.CommandText = @"insert into Invoice
                                 (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge,Amount, 
                                 DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck, 
@@ -194,6 +197,7 @@ namespace MainModule.Drop
                 foreach (Model.SlipItem item in slipItems)
                 {
                     SqlCommand cmd2 = cn.CreateCommand();
+                    cmd2.Transaction = tx;
                     cmd2.CommandText = @"insert into InvoiceItem
                             ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, 
                             CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, 
@@ -282,6 +286,7 @@ namespace MainModule.Drop
                         foreach (Model.SlipItemOption op in item.listSlipItemOptions)
                         {
                             SqlCommand cmd3 = cn.CreateCommand();
+                            cmd3.Transaction = tx;
                             cmd3.CommandText = @"insert into InvoiceItemDetails
                             ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, 
                                   Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active)
@@ -346,6 +351,7 @@ namespace MainModule.Drop
                         }
                     }
                 }
+                tx.Commit();
                 cn.Close();
 
                 // These values are set only after every insert has run. If any insert throws,
@@ -356,6 +362,12 @@ namespace MainModule.Drop
             }
             catch (Exception ex)
             {
+                if (tx != null && tx.Connection != null)
+                {
+                    SqlConnection txCn = tx.Connection;
+                    try { tx.Rollback(); } catch (Exception) { }
+                    txCn.Close();
+                }
                 // Errors are logged to file and shown to the user, and are not rethrown. The
                 // caller therefore gets no signal that the save failed.
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + ex.Message.ToString());
