@@ -25,7 +25,7 @@ namespace MainModule.Drop
                 // The discount is read before calculatePrepayDiscount runs, because that call can
                 // raise it. If the dialog is cancelled, this value is written back to the labels
                 // and to decCurrentDiscountAmt.
-                decimal deccurrent = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decimal deccurrent = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
 
                 calculatePrepayDiscount();
 
@@ -75,18 +75,18 @@ namespace MainModule.Drop
                 prepayDialog.CustomerShippingProfileID = customerShippingProfileID;
                 prepayDialog.CardExpDate = CardExpDate;
                 prepayDialog.Token = tokenNo;
-                prepayDialog.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString());
-                prepayDialog.Discount = Convert.ToDecimal(lblDiscount.Content.ToString());
-                prepayDialog.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString());
-                prepayDialog.Tax = Convert.ToDecimal(lblTax.Content.ToString());
+                prepayDialog.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture);
+                prepayDialog.Discount = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                prepayDialog.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString(), CultureInfo.InvariantCulture);
+                prepayDialog.Tax = Convert.ToDecimal(lblTax.Content.ToString(), CultureInfo.InvariantCulture);
                 prepayDialog.Total = Convert.ToDecimal(lblTotalAmt.Content.ToString().Replace("$", ""));
                 if (Common.Options.PrepayHold == 1)
                 {
-                    prepayDialog.Credit = Convert.ToDecimal(customer.Credit);
+                    prepayDialog.Credit = Convert.ToDecimal(customer.Credit, CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    prepayDialog.Credit = Convert.ToDecimal(customer.Credit);
+                    prepayDialog.Credit = Convert.ToDecimal(customer.Credit, CultureInfo.InvariantCulture);
                 }
                 prepayDialog.boEditInvoice = Page_boEditMode;
                 prepayDialog.InvoiceNo = Page_invoiceNo.ToString();
@@ -117,7 +117,7 @@ namespace MainModule.Drop
                 }
                 // Set again here because calculatePrepayDiscount resets decCurrentDiscountAmt to
                 // 0.
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
 
                 prepayDialog.ShowDialog();
                 if (prepayDialog.DialogResult == true)
@@ -366,7 +366,7 @@ namespace MainModule.Drop
                     customer.DiscountPO = Page_DiscountPO = customer.DiscountPO_Backup;
                     customer.DiscountAL = Page_DiscountAL = customer.DiscountAL_Backup;
                     customer.DiscountOT = Page_DiscountOT = customer.DiscountOT_Backup;
-                    Page_DiscountShirt = customer.DiscountShirt_Backup;
+                    customer.DiscountShirt = Page_DiscountShirt = customer.DiscountShirt_Backup;
                     decCurrentDiscountAmt = deccurrent;
 
                     // Invariant culture keeps the decimal point as "." so the Convert.ToDecimal
