@@ -200,6 +200,9 @@ namespace MainModule.Drop
                     }
                     catch (Exception ex)
                     {
+                        Common.GlobalModules.writeMessageToFile("Drop-Off : makePickupPayWithPrepay() " + ex.Message.ToString());
+                        MessageBox.Show("Drop-Off : makePickupPayWithPrepay() " + ex.Message.ToString());
+                        continue;
                     }
 
                     // The amount recorded in Income is the sum of the three tender columns.
@@ -562,9 +565,8 @@ namespace MainModule.Drop
         }
 
         /// <summary>
-        /// Marks the old invoice version as no longer final and deactivates its items. Details are
-        /// deactivated only for OLDSlipItemGuid, which is the last item loaded, so option rows
-        /// belonging to the other items keep Active set to True.
+        /// Marks the old invoice version as no longer final and deactivates its items and their
+        /// details.
         /// </summary>
         private void updateOLDInvoice()
         {
@@ -587,9 +589,9 @@ namespace MainModule.Drop
                 cmd.ExecuteNonQuery();
 
                 cmd = sqlConnection1.CreateCommand();
-                cmd.CommandText = "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID = @InvoiceItemID;";
-                cmd.Parameters.Add("@InvoiceItemID", SqlDbType.UniqueIdentifier);
-                cmd.Parameters["@InvoiceItemID"].Value = OLDSlipItemGuid;
+                cmd.CommandText = "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID IN (SELECT ID FROM InvoiceItem WHERE InvoiceID = @InvoiceID);";
+                cmd.Parameters.Add("@InvoiceID", SqlDbType.UniqueIdentifier);
+                cmd.Parameters["@InvoiceID"].Value = OLDSlipGuid;
                 cmd.ExecuteNonQuery();
 
                 sqlConnection1.Close();
