@@ -23,15 +23,17 @@ namespace MainModule.Drop
 		/// </summary>
 		void saveHoldInvoice()
         {
+            System.Data.SqlClient.SqlTransaction tran = null;
             try
             {
-                // The inserts are not enclosed in a transaction, so every ExecuteNonQuery stands
-                // on its own. A failure partway keeps the rows already written, and the error is
-                // only logged and shown.
+                // The inserts share one transaction, so a failure partway rolls back the rows
+                // already written, and the error is logged, shown and passed on to the caller.
                 System.Data.SqlClient.SqlConnection scn = new System.Data.SqlClient.SqlConnection(connectionString);
                 scn.Open();
+                tran = scn.BeginTransaction();
 
                 System.Data.SqlClient.SqlCommand sqlCmd1 = scn.CreateCommand();
+                sqlCmd1.Transaction = tran;
                 sqlCmd1.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge," +
                                                             "Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck, " +
                                                             " PaymentCredit, Sign, Pieces, RemainPieces, DropDate, DropEmpID, DueDate, Voided, " +
@@ -131,9 +133,9 @@ namespace MainModule.Drop
                 // pieces; each item row does the same.
                 sqlCmd1.Parameters["@RemainPieces"].Value = slip.Pieces;
                 sqlCmd1.Parameters["@DropDate"].Value = DateTime.Now;
-                // The invoice's drop employee is always 1 here, while the item and option rows use
-                // SettingInfo.EmployeeID.
-                sqlCmd1.Parameters["@DropEmpID"].Value = 1;
+                // The invoice's drop employee is the logged-in employee, as on the item and option
+                // rows.
+                sqlCmd1.Parameters["@DropEmpID"].Value = SettingInfo.EmployeeID;
                 sqlCmd1.Parameters["@DueDate"].Value = makeDueDateTime();
                 sqlCmd1.Parameters["@Voided"].Value = false; 
                 sqlCmd1.Parameters["@IsHold"].Value = true;
@@ -145,7 +147,7 @@ namespace MainModule.Drop
                 sqlCmd1.Parameters["@IsQuickDrop"].Value = false;
                 sqlCmd1.Parameters["@QuickDropPcs"].Value = 0;
                 sqlCmd1.Parameters["@SplitPieces"].Value = 0;
-                sqlCmd1.Parameters["@InvoiceMemo"].Value = "";
+                sqlCmd1.Parameters["@InvoiceMemo"].Value = strInvoiceMemo;
                 sqlCmd1.Parameters["@IsStorage"].Value = slip.IsStorage;
                 // The storage due date is computed by the same call as the due date, so a separate
                 // call may give a slightly different time.
@@ -174,6 +176,7 @@ namespace MainModule.Drop
                 foreach (SlipItem si in slipItems)
                 {
                     System.Data.SqlClient.SqlCommand sqlCmd2 = scn.CreateCommand();
+                    sqlCmd2.Transaction = tran;
 
                     sqlCmd2.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, " +
                                                                     " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, " +
@@ -258,6 +261,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption sio in si.listSlipItemOptions)
                         {
                             System.Data.SqlClient.SqlCommand sqlCmd3 = scn.CreateCommand();
+                            sqlCmd3.Transaction = tran;
 
                             sqlCmd3.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, " +
                                                                                 " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active)  " +
@@ -319,15 +323,22 @@ namespace MainModule.Drop
 
                 }
 
-                // The connection is closed only on the success path.
+                tran.Commit();
                 scn.Close();
             }
             catch (Exception sqlEx)
             {
-                // Errors are both logged to the file and shown to the user, and the method then
-                // returns normally, so callers cannot tell that the save failed.
+                if (tran != null)
+                {
+                    System.Data.SqlClient.SqlConnection tranScn = tran.Connection;
+                    try { tran.Rollback(); } catch (Exception) { }
+                    if (tranScn != null) tranScn.Close();
+                }
+                // Errors are both logged to the file and shown to the user, and then passed on,
+                // so the caller does not go on as if the ticket were held.
                 GlobalModules.writeMessageToFile("Drop-Off : saveHoldInvoice " + sqlEx.Message.ToString());
                 System.Windows.MessageBox.Show("Drop-Off : saveHoldInvoice " + sqlEx.Message.ToString());
+                throw;
             }
 
         }
@@ -526,11 +537,11 @@ namespace MainModule.Drop
             {
                 tmpTotalTax = tmpTotalTax.Substring(0, tmpTotalTax.Length - 1);
                 tmpTotalTax += "0";
-                parItemTotalTax = Convert.ToDecimal(tmpTotalTax);
+                parItemTotalTax = Convert.ToDecimal(tmpTotalTax, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (tmpTotalTaxlen == 5)
             {
-                parItemTotalTax = Convert.ToDecimal(tmpTotalTax);
+                parItemTotalTax = Convert.ToDecimal(tmpTotalTax, System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (tmpTotalTaxlen >= 6 && tmpTotalTaxlen <= 9)
             {
@@ -538,7 +549,7 @@ namespace MainModule.Drop
                 tmpTotalTax += "0";
                 // For a negative amount the added 0.10 moves toward zero: -1.27 becomes -1.20 +
                 // 0.10 = -1.10.
-                parItemTotalTax = Convert.ToDecimal(tmpTotalTax) + 0.10m;
+                parItemTotalTax = Convert.ToDecimal(tmpTotalTax, System.Globalization.CultureInfo.InvariantCulture) + 0.10m;
             }
             return parItemTotalTax;
         }
