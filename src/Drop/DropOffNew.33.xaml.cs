@@ -39,7 +39,7 @@ namespace MainModule.Drop
 				// Must run before resetTotalLabels(); afterwards the label holds the reset value
 				// and the prepaid adjustment would be figured from it instead. Convert.ToDecimal
 				// throws on a non-numeric label, which lands in the catch below.
-				decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+				decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
 				resetTotalLabels();
 
 				foreach (SlipItem slipItem in slipItems)
