@@ -49,13 +49,12 @@ namespace MainModule.Drop {
 						if (slipItem.ItemCode.Contains('D') && Page_DiscountDCAmt == 1)
 						{
 							slipItem.Discount = discountValue;
-							// discountValue is zeroed before the tax line below, so that tax is
-							// worked on the full SubtotalButAL, not on the discounted amount.
+							// Tax below is worked on the discounted amount, SubtotalButAL less
+							// this item's Discount.
 							discountValue = 0;
-							// TaxRate is used as a plain multiplier here, while the surcharge
-							// method multiplies it by 0.01 first, so the two methods give
-							// different tax for the same rate.
-							decimal tempTax = (slipItem.SubtotalButAL - discountValue) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							// TaxRate is a percent and is multiplied by 0.01, as in the
+							// surcharge method.
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -64,7 +63,7 @@ namespace MainModule.Drop {
 						{
 							slipItem.Discount = discountValue;
 							discountValue = 0;
-							decimal tempTax = (slipItem.SubtotalButAL - discountValue) * Convert.ToDecimal(itemCategories[1].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -73,7 +72,7 @@ namespace MainModule.Drop {
 						{
 							slipItem.Discount = discountValue;
 							discountValue = 0;
-							decimal tempTax = (slipItem.SubtotalButAL - discountValue) * Convert.ToDecimal(itemCategories[3].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -82,7 +81,7 @@ namespace MainModule.Drop {
 						{
 							slipItem.Discount = discountValue;
 							discountValue = 0;
-							decimal tempTax = (slipItem.SubtotalButAL - discountValue) * Convert.ToDecimal(itemCategories[4].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -91,7 +90,7 @@ namespace MainModule.Drop {
 						{
 							slipItem.Discount = discountValue;
 							discountValue = 0;
-							decimal tempTax = (slipItem.SubtotalAL - discountValue) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal tempTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -100,43 +99,43 @@ namespace MainModule.Drop {
 					else
 					{
 						// When what is left is more than the item's FinalPrice, the item is
-						// discounted by its whole non-alteration part and the rest moves on.
+						// discounted by its whole non-alteration part, at most what is left, and the rest moves on.
 						// Example: 30.00 left and a D item with SubtotalButAL 20.00 gives a 20.00
 						// discount and 10.00 left for later items.
 						if (slipItem.ItemCode.Contains('D') && Page_DiscountDCAmt == 1)
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, discountValue);
 							// Anything still left after the last item is never applied, so the
 							// total discount can be less than parTotalAmt.
 							discountValue = discountValue - slipItem.Discount;
-							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
 						}
 						else if (slipItem.ItemCode.Contains('L') && Page_DiscountLDAmt == 1)
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, discountValue);
 							discountValue = discountValue - slipItem.Discount;
-							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
 						}
 						else if (slipItem.ItemCode.Contains('P') && Page_DiscountPOAmt == 1)
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, discountValue);
 							discountValue = discountValue - slipItem.Discount;
-							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
 						}
 						else if (slipItem.ItemCode.Contains('O') && Page_DiscountOTAmt == 1)
 						{
-							slipItem.Discount = slipItem.SubtotalButAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalButAL, discountValue);
 							discountValue = discountValue - slipItem.Discount;
-							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate);
+							decimal tempTax = (slipItem.SubtotalButAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = (slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount) + tempTax);
@@ -146,9 +145,9 @@ namespace MainModule.Drop {
 							// For an alteration item the A part, SubtotalAL, is the part that is
 							// discounted and taxed, and SubtotalButAL is carried into FinalPrice
 							// without discount.
-							slipItem.Discount = slipItem.SubtotalAL;
+							slipItem.Discount = Math.Min(slipItem.SubtotalAL, discountValue);
 							discountValue = discountValue - slipItem.Discount;
-							decimal tempTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal tempTax = (slipItem.SubtotalAL - slipItem.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 							tempTax = Math.Round(tempTax, 2);
 							slipItem.Tax = tempTax;
 							slipItem.FinalPrice = slipItem.SubtotalButAL + (slipItem.SubtotalAL - slipItem.Discount) + tempTax;
@@ -330,7 +329,7 @@ namespace MainModule.Drop {
 		}
 		/// <summary>
 		/// Adds the same-day surcharge to every item's Upcharge, then works out tax and FinalPrice
-		/// again. Option 1 is a percent of Subtotal; option 2 multiplies Subtotal by value times
+		/// again. Option 1 is a percent of Subtotal; option 2 is value times
 		/// quantity.
 		/// </summary>
 		private void reOrganizeInVoiceSurchargePercentAndGrid()
@@ -355,7 +354,7 @@ namespace MainModule.Drop {
 					}
 					else if (Options.SameDayOption == 2)
 					{
-						sameDaySurcharge = (slipItem.Subtotal) * ((Options.SameDaySurchargeValue * slipItem.Quantity));
+						sameDaySurcharge = Options.SameDaySurchargeValue * slipItem.Quantity;
 					}
 					sameDaySurcharge = Math.Round(sameDaySurcharge, 2);
 					sameDayAmount = sameDayAmount + sameDaySurcharge;
@@ -398,7 +397,7 @@ namespace MainModule.Drop {
 					// tax, so an item coded with both letters is taxed on both parts.
 					if (slipItem.ItemCode.Contains('A'))
 					{
-						decimal tempTax = (slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
+						decimal tempTax = (slipItem.ItemCode.IndexOfAny(new char[] { 'D', 'L', 'P', 'O' }) >= 0 ? slipItem.SubtotalAL : slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 						tempTax = Math.Round(tempTax, 2);
 						slipItem.Tax = slipItem.Tax + tempTax;
 						slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + slipItem.Tax;
