@@ -29,7 +29,7 @@ namespace MainModule.Drop
                 gridItems.Clear();
                 // This parse assumes the label holds plain decimal text such as "0.00". Anything
                 // else throws, and the catch below reports it.
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
 
                 resetTotalLabels();
 
@@ -43,6 +43,9 @@ namespace MainModule.Drop
                     // loop with no discount. The branches below only recompute tax and FinalPrice,
                     // and only when the customer has a nonzero rate for that item kind.
                     slipItem.Discount = 0;
+
+                    bool kindTaxReset = (slipItem.ItemCode.Contains('D') && customer.DiscountDC > 0) || (slipItem.ItemCode.Contains('L') && customer.DiscountLD > 0) ||
+                                        (slipItem.ItemCode.Contains('P') && customer.DiscountPO > 0) || (slipItem.ItemCode.Contains('O') && customer.DiscountOT > 0);
 
                     // Dry Clean
                     if (slipItem.ItemCode.Contains('D') && customer.DiscountDC > 0)
@@ -172,10 +175,12 @@ namespace MainModule.Drop
                         decimal newTax = (slipItem.SubtotalAL - newDiscount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                         newTax = Math.Round(newTax, 2);
 
-                        // The new tax is added to whatever Tax holds at this point. That may be
-                        // the value set by a kind branch above, or the item's stored tax when no
-                        // branch ran.
-                        slipItem.Tax = slipItem.Tax + newTax;
+                        // The new tax is added to the value set by a kind branch above. When no
+                        // branch ran, the item's stored tax already includes it and is kept.
+                        if (kindTaxReset)
+                        {
+                            slipItem.Tax = slipItem.Tax + newTax;
+                        }
 
                         slipItem.FinalPrice = slipItem.SubtotalAL + slipItem.SubtotalButAL - slipItem.Discount + slipItem.Tax + upcharge2;
                     }
@@ -214,6 +219,7 @@ namespace MainModule.Drop
                     }
 
                     item.Kinds = getCurrentGroupCode(slipItem.GroupID);
+                    gridItems.Add(item);
 
                     // Despite its name, category_id is the running total of pieces.
                     category_id += slipItem.Pieces;
@@ -451,7 +457,7 @@ namespace MainModule.Drop
                 // 8.
                 slipItem.UnitPieces = Convert.ToInt32(Math.Ceiling(Convert.ToDecimal(byPounds[cboByPound.SelectedIndex].UpTolbs)));
 
-                var mPrice = Convert.ToDecimal(txtByPoundPrice.Text);
+                var mPrice = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture);
                 slipItem.UnitPrice = mPrice;
                 slipItem.Subtotal = mPrice;
                 slipItem.SubtotalButAL = slipItem.Subtotal;
@@ -492,11 +498,12 @@ namespace MainModule.Drop
                 return;
             }
 
-            // This only shows the tier for the selected entry. No price is recomputed until the
-            // weight text changes.
+            // This shows the tier for the selected entry and works the price out again for the
+            // weight already typed.
             lblBFDetails.Content = " $" + byPounds[cboByPound.SelectedIndex].UpToPrice + " Up to " +
                                             byPounds[cboByPound.SelectedIndex].UpTolbs + "lbs, Additional $" +
                                             byPounds[cboByPound.SelectedIndex].AdditionalPrice + "/lb";
+            txtByPound_TextChanged(txtByPound, null);
         }
 
         private void txtByPound_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
