@@ -502,9 +502,9 @@ namespace MainModule.Drop
                 Page_invoiceNo = getInvoiceNo(); 
 
                 strTagForCustomer = strTagForCustomer.Replace("%$%$%$", Page_invoiceNo.ToString());
-                // This derives from strTagForCustomer, not strTagForStore. As a result, the store
-                // copy printed below carries the strTotal tail, not strEnd.
-                strTagForStore = strTagForCustomer.Replace("%$%$%$", Page_invoiceNo.ToString());
+                // This derives from strTagForStore, so the store copy printed below carries the
+                // strEnd tail.
+                strTagForStore = strTagForStore.Replace("%$%$%$", Page_invoiceNo.ToString());
 
 
                 if (Page_boEditMode)
