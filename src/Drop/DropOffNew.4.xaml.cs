@@ -393,15 +393,20 @@ namespace MainModule.Drop
         private void reversePrepayHoldInvoices()
         {
             SqlServerDB sql = new SqlServerDB();
+            _prepayReverseOk = false;
+            bool allOk = true;
 
             try
             {
                 string sqlCmd = "";
 
-                // When the connection cannot be made the method returns without changing anything.
-                // DbClose in the finally block still runs on this path.
+                // When the connection cannot be made the error is shown and the method returns
+                // without changing anything. DbClose in the finally block still runs on this path.
                 if (!sql.DbConnect())
+                {
+                    MessageBox.Show(sql.ErrorMessage);
                     return;
+                }
 
                 sql.DbOpen();
 
@@ -417,6 +422,7 @@ namespace MainModule.Drop
                     // partly reversed.
                     if (!sql.DbCommand(sqlCmd))
                     {
+                        allOk = false;
                         MessageBox.Show(sql.ErrorMessage);
                     }
 
@@ -425,15 +431,18 @@ namespace MainModule.Drop
                     sqlCmd = "Update Invoice Set DepositType = 0 , DepositCash=0 , DepositCheck=0 , DepositCredit=0 , Balance = Amount Where InvoiceNo = " + item.HoldInvoice;
                     if (!sql.DbCommand(sqlCmd))
                     {
+                        allOk = false;
                         MessageBox.Show(sql.ErrorMessage);
                     }
 
                     sqlCmd = "Update InvoiceItem Set Payment = 0 Where InvoiceNo = " + item.HoldInvoice;
                     if (!sql.DbCommand(sqlCmd))
                     {
+                        allOk = false;
                         MessageBox.Show(sql.ErrorMessage);
                     }
                 }
+                _prepayReverseOk = allOk;
             }
             catch (Exception ex)
             {
@@ -445,6 +454,8 @@ namespace MainModule.Drop
                 sql.DbClose();
             }
         }
+
+        private bool _prepayReverseOk;
 
         /// <summary>
         /// Asks for confirmation, reverses prepay holds, then leaves the screen. Nothing happens
@@ -463,10 +474,12 @@ namespace MainModule.Drop
                     //This is for returning back Prepay Hold transaction by reversing Prepay Hold transaction
                     if (MainModule.Common.GlobalValue.PrepayHoldList != null)
                     {
-                        // The reversal must run before the list is set to null. Clearing the list
-                        // afterwards means a later cancel does not reverse the same invoices a
-                        // second time.
+                        // The reversal must run before the list is set to null. The list is cleared
+                        // only when every reversal succeeded; otherwise the screen stays so the
+                        // cancel can be retried.
                         reversePrepayHoldInvoices();
+                        if (!_prepayReverseOk)
+                            return;
                         MainModule.Common.GlobalValue.PrepayHoldList = null;
                     }
 
