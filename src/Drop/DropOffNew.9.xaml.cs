@@ -184,7 +184,7 @@ namespace MainModule.Drop
                     if (btnAL.IsChecked == true)
                     {
                         _dlg.BoDcTogether = false;
-                        _dlg.StrDcPrice = itemButtons[ButtonRealIndex - 1].LabelPrice.ToString();
+                        _dlg.StrDcPrice = itemButtons[ButtonRealIndex - 1].LabelPrice.Content.ToString();
                     }
                     _dlg.ShowDialog();
 
@@ -344,11 +344,11 @@ namespace MainModule.Drop
                 // new one.
                 reorganizeEveryUpchargePanelButtons(ButtonRealIndex);
 
-                // A line matches only on the same item and the same group. Find returns the first
-                // match, so later duplicates made with Separate are never merged into.
+                // A line matches only on the same item and the same group, and lines kept
+                // separate (including alteration lines) are never merged into.
                 SlipItem invoiceItem = slipItems.Find(delegate (SlipItem x)
                 {
-                    return (x.ItemID == itemButtons[ButtonRealIndex - 1].ItemID && x.GroupID == Page_intCurrentGroup);
+                    return (x.ItemID == itemButtons[ButtonRealIndex - 1].ItemID && x.GroupID == Page_intCurrentGroup && !x.IsSeperate);
                 });
 
                 // A new line is made when nothing matches or the merge button shows "Seperate".
@@ -427,9 +427,9 @@ namespace MainModule.Drop
 
                     if (Page_intCurrentGroup == 2)
                     {
-                        // ButtonIndex is the slot on the current page, not across pages, so slots
-                        // 1 and 2 on every page get a starch option even if they are not shirts.
-                        if (ButtonIndex <= 2 || invoiceItem.ItemDescription.ToUpper().Contains("SHIRT"))
+                        // ButtonRealIndex counts across pages, so only the first two buttons overall
+                        // get a starch option even if they are not shirts.
+                        if (ButtonRealIndex <= 2 || invoiceItem.ItemDescription.ToUpper().Contains("SHIRT"))
                         {
                             if (!invoiceItem.ItemDescription.ToUpper().Contains("GOLF"))
                             {
@@ -672,7 +672,7 @@ namespace MainModule.Drop
                     invoiceItem.SubtotalAL = invoiceItem.SubtotalAL + 0;
                     if (Page_intCurrentGroup == 2)
                     {
-                        if (ButtonIndex <= 2 || invoiceItem.ItemDescription.ToUpper().Contains("SHIRT"))
+                        if (ButtonRealIndex <= 2 || invoiceItem.ItemDescription.ToUpper().Contains("SHIRT"))
                         {
                             if (!invoiceItem.ItemDescription.ToUpper().Contains("GOLF"))
                             {
@@ -846,6 +846,7 @@ namespace MainModule.Drop
                 if (Options.MergeOption == 0)
                 {
                     btnMerge.Content = "Merge";
+                    Page_intMergeOrSeperate = 0;
                 }
 
                 // The new instance is thrown away right away; _si is only a reference to
