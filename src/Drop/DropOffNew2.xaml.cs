@@ -54,10 +54,10 @@ namespace MainModule.Drop
                     }
                     else if (MainModule.Common.Options.SameDayOption == 2)
                     {
-                        // Option 2 multiplies the subtotal by the value and by the quantity. For
-                        // example, a subtotal of 5.00 with a value of 2 and a quantity of 3 gives
-                        // 30.00. Any other option value leaves the surcharge at 0.
-                        sameDayAmount = item.Subtotal * (MainModule.Common.Options.SameDaySurchargeValue * item.Quantity);
+                        // Option 2 is an amount per piece: the value times the quantity. For
+                        // example, a value of 2 and a quantity of 3 gives 6.00. Any other option
+                        // value leaves the surcharge at 0.
+                        sameDayAmount = MainModule.Common.Options.SameDaySurchargeValue * item.Quantity;
                     }
 
                     // The amount is rounded to cents before it goes into both the running
@@ -106,15 +106,16 @@ namespace MainModule.Drop
                     }
 
                     // This is a separate if rather than an else-if, so an item can carry both a
-                    // service letter and 'A'. The alteration tax is added to the service tax
-                    // already stored on the item, and FinalPrice is rebuilt from the combined tax.
+                    // service letter and 'A'. The alteration tax is added to the service tax set
+                    // above; an 'A'-only item starts from zero tax. FinalPrice is rebuilt from the
+                    // combined tax.
                     if (item.ItemCode.Contains('A'))
                     {
-                        // The alteration tax uses category index 2 on SubtotalAL. The same
-                        // discount and upcharge are applied here as in the service branch above.
-                        decimal decAfterUpchargeForAlteration = (item.SubtotalAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate);
+                        // The alteration tax uses category index 2 on SubtotalAL. The discount and
+                        // upcharge enter this base only when no service branch above has taxed them.
+                        decimal decAfterUpchargeForAlteration = (item.SubtotalAL + (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0 ? 0 : item.Upcharge - item.Discount)) * Convert.ToDecimal(itemCategories[2].TaxRate);
                         decAfterUpchargeForAlteration = Math.Round(decAfterUpchargeForAlteration, 2);
-                        item.Tax = item.Tax + decAfterUpchargeForAlteration;
+                        item.Tax = (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0 ? item.Tax : 0) + decAfterUpchargeForAlteration;
                         item.FinalPrice = item.SubtotalAL + item.SubtotalButAL - item.Discount + item.Upcharge + item.Tax;
                     }
 
@@ -295,13 +296,16 @@ namespace MainModule.Drop
                     gridItem.Quantity = item.Quantity.ToString();
                     // The discount is cleared on every item, including items whose category branch
                     // below does not run.
+                    decimal decPreviousDiscount = item.Discount;
+                    bool boTaxRebuilt = true;
                     item.Discount = 0;
 
 
 
                     // Tax and FinalPrice are recomputed only when the customer has a discount for
-                    // that category. Otherwise the item keeps its earlier tax and final price.
-                    if (item.ItemCode.Contains('D') && customer.DiscountDC > 0)
+                    // that category or the item carried a discount. Otherwise the item keeps its
+                    // earlier tax and final price.
+                    if (item.ItemCode.Contains('D') && (customer.DiscountDC > 0 || decPreviousDiscount > 0))
                     {
                         decimal decDiscountAmount = 0;
                         item.Discount = decDiscountAmount;
@@ -313,7 +317,7 @@ namespace MainModule.Drop
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - decDiscountAmount) + decAfterUpcharge;
                     }
 
-                    else if (item.ItemCode.Contains('L') && customer.DiscountLD > 0)
+                    else if (item.ItemCode.Contains('L') && (customer.DiscountLD > 0 || decPreviousDiscount > 0))
                     {
                         decimal decDiscountAmount = 0;
                         item.Discount = decDiscountAmount;
@@ -323,7 +327,7 @@ namespace MainModule.Drop
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - decDiscountAmount) + decAfterUpcharge;
                     }
 
-                    else if (item.ItemCode.Contains('P') && customer.DiscountPO > 0)
+                    else if (item.ItemCode.Contains('P') && (customer.DiscountPO > 0 || decPreviousDiscount > 0))
                     {
                         decimal decDiscountAmount = 0;
                         item.Discount = decDiscountAmount;
@@ -333,7 +337,7 @@ namespace MainModule.Drop
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - decDiscountAmount) + decAfterUpcharge;
                     }
 
-                    else if (item.ItemCode.Contains('O') && customer.DiscountOT > 0)
+                    else if (item.ItemCode.Contains('O') && (customer.DiscountOT > 0 || decPreviousDiscount > 0))
                     {
                         decimal decDiscountAmount = 0;
                         item.Discount = decDiscountAmount;
@@ -345,7 +349,16 @@ namespace MainModule.Drop
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - decDiscountAmount) + decAfterUpcharge;
                     }
 
-                    if (item.ItemCode.Contains('A'))
+                    else if (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0)
+                    {
+                        boTaxRebuilt = false;
+                    }
+                    else if (item.ItemCode.Contains('A'))
+                    {
+                        item.Tax = 0;
+                    }
+
+                    if (item.ItemCode.Contains('A') && boTaxRebuilt)
                     {
                         decimal decDiscountAmount = 0;
                         item.Discount = decDiscountAmount;
@@ -386,6 +399,7 @@ namespace MainModule.Drop
                             gridItem.Price = ("$" + item.Subtotal.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
                         }
                     }
+                    gridItems.Add(gridItem);
 
                     gridItem.Kinds = getCurrentGroupCode(item.GroupID);
                     i = i + item.Pieces;
@@ -567,7 +581,7 @@ namespace MainModule.Drop
                 item.Pieces = 1;
                 // UnitPieces rounds the tier's pound limit up. For example, 15.5 gives 16.
                 item.UnitPieces = (int)Math.Ceiling(Convert.ToDecimal(byPounds[cboByPound.SelectedIndex].UpTolbs));
-                decimal k = Convert.ToDecimal(txtByPoundPrice.Text);
+                decimal k = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture);
                 item.UnitPrice = k;
                 item.Subtotal = k;
                 // The whole price counts as non-alteration, and ItemCode "L" puts the tax under
@@ -607,6 +621,7 @@ namespace MainModule.Drop
                 return;
             }
             lblBFDetails.Content = " $" + byPounds[cboByPound.SelectedIndex].UpToPrice + " Up to " + byPounds[cboByPound.SelectedIndex].UpTolbs + "lbs, Additional $" + byPounds[cboByPound.SelectedIndex].AdditionalPrice + "/lb";
+            txtByPound_TextChanged(txtByPound, null);
         }
         private void txtByPound_KeyUp(object sender, KeyEventArgs e)
         {
