@@ -315,10 +315,27 @@ namespace MainModule.Drop
                         // In edit-detail mode, the option's amount and pieces come out of the
                         // parent item before RemoveAt, because those lines read the option by its
                         // index. Subtotal is then rebuilt as SubtotalButAL + SubtotalAL. The
-                        // item's discount is not recalculated here.
-                        slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        // option's discount and tax come off the item at the rates btnMinus uses.
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration)
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalAL = slipItems[dgInvoice.SelectedIndex].SubtotalAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                            slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
+                        }
+                        else
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
+                        bool boAlteration = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration;
+                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? (decimal)customer.DiscountAL * 0.01M : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
+                        if (Options.Rounding == 1)
+                        {
+                            discountPrice = treatRounding(discountPrice);
+                        }
+                        slipItems[dgInvoice.SelectedIndex].Discount = slipItems[dgInvoice.SelectedIndex].Discount - discountPrice;
                         slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                         slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount;
+                        Page_currentItemTaxRate = slipItems[dgInvoice.SelectedIndex].intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[slipItems[dgInvoice.SelectedIndex].intButtonIndex - 1].TaxRate) * 0.01M : 0M;
+                        slipItems[dgInvoice.SelectedIndex].Tax = Math.Round(slipItems[dgInvoice.SelectedIndex].Tax - ((slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal - discountPrice) * (boAlteration ? getTaxRateForAlter(slipItems[dgInvoice.SelectedIndex].ItemDescription) : Page_currentItemTaxRate)), 2);
                         slipItems[dgInvoice.SelectedIndex].Pieces = slipItems[dgInvoice.SelectedIndex].Pieces - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Pieces;
                         slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
                         reOrganizeUpchargeGrid(slipItems[dgInvoice.SelectedIndex]);
@@ -586,12 +603,12 @@ namespace MainModule.Drop
                         // TaxRate is a percent, and intButtonIndex is 1-based, hence the -1. For
                         // example, 8.875 becomes 0.08875.
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[this.slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
-                        decimal taxAmount = slipItems[Page_intCurrentGridIndex].FinalPrice * Page_currentItemTaxRate;
+                        decimal taxAmount = (slipItems[Page_intCurrentGridIndex].UnitPrice - discountPrice) * Page_currentItemTaxRate;
                         taxAmount = Math.Round(taxAmount, 2);
 
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - taxAmount;
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + taxAmount;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice - taxAmount;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
 
                         reOrganizeInVoiceGrid();
@@ -622,7 +639,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + dcUnitPrice;
                         }
 
-                        decimal discountPrice = getDicsountRate() * dcUnitPrice;
+                        decimal discountPrice = (boAlteration ? (decimal)customer.DiscountAL * 0.01M : getDicsountRate()) * dcUnitPrice;
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
 
                         if (Options.Rounding == 1)
@@ -635,7 +652,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[this.slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
                         // Tax is added on the discounted unit price. For example, (10.00 - 1.50) ×
                         // 0.08 = 0.68, and the item tax is then rounded to cents.
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + (dcUnitPrice - discountPrice) * Page_currentItemTaxRate;
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + (dcUnitPrice - discountPrice) * (boAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate);
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
