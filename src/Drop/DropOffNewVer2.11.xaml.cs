@@ -42,19 +42,19 @@ namespace MainModule.Drop
                     if (Options.Rounding == 1)
                         num2 = this.treatRounding(num2);
                     slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - num2;
-                    // The final price is first set to the subtotal less this unit's discount, and
-                    // the unit's tax is then taken off it below.
-                    slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - num2;
+                    // The final price is rebuilt from the item's subtotal less its whole discount,
+                    // and the remaining tax is added back on below.
+                    slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
                     // The item's button index is 1-based, so itemButtons is read at intButtonIndex
                     // - 1. Multiplying by new Decimal(1, 0, 0, false, 2), which is 0.01, turns a
                     // percent into a fraction. For example, a TaxRate of 8.875 becomes 0.08875.
                     this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, (byte)2);
-                    // This is the tax that was charged on one discounted unit. It comes off both
-                    // Tax and FinalPrice.
-                    decimal num3 = (slipItems[Page_intCurrentGridIndex].Subtotal - num2) * this.Page_currentItemTaxRate;
+                    // This is the tax that was charged on one discounted unit. It comes off Tax,
+                    // and the remaining Tax is added to FinalPrice.
+                    decimal num3 = (slipItems[Page_intCurrentGridIndex].UnitPrice - num2) * this.Page_currentItemTaxRate;
                     this.slipItems[Page_intCurrentGridIndex].Tax = this.slipItems[Page_intCurrentGridIndex].Tax - num3;
                     this.slipItems[Page_intCurrentGridIndex].Tax = Math.Round(this.slipItems[Page_intCurrentGridIndex].Tax, 2);
-                    this.slipItems[Page_intCurrentGridIndex].FinalPrice = this.slipItems[Page_intCurrentGridIndex].FinalPrice - num3;
+                    this.slipItems[Page_intCurrentGridIndex].FinalPrice = this.slipItems[Page_intCurrentGridIndex].FinalPrice + this.slipItems[Page_intCurrentGridIndex].Tax;
                     this.slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(this.slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
                     this.reOrganizeInVoiceGrid();
                 }
@@ -84,7 +84,7 @@ namespace MainModule.Drop
                     }
                     else
                         this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL = this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL - unitPrice;
-                    decimal num1 = this.getDicsountRate() * unitPrice;
+                    decimal num1 = (isAlteration ? (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2) : this.getDicsountRate()) * unitPrice;
                     // The discount for one unit of the upcharge is cut to two places the same way,
                     // by formatting and parsing back, so it matches what was added when the
                     // upcharge went on.
@@ -98,7 +98,7 @@ namespace MainModule.Drop
                     // The tax rate is the item button's percent times 0.01, read at intButtonIndex
                     // - 1 because that index is 1-based. For example, 6 becomes 0.06.
                     this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[this.slipItems[this.Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, (byte)2);
-                    this.slipItems[this.Page_intCurrentGridIndex].Tax = this.slipItems[this.Page_intCurrentGridIndex].Tax - (unitPrice - num2) * this.Page_currentItemTaxRate;
+                    this.slipItems[this.Page_intCurrentGridIndex].Tax = this.slipItems[this.Page_intCurrentGridIndex].Tax - (unitPrice - num2) * (isAlteration ? this.getTaxRateForAlter(this.slipItems[this.Page_intCurrentGridIndex].ItemDescription) : this.Page_currentItemTaxRate);
                     this.slipItems[this.Page_intCurrentGridIndex].Tax = Math.Round(this.slipItems[this.Page_intCurrentGridIndex].Tax, 2);
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = this.slipItems[this.Page_intCurrentGridIndex].FinalPrice + this.slipItems[this.Page_intCurrentGridIndex].Tax;
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = Math.Round(this.slipItems[this.Page_intCurrentGridIndex].FinalPrice, 2);
@@ -169,8 +169,13 @@ namespace MainModule.Drop
 
         private void btnEditDetail_Click(object sender, RoutedEventArgs e)
         {
-            // The item at the current grid index must exist. An index of -1 here would throw,
-            // because this handler has no guard.
+            // Nothing happens when no invoice row is selected (index -1) or the index is past the
+            // last item, for example after the last item was deleted.
+            if (this.Page_intCurrentGridIndex < 0 || this.Page_intCurrentGridIndex >= this.slipItems.Count)
+            {
+                this.btnEditDetail.IsChecked = new bool?(false);
+                return;
+            }
             SlipItem slipItem = this.slipItems[this.Page_intCurrentGridIndex];
             if (slipItem.listSlipItemOptions == null)
             {
@@ -320,6 +325,14 @@ namespace MainModule.Drop
         {
         }
 
+        private decimal getAlterationDiscount(decimal amount)
+        {
+            decimal num = Convert.ToDecimal(Strings.FormatNumber((decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2) * amount, 2));
+            if (Options.Rounding == 1)
+                num = this.treatRounding(num);
+            return num;
+        }
+
         private void btnAlterationWithService_Click_New(object sender, RoutedEventArgs e)
         {
             SlipItem slipItem;
@@ -416,6 +429,7 @@ namespace MainModule.Drop
                         {
                             if (slipItem.listSlipItemOptions[index].IsAlteration)
                             {
+                                slipItem.Discount = slipItem.Discount - this.getAlterationDiscount(slipItem.listSlipItemOptions[index].Subtotal);
                                 slipItem.listSlipItemOptions.RemoveAt(index);
                                 --index;
                             }
@@ -560,13 +574,13 @@ namespace MainModule.Drop
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             // Here the tax is added to the existing Tax each time through the
                             // loop.
-                            slipItem.Tax = slipItem.Tax + slipItem.SubtotalAL * taxRateForAlter;
+                            slipItem.Tax = slipItem.Tax + slipItemOption.Subtotal * taxRateForAlter;
                             slipItem.Tax = Math.Round(slipItem.Tax, 2);
                             slipItem.Comment = taxRateForAlter.ToString();
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
-                            slipItem.ALAmount = slipItem.SubtotalAL - d1 * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - d1 * slipItem.SubtotalAL;
                         }
                     }
                     else
@@ -576,6 +590,8 @@ namespace MainModule.Drop
                         {
                             if (slipItem.listSlipItemOptions[index].IsAlteration)
                             {
+                                slipItem.Discount = slipItem.Discount - this.getAlterationDiscount(slipItem.listSlipItemOptions[index].Subtotal);
+                                slipItem.Tax = Math.Round(slipItem.Tax - slipItem.listSlipItemOptions[index].Subtotal * this.getTaxRateForAlter(slipItem.ItemDescription), 2);
                                 slipItem.listSlipItemOptions.RemoveAt(index);
                                 --index;
                             }
@@ -623,13 +639,13 @@ namespace MainModule.Drop
                             slipItem.Discount = slipItem.Discount + num2;
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             // The tax is added to the existing tax on each pass of the loop.
-                            slipItem.Tax = slipItem.Tax + slipItem.SubtotalAL * taxRateForAlter;
+                            slipItem.Tax = slipItem.Tax + slipItemOption.Subtotal * taxRateForAlter;
                             slipItem.Tax = Math.Round(slipItem.Tax, 2);
                             slipItem.Comment = taxRateForAlter.ToString();
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
-                            slipItem.ALAmount = slipItem.SubtotalAL - d2 * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - d2 * slipItem.SubtotalAL;
                         }
                     }
                 }
