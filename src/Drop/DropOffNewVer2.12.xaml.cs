@@ -1068,7 +1068,9 @@ namespace MainModule.Drop
                     {
                         if ((Common.Options.NoOfShirtCopies != 9) || (intNoDCTag != 0))
                         {
-                            if (Common.Options.NoOfShirtCopies > 0)
+                            if (Common.Options.NoOfShirtCopies > 0 &&
+                                ((Common.Options.ShirtInvoiceItems == 0 && Page_ShirtPcs > 0) ||
+                                 (Common.Options.ShirtInvoiceItems == 1 && Page_LaundryPcs > 0)))
                             {
 
                                 int shirtCopies = 1;
