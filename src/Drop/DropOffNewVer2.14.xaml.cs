@@ -411,7 +411,7 @@ namespace MainModule.Drop
                                 {
                                     Page_boBox = true;
                                     Page_intBoxPcs += slipItems[i].UnitPieces * slipItems[i].Quantity;
-                                    if (slipItems[i].listSlipItemOptions != null)
+                                    if (slipItems[i].listSlipItemOptions != null && slipItems[i].listSlipItemOptions.Count > 0)
                                     {
                                         // For a boxed shirt, only the first option's starch level
                                         // is read, and that option's quantity is added to the box
@@ -428,7 +428,7 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                         {
                                             intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
@@ -470,7 +470,7 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             {
                                                 intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
@@ -523,7 +523,7 @@ namespace MainModule.Drop
                                 {
                                     Page_boBox = true;
                                     Page_intBoxPcs += slipItems[i].UnitPieces * slipItems[i].Quantity;
-                                    if (slipItems[i].listSlipItemOptions != null)
+                                    if (slipItems[i].listSlipItemOptions != null && slipItems[i].listSlipItemOptions.Count > 0)
                                     {
                                         if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                         {
@@ -537,7 +537,7 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                         {
                                             intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
@@ -576,7 +576,7 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                             {
                                                 intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
@@ -633,28 +633,25 @@ namespace MainModule.Drop
                                     strTemp0 = strTemp0 + ", " + convertStarchTerms(slipItemOption.Description);
                                     if (slipItemOption.Description.ToUpper().Contains("STARCH"))
                                     {
-                                        // The starch level is found in the running joined text,
-                                        // not in this option alone. Once an earlier option has put
-                                        // "NO" into strTemp0, every later starch option on the
-                                        // same item is also counted as no starch. The branches are
-                                        // tested in order, and the first match wins.
-                                        if (strTemp0.ToUpper().Contains("NO"))
+                                        // The starch level is found in this option alone. The
+                                        // branches are tested in order, and the first match wins.
+                                        if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("NO"))
                                         {
                                             intNoStarch += slipItemOption.Quantity;
                                         }
-                                        else if (strTemp0.ToUpper().Contains("LGT"))
+                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("LGT"))
                                         {
                                             intLgtStarch += slipItemOption.Quantity;
                                         }
-                                        else if (strTemp0.ToUpper().Contains("MED"))
+                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("MED"))
                                         {
                                             intMedStarch += slipItemOption.Quantity;
                                         }
-                                        else if (strTemp0.ToUpper().Contains("HVY"))
+                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
                                         {
                                             intHvyStarch += slipItemOption.Quantity;
                                         }
-                                        else if (strTemp0.ToUpper().Contains("EXTRA"))
+                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
                                         {
                                             intExtHvyStarch += slipItemOption.Quantity;
                                         }
