@@ -209,8 +209,8 @@ namespace MainModule.Drop
                             dOTHTotal += slipItem.OTAmount;
                             Page_intHHPcs += slipItem.UnitPieces * slipItem.Quantity;
                             break;
-                        // "AD", "AP" and "AO" all book the base piece and amount as dry cleaning;
-                        // "AO" also adds to the household page count.
+                        // "AD", "AP" and "AO" book the base piece and amount as dry cleaning, press
+                        // and others respectively; "AO" also adds to the household page count.
                         case "AD":
                             intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
                             intALPcs += getAlterationPieceCount(slipItem.listAlterationItemOptions);
@@ -284,16 +284,16 @@ namespace MainModule.Drop
 
                             break;
                         case "AP":
-                            intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            intPOPcs += slipItem.UnitPieces * slipItem.Quantity;
                             intALPcs += getAlterationPieceCount(slipItem.listAlterationItemOptions);
-                            dDCTotal += slipItem.SubtotalButAL;
+                            dPOTotal += slipItem.SubtotalButAL;
                             dALTotal += slipItem.SubtotalAL;
 
                             break;
                         case "AO":
-                            intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            intOTHPcs += slipItem.UnitPieces * slipItem.Quantity;
                             intALPcs += getAlterationPieceCount(slipItem.listAlterationItemOptions);
-                            dDCTotal += slipItem.SubtotalButAL;
+                            dOTHTotal += slipItem.SubtotalButAL;
                             dALTotal += slipItem.SubtotalAL;
                             Page_intHHPcs += slipItem.UnitPieces * slipItem.Quantity;
 
@@ -495,10 +495,11 @@ namespace MainModule.Drop
                             int intPos = 0;
                             // Scans up to 10 characters back from just before "STARCH" and stops
                             // at the second space. This captures "qty LEVEL STARCH", so for "2
-                            // LIGHT STARCH" the position lands on the space before "2". Levels of
-                            // more than one word, such as "EXTRA HEAVY", may not fit inside this
-                            // window.
-                            for (int intCount = intSplitChar - 2; intCount > intSplitChar - 12; intCount--)
+                            // LIGHT STARCH" the position lands on the space before "2". For "Extra
+                            // Heavy Starch" the walk starts before "Heavy", so "Extra" is taken in
+                            // too.
+                            int intSearchFrom = strSkipSpace.ToUpper().Substring(0, intSplitChar).EndsWith("EXTRA HEAVY ") ? intSplitChar - "HEAVY ".Length : intSplitChar;
+                            for (int intCount = intSearchFrom - 2; intCount > intSearchFrom - 12; intCount--)
                             {
                                 if (strSkipSpace[intCount] == ' ')
                                 {
@@ -626,6 +627,7 @@ namespace MainModule.Drop
                                     strOptionTemp = "HVY STARCH";
                                     intHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
                                     break;
+                                case "EXTRA":
                                 case "EXT":
                                     strOptionTemp = "EXT HVY STARCH";
                                     intExtHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
