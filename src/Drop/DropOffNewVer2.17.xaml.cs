@@ -190,12 +190,12 @@ namespace MainModule.Drop
                                                 // future-priced, not only the current one.
                                                 if (mySlipItem.listSlipItemOptions.Where(itemOption => itemOption.isFuturePrice).Count() > 0)
                                                 {
-                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }
                                                 else
                                                 {
-                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                                 }
                                             }
                                             else
@@ -266,8 +266,14 @@ namespace MainModule.Drop
                                     // 10 positions, and stops at the second space. That space sits
                                     // just before the option's quantity. Example: in "     1 Light
                                     // Starch", STARCH is at 13. Spaces are found at 6 and then 4,
-                                    // so the start is 4.
-                                    for (int i = starchTenPosition - 2; i > (starchTenPosition - 12); i--)
+                                    // so the start is 4. For "Extra Heavy Starch" the walk starts
+                                    // from "Heavy" instead, so "Extra" is taken in too.
+                                    int starchTermSearchPosition = starchTenPosition;
+                                    if (mySlipOptionBody.ToUpper().Substring(0, starchTenPosition).EndsWith("EXTRA HEAVY "))
+                                    {
+                                        starchTermSearchPosition = starchTenPosition - "HEAVY ".Length;
+                                    }
+                                    for (int i = starchTermSearchPosition - 2; i > (starchTermSearchPosition - 12); i--)
                                     {
                                         if (mySlipOptionBody[i] == ' ')
                                         {
@@ -470,7 +476,7 @@ namespace MainModule.Drop
                     int myBoxAmount = 0;
                     if (mySlipItem.ItemCode.Contains("L"))
                     {
-                        for (int i = 0; i < mySlipItem.listSlipItemOptions.Count; i++)
+                        for (int i = 0; mySlipItem.listSlipItemOptions != null && i < mySlipItem.listSlipItemOptions.Count; i++)
                         {
                             if (mySlipItem.listSlipItemOptions[i].Description.ToUpper().Contains("BOX"))
                             {
@@ -600,12 +606,12 @@ namespace MainModule.Drop
                                             {
                                                 if (mySlipItem.listSlipItemOptions.Where(itemOption => itemOption.isFuturePrice).Count() > 0)
                                                 {
-                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }
                                                 else
                                                 {
-                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                                    mySlipOptionBody = mySlipOptionBody.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                                 }
                                             }
                                             else
@@ -666,7 +672,12 @@ namespace MainModule.Drop
 
                                     int starchTermStartPosition = 0;
                                     int starchTermNumberFoundPosition = 0;
-                                    for (int i = starchTenPosition - 2; i > (starchTenPosition - 12); i--)
+                                    int starchTermSearchPosition = starchTenPosition;
+                                    if (mySlipOptionBody.ToUpper().Substring(0, starchTenPosition).EndsWith("EXTRA HEAVY "))
+                                    {
+                                        starchTermSearchPosition = starchTenPosition - "HEAVY ".Length;
+                                    }
+                                    for (int i = starchTermSearchPosition - 2; i > (starchTermSearchPosition - 12); i--)
                                     {
                                         if (mySlipOptionBody[i] == ' ')
                                         {
@@ -766,6 +777,10 @@ namespace MainModule.Drop
                                         int mySlipAlPosition = mySlipOptionBody.IndexOf("A:");
                                         if (mySlipAlPosition > 15)
                                         {
+                                            if (mySlipOptionBody.Substring(mySlipAlPosition + 5, 1) == ".")
+                                            {
+                                                mySlipOptionBody = mySlipOptionBody.Substring(0, mySlipAlPosition) + "        " + mySlipOptionBody.Substring(mySlipAlPosition + 8);
+                                            }
                                             if (mySlipOptionBody.Substring(mySlipAlPosition + 6, 1) == ".")
                                             {
                                                 mySlipOptionBody = mySlipOptionBody.Substring(0, mySlipAlPosition) + "         " + mySlipOptionBody.Substring(mySlipAlPosition + 9);
