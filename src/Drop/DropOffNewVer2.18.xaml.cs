@@ -106,8 +106,8 @@ namespace MainModule.Drop
                             foreach (Model.SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                             {
                                 // An empty Comment is skipped, so nothing extra is added to the
-                                // description.
-                                if (mySlipItemOption.Comment != "")
+                                // description, and so is one the description already ends with.
+                                if (mySlipItemOption.Comment != "" && !mySlipItemOption.Description.EndsWith(mySlipItemOption.Comment ?? "", StringComparison.Ordinal))
                                 {
                                     // The comment is appended to the option object itself, so the
                                     // Description still carries it after this method returns.
@@ -155,15 +155,14 @@ namespace MainModule.Drop
                                             // LATER is chosen if any option on the item has a
                                             // future price, not only the current one. That keeps
                                             // the label the same wherever it is printed.
-                                            if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice).Count() > 0)    {   x = x.PadRight(38) + "A: LATER".PadLeft(10);   slip.InvoiceStatusCode = 2;   }
+                                            if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice).Count() > 0)    {   x = x.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;   slip.InvoiceStatusCode = 2;   }
                                             else    {   x = x.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);   }
                                         }
                                         else
                                         {
                                             // When the current option is not future-priced, the
-                                            // line break is added here together with the price. In
-                                            // the branch above, the break comes from the line
-                                            // below instead.
+                                            // line break is added here together with the price, as
+                                            // in the branch above.
                                             if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice).Count() > 0)    {   x = x.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;   slip.InvoiceStatusCode = 2;   }
                                             else    {   x = x.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;   }
                                         }
@@ -193,6 +192,7 @@ namespace MainModule.Drop
                                 // the last option in the list.
                                 line++;
                             }
+                            if (x != "")    {   singleLine += x + "\n";   }
                         }
                         strBody += singleLine;
                     }
@@ -331,16 +331,16 @@ namespace MainModule.Drop
                             }
                             break;
                     }
-                    // The option buffers are reset for each item that has options. An item without
-                    // options keeps the buffers from the previous item.
+                    // The option buffers are reset for each item, so an item without options
+                    // prints none of the previous item's options.
+                    tmpBox = "";
+                    tmpStarch = "";
+                    tmpComment = "";
+                    tmpAdditional = "";
+                    tmpOption = "";
+                    iOption = 0;
                     if (mySlipItem.listSlipItemOptions != null)
                     {
-                        tmpBox = "";
-                        tmpStarch = "";
-                        tmpComment = "";
-                        tmpAdditional = "";
-                        tmpOption = "";
-                        iOption = 0;
                         foreach (Model.SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                         {
                             // A box option only adds "BOX" to the garment description. Starch
@@ -641,7 +641,7 @@ namespace MainModule.Drop
                                         {
                                             if (mySlipItemOption.isFuturePrice)
                                             {
-                                                if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice).Count() > 0)    {   x = x.PadRight(32) + "A: LATER".PadLeft(10);   slip.InvoiceStatusCode = 2;   }
+                                                if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice).Count() > 0)    {   x = x.PadRight(32) + "A: LATER".PadLeft(10) + Environment.NewLine;   slip.InvoiceStatusCode = 2;   }
                                                 else    {   x = x.PadRight(32) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);   }
                                             }
                                             else
@@ -680,22 +680,22 @@ namespace MainModule.Drop
                                     string tmpStarch = "";
 
                                     // The scan starts two characters before "STARCH" so the space
-                                    // just in front of the word is skipped. It walks back at most
-                                    // ten characters and stops at the second space, which takes in
-                                    // the level word and its quantity. For ", 1 Light Starch" spot
+                                    // just in front of the word is skipped. It walks back and
+                                    // stops at the space just before the quantity, which takes in
+                                    // the level words and the quantity. For ", 1 Light Starch" spot
                                     // lands on the space before "1", so tmpStarch becomes " 1
-                                    // Light Starch". If fewer than two spaces are found, spot
-                                    // keeps the last space found, or stays 0 when none is found.
+                                    // Light Starch". If no such space is found, spot keeps the
+                                    // last space found, or stays 0 when none is found.
                                     int idx = x.ToUpper().IndexOf("STARCH");
                                     int spot = 0;
                                     int leftCount = 0;
-                                    for (int i = idx - 2; i > idx - 12; i--)
+                                    for (int i = idx - 2; i >= 0; i--)
                                     {
                                         if (x[i] == ' ')
                                         {
                                             spot = i;
                                             leftCount++;
-                                            if (leftCount == 2)    {   break;    }
+                                            if (char.IsDigit(x[i + 1]))    {   break;    }
                                         }
                                     }
                                     // The cut runs from spot through the six letters of "STARCH".
