@@ -200,7 +200,7 @@ namespace MainModule.Drop
                                         // below never runs.
                                         if (sli.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice == true).Count() > 0)
                                         {
-                                            slipitemoption = slipitemoption.PadRight(38) + "A: LATER".PadLeft(10);
+                                            slipitemoption = slipitemoption.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                             slip.InvoiceStatusCode = 2;
                                         }
                                         else
@@ -565,7 +565,7 @@ namespace MainModule.Drop
                                             {
                                                 if (sli.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice == true).Count() > 0)
                                                 {
-                                                    slipitemoption = slipitemoption.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    slipitemoption = slipitemoption.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = 2;
                                                 }
                                                 else
@@ -708,8 +708,8 @@ namespace MainModule.Drop
                                     line = lines[0] + " / " + line1slipitemoption;
                                     line = line.PadRight(desclinecnt);
                                     // lines[1] is empty here, so no newline is added back; the
-                                    // newline at the end comes only from the check below when
-                                    // option text remains.
+                                    // newline at the end comes from the check below when option
+                                    // text remains, and is added right here when none remains.
                                     line = line + lines[1];
                                     slipitemoption = slipitemoption.TrimEnd();
 
@@ -717,6 +717,8 @@ namespace MainModule.Drop
                                     {
                                         line = line + "    " + slipitemoption;
                                     }
+                                    else
+                                        line += "\n";
                                 }
                                 else
                                     line += slipitemoption;
@@ -767,11 +769,11 @@ namespace MainModule.Drop
             try
             {
                 //Summary
-                slip.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString());
-                // Convert.ToDecimal uses the current culture, so the labels must be formatted the
-                // same way they are parsed here.
-                slip.Discount = Convert.ToDecimal(lblDiscount.Content.ToString());
-                slip.Tax = Convert.ToDecimal(lblTax.Content.ToString());
+                slip.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                // The labels are written with the invariant culture, so they are parsed with it
+                // here too.
+                slip.Discount = Convert.ToDecimal(lblDiscount.Content.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                slip.Tax = Convert.ToDecimal(lblTax.Content.ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 // The environmental charge is always written as zero here, whatever the screen
                 // shows.
                 slip.EnvCharge = 0;
@@ -785,14 +787,14 @@ namespace MainModule.Drop
                     // lblTotalAmt holds a leading currency sign, so Substring(1) drops one
                     // character before parsing; a label without that prefix loses its first digit,
                     // and an empty label throws and lands in the catch.
-                    slip.Amount = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));//convert string to decimal
+                    slip.Amount = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), System.Globalization.CultureInfo.InvariantCulture);//convert string to decimal
                     // Balance is the shown total minus every deposit kind and the credit; it can
                     // go negative when deposits exceed the total.
                     slip.Balance = (slip.Amount - slip.DepositCash - slip.DepositCheck - slip.DepositCredit - slip.Credit);
                 }
                 else
                 {
-                    slip.Amount = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));
+                    slip.Amount = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), System.Globalization.CultureInfo.InvariantCulture);
                     slip.Balance = (slip.Amount - slip.DepositCash - slip.DepositCheck - slip.DepositCredit - slip.Credit);
 
                     //Adding all prepaid item to Slip Items
