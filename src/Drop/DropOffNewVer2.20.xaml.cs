@@ -22,13 +22,17 @@ namespace MainModule.Drop
         /// </summary>
         private void saveInvoice()
         {
+            SqlConnection conn = null;
+            SqlTransaction tran = null;
             try
             {
                 // The connection string comes from the control, and the connection stays open for
                 // every insert in this save.
-                SqlConnection conn = new SqlConnection(connectionString);
+                conn = new SqlConnection(connectionString);
                 conn.Open();
+                tran = conn.BeginTransaction();
                 SqlCommand sqlCmd = conn.CreateCommand();
+                sqlCmd.Transaction = tran;
                 // The column list and values list must stay in the same order and the same count,
                 // and each name needs a matching parameter below. A parameter whose Value is never
                 // set makes the insert fail.
@@ -170,10 +174,11 @@ namespace MainModule.Drop
                 
                     foreach (SlipItem item in slipItems)
                     {
-                        // Each line gets a new command on the same open connection, and each
-                        // insert is committed on its own. If a later item fails, the invoice row
-                        // and earlier items stay in the database while the rest are skipped.
+                        // Each line gets a new command on the same open connection and
+                        // transaction. If a later item fails, the invoice row and earlier items
+                        // are rolled back with the rest of the save.
                         SqlCommand cmdItem = conn.CreateCommand();
+                        cmdItem.Transaction = tran;
                         cmdItem.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, "
                                             + " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, "
                                             + " Subtotal, SubtotalButAL, SubtotalAL, ALCode, Discount, Tax, FinalPrice, "
@@ -260,6 +265,7 @@ namespace MainModule.Drop
                             foreach (SlipItemOption itemOption in item.listSlipItemOptions)
                             {
                                 SqlCommand cmdItemDetail = conn.CreateCommand();
+                                cmdItemDetail.Transaction = tran;
                                 cmdItemDetail.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID "
                                                           + ",Description ,Quantity ,Comment, "
                                                           + " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active) "
@@ -301,7 +307,7 @@ namespace MainModule.Drop
                                 if (itemOption.Description.Length <= 50)
                                 {
                                     cmdItemDetail.Parameters["@Description"].Value = itemOption.Description;
-                                    cmdItemDetail.Parameters["@Comment"].Value = itemOption.Comment;
+                                    cmdItemDetail.Parameters["@Comment"].Value = (itemOption.Comment == null) ? "" : itemOption.Comment;
                                 }
                                 else if (itemOption.Description.Length > 50)
                                 {
@@ -330,8 +336,9 @@ namespace MainModule.Drop
                     }
                 
 
-                // The connection is closed only on success. If an insert throws, control jumps to
-                // the catch and this line does not run.
+                // If an insert throws, control jumps to the catch, which rolls back and closes the
+                // connection instead.
+                tran.Commit();
                 conn.Close();
                 // The last-served customer and due date are recorded only after every insert
                 // succeeds. A failed save leaves the previous customer's values in place.
@@ -341,6 +348,12 @@ namespace MainModule.Drop
             }
             catch (Exception e)
             {
+                if (tran != null)
+                {
+                    try { tran.Rollback(); } catch { }
+                }
+                if (conn != null)
+                    conn.Close();
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + e.Message.ToString());
                 MessageBox.Show("Drop-Off : saveInvoice " + e.Message.ToString());
             }
