@@ -196,9 +196,20 @@ namespace MainModule.Drop
                 }
                 // The discount shown before recalculation is kept so that the label and
                 // decCurrentDiscountAmt can be put back if the dialog is cancelled.
-                decimal decOldDiscount = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decimal decOldDiscount = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                var oldDiscountDC = customer.DiscountDC;
+                var oldDiscountLD = customer.DiscountLD;
+                var oldDiscountPO = customer.DiscountPO;
+                var oldDiscountAL = customer.DiscountAL;
+                var oldDiscountOT = customer.DiscountOT;
+                var oldDiscountDCAmt = customer.DiscountDCAmt;
+                var oldDiscountLDAmt = customer.DiscountLDAmt;
+                var oldDiscountPOAmt = customer.DiscountPOAmt;
+                var oldDiscountALAmt = customer.DiscountALAmt;
+                var oldDiscountOTAmt = customer.DiscountOTAmt;
                 calculatePrepayDiscount();
                 Decimal depositCalculated = 0;
+                decimal? decRestoredTotal = null;
 
                 //refresh Invoice and ReCalculate from slipITems
                 reOrganizeInVoiceGrid();
@@ -212,17 +223,17 @@ namespace MainModule.Drop
                 dlg.CustomerPaymentProfileId = customerPaymentProfileId;
                 dlg.CustomerShippingProfileID = customerShippingProfileID;
                 dlg.CardExpDate = this.CardExpDate;
-                dlg.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString());
-                dlg.Discount = Convert.ToDecimal(lblDiscount.Content.ToString());
-                dlg.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString());
-                dlg.Tax = Convert.ToDecimal(lblTax.Content.ToString()) + Page_EnvChargeFee;
+                dlg.Subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture);
+                dlg.Discount = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                dlg.Upcharge = Convert.ToDecimal(lblMisc.Content.ToString(), CultureInfo.InvariantCulture);
+                dlg.Tax = Convert.ToDecimal(lblTax.Content.ToString(), CultureInfo.InvariantCulture) + Page_EnvChargeFee;
                 // Substring(1) drops the first character of the total label, so the label is
                 // expected to carry one leading symbol in front of the number.
-                dlg.Total = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1));
+                dlg.Total = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture);
                 // Below the minimum order amount no discount is passed to the dialog. Because
                 // dlg.Discount is set to 0 first, the next line adds zero and the total is left
                 // unchanged.
-                if (Convert.ToDecimal(lblSubtotal.Content.ToString()) < Discount.MinAmount)
+                if (Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture) < Discount.MinAmount)
                 {
                     dlg.Discount = 0;
                     dlg.Total = dlg.Total + dlg.Discount;
@@ -268,7 +279,7 @@ namespace MainModule.Drop
                     dlg.Prepaid = 0;
                 }
 
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
                 dlg.ShowDialog();
                 if (dlg.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
@@ -303,16 +314,22 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        // A partial deposit loses the prepay discount. The customer percentages
-                        // are cleared and the items are restored from the clones taken before
+                        // A partial deposit loses the prepay discount. The customer discounts
+                        // are restored and the items are restored from the clones taken before
                         // calculatePrepayDiscount, then the grid is recomputed.
-                        if (dlg.Deposit < dlg.Total && discountPrepayPercent != "")
+                        if (dlg.Deposit < dlg.Total && (discountPrepayPercent != "" || !String.IsNullOrEmpty(discountCategory)))
                         {
-                            customer.DiscountDC = 0;
-                            customer.DiscountLD = 0;
-                            customer.DiscountPO = 0;
-                            customer.DiscountAL = 0;
-                            customer.DiscountOT = 0;
+                            decimal decDiscountedTotal = Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture);
+                            customer.DiscountDC = oldDiscountDC;
+                            customer.DiscountLD = oldDiscountLD;
+                            customer.DiscountPO = oldDiscountPO;
+                            customer.DiscountAL = oldDiscountAL;
+                            customer.DiscountOT = oldDiscountOT;
+                            customer.DiscountDCAmt = oldDiscountDCAmt;
+                            customer.DiscountLDAmt = oldDiscountLDAmt;
+                            customer.DiscountPOAmt = oldDiscountPOAmt;
+                            customer.DiscountALAmt = oldDiscountALAmt;
+                            customer.DiscountOTAmt = oldDiscountOTAmt;
                             for (int i = 0; i < slipItems.Count; i++)
                             {
                                 slipItems[i] = CloneClass.CloneObject<Model.SlipItem>(slipItemsOld[i]);
@@ -320,6 +337,7 @@ namespace MainModule.Drop
                             }
                             reOrganizeInVoiceDiscountPercentAndGrid();
                             resetCount();
+                            decRestoredTotal = dlg.Total + Convert.ToDecimal(lblTotalAmt.Content.ToString().Substring(1), CultureInfo.InvariantCulture) - decDiscountedTotal;
                         }
                         
                         if (dlg.boHoldPrepayFinalTr)
@@ -447,9 +465,9 @@ namespace MainModule.Drop
                             depositCalculated = 0; ;
                         }
                     }
-                    // The balance is recomputed from the dialog totals and overrides the balance
-                    // set in the credit branch above.
-                    slip.Balance = dlg.Total - dlg.Deposit;
+                    // The balance is recomputed from the total (the restored one when the prepay
+                    // discount was dropped) and overrides the balance set in the credit branch above.
+                    slip.Balance = (decRestoredTotal ?? dlg.Total) - dlg.Deposit;
 
 
 
@@ -467,11 +485,16 @@ namespace MainModule.Drop
                 {
                     // On cancel, the prepay percentages and the items' prices are rolled back to
                     // what they were before the button was pressed.
-                    customer.DiscountDC = 0;
-                    customer.DiscountLD = 0;
-                    customer.DiscountPO = 0;
-                    customer.DiscountAL = 0;
-                    customer.DiscountOT = 0;
+                    customer.DiscountDC = oldDiscountDC;
+                    customer.DiscountLD = oldDiscountLD;
+                    customer.DiscountPO = oldDiscountPO;
+                    customer.DiscountAL = oldDiscountAL;
+                    customer.DiscountOT = oldDiscountOT;
+                    customer.DiscountDCAmt = oldDiscountDCAmt;
+                    customer.DiscountLDAmt = oldDiscountLDAmt;
+                    customer.DiscountPOAmt = oldDiscountPOAmt;
+                    customer.DiscountALAmt = oldDiscountALAmt;
+                    customer.DiscountOTAmt = oldDiscountOTAmt;
 
                     decCurrentDiscountAmt =decOldDiscount;
                     lblDiscount2.Content=lblDiscount.Content = decOldDiscount.ToString("0.00", CultureInfo.InvariantCulture);
