@@ -100,6 +100,8 @@ namespace MainModule.Drop {
                     myCommand.UpdateCommand.ExecuteNonQuery();
                 }
                 catch (System.Exception ex) {
+                    System.Windows.MessageBox.Show(ex.ToString());
+                    continue;
                 }
                 decimal pickupAmt;
                 // Only one of the three amounts is non-zero, so this equals item.Balance for pay
@@ -115,8 +117,8 @@ namespace MainModule.Drop {
         /// <summary>
         /// Loads the ticket version with this PID, plus its active garments and their options, so
         /// the ticket can be edited as a new version. Garments get new IDs tied to slipGuid. The
-        /// old ticket and garment IDs are kept in OLDSlipGuid and OLDSlipItemGuid for
-        /// updateOLDInvoice.
+        /// old ticket ID is kept in OLDSlipGuid for updateOLDInvoice, the last old garment ID in
+        /// OLDSlipItemGuid.
         /// </summary>
         private void getInvoiceInfoFromDB(int parInvoiceID) {
             try {
@@ -411,8 +413,7 @@ namespace MainModule.Drop {
 
         /// <summary>
         /// Retires the previous version: its ticket row stops being FinalVersion and its garments
-        /// and options become inactive. OLDSlipGuid and OLDSlipItemGuid must already be set by
-        /// getInvoiceInfoFromDB.
+        /// and options become inactive. OLDSlipGuid must already be set by getInvoiceInfoFromDB.
         /// </summary>
         private void updateOLDInvoice() {
             try {
@@ -433,12 +434,12 @@ namespace MainModule.Drop {
                 myCommand1.Parameters["@InvoiceID"].Value = this.OLDSlipGuid;
                 myCommand1.ExecuteNonQuery();
                 System.Data.SqlClient.SqlCommand myCommand2 = myConnection.CreateCommand();
-                myCommand2.CommandText = "update InvoiceItemDetails SET Active = \'False\' WHERE InvoiceItemID = @InvoiceItemID" +
+                myCommand2.CommandText = "update InvoiceItemDetails SET Active = \'False\' WHERE InvoiceItemID IN (SELECT ID FROM InvoiceItem WHERE InvoiceID = @InvoiceID)" +
                     ";";
-                myCommand2.Parameters.Add("@InvoiceItemID", System.Data.SqlDbType.UniqueIdentifier);
-                // This matches only the single garment ID held in OLDSlipItemGuid, which is the
-                // last garment loaded.
-                myCommand2.Parameters["@InvoiceItemID"].Value = this.OLDSlipItemGuid;
+                myCommand2.Parameters.Add("@InvoiceID", System.Data.SqlDbType.UniqueIdentifier);
+                // This matches the options of every garment of the old version through
+                // OLDSlipGuid.
+                myCommand2.Parameters["@InvoiceID"].Value = this.OLDSlipGuid;
                 myCommand2.ExecuteNonQuery();
                 myConnection.Close();
             }
@@ -500,8 +501,12 @@ namespace MainModule.Drop {
                         }
                         decimal discount;
                         // For example, price 4.50 at quantity 3 gives a Subtotal of 13.50. A
-                        // discount rate of 0.10 then gives a discount of 1.35.
+                        // discount rate of 0.10 then gives a discount of 1.35. The page group is
+                        // swapped to the dialog's group only while the rate is read, then restored.
+                        int intTempCurrentGroup = this.Page_intCurrentGroup;
+                        this.Page_intCurrentGroup = type;
                         discount = (this.getDicsountRate() * currentItem.Subtotal);
+                        this.Page_intCurrentGroup = intTempCurrentGroup;
                         // FormatNumber fixes the discount at two decimals before any rounding
                         // option is applied. The resulting text is parsed back with the current
                         // culture.
