@@ -45,9 +45,12 @@ namespace MainModule.Drop
                     {
                         // A changed description turns the line into a custom item whose ItemID is
                         // 99999 plus the total piece count; the dialog price then becomes the unit
-                        // price, which for NC or PL would fail to convert.
+                        // price unless it is NC or PL.
                         slipItem.ItemID = 99999 + Convert.ToInt16(lblTotalPcs.Content);
-                        slipItem.UnitPrice = Convert.ToDecimal(f.ChangePrice);
+                        if (f.ChangePrice != "NC" && f.ChangePrice != "PL")
+                        {
+                            slipItem.UnitPrice = Convert.ToDecimal(f.ChangePrice);
+                        }
                     }
                     if (f.TotalQtyOnly != slipItem.Quantity)
                     {
@@ -142,9 +145,9 @@ namespace MainModule.Drop
                                 slipItem.Tax = Math.Round(slipItem.Tax, 2);
                                 if (slipItem.SubtotalAL > 0)
                                 {
-                                    // This rate is not multiplied by 0.01 as the other rates are,
-                                    // so it is applied to SubtotalAL exactly as stored.
-                                    slipItem.Tax += slipItem.SubtotalAL * Convert.ToDecimal(itemCategories[2].TaxRate);
+                                    // This rate is multiplied by 0.01 as the other rates are
+                                    // before it is applied to SubtotalAL.
+                                    slipItem.Tax += slipItem.SubtotalAL * Convert.ToDecimal(itemCategories[2].TaxRate) * 0.01M;
                                     slipItem.Tax = Math.Round(slipItem.Tax, 2);
                                 }
                             }
@@ -234,13 +237,12 @@ namespace MainModule.Drop
                 if (f.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
                     // The item memo is replaced on each OK while invoice memos accumulate; a
-                    // cancelled dialog keeps the earlier item memo, which is then added again
-                    // below.
+                    // cancelled dialog keeps the earlier item memo, and nothing is added below.
                     strItemMemo = f.StrItemMemo ?? "";
                     strInvoiceMemo += f.StrInvoiceMemo;
                 }
                 // An empty item memo adds no option, even when only an invoice memo was entered.
-                if (strItemMemo == "")
+                if (f.DialogResult != System.Windows.Forms.DialogResult.OK || strItemMemo == "")
                 {
                     return;
                 }
@@ -309,9 +311,8 @@ namespace MainModule.Drop
 
                     SlipItem.FinalPrice = SlipItem.Subtotal - SlipItem.Discount;
 
-                    // This assumes intButtonIndex is at least 1; a line with no button would index
-                    // -1 and throw.
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[SlipItem.intButtonIndex - 1].TaxRate) * 0.01M;
+                    // A line with no button (intButtonIndex zero) takes a zero rate.
+                    Page_currentItemTaxRate = SlipItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[SlipItem.intButtonIndex - 1].TaxRate) * 0.01M;
 
                     SlipItem.Tax += (itemOption.Subtotal - discNew) * Page_currentItemTaxRate;
                     SlipItem.Tax = Math.Round(SlipItem.Tax, 2);
@@ -355,7 +356,7 @@ namespace MainModule.Drop
 
                     SlipItem.FinalPrice = SlipItem.Subtotal - SlipItem.Discount;
 
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[SlipItem.intButtonIndex - 1].TaxRate) * 0.01M;
+                    Page_currentItemTaxRate = SlipItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[SlipItem.intButtonIndex - 1].TaxRate) * 0.01M;
 
                     SlipItem.Tax += (itemOption.Subtotal - discNew) * Page_currentItemTaxRate;
                     SlipItem.Tax = Math.Round(SlipItem.Tax, 2);
