@@ -19,17 +19,21 @@ namespace MainModule.Drop
     {
         /// <summary>
         /// Writes the held invoice, then one row per item, then one row per item option. All of
-        /// this runs on one connection, with no transaction. If an insert fails partway, the rows
-        /// already written stay, and the error is only logged and shown.
+        /// this runs on one connection, inside one transaction. If an insert fails partway, the rows
+        /// already written are rolled back, and the error is logged, shown and passed on.
         /// </summary>
         private void saveHoldInvoice()
         {
+            SqlConnection connection = null;
+            SqlTransaction transaction = null;
             try
             {
-                SqlConnection connection = new SqlConnection(connectionString);
+                connection = new SqlConnection(connectionString);
                 connection.Open();
 
+                transaction = connection.BeginTransaction();
                 SqlCommand com = connection.CreateCommand();
+                com.Transaction = transaction;
 
                 com.CommandText = "insert into Invoice " +
                     "(ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge,Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck,  PaymentCredit, Sign, Pieces, RemainPieces, DropDate, DropEmpID, DueDate, Voided,  IsHold, IsDelivery, IsCharged, IsBilled, IsQuickDrop, QuickDropPcs,  SplitPieces, InvoiceMemo, IsStorage, StorageDueDate, AccountBalance, IsTextService,  DCPcs, LDPcs, ALPcs, POPcs, OTPcs, ShirtPcs, DCAmt, LDAmt, ALAmt, POAmt, OTAmt, ShirtAmt, InvoiceStatusCode ) " +
@@ -123,9 +127,8 @@ namespace MainModule.Drop
                 // yet.
                 com.Parameters["@RemainPieces"].Value = slip.Pieces;
                 com.Parameters["@DropDate"].Value = DateTime.Now;
-                // The drop employee is always written as 1, while the item rows use
-                // SettingInfo.EmployeeID.
-                com.Parameters["@DropEmpID"].Value = 1;
+                // The drop employee is the logged-in employee, as on the item rows.
+                com.Parameters["@DropEmpID"].Value = SettingInfo.EmployeeID;
                 com.Parameters["@DueDate"].Value = makeDueDateTime();
                 com.Parameters["@Voided"].Value = false;
                 com.Parameters["@IsHold"].Value = true;
@@ -137,7 +140,7 @@ namespace MainModule.Drop
                 com.Parameters["@IsQuickDrop"].Value = false;
                 com.Parameters["@QuickDropPcs"].Value = 0;
                 com.Parameters["@SplitPieces"].Value = 0;
-                com.Parameters["@InvoiceMemo"].Value = "";
+                com.Parameters["@InvoiceMemo"].Value = strInvoiceMemo;
                 com.Parameters["@IsStorage"].Value = slip.IsStorage;
                 // The storage due date takes the same value as the due date.
                 com.Parameters["@StorageDueDate"].Value = makeDueDateTime();
@@ -164,6 +167,7 @@ namespace MainModule.Drop
                 foreach (var si in slipItems)
                 {
                     SqlCommand com2 = connection.CreateCommand();
+                    com2.Transaction = transaction;
 
 
                     com2.CommandText = "insert into InvoiceItem " +
@@ -245,6 +249,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption opt in si.listSlipItemOptions)           // Starch 나 So
                         {
                             SqlCommand com3 = connection.CreateCommand();
+                            com3.Transaction = transaction;
 
                             com3.CommandText = "insert into InvoiceItemDetails " +
                                 "( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment,  Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active) " +
@@ -306,15 +311,21 @@ namespace MainModule.Drop
                     }
                 }
 
+                transaction.Commit();
                 connection.Close();
                 
             }
             catch (Exception ex)
             {
+                if (transaction != null && transaction.Connection != null)
+                    transaction.Rollback();
+                if (connection != null)
+                    connection.Close();
                 // Failures are written to the log file and also shown to the user. The method then
-                // returns without rethrowing, so callers cannot tell that the save failed.
+                // rethrows, so the caller stays on the screen instead of leaving as if held.
                 GlobalModules.writeMessageToFile("Drop-Off : saveHoldInvoice " + ex.Message.ToString());
                 System.Windows.MessageBox.Show("Drop-Off : saveHoldInvoice " + ex.Message.ToString());
+                throw;
             }
         }
 
@@ -376,7 +387,7 @@ namespace MainModule.Drop
                                     // current subtotal before it is read and parsed as a decimal.
                                     getBodyString(0); // 전체 아이템 DataGrid 리프레시
 
-                                    decimal subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString());
+                                    decimal subtotal = Convert.ToDecimal(lblSubtotal.Content.ToString(), CultureInfo.InvariantCulture);
                                     // Convert.ToInt16 rounds the total percent to a whole number.
                                     // 12.5 becomes 12, because .NET rounds to even. For a subtotal
                                     // of 40.00 at 15 percent, discountAmt is 6.00.
@@ -554,17 +565,17 @@ namespace MainModule.Drop
                 stringDiscount = stringDiscount.Substring(0, stringDiscount.Length - 1);
                 stringDiscount += "0";
 
-                result = Convert.ToDecimal(stringDiscount);
+                result = Convert.ToDecimal(stringDiscount, CultureInfo.InvariantCulture);
             }
             else if (intLastNumber == 5)
             {
-                result = Convert.ToDecimal(stringDiscount);
+                result = Convert.ToDecimal(stringDiscount, CultureInfo.InvariantCulture);
             }
             else if (intLastNumber >= 6 && intLastNumber <= 9)
             {
                 stringDiscount = stringDiscount.Substring(0, stringDiscount.Length - 1);
                 stringDiscount += "0";
-                result = Convert.ToDecimal(stringDiscount);
+                result = Convert.ToDecimal(stringDiscount, CultureInfo.InvariantCulture);
                 // Adding 0.10 to the truncated value carries into the tenths. 2.98 truncates to
                 // 2.90 and becomes 3.00, and 9.96 becomes 10.00.
                 result = result + 0.10M;
