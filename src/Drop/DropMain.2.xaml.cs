@@ -547,8 +547,9 @@ namespace MainModule.Drop
                         customer.Address = ds1.Tables[0].Rows[i]["Address"].ToString();
                         customer.City = ds1.Tables[0].Rows[i]["City"].ToString();
                         customer.Delivery = ds1.Tables[0].Rows[i]["Delivery"].ToString();
-                        // This path does not copy LastVisit or StarchInfo into the list entries,
-                        // unlike the name searches.
+                        customer.StarchInfo = ds1.Tables[0].Rows[i]["StarchInfo"].ToString();
+                        // This path does not copy LastVisit into the list entries, unlike the
+                        // name searches.
                         customer.PopupNote = ds1.Tables[0].Rows[i]["PopupNote"].ToString();
                         customer.StrCom3 = ds1.Tables[0].Rows[i]["StrCom3"].ToString() ?? "";
                         customer.DiscountDC = Convert.ToInt16(ds1.Tables[0].Rows[i]["DiscountDC"]);
