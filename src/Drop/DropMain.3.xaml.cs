@@ -77,6 +77,7 @@ namespace MainModule.Drop
                     cstm.City = ds.Tables[0].Rows[i]["City"].ToString();
                     cstm.Delivery = ds.Tables[0].Rows[i]["Delivery"].ToString();
                     cstm.PopupNote = ds.Tables[0].Rows[i]["PopupNote"].ToString();
+                    cstm.StarchInfo = ds.Tables[0].Rows[i]["StarchInfo"].ToString();
                     cstm.StrCom3 = ds.Tables[0].Rows[i]["StrCom3"].ToString() ?? "";
                     cstm.DiscountDC = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountDC"]);
                     cstm.DiscountLD = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountLD"]);
@@ -271,6 +272,7 @@ namespace MainModule.Drop
                         cstm.City = ds.Tables[0].Rows[i]["City"].ToString();
                         cstm.Delivery = ds.Tables[0].Rows[i]["Delivery"].ToString();
                         cstm.PopupNote = ds.Tables[0].Rows[i]["PopupNote"].ToString();
+                        cstm.StarchInfo = ds.Tables[0].Rows[i]["StarchInfo"].ToString();
                         cstm.StrCom3 = ds.Tables[0].Rows[i]["StrCom3"].ToString() ?? "";
                         cstm.DiscountDC = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountDC"]);
                         cstm.DiscountLD = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountLD"]);
@@ -446,6 +448,7 @@ namespace MainModule.Drop
                         cstm.City = ds.Tables[0].Rows[i]["City"].ToString();
                         cstm.Delivery = ds.Tables[0].Rows[i]["Delivery"].ToString();
                         cstm.PopupNote = ds.Tables[0].Rows[i]["PopupNote"].ToString();
+                        cstm.StarchInfo = ds.Tables[0].Rows[i]["StarchInfo"].ToString();
                         cstm.StrCom3 = ds.Tables[0].Rows[i]["StrCom3"].ToString() ?? "";
                         cstm.DiscountDC = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountDC"]);
                         cstm.DiscountLD = Convert.ToInt16(ds.Tables[0].Rows[i]["DiscountLD"]);
