@@ -534,9 +534,9 @@ namespace MainModule.Drop {
                 + parCustomerID.ToString(), conNew) { CommandType = CommandType.Text });
                 DataSet ds = new DataSet();
                 adpt.Fill(ds);
-                // ID is taken from the parameter and not from the row. CustomerID is a separate
-                // column read from the record.
-                customer.ID = parCustomerID;
+                // ID is read from the row, so it is only set when an active row exists. CustomerID
+                // is a separate column read from the record.
+                customer.ID = Convert.ToInt32(ds.Tables[0].Rows[0]["ID"]);
                 customer.CustomerID = Convert.ToInt32(ds.Tables[0].Rows[0]["CustomerID"]);
                 // This joins the street, second line, city, state and zip into one display string.
                 // The phone lookup keeps only the Address column.
@@ -675,13 +675,14 @@ namespace MainModule.Drop {
                     customer.YTD = ds.Tables[0].Rows[0]["YTD"].ToString();
                     customer.Account = ds.Tables[0].Rows[0]["Account"].ToString();
 
-                    // This path does not read DiscountShirt, DiscountShirtAmt or PriceGroupID, so
-                    // they keep the values from new CustomerSimply().
                     customer.DiscountDC = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountDC"]);
                     customer.DiscountLD = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountLD"]);
                     customer.DiscountAL = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountAL"]);
                     customer.DiscountPO = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountPO"]);
                     customer.DiscountOT = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountOT"]);
+                    customer.DiscountShirt = Convert.ToInt16(ds.Tables[0].Rows[0]["DiscountShirt"]);
+                    customer.DiscountShirtAmt = Convert.ToDecimal(ds.Tables[0].Rows[0]["DiscountShirtAmt"]);
+                    customer.PriceGroupID = Convert.ToString(ds.Tables[0].Rows[0]["PriceGroupID"]);
                     customer.DiscountFrom = Convert.ToDateTime(ds.Tables[0].Rows[0]["DiscountFrom"]);
                     customer.DiscountTo = Convert.ToDateTime(ds.Tables[0].Rows[0]["DiscountTo"]);
                     customer.PopupNote = Convert.ToString(ds.Tables[0].Rows[0]["PopupNote"]) ?? "";
