@@ -129,11 +129,11 @@ namespace MainModule.Drop
                             string temp = "";
                             foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
                             {
-                                if (slipItemOption.Comment != "")
+                                if (slipItemOption.Comment != "" && !slipItemOption.Description.EndsWith(slipItemOption.Comment ?? "", StringComparison.Ordinal))
                                 {
-                                    // This changes the option object in the shared list, so the
-                                    // comment is appended again on every call that reaches this
-                                    // line for the same option.
+                                    // This changes the option object in the shared list. A
+                                    // description that already ends with the comment is left as
+                                    // it is, so a later call does not append it again.
                                     slipItemOption.Description = slipItemOption.Description + slipItemOption.Comment;
                                 }
 
@@ -190,7 +190,7 @@ namespace MainModule.Drop
                                             int iCountIsFuture = item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count();
                                             if (iCountIsFuture > 0)
                                             {
-                                                temp = temp.PadRight(38) + "A: LATER".PadLeft(10);
+                                                temp = temp.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2;
                                             }
                                             else
@@ -201,10 +201,8 @@ namespace MainModule.Drop
                                             int iCountIsFuture = item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count();
                                             if (iCountIsFuture > 0)
                                             {
-                                                // Unlike the future-price branch above, a newline is
-                                                // added here before the next option. In the other
-                                                // branch the next option is joined straight onto the
-                                                // price text.
+                                                // As in the future-price branch above, a newline is
+                                                // added here before the next option.
                                                 temp = temp.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2;
                                             }
@@ -242,10 +240,12 @@ namespace MainModule.Drop
                                 }
                                 c++;
                             }
+                            if (temp != "")
+                            {
+                                str += temp + "\n";
+                            }
                         }
-                        // Only the item header line is added to the body. The option text built in
-                        // temp stays local and is dropped, while the InvoiceStatusCode changes
-                        // made while building it remain on the slip.
+                        // The item header line and its option text are added to the body.
                         strInvoiceBody += str;
                     }
                 }
