@@ -11,6 +11,15 @@ namespace MainModule.Drop
     /// </summary>
     public partial class DropOffNewVer2 : UserControl
     {
+        // Undiscounted tax on the non-alteration part, using the first matching category in the order D, L, P, O
+        private decimal getServiceTax(Model.SlipItem item)
+        {
+            int idx = item.ItemCode.Contains("D") ? 0 : item.ItemCode.Contains("L") ? 1 : item.ItemCode.Contains("P") ? 3 : item.ItemCode.Contains("O") ? 4 : -1;
+            if (idx < 0)
+                return 0m;
+            return Math.Round(item.SubtotalButAL * Convert.ToDecimal(itemCategories[idx].TaxRate * 0.01), 2);
+        }
+
         private void reOrganizeInVoiceDiscountPercentAndGrid()
         {
             try
@@ -27,7 +36,7 @@ namespace MainModule.Drop
                 // Read the previous discount total before resetTotalLabels runs, or the label
                 // would already be reset. The prepaid adjustment below depends on this value.
                 // Non-numeric label text throws here and ends up in the catch block.
-                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+                decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
                 resetTotalLabels();
 
@@ -39,6 +48,8 @@ namespace MainModule.Drop
 
                     //Reset discount amount
                     item.Discount = 0;
+                    if (item.ItemCode.Contains("A"))
+                        item.Tax = getServiceTax(item);
 
                     // Only the first matching category among D, L, P and O gets a percentage
                     // discount, so a code holding several of these letters is discounted as D
@@ -362,7 +373,8 @@ namespace MainModule.Drop
 
                     // If the item's current FinalPrice covers the remainder, this item takes all
                     // of it and the remainder drops to zero. Otherwise the item's own subtotal is
-                    // discounted in full and that much is subtracted from the remainder. Example:
+                    // discounted in full, at most the remainder, and that much is subtracted from
+                    // the remainder. Example:
                     // remainder 10.00 on an item priced 25.00 gives a discount of 10.00 and a
                     // remainder of 0. On an item priced 6.00 with SubtotalButAL 5.00, the discount
                     // is 5.00 and the remainder is 5.00.
@@ -378,7 +390,7 @@ namespace MainModule.Drop
                             customer.DiscountDCAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
-                            decimal deciCurTax = (item.SubtotalButAL - decDiscountAmtToDistribute) * Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -390,7 +402,7 @@ namespace MainModule.Drop
                             customer.DiscountLDAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
-                            decimal deciCurTax = (item.SubtotalButAL - decDiscountAmtToDistribute) * Convert.ToDecimal(itemCategories[1].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -402,7 +414,7 @@ namespace MainModule.Drop
                             customer.DiscountPOAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
-                            decimal deciCurTax = (item.SubtotalButAL - decDiscountAmtToDistribute) * Convert.ToDecimal(itemCategories[3].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -414,7 +426,7 @@ namespace MainModule.Drop
                             customer.DiscountOTAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
-                            decimal deciCurTax = (item.SubtotalButAL - decDiscountAmtToDistribute) * Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -425,7 +437,7 @@ namespace MainModule.Drop
                             item.Discount = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
-                            decimal deciCurTax = (item.SubtotalAL - decDiscountAmtToDistribute) * Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal deciCurTax = (item.SubtotalAL - item.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -436,12 +448,12 @@ namespace MainModule.Drop
                     {
                         if (item.ItemCode.Contains("D") && customer.DiscountDCAmt == 1m)
                         {
-                            // The whole service subtotal is absorbed, so the taxable base for this
-                            // part is zero.
-                            item.Discount = item.SubtotalButAL;
+                            // The service subtotal is absorbed, at most the remainder, and tax is
+                            // worked on what is left of it.
+                            item.Discount = Math.Min(item.SubtotalButAL, decDiscountAmtToDistribute);
                             decDiscountAmtToDistribute -= item.Discount;
 
-                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -449,10 +461,10 @@ namespace MainModule.Drop
                         }
                         else if (item.ItemCode.Contains("L") && customer.DiscountLDAmt == 1m)
                         {                            
-                            item.Discount = item.SubtotalButAL;
+                            item.Discount = Math.Min(item.SubtotalButAL, decDiscountAmtToDistribute);
                             decDiscountAmtToDistribute -= item.Discount;
 
-                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -460,10 +472,10 @@ namespace MainModule.Drop
                         }
                         else if (item.ItemCode.Contains("P") && customer.DiscountPOAmt == 1m)
                         {
-                            item.Discount = item.SubtotalButAL;
+                            item.Discount = Math.Min(item.SubtotalButAL, decDiscountAmtToDistribute);
                             decDiscountAmtToDistribute -= item.Discount;
 
-                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -471,10 +483,10 @@ namespace MainModule.Drop
                         }
                         else if (item.ItemCode.Contains("O") && customer.DiscountOTAmt == 1m)
                         {
-                            item.Discount = item.SubtotalButAL;
+                            item.Discount = Math.Min(item.SubtotalButAL, decDiscountAmtToDistribute);
                             decDiscountAmtToDistribute -= item.Discount;
 
-                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
@@ -484,10 +496,10 @@ namespace MainModule.Drop
                         {
                             // For alteration items, the alteration subtotal is absorbed instead,
                             // and the service subtotal stays in FinalPrice.
-                            item.Discount = item.SubtotalAL;
+                            item.Discount = Math.Min(item.SubtotalAL, decDiscountAmtToDistribute);
                             decDiscountAmtToDistribute -= item.Discount;
 
-                            decimal deciCurTax = (item.SubtotalAL - item.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal deciCurTax = (item.SubtotalAL - item.Discount) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                             deciCurTax = Math.Round(deciCurTax, 2);
                             item.Tax = deciCurTax;
 
