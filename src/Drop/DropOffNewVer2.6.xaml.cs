@@ -139,7 +139,7 @@ namespace MainModule.Drop
                     if (btnAL.IsChecked == true)
                     {
                         dlgAlteration.BoDcTogether = false;
-                        dlgAlteration.StrDcPrice = this.itemButtons[ButtonRealIndex-1].LabelPrice.ToString();
+                        dlgAlteration.StrDcPrice = this.itemButtons[ButtonRealIndex-1].LabelPrice.Content.ToString();
                     }
 
                     dlgAlteration.ShowDialog();
@@ -351,9 +351,9 @@ namespace MainModule.Drop
                     item.SubtotalAL = decimal.Zero;
                     if (Page_intCurrentGroup == 2)
                     {
-                        // The first two slots of group 2 get a starch option even when their
-                        // description does not say shirt. Golf items never get one.
-                        if (intClickedIndex <= 2 || item.ItemDescription.ToUpper().Contains("SHIRT"))
+                        // The first two buttons of group 2, across pages, get a starch option even
+                        // when their description does not say shirt. Golf items never get one.
+                        if (ButtonRealIndex <= 2 || item.ItemDescription.ToUpper().Contains("SHIRT"))
                         {
                             if (!(item.ItemDescription.ToUpper().Contains("GOLF")))
                             {
@@ -536,7 +536,7 @@ namespace MainModule.Drop
                     item.SubtotalAL = item.SubtotalAL + decimal.Zero;
                     if (Page_intCurrentGroup == 2)
                     {
-                        if (intClickedIndex <= 2 || item.ItemDescription.ToUpper().Contains("SHIRT"))
+                        if (ButtonRealIndex <= 2 || item.ItemDescription.ToUpper().Contains("SHIRT"))
                         {
                             if (!(item.ItemDescription.ToUpper().Contains("GOLF")))
                             {
