@@ -256,8 +256,8 @@ namespace MainModule.Drop
                         unitPiece = itemBrandButtons[intButtonIndex - 1].ExtraPieces;
                         break;
                 }
-                // Any option whose text contains "LEATHER" exempts the added amount from discount,
-                // but only in the last-row branch below.
+                // Any option whose text contains "LEATHER" exempts the added amount from discount
+                // and clears the line's discount, in both branches below.
                 if (description.ToUpper().Contains("LEATHER"))
                 {
                     isLeatherItem = true;
@@ -290,12 +290,13 @@ namespace MainModule.Drop
                     quantity = Convert.ToInt16(lblCount.Content);
                     // Quantity and Pieces accumulate, while Subtotal is recomputed from the full
                     // Quantity at the current unit price. For example, Quantity 2 + 1 at 3.00
-                    // gives a Subtotal of 9.00.
+                    // gives a Subtotal of 9.00. For starch the option's level price is used, since
+                    // unitPrice then holds an already-multiplied difference.
                     slipItemOption.Quantity += quantity;
                     slipItemOption.Pieces += unitPiece * quantity;
-                    slipItemOption.Subtotal = unitPrice * slipItemOption.Quantity;
+                    slipItemOption.Subtotal = (isStarch ? slipItemOption.UnitPrice : unitPrice) * slipItemOption.Quantity;
                 }
-                // The two branches differ only in which line they update and in the leather rule.
+                // The two branches differ only in which line they update.
                 // The last row is taken from the end of the list, and any other row from the
                 // grid's selection.
                 if (Page_intCurrentGridIndex == slipItems.Count - 1)
@@ -394,13 +395,13 @@ namespace MainModule.Drop
                     slipItem2.Subtotal += num7;
                     slipItem2.SubtotalButAL += num7;
                     slipItem2.Pieces += num8;
-                    decimal d3 = getDicsountRate() * num7;
+                    decimal d3 = (isLeatherItem ? 0m : getDicsountRate()) * num7;
                     d3 = Convert.ToDecimal(Strings.FormatNumber(d3, 2, TriState.UseDefault, TriState.UseDefault));
                     if (Options.Rounding == 1)
                     {
                         d3 = treatRounding(d3);
                     }
-                    slipItem2.Discount += d3;
+                    slipItem2.Discount = isLeatherItem ? 0m : slipItem2.Discount + d3;
                     slipItem2.FinalPrice = slipItem2.Subtotal - slipItem2.Discount;
                     if (slipItem2.intButtonIndex == 0)
                     {
