@@ -12,23 +12,26 @@ namespace MainModule.Drop
 
         /// <summary>
         /// Inserts one Invoice row, then one InvoiceItem row per slip item and one
-        /// InvoiceItemDetails row per option, all on one connection and with no transaction. If a
-        /// later insert fails, the rows already written stay in the database, and the exception is
+        /// InvoiceItemDetails row per option, all on one connection and in one transaction. If a
+        /// later insert fails, the rows already written are rolled back, and the exception is
         /// only logged and shown to the user.
         /// </summary>
         private void saveNEWInvoice()
         {
-            // Any exception skips connection.Close(), so the connection is left for the pool to
-            // reclaim. Wrapping it in a using block would close it on every path.
+            // An exception skips connection.Close(), so the catch rolls back and closes it.
+            SqlConnection connection = null;
+            SqlTransaction tran = null;
             try
             {
                 // open connention
-                SqlConnection connection = new SqlConnection(connectionString);
+                connection = new SqlConnection(connectionString);
                 connection.Open();
+                tran = connection.BeginTransaction();
 
                 // save invoice slip
                 // slip ( v2 table )
                 SqlCommand serialCommand = connection.CreateCommand();
+                serialCommand.Transaction = tran;
 
                 // Every @name in this text must have a matching entry in Parameters with a Value
                 // set before ExecuteNonQuery. A column added here needs both an Add call and a
@@ -228,6 +231,7 @@ namespace MainModule.Drop
                     // A new command is built for each item. All commands share the open
                     // connection, and no command is disposed.
                     SqlCommand tranCommand = connection.CreateCommand();
+                    tranCommand.Transaction = tran;
 
                     tranCommand.CommandText = @"insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, 
                                         CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, 
@@ -324,6 +328,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption tmpSlipItemOption in tmpSlipItem.listSlipItemOptions)
                         {
                             SqlCommand optionsCommand = connection.CreateCommand();
+                            optionsCommand.Transaction = tran;
 
                             optionsCommand.CommandText = @"insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, 
                                         Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active) 
@@ -385,10 +390,17 @@ namespace MainModule.Drop
 
                     
                 }
+                tran.Commit();
                 connection.Close();
             }
             catch (Exception ex)
             {
+                if (tran != null)
+                {
+                    try { tran.Rollback(); } catch { }
+                }
+                if (connection != null)
+                    connection.Close();
                 // Errors are logged and shown, but not rethrown. The caller cannot tell that the
                 // save failed.
                 GlobalModules.writeMessageToFile("Drop-Off : saveNewInvoice "+ ex.Message.ToString());
