@@ -152,9 +152,9 @@ namespace MainModule.Drop
                                         " values " +
                                         "(@CustomerID, @Amount, @Used, @Balance, @Reason, @CreatedDate, @EmpID, @Type, @StrCom1 ) ";
                 myCommand.Parameters.AddWithValue("@CustomerID", Page_customerID);
-                myCommand.Parameters.AddWithValue("@Amount", Convert.ToDecimal(customer.Credit));
+                myCommand.Parameters.AddWithValue("@Amount", Convert.ToDecimal(customer.Credit, System.Globalization.CultureInfo.InvariantCulture));
                 myCommand.Parameters.AddWithValue("@Used", slip.Credit);
-                myCommand.Parameters.AddWithValue("@Balance", Convert.ToDecimal(customer.Credit) - slip.Credit);
+                myCommand.Parameters.AddWithValue("@Balance", Convert.ToDecimal(customer.Credit, System.Globalization.CultureInfo.InvariantCulture) - slip.Credit);
                 myCommand.Parameters.AddWithValue("@Reason", "Used in prepay");
                 myCommand.Parameters.AddWithValue("@CreatedDate", DateTime.Now);
                 myCommand.Parameters.AddWithValue("@EmpID", SettingInfo.EmployeeID);
@@ -163,7 +163,7 @@ namespace MainModule.Drop
                 myCommand.ExecuteNonQuery();
 
                 myCommand.CommandText = "Update Customer set Credit=@Credit Where ID = @CustID ";
-                myCommand.Parameters.AddWithValue("@Credit", Convert.ToDecimal(customer.Credit) - slip.Credit);
+                myCommand.Parameters.AddWithValue("@Credit", Convert.ToDecimal(customer.Credit, System.Globalization.CultureInfo.InvariantCulture) - slip.Credit);
                 myCommand.Parameters.AddWithValue("@CustID", Page_customerID);
                 myCommand.ExecuteNonQuery();
                 cnn.Close();
