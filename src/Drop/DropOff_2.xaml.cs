@@ -150,16 +150,15 @@ namespace MainModule.Drop
                         #endregion
 
                         #region Getting SlipItemOptions
-                        // The option text built below is never appended to strItem in this method,
-                        // so options affect the body only through the unpriced status they may set
-                        // on slip. The running totals are likewise never copied to slip here.
+                        // The option text built below is appended to strItem after the loop. The
+                        // running totals are never copied to slip here.
                         if (item.listSlipItemOptions != null)
                         {
                             int slipItemOptCount = 0;
                             string strSlipItemOptions = "";
                             foreach (SlipItemOption slipItemOpt in item.listSlipItemOptions)
                             {
-                                if (slipItemOpt.Comment != "")
+                                if (slipItemOpt.Comment != "" && !slipItemOpt.Description.EndsWith(slipItemOpt.Comment ?? "", StringComparison.Ordinal))
                                 {
                                     slipItemOpt.Description += slipItemOpt.Comment;
                                 }
@@ -230,7 +229,7 @@ namespace MainModule.Drop
                                                 // else branch below it is never reached.
                                                 if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                                 {
-                                                    strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10);
+                                                    strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                     slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                                 }
                                                 else
@@ -242,7 +241,7 @@ namespace MainModule.Drop
                                             }
                                             else if (item.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                             {
-                                                // Unlike the branch above, this one appends a
+                                                // Like the branch above, this one appends a
                                                 // newline itself. The shared line below then starts
                                                 // the next option on a fresh line without a second
                                                 // break.
@@ -296,6 +295,10 @@ namespace MainModule.Drop
                                 }
 
                                 slipItemOptCount++;
+                            }
+                            if (strSlipItemOptions != "")
+                            {
+                                strItem += strSlipItemOptions + "\n";
                             }
                         }
                         #endregion
