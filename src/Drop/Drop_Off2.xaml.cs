@@ -15,11 +15,14 @@ namespace MainModule.Drop
         public string DisplayChange { get; set; }
         private void saveNEWInvoice()
         {
+            SqlConnection SqlCon = null;
             try
             {
-                SqlConnection SqlCon = new SqlConnection(connectionString);
+                SqlCon = new SqlConnection(connectionString);
                 SqlCon.Open();
+                var tran = SqlCon.BeginTransaction();
                 SqlCommand cmd = SqlCon.CreateCommand();
+                cmd.Transaction = tran;
 
                 // The header row is inserted first. Each item row carries slipGuid as its
                 // InvoiceID, and each option row carries the item's serial number, so this order
@@ -172,15 +175,15 @@ namespace MainModule.Drop
                 cmd.Parameters["@ShirtAmt"].Value = slip.ShirtAmt;
                 cmd.Parameters["@InvoiceStatusCode"].Value = slip.InvoiceStatusCode;
 
-                // Each ExecuteNonQuery runs as its own statement with no shared transaction. If a
-                // later item or option insert throws, the rows already inserted remain in the
-                // database.
+                // All inserts run in one transaction, so nothing is kept in the tables if a later
+                // item or option insert throws.
                 cmd.ExecuteNonQuery();
 
 
                 foreach (SlipItem si in this.slipItems)
                 {
                     SqlCommand icmd = SqlCon.CreateCommand();
+                    icmd.Transaction = tran;
 
                     icmd.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, " +
                    " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, " +
@@ -272,6 +275,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption op in si.listSlipItemOptions)
                         {
                             SqlCommand IOcmd = SqlCon.CreateCommand();
+                            IOcmd.Transaction = tran;
 
                             IOcmd.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID " +
                                 ",Description ,Quantity ,Comment,  Subtotal " +
@@ -333,15 +337,20 @@ namespace MainModule.Drop
                     }
                 }
 
+                tran.Commit();
                 SqlCon.Close();
 
             }
             catch (Exception ex)
             {
                 // Errors are logged and shown but not rethrown. The caller carries on as though
-                // the save finished, whatever was already inserted.
+                // the save finished.
                 GlobalModules.writeMessageToFile("Drop-Off : saveNewInvoice " + ex.Message.ToString());
                 System.Windows.MessageBox.Show("Drop-Off : saveNewInvoice " + ex.Message.ToString());
+            }
+            finally
+            {
+                if (SqlCon != null) SqlCon.Dispose();
             }
 
         }
