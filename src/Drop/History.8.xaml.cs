@@ -623,9 +623,7 @@ namespace MainModule.Drop
                         string[] delimitedAmounts = gridPickupInvoices[i].AmountBalance.Split(new char[] { '\n' });
                         items += delimitedAmounts[0].PadLeft(10);
                         decPieces += Convert.ToInt32(delimitedPieces[0]);
-                        // Converted with the current culture, unlike the invariant formatting used
-                        // elsewhere in the report.
-                        decBal += Convert.ToDecimal(delimitedAmounts[0]);
+                        decBal += Convert.ToDecimal(delimitedAmounts[0], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     hdr = hdr + items + "\n";
                 }
