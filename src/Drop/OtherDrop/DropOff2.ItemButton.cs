@@ -162,9 +162,9 @@ namespace MainModule.Drop
                 // so its extra-charge buttons show even if adding the item then fails.
                 reorganizeEveryUpchargePanelButtons(buttonRealIndex);
 
-                // Only the first line with this item ID is found; when merging, the count is added
-                // to that line even if later separate lines exist for the same item.
-                SlipItem slipItem = slipItems.Find(x => x.ItemID == itemButtons[buttonRealIndex - 1].ItemID);
+                // Only the first line with this item ID is found, and lines kept separate
+                // (including alteration lines) are never merged into.
+                SlipItem slipItem = slipItems.Find(x => x.ItemID == itemButtons[buttonRealIndex - 1].ItemID && !x.IsSeperate);
 
                 // A new line is made when the item is not on the ticket yet or when merge is off;
                 // with merge on, the count is added to the existing line.
@@ -369,6 +369,7 @@ namespace MainModule.Drop
                 // next tap.
                 btnMerge.IsChecked = true;
                 btnMerge.Content = "Merge";
+                Page_intMergeOrSeperate = 0;
 
                 reOrganizeInVoiceGrid();
 
