@@ -707,6 +707,8 @@ namespace MainModule.Drop
                     // Only the first matching line is updated.
                     sli[0].SubtotalButAL = SubtotalButAL * Convert.ToDecimal(Common.Options.dEnvRate * 0.01);
                     sli[0].Subtotal = sli[0].SubtotalButAL;
+                    sli[0].FinalPrice = Math.Round(sli[0].Subtotal - sli[0].Discount + sli[0].Tax, 2);
+                    sli[0].UnitPrice = sli[0].Subtotal;
                 }
 
                 else
