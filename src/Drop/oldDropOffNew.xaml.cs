@@ -602,7 +602,7 @@ namespace MainModule.Drop
                     }
                 }
 
-                decimal decCredit = Convert.ToDecimal(customer.Credit);
+                decimal decCredit = Convert.ToDecimal(customer.Credit, System.Globalization.CultureInfo.InvariantCulture);
                 
                 if (decCredit > 0)
                 {
