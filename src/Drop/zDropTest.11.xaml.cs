@@ -132,17 +132,17 @@ namespace MainModule.Drop
                             decimalA += itm.ALAmount;
                             break;
                         case "AP":
-                            intD += itm.UnitPieces * itm.Quantity;
+                            intP += itm.UnitPieces * itm.Quantity;
                             intA += itm.UnitPieces * itm.Quantity;
-                            // AP and AO add their pieces and their PO or OT amount to the D
-                            // totals, not to the P or O totals.
-                            decimalD += itm.POAmount;
+                            // AP and AO add their pieces and their PO or OT amount to the P or O
+                            // totals.
+                            decimalP += itm.POAmount;
                             decimalA += itm.ALAmount;
                             break;
                         case "AO":
-                            intD += itm.UnitPieces * itm.Quantity;
+                            intO += itm.UnitPieces * itm.Quantity;
                             intA += itm.UnitPieces * itm.Quantity;
-                            decimalD += itm.OTAmount;
+                            decimalO += itm.OTAmount;
                             decimalA += itm.ALAmount;
                             break;
                         default:
@@ -156,9 +156,9 @@ namespace MainModule.Drop
                         foreach (MainModule.Model.SlipItemOption opt in itm.listSlipItemOptions)
                         {
                             // This writes the comment into opt.Description on the item itself.
-                            // Each call of this method, or of getShirtBodyString, appends the
-                            // comment again to text that already holds it.
-                            if (opt.Comment != "") opt.Description += opt.Comment;
+                            // Text that already ends with the comment is left as it is, so a later
+                            // call of this method, or of getShirtBodyString, does not append it again.
+                            if (opt.Comment != "" && !opt.Description.EndsWith(opt.Comment ?? "", StringComparison.Ordinal)) opt.Description += opt.Comment;
 
                             string last = s3.Split('\n').LastOrDefault();
                             // Option text is measured in 33-character rows. For example, a last
@@ -212,12 +212,12 @@ namespace MainModule.Drop
                                             // is unpriced.
                                             if (itm.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                             {
-                                                s3 = s3.PadRight(38) + "A: LATER".PadLeft(10);
+                                                s3 = s3.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2;
                                             }
                                             else
                                             {
-                                                s3 = s3.PadRight(38) + ("A: $" + itm.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                                s3 = s3.PadRight(38) + ("A: $" + itm.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                             }
                                         }
                                         else
@@ -284,17 +284,17 @@ namespace MainModule.Drop
                             int intLocStrInd = s3.ToUpper().IndexOf("STARCH");
                             int c = 0;
                             int spaceNo = 0;
-                            // Walks back from two characters before "STARCH" over at most ten
-                            // characters and stops at the second space. For "     1 Light Starch"
-                            // that lands on the space before the "1", so s4 becomes " 1 Light
-                            // Starch": the quantity, the level word and the word Starch.
-                            for (int i = intLocStrInd - 2; i > intLocStrInd - 12; i--)
+                            // Walks back from two characters before "STARCH" and stops at the
+                            // space just before the quantity. For "     1 Light Starch" that lands
+                            // on the space before the "1", so s4 becomes " 1 Light Starch": the
+                            // quantity, the level word and the word Starch.
+                            for (int i = intLocStrInd - 2; i >= 0; i--)
                             {
                                 if (s3[i] == ' ')
                                 {
                                     c = i;
                                     spaceNo++;
-                                    if (spaceNo == 2)
+                                    if (char.IsDigit(s3[i + 1]))
                                     {
                                         break;
                                     }
@@ -651,7 +651,7 @@ namespace MainModule.Drop
                                 string s3 = "";
                                 foreach (MainModule.Model.SlipItemOption opt in itm.listSlipItemOptions)
                                 {
-                                    if (opt.Comment != "") opt.Description += opt.Comment;
+                                    if (opt.Comment != "" && !opt.Description.EndsWith(opt.Comment ?? "", StringComparison.Ordinal)) opt.Description += opt.Comment;
 
                                     string last = s3.Split('\n').LastOrDefault();
                                     int iNoOfLineB4 = last.Length / 33;
@@ -686,12 +686,12 @@ namespace MainModule.Drop
                                                 {
                                                     if (itm.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                                     {
-                                                        s3 = s3.PadRight(38) + "A: LATER".PadLeft(10);
+                                                        s3 = s3.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                         slip.InvoiceStatusCode = 2;
                                                     }
                                                     else
                                                     {
-                                                        s3 = s3.PadRight(38) + ("A: $" + itm.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                                        s3 = s3.PadRight(38) + ("A: $" + itm.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                                     }
                                                 }
                                                 else
@@ -757,13 +757,13 @@ namespace MainModule.Drop
                                     int intLocStrInd = s3.ToUpper().IndexOf("STARCH");
                                     int c = 0;
                                     int spaceNo = 0;
-                                    for (int i = intLocStrInd - 2; i > intLocStrInd - 12; i--)
+                                    for (int i = intLocStrInd - 2; i >= 0; i--)
                                     {
                                         if (s3[i] == ' ')
                                         {
                                             c = i;
                                             spaceNo++;
-                                            if (spaceNo == 2)
+                                            if (char.IsDigit(s3[i + 1]))
                                             {
                                                 break;
                                             }
