@@ -28,15 +28,18 @@ namespace MainModule.Drop
         private void saveInvoice()
         {
 
+            SqlConnection conn = null;
             try
             {
                 // Saves the new drop-off ticket in three levels, in order: the Invoice row, then
                 // one InvoiceItem row per garment line, then one InvoiceItemDetails row per chosen
                 // option. All of them share this one connection.
-                SqlConnection conn = new SqlConnection(this.connectionString);
+                conn = new SqlConnection(this.connectionString);
                 conn.Open();
+                var tran = conn.BeginTransaction();
 
                 SqlCommand cmd = conn.CreateCommand();
+                cmd.Transaction = tran;
                 cmd.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, "
                                    + "Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge,Amount, "
                                    + "DepositType, DepositCash, DepositCheck, DepositCredit, Balance, "
@@ -188,6 +191,7 @@ namespace MainModule.Drop
                 foreach (SlipItem item in this.slipItems)
                 {
                     SqlCommand cmd1 = conn.CreateCommand();
+                    cmd1.Transaction = tran;
                     cmd1.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, "
                                                            + "CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, "
                                                            + "Subtotal, SubtotalButAL, SubtotalAL, ALCode, Discount, Tax, FinalPrice, "
@@ -285,6 +289,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption option in item.listSlipItemOptions)
                         {
                             SqlCommand cmd2 = conn.CreateCommand();
+                            cmd2.Transaction = tran;
                             cmd2.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, "
                                              + " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active)"
                                              + "  values ( @InvoiceItemID, @InvoiceNo, @ItemSerialNo, @ItemOptionID ,@Description ,@Quantity ,@Comment, "
@@ -334,13 +339,18 @@ namespace MainModule.Drop
                         }
                     }
                 }
-                // The connection is closed only on the success path.
+                // The connection is also released in the finally block on every path.
+                tran.Commit();
                 conn.Close();
             }
             catch (Exception err)
             {
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + err.Message.ToString());
                 MessageBox.Show("Drop-Off : saveInvoice " + err.Message.ToString());
+            }
+            finally
+            {
+                if (conn != null) conn.Dispose();
             }
         }
     }
