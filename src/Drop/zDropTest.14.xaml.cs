@@ -20,11 +20,14 @@ namespace MainModule.Drop
         /// </summary>
         private void saveNEWInvoice()
         {
+            SqlConnection conn = null;
             try
             {
-                SqlConnection conn = new SqlConnection(connectionString);
+                conn = new SqlConnection(connectionString);
                 conn.Open();
+                var tran = conn.BeginTransaction();
                 SqlCommand cmd = conn.CreateCommand();
+                cmd.Transaction = tran;
                 cmd.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge,Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck,  PaymentCredit, Sign, Pieces,  RemainPieces,DropDate, DropEmpID, EditDate, EditEmpID, DueDate, Voided,  IsHold, IsDelivery, IsCharged, IsBilled, IsQuickDrop, QuickDropPcs,  SplitPieces, InvoiceMemo, IsStorage, StorageDueDate, AccountBalance, IsTextService,  DCPcs, LDPcs, ALPcs, POPcs, OTPcs, ShirtPcs, DCAmt, LDAmt, ALAmt, POAmt, OTAmt, ShirtAmt, InvoiceStatusCode )" +
                                  "   values ( @ID, @InvoiceNo, @EditVersion, @FinalVersion, @CustomerID, @Subtotal, @Upcharge, @Discount, @Credit, @Tax, @EnvCharge,@Amount,  @DepositType, @DepositCash, @DepositCheck, @DepositCredit, @Balance, @PickupDiscount, @PaymentType, @PaymentCash, @PaymentCheck,  @PaymentCredit, @Sign, @Pieces, @RemainPieces,  @DropDate, @DropEmpID, @EditDate, @EditEmpID, @DueDate, @Voided,  @IsHold, @IsDelivery, @IsCharged, @IsBilled, @IsQuickDrop, @QuickDropPcs,  @SplitPieces, @InvoiceMemo, @IsStorage, @StorageDueDate, @AccountBalance, @IsTextService,  @DCPcs, @LDPcs, @ALPcs, @POPcs, @OTPcs, @ShirtPcs, @DCAmt, @LDAmt, @ALAmt, @POAmt, @OTAmt, @ShirtAmt, @InvoiceStatusCode )";
 
@@ -161,6 +164,7 @@ namespace MainModule.Drop
                 foreach (SlipItem itemInfo in slipItems)
                 {
                     SqlCommand cmd2 = conn.CreateCommand();
+                    cmd2.Transaction = tran;
                     cmd2.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo,  CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces,  Subtotal, SubtotalButAL, SubtotalAL, ALCode, Discount, Tax, FinalPrice,  Payment,  PickupEmpID, CreateDate,  CreateEmpID, Comment, RemainPieces, IsFuturePrice, IsPictureTaken, IsSplit, WorkCode, bIndex, Active)   values ( @ID, @InvoiceID, @InvoiceNo, @SerialNo, @SerialRefNo, @CategoryID, @ItemID, @ItemDescription, @ItemCode, @Quantity, @Pieces,  @Subtotal, @SubtotalButAL, @SubtotalAL, @ALCode, @Discount, @Tax, @FinalPrice, @Payment,  @PickupEmpID, @CreateDate,  @CreateEmpID, @Comment, @RemainPieces, @IsFuturePrice, @IsPictureTaken, @IsSplit, @WorkCode, @bIndex, @Active  )";
                     cmd2.Parameters.Add("@ID", SqlDbType.UniqueIdentifier);
                     cmd2.Parameters.Add("@InvoiceID", SqlDbType.UniqueIdentifier);
@@ -236,6 +240,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption itemOption in itemInfo.listSlipItemOptions)
                         {
                             SqlCommand cmd3 = conn.CreateCommand();
+                            cmd3.Transaction = tran;
                             cmd3.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment,  Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active)" +
                                                                     "   values ( @InvoiceItemID, @InvoiceNo, @ItemSerialNo, @ItemOptionID ,@Description ,@Quantity ,@Comment,  @Subtotal ,@IsStarch, @IsAlteration ,@CreateDate ,@CreateEmpID ,@IsFuturePrice ,@Pieces, @Active  )";
                             cmd3.Parameters.Add("@InvoiceItemID", SqlDbType.UniqueIdentifier);
@@ -281,6 +286,7 @@ namespace MainModule.Drop
                     }
                 }
 
+                tran.Commit();
                 conn.Close();
             }
             catch (Exception ex)
@@ -289,6 +295,10 @@ namespace MainModule.Drop
                 // callers cannot tell that the save failed.
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + ex.Message.ToString());
                 MessageBox.Show("Drop-Off : saveInvoice " + ex.Message.ToString());
+            }
+            finally
+            {
+                if (conn != null) conn.Dispose();
             }
         }
 
@@ -543,6 +553,11 @@ namespace MainModule.Drop
                     slipItemOrg.Add(CloneClass.CloneObject<SlipItem>(slipItems[i]));
                 }
 
+                var oldDiscountDC = customer.DiscountDC;
+                var oldDiscountLD = customer.DiscountLD;
+                var oldDiscountPO = customer.DiscountPO;
+                var oldDiscountAL = customer.DiscountAL;
+                var oldDiscountOT = customer.DiscountOT;
                 // The discount must be applied before the totals are read from the labels below,
                 // so the dialog shows the discounted amounts.
                 calculatePrepayDiscount();
@@ -601,14 +616,13 @@ namespace MainModule.Drop
                 }
                 else
                 {
-                    // On cancel, every category discount is set to zero rather than back to its
-                    // value before the prepay. The item clones are then restored and the grid is
-                    // repriced.
-                    customer.DiscountDC = 0;
-                    customer.DiscountLD = 0;
-                    customer.DiscountPO = 0;
-                    customer.DiscountAL = 0;
-                    customer.DiscountOT = 0;
+                    // On cancel, every category discount is set back to its value before the
+                    // prepay. The item clones are then restored and the grid is repriced.
+                    customer.DiscountDC = oldDiscountDC;
+                    customer.DiscountLD = oldDiscountLD;
+                    customer.DiscountPO = oldDiscountPO;
+                    customer.DiscountAL = oldDiscountAL;
+                    customer.DiscountOT = oldDiscountOT;
                     for (int i = 0; i < slipItems.Count; i++)
                     {
                         // The clones taken before discounting replace the items one for one. This
