@@ -161,7 +161,7 @@ namespace MainModule.Drop
                     inDataRow.ID = new Guid(ds1.Tables[0].Rows[i]["ID"].ToString());
 
                     // This field is overwritten on every pass. After the loop it holds only the
-                    // old ID of the last item read, and updateOLDInvoice uses that value.
+                    // old ID of the last item read.
                     this.OLDSlipItemGuid = inDataRow.ID;
 
                     inDataRow.ID = Guid.NewGuid();
@@ -357,14 +357,14 @@ namespace MainModule.Drop
 
                 SqlCommand cmd1 = Conn.CreateCommand();
 
-                // Only the options of the single item ID held in OLDSlipItemGuid are deactivated.
+                // The options of every item of the old invoice GUID are deactivated.
                 cmd1.CommandText = "update InvoiceItemDetails SET "
                                                     + " Active = 'False' "
-                                                    + " WHERE InvoiceItemID = @InvoiceItemID;";
+                                                    + " WHERE InvoiceItemID IN (SELECT ID FROM InvoiceItem WHERE InvoiceID = @InvoiceID);";
 
-                cmd1.Parameters.Add("@InvoiceItemID", SqlDbType.UniqueIdentifier);
+                cmd1.Parameters.Add("@InvoiceID", SqlDbType.UniqueIdentifier);
 
-                cmd1.Parameters["@InvoiceItemID"].Value = this.OLDSlipItemGuid;
+                cmd1.Parameters["@InvoiceID"].Value = this.OLDSlipGuid;
 
                 cmd1.ExecuteNonQuery();
 
@@ -436,7 +436,12 @@ namespace MainModule.Drop
                         {
                             sItem.SubtotalAL = sItem.Subtotal;
                         }
+                        // The page group is swapped to grp from the dialog only while the
+                        // discount rate is read, then restored.
+                        int intTempCurrentRep = Page_intCurrentGroup;
+                        Page_intCurrentGroup = grp;
                         decimal dRate = this.getDicsountRate();
+                        Page_intCurrentGroup = intTempCurrentRep;
                         // Worked numbers: price 4.50 with a quantity of 2 gives 9.00. A rate of
                         // 0.10 gives a discount of 0.90 and a final price of 8.10.
                         sItem.Discount = dRate * sItem.Subtotal;
