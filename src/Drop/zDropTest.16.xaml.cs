@@ -84,9 +84,9 @@ namespace MainModule.Drop
                     // FinalPrice is rebuilt from scratch as Subtotal - Discount, and then tax is
                     // added. For example, 10.00 - 1.00 + 0.74 = 9.74.
                     lastItem.FinalPrice = lastItem.Subtotal - lastItem.Discount;
-                    // intButtonIndex is 1-based. A value of 0 indexes -1 and throws. A TaxRate of
-                    // 8.25 becomes a multiplier of 0.0825.
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[lastItem.intButtonIndex - 1].TaxRate) * (decimal).01;
+                    // intButtonIndex is 1-based; a line with no button (0) takes a zero rate. A
+                    // TaxRate of 8.25 becomes a multiplier of 0.0825.
+                    Page_currentItemTaxRate = lastItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[lastItem.intButtonIndex - 1].TaxRate) * (decimal).01;
 
                     // Tax is charged on the amount after discount, for example (10.00 - 1.00) *
                     // 0.0825 = 0.7425, then rounded to 0.74.
@@ -135,7 +135,7 @@ namespace MainModule.Drop
                     datasourceFocusItem.FinalPrice = datasourceFocusItem.Subtotal - datasourceFocusItem.Discount;
                     // Same 1-based button lookup and percentage-to-multiplier conversion as in the
                     // last-row branch.
-                    Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[datasourceFocusItem.intButtonIndex - 1].TaxRate) * (decimal).01;
+                    Page_currentItemTaxRate = datasourceFocusItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[datasourceFocusItem.intButtonIndex - 1].TaxRate) * (decimal).01;
                     datasourceFocusItem.Tax = datasourceFocusItem.Tax + (newItemOption.Subtotal - discount) * Page_currentItemTaxRate;
                     datasourceFocusItem.Tax = Math.Round(datasourceFocusItem.Tax, 2);
                     datasourceFocusItem.FinalPrice = datasourceFocusItem.FinalPrice + datasourceFocusItem.Tax;
@@ -204,8 +204,8 @@ namespace MainModule.Drop
                 // The invoice number is fetched once and shared by the invoice, item and option
                 // rows.
                 Page_invoiceNo = getInvoiceNo();
-                // saveHoldInvoice catches its own errors, so navigation below still happens when
-                // the save fails.
+                // saveHoldInvoice reports its own errors and then rethrows, so navigation below
+                // happens only when the save succeeded.
                 saveHoldInvoice();
                 DropMain window = new DropMain(Page_customerID,1);
                 GlobalModules.JumpToWindow(this, window);
@@ -219,17 +219,21 @@ namespace MainModule.Drop
 
         /// <summary>
         /// Writes one Invoice row, then one InvoiceItem row per slip item, then one
-        /// InvoiceItemDetails row per option. Everything runs on a single connection with no
-        /// transaction. A failure partway leaves the rows already inserted.
+        /// InvoiceItemDetails row per option. Everything runs on a single connection in one
+        /// transaction. A failure partway rolls back the rows already inserted and is passed on.
         /// </summary>
         private void saveHoldInvoice()
         {
+            SqlConnection conn = null;
+            SqlTransaction tran = null;
             try
             {
-                SqlConnection conn = new SqlConnection(connectionString);
+                conn = new SqlConnection(connectionString);
                 conn.Open();
+                tran = conn.BeginTransaction();
                 #region [ Export Invoice ]
                 SqlCommand cmd = conn.CreateCommand();
+                cmd.Transaction = tran;
                 cmd.CommandText = "insert into Invoice " +
                                         "(ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, " +
                                         "Discount, Credit, Tax, EnvCharge,Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, " +
@@ -335,7 +339,7 @@ namespace MainModule.Drop
                 // Nothing has been picked up yet, so all pieces are still remaining.
                 cmd.Parameters["@RemainPieces"].Value = slip.Pieces;
                 cmd.Parameters["@DropDate"].Value = DateTime.Now;
-                cmd.Parameters["@DropEmpID"].Value = 1;
+                cmd.Parameters["@DropEmpID"].Value = SettingInfo.EmployeeID;
                 // makeDueDateTime is called twice, so the due date and the storage due date are
                 // computed separately.
                 cmd.Parameters["@DueDate"].Value = makeDueDateTime();
@@ -350,7 +354,7 @@ namespace MainModule.Drop
                 cmd.Parameters["@IsQuickDrop"].Value = false;
                 cmd.Parameters["@QuickDropPcs"].Value = 0;
                 cmd.Parameters["@SplitPieces"].Value = 0;
-                cmd.Parameters["@InvoiceMemo"].Value = "";
+                cmd.Parameters["@InvoiceMemo"].Value = strInvoiceMemo == null ? "" : strInvoiceMemo;
                 cmd.Parameters["@IsStorage"].Value = slip.IsStorage;
                 cmd.Parameters["@StorageDueDate"].Value = makeDueDateTime();
                 cmd.Parameters["@AccountBalance"].Value = slip.AccountBalance;
@@ -376,6 +380,7 @@ namespace MainModule.Drop
                 foreach (SlipItem item in slipItems)
                 {
                     SqlCommand cmdSlipItem = conn.CreateCommand();
+                    cmdSlipItem.Transaction = tran;
                     cmdSlipItem.CommandText = "insert into InvoiceItem " +
                                                 "( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, " +
                                                 " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, " +
@@ -465,6 +470,7 @@ namespace MainModule.Drop
                         foreach (SlipItemOption option in item.listSlipItemOptions)
                         {
                             SqlCommand cmdSlipItemOption = conn.CreateCommand();
+                            cmdSlipItemOption.Transaction = tran;
                             cmdSlipItemOption.CommandText =
                                         "insert into InvoiceItemDetails " +
                                                 "( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ," +
@@ -535,12 +541,18 @@ namespace MainModule.Drop
                     #endregion [ Export Invoice Item Options ]
                 }
                 #endregion
+                tran.Commit();
                 conn.Close();
             }
             catch (Exception ex)
             {
                 GlobalModules.writeMessageToFile("Drop-Off : saveHoldInvoice " + ex.Message.ToString());
                 MessageBox.Show("Drop-Off : saveHoldInvoice " + ex.Message.ToString());
+                if (tran != null)
+                    tran.Rollback();
+                if (conn != null)
+                    conn.Close();
+                throw;
             }
         }
         #endregion Button Function
