@@ -830,10 +830,18 @@ namespace MainModule.Drop
 
                     if (dialog.DialogResult == System.Windows.Forms.DialogResult.Yes)
                     {
-                        // Removing an option subtracts only its subtotal and pieces from the line.
-                        // The line's discount, tax and final price are left as they were.
+                        // Removing an option subtracts its subtotal, pieces, discount and tax from
+                        // the line. The line's final price is left as it was.
                         slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
                         slipItems[dgInvoice.SelectedIndex].Pieces = slipItems[dgInvoice.SelectedIndex].Pieces - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Pieces;
+                        decimal deDiscount = getDicsountRate() * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        slipItems[dgInvoice.SelectedIndex].Discount = slipItems[dgInvoice.SelectedIndex].Discount - deDiscount;
+                        Page_currentItemTaxRate = slipItems[dgInvoice.SelectedIndex].intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[slipItems[dgInvoice.SelectedIndex].intButtonIndex - 1].TaxRate) * 0.01m : 0m;
+                        slipItems[dgInvoice.SelectedIndex].Tax = Math.Round(slipItems[dgInvoice.SelectedIndex].Tax - ((slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal - deDiscount) * Page_currentItemTaxRate), 2);
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions != null && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.Count > dgUpcharge.SelectedIndex)
+                        {
+                            slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
+                        }
                         // The option must be removed after its values are read, because
                         // dgUpcharge.SelectedIndex points into this list.
                         slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
