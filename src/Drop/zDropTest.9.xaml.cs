@@ -209,10 +209,10 @@ namespace MainModule.Drop
                         // TaxRate is stored as a percentage and intButtonIndex is 1-based, hence
                         // the -1 and the 0.01 factor. A rate of 8.25 becomes 0.0825.
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
-                        decimal deUnitDiscount = slipItems[Page_intCurrentGridIndex].FinalPrice * Page_currentItemTaxRate;
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - deUnitDiscount;
+                        decimal deUnitDiscount = (slipItems[Page_intCurrentGridIndex].UnitPrice - deDiscount) * Page_currentItemTaxRate;
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + deUnitDiscount;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice - deUnitDiscount;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
 
                         reOrganizeInVoiceGrid();
@@ -298,13 +298,13 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Pieces = slipItems[Page_intCurrentGridIndex].Pieces - slipItems[Page_intCurrentGridIndex].UnitPieces;
                         decimal deDiscount = getDicsountRate() * slipItems[Page_intCurrentGridIndex].UnitPrice;
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - deDiscount;
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - deDiscount;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
 
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
-                        decimal deUnitDiscount = (slipItems[Page_intCurrentGridIndex].Subtotal - deDiscount) * Page_currentItemTaxRate;
+                        decimal deUnitDiscount = (slipItems[Page_intCurrentGridIndex].UnitPrice - deDiscount) * Page_currentItemTaxRate;
                         slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - deUnitDiscount;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
-                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice - deUnitDiscount;
+                        slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
                         reOrganizeInVoiceGrid();
                     }
@@ -415,6 +415,12 @@ namespace MainModule.Drop
         /// </summary>
         private void btnEditDetail_Click(object sender, RoutedEventArgs e)
         {
+            if (Page_intCurrentGridIndex < 0 || Page_intCurrentGridIndex >= slipItems.Count)
+            {
+                btnEditDetail.IsChecked = false;
+                return;
+            }
+
             // Edit mode is refused for an item without an option list, and the toggle is unchecked
             // again.
             SlipItem slipItemTemp = slipItems[Page_intCurrentGridIndex];
@@ -654,7 +660,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - deTempDCRate * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - deTempDCRate * slipItem.SubtotalAL;
                         }
                     }
                     else
@@ -666,6 +672,7 @@ namespace MainModule.Drop
                         {
                             if (slipItem.listSlipItemOptions[i].IsAlteration)
                             {
+                                slipItem.Discount = slipItem.Discount - (decimal)customer.DiscountAL * 0.01m * slipItem.listSlipItemOptions[i].Subtotal;
                                 slipItem.listSlipItemOptions.RemoveAt(i);
                                 i--;
                             }
@@ -715,7 +722,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
 
-                            slipItem.ALAmount = slipItem.SubtotalAL - deTempDCRate * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - deTempDCRate * slipItem.SubtotalAL;
                         }
                     }
                 }
