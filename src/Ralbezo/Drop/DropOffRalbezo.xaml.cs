@@ -22,12 +22,15 @@ namespace MainModule.Royal.Drop
     {
         private void saveNEWInvoice()
         {
+            SqlConnection conn = null;
             try
             {
-                SqlConnection conn = new SqlConnection(connectionString);
+                conn = new SqlConnection(connectionString);
                 conn.Open();
+                var tran = conn.BeginTransaction();
 
                 SqlCommand command = conn.CreateCommand();
+                command.Transaction = tran;
                 command.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge," +
                                       "Amount,  DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck, " +
                                       " PaymentCredit, Sign, Pieces, RemainPieces, DropDate, DropEmpID, EditDate, EditEmpID, DueDate, Voided, " +
@@ -215,11 +218,11 @@ namespace MainModule.Royal.Drop
                 command.ExecuteNonQuery();
 
                 // Items are inserted after the invoice row and point back to it through slipGuid.
-                // Each insert runs as its own statement with no transaction around them, so a
-                // failure partway leaves the rows already written.
+                // All inserts run in one transaction, so a failure partway leaves no rows written.
                 foreach (SlipItem item in slipItems)
                 {
                     SqlCommand command2 = conn.CreateCommand();
+                    command2.Transaction = tran;
                     command2.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo,  CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, " +
                                                 "Subtotal, SubtotalButAL, SubtotalAL, ALCode, Discount, Tax, EnvCharge, FinalPrice,  Payment,  PickupEmpID, CreateDate,  CreateEmpID, Comment, RemainPieces, IsFuturePrice, IsPictureTaken, IsSplit, WorkCode, bIndex, Active) ";
 
@@ -306,6 +309,7 @@ namespace MainModule.Royal.Drop
                         foreach (SlipItemOption opt in item.listSlipItemOptions)
                         {
                             SqlCommand command3 = conn.CreateCommand();
+                            command3.Transaction = tran;
                             command3.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, " +
                                                         " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active) ";
 
@@ -353,6 +357,7 @@ namespace MainModule.Royal.Drop
                     }
                 }
 
+                tran.Commit();
                 conn.Close();
 
                 // These globals are set only when every insert succeeds, because an exception
@@ -361,6 +366,10 @@ namespace MainModule.Royal.Drop
                 GlobalValue.previousCustomerDueDate = makeDueDateTime();
             }
             catch (Exception ex) { GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + ex.Message.ToString()); MessageBox.Show("Drop-Off : saveInvoice " + ex.Message.ToString()); }
+            finally
+            {
+                if (conn != null) conn.Dispose();
+            }
         }
 
         private bool processDeposit()
