@@ -536,7 +536,7 @@ namespace MainModule.Royal.Drop
                         string strAdditional2 = "";
                         foreach (MainModule.Model.SlipItemOption slipItemOption in slipItem.listSlipItemOptions)
                         {
-                            if (slipItemOption.Comment != "" && slipItemOption.Comment != "PrintPrice" && slipItemOption.Comment != "NoPrintPrice")
+                            if (slipItemOption.Comment != "" && slipItemOption.Comment != "PrintPrice" && slipItemOption.Comment != "NoPrintPrice" && !slipItemOption.Description.EndsWith(slipItemOption.Comment ?? "", StringComparison.Ordinal))
                             {
                                 slipItemOption.Description = slipItemOption.Description + slipItemOption.Comment;
                                 strAdditional2 = strAdditional2 + " " + slipItemOption.Description;
