@@ -177,7 +177,7 @@ namespace MainModule.Royal.Drop
                             // The PrintPrice and NoPrintPrice markers are not printed as comments.
                             // Any other comment is appended to the option's Description in place,
                             // so the change stays on the option object.
-                            if (itemOptions.Comment != "" && itemOptions.Comment != "PrintPrice" && itemOptions.Comment != "NoPrintPrice")
+                            if (itemOptions.Comment != "" && itemOptions.Comment != "PrintPrice" && itemOptions.Comment != "NoPrintPrice" && !itemOptions.Description.EndsWith(itemOptions.Comment ?? "", StringComparison.Ordinal))
                             {
                                 itemOptions.Description = itemOptions.Description + itemOptions.Comment;
                                 itemOption = itemOption + " " + itemOptions.Description;
