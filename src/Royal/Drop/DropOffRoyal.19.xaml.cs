@@ -464,11 +464,11 @@ namespace MainModule.Royal.Drop
                     Quantity = 1, 
                     Pieces = 1,
                     UnitPieces = (int)Math.Ceiling(Convert.ToDecimal(byPounds[cboByPound.SelectedIndex].UpTolbs)),
-                    UnitPrice = Convert.ToDecimal(txtByPoundPrice.Text), 
-                    Subtotal = Convert.ToDecimal(txtByPoundPrice.Text),
+                    UnitPrice = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture), 
+                    Subtotal = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture),
 
                     ItemCode = "W",
-                    FinalPrice = Convert.ToDecimal(txtByPoundPrice.Text),
+                    FinalPrice = Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture),
                     listSlipItemOptions = new List<MainModule.Model.SlipItemOption>(),
                     listAlterationItemOptions = new List<MainModule.Model.AlterationOption>()
                 };
