@@ -563,7 +563,7 @@ namespace MainModule.Royal.Drop
         {
             // The total is the weight price plus every upcharge price, with an empty price counted
             // as 0. Example: 21.00 + 2.50 + 0 = 23.50.
-            decimal dPoundTotal = (txtByPoundPrice.Text == "" ? 0 : Convert.ToDecimal(txtByPoundPrice.Text));
+            decimal dPoundTotal = (txtByPoundPrice.Text == "" ? 0 : Convert.ToDecimal(txtByPoundPrice.Text, CultureInfo.InvariantCulture));
             decimal dExtraItemTotal = 0;
 
             if (byPoundItems.Count > 0)
