@@ -399,8 +399,8 @@ namespace MainModule.Royal.Drop
         /// <summary>
         /// Retires the version loaded by getInvoiceInfoFromDB, so that method must run first. It
         /// clears FinalVersion on the Invoice row with Page_intInvoicePID, deactivates the items
-        /// under OLDSlipGuid, and deactivates the options under OLDSlipItemGuid as last set by the
-        /// item loop. The three updates run one after another with no transaction.
+        /// under OLDSlipGuid, and deactivates the options of those items. The three updates run one
+        /// after another with no transaction.
         /// </summary>
         private void updateOLDInvoice()
         {
@@ -428,9 +428,9 @@ namespace MainModule.Royal.Drop
 
                 //slipItemOption
                 SqlCommand cmdUpOption = cnn.CreateCommand();
-                cmdUpOption.CommandText = "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID = @InvoiceItemID;";
-                cmdUpOption.Parameters.Add("@InvoiceItemID", System.Data.SqlDbType.UniqueIdentifier);
-                cmdUpOption.Parameters["@InvoiceItemID"].Value = OLDSlipItemGuid;
+                cmdUpOption.CommandText = "update InvoiceItemDetails SET Active = 'False' WHERE InvoiceItemID IN (SELECT ID FROM InvoiceItem WHERE InvoiceID = @InvoiceID);";
+                cmdUpOption.Parameters.Add("@InvoiceID", System.Data.SqlDbType.UniqueIdentifier);
+                cmdUpOption.Parameters["@InvoiceID"].Value = OLDSlipGuid;
                 int result2 = cmdUpOption.ExecuteNonQuery();
 
                 cnn.Close();
