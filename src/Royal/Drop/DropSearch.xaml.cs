@@ -39,6 +39,7 @@ namespace MainModule.Royal.Drop
         public DropSearch()
         {
             this.InitializeComponent();
+            this.Unloaded += (s, a) => timer.Stop();
         }
 
         private readonly BackgroundWorker worker = new BackgroundWorker();
@@ -1277,6 +1278,7 @@ namespace MainModule.Royal.Drop
             // The clock ticks every second on the UI thread's dispatcher, so tickevent can set the
             // label directly.
             timer.Interval = TimeSpan.FromSeconds(1);
+            timer.Tick -= new EventHandler(tickevent);
             timer.Tick += new EventHandler(tickevent);
             timer.Start();
         }
