@@ -198,11 +198,12 @@ namespace MainModule.Royal.Drop
         #region "Save Invoice"
         /// <summary>
         /// Writes the Invoice row, then one InvoiceItem row per slipItems entry, then each item's
-        /// options. Everything runs on one connection with no transaction, so a failure partway
-        /// leaves the rows already inserted in place. The error is logged and shown, not thrown.
+        /// options. Everything runs on one connection in one transaction, so a failure partway
+        /// leaves no rows inserted. The error is logged and shown, not thrown.
         /// </summary>
         private void saveInvoice()
         {
+            SqlConnection conn = null;
             try
             {
                 if (slipGuid.ToString().Substring(0, 8) == "00000000")
@@ -210,10 +211,12 @@ namespace MainModule.Royal.Drop
                     slipGuid = Guid.NewGuid();
                 }
 
-                SqlConnection conn = new System.Data.SqlClient.SqlConnection(connectionString);
+                conn = new System.Data.SqlClient.SqlConnection(connectionString);
                 conn.Open();
+                var tran = conn.BeginTransaction();
 
                 SqlCommand objCmd = conn.CreateCommand();
+                objCmd.Transaction = tran;
 
                 objCmd.CommandText = "insert into Invoice (ID, InvoiceNo, EditVersion, FinalVersion, CustomerID, Subtotal, Upcharge, Discount, Credit, Tax, EnvCharge,Amount, "
                     + " DepositType, DepositCash, DepositCheck, DepositCredit, Balance, PickupDiscount, PaymentType, PaymentCash, PaymentCheck, "
@@ -413,6 +416,7 @@ namespace MainModule.Royal.Drop
                 foreach (SlipItem item in slipItems)
                 {
                     SqlCommand objCmd2 = conn.CreateCommand();
+                    objCmd2.Transaction = tran;
 
                     objCmd2.CommandText = "insert into InvoiceItem ( ID, InvoiceID, InvoiceNo, SerialNo, SerialRefNo, "
                         + " CategoryID, ItemID, ItemDescription, ItemCode, Quantity, Pieces, "
@@ -514,6 +518,7 @@ namespace MainModule.Royal.Drop
                         foreach (SlipItemOption option in item.listSlipItemOptions)
                         {
                             SqlCommand objCmd3 = conn.CreateCommand();
+                            objCmd3.Transaction = tran;
 
                             objCmd3.CommandText = "insert into InvoiceItemDetails ( InvoiceItemID, InvoiceNo, ItemSerialNo, ItemOptionID ,Description ,Quantity ,Comment, "
                                 + " Subtotal ,IsStarch, IsAlteration ,CreateDate ,CreateEmpID ,IsFuturePrice ,Pieces, Active)  "
@@ -560,6 +565,7 @@ namespace MainModule.Royal.Drop
                     }
                 }
 
+                tran.Commit();
                 conn.Close();
 
                 // The customer and due date are kept for the next drop only after every insert has
@@ -571,6 +577,10 @@ namespace MainModule.Royal.Drop
             {
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + ex.Message.ToString());
                 System.Windows.MessageBox.Show("Drop-Off : saveInvoice " + ex.Message.ToString());
+            }
+            finally
+            {
+                if (conn != null) conn.Dispose();
             }
         }
         #endregion
