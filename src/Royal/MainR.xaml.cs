@@ -48,6 +48,7 @@ namespace MainModule.Royal
         public MainR()
 		{
 			this.InitializeComponent();
+			Unloaded += (s, a) => timer.Stop();
 		}
         //***** For title clock *****//
         void startClock()
@@ -55,6 +56,7 @@ namespace MainModule.Royal
             // Ticks once a second to refresh the clock label. DispatcherTimer raises Tick on the
             // UI thread, so the label can be set directly.
             timer.Interval = TimeSpan.FromSeconds(1);
+            timer.Tick -= new EventHandler(tickevent);
             timer.Tick += new EventHandler(tickevent);
             timer.Start();
         }
