@@ -433,7 +433,7 @@ namespace MainModule.Royal.More {
         // The printed pieces and amount text are parsed back to numbers. Text that is not numeric
         // throws, and no handler catches it in this method.
         TotalPieces = TotalPieces + System.Convert.ToInt32(pickup3[0]);
-        TotalBalance = TotalBalance + System.Convert.ToDecimal(pickup4[0]);
+        TotalBalance = TotalBalance + System.Convert.ToDecimal(pickup4[0], CultureInfo.InvariantCulture);
         bodyString = bodyString + Page_Item + "\n";
       }
 
