@@ -28,6 +28,7 @@ namespace MainModule.Royal.Pickup
         private void startClock()
         {
             timer.Interval = TimeSpan.FromSeconds(1);
+            timer.Tick -= new EventHandler(tickevent);
             timer.Tick += new EventHandler(tickevent);
             timer.Start();
         }
@@ -40,6 +41,7 @@ namespace MainModule.Royal.Pickup
         public PickupSearch()
         {
             InitializeComponent();
+            Unloaded += (s, a) => timer.Stop();
         }
 
         /// <summary>
