@@ -693,8 +693,8 @@ namespace MainModule.Drop
             try
             {
                 // This variant shows up to 12 upcharges and 12 colours, with no font sizing or
-                // colour tinting. It does not clear the buttons first, so when the new item has
-                // fewer entries, the earlier item's entries stay on the remaining buttons.
+                // colour tinting. Buttons past the new item's entries are cleared after each
+                // loop, so the earlier item's entries do not stay on them.
                 intCount = 0;
 
                 foreach (ItemUpcharge iu in itemUpchargesByItem)
@@ -709,6 +709,14 @@ namespace MainModule.Drop
                         break;
                 }
 
+                foreach (var btn in itemBothItemUpchargeA_Buttons.Skip(intCount))
+                {
+                    btn.LabelDescription.Text = "";
+                    btn.LabelPrice.Content = "";
+                    btn.UpchargeID = -1;
+                    btn.ExtraPieces = 0;
+                }
+
                 intCount = 0;
                 foreach (ItemUpchargeTemplate iu in colorUpchargesByItem)
                 {
@@ -720,6 +728,14 @@ namespace MainModule.Drop
 
                     if (intCount >= 12)
                         break;
+                }
+
+                foreach (var btn in itemBothItemColorA_Buttons.Skip(intCount))
+                {
+                    btn.LabelDescription.Text = "";
+                    btn.LabelPrice.Content = "";
+                    btn.UpchargeID = -1;
+                    btn.ExtraPieces = 0;
                 }
             }
             catch (Exception ex )
