@@ -646,6 +646,7 @@ namespace MainModule.Drop
                 // number with its suffix and the barcode data.
                 storePRintText = storePRintText.Replace("%$%$%$", Page_invoiceNo.ToString());
                 custPRintText = custPRintText.Replace("%$%$%$", Page_invoiceNo.ToString());
+                myHeader = myHeader.Replace("%$%$%$", Page_invoiceNo.ToString());
 
                 //===================================================================================================
                 //  PRINT INVOICE
