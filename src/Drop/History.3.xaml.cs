@@ -728,7 +728,7 @@ namespace MainModule.Drop
 
                             string strLine = "";
 
-                            strLine = strPosition.Substring(0, 1);
+                            strLine = strPosition.Length > 0 ? strPosition.Substring(0, 1) : "";
                             strLine += ",";
                             // The invoice number is padded with zeros to at least six digits.
                             // Example: 4521 becomes "004521".
