@@ -185,9 +185,9 @@ namespace MainModule.Drop
                     slip.Discount = discount;
                     slip.Tax = tax;
                     slip.Amount = amount;
-                    // The balance is set to the full final amount. Deposits are shown on the
-                    // receipt but are not subtracted here.
-                    slip.Balance = amount;
+                    // The balance is the final amount less the cash, credit and check deposits
+                    // shown on the receipt.
+                    slip.Balance = amount - (slip.DepositCash + slip.DepositCredit + slip.DepositCheck);
                 }
             }
             catch (Exception ex)
@@ -406,6 +406,24 @@ namespace MainModule.Drop
                             item.ALPcs = item.UnitPieces * item.Quantity;
                             item.ALAmount = item.SubtotalAL;
                             break;
+                    }
+
+                    // An item with a starch option adds its quantity to that starch counter, which
+                    // the laundry tags use up.
+                    if (item.listSlipItemOptions != null)
+                    {
+                        string strOptions = "";
+                        foreach (SlipItemOption so in item.listSlipItemOptions)
+                        {
+                            strOptions += " " + so.Description;
+                        }
+                        strOptions = strOptions.ToUpper();
+
+                        if (strOptions.Contains("NO STARCH")) intNoStarch += item.Quantity;
+                        else if (strOptions.Contains("LIGHT STARCH")) intLgtStarch += item.Quantity;
+                        else if (strOptions.Contains("MEDIUM STARCH")) intMedStarch += item.Quantity;
+                        else if (strOptions.Contains("EXTRA HEAVY STARCH")) intExtHvyStarch += item.Quantity;
+                        else if (strOptions.Contains("HEAVY STARCH")) intHvyStarch += item.Quantity;
                     }
                 }
 
