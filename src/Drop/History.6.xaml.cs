@@ -489,7 +489,7 @@ namespace MainModule.Drop
                                     LDpcs = LDpcs + (slipItem.UnitPieces * slipItem.Quantity); LDAmount = LDAmount + slipItem.LDAmount;
                                     // Only "L" and "AL" items get past the filter above, so only
                                     // those branches of this switch can run here.
-                                    if (slipItem.ItemDescription.Contains("Shirt"))
+                                    if (slipItem.ItemDescription.Contains("Shirt") || slipItem.ItemDescription.Contains("SHIRT"))
                                     {
                                         ShirtPcs = ShirtPcs + (slipItem.UnitPieces * slipItem.Quantity);
                                         ShirtAmount = ShirtAmount + slipItem.ShirtAmount;
@@ -510,7 +510,7 @@ namespace MainModule.Drop
                                     break;
                                 case "AL":       // Laundry - Alteration
                                     LDpcs = LDpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                                    if (slipItem.ItemDescription.Contains("Shirt"))
+                                    if (slipItem.ItemDescription.Contains("Shirt") || slipItem.ItemDescription.Contains("SHIRT"))
                                     {
                                         ShirtPcs = ShirtPcs + (slipItem.UnitPieces * slipItem.Quantity);
                                         ShirtAmount = ShirtAmount + slipItem.ShirtAmount;
