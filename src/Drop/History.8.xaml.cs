@@ -278,17 +278,17 @@ namespace MainModule.Drop
                             decALAmt += myItem.ALAmount;
                             break;
                         case "AP":
-                            intDCPcs += (myItem.UnitPieces) * (myItem.Quantity);
+                            intPOPcs += (myItem.UnitPieces) * (myItem.Quantity);
                             intALPcs += (myItem.UnitPieces) * (myItem.Quantity);
-                            // POAmount is added into the dry-clean amount total, and in the "AO"
-                            // case below OTAmount is as well, while the pieces go to the DC count.
-                            decDCAmt += myItem.POAmount;
+                            // POAmount is added into the press-only amount total, and in the "AO"
+                            // case below OTAmount goes to the other total, as do the pieces.
+                            decPOAmt += myItem.POAmount;
                             decALAmt += myItem.ALAmount;
                             break;
                         case "AO":
-                            intDCPcs += (myItem.UnitPieces) * (myItem.Quantity);
+                            intOTPcs += (myItem.UnitPieces) * (myItem.Quantity);
                             intALPcs += (myItem.UnitPieces) * (myItem.Quantity);
-                            decDCAmt += myItem.OTAmount;
+                            decOTAmt += myItem.OTAmount;
                             decALAmt += myItem.ALAmount;
                             break;
                     }
