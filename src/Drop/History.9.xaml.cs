@@ -159,11 +159,12 @@ namespace MainModule.Drop
             string cfgPrn3String = ""; // Cut Paper
 
             int iDays = 0;
-            // The whole-day difference between the two pickers sets how many day columns are
-            // printed. Any time of day is truncated, so Monday to Saturday gives 5 and fills only
-            // the Monday to Friday columns. Above 7 the handler returns before anything is
-            // printed, with no message.
-            iDays = (int)(dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays;
+            // The whole-day difference between the two pickers, plus one for the end day itself,
+            // sets how many day columns are printed. Any time of day is truncated, so Monday to
+            // Saturday gives 6 and fills the Monday to Saturday columns. Above 7, or with either
+            // picker empty, the handler returns before anything is printed, with no message.
+            if (!dpFrom.SelectedDate.HasValue || !dpTo.SelectedDate.HasValue) return;
+            iDays = (int)(dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays + 1;
             if (iDays > 7) return;
 
             cfgPrnString = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn +
