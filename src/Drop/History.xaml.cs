@@ -435,11 +435,11 @@ namespace MainModule.Drop
 
 
                         // Voided invoices are left out of the grand total. Every other invoice
-                        // adds its amount plus its deposits, so a prepaid invoice contributes both
-                        // figures.
+                        // adds its amount, or its deposits when the amount is zero, matching the
+                        // figure shown in the amount column.
                         if (!Convert.ToBoolean(cmdDataSet.Tables[0].Rows[i]["Voided"]))
                         {
-                            depositAmount = depositAmount + Convert.ToDecimal(cmdDataSet.Tables[0].Rows[i]["Amount"]) + depositAmountGrid;
+                            depositAmount = depositAmount + (Convert.ToDecimal(cmdDataSet.Tables[0].Rows[i]["Amount"]) == 0 ? depositAmountGrid : Convert.ToDecimal(cmdDataSet.Tables[0].Rows[i]["Amount"]));
                         }
 
                         GridPickupInvoice.Balance = Convert.ToDecimal(cmdDataSet.Tables[0].Rows[i]["Balance"]);
