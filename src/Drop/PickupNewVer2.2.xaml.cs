@@ -520,7 +520,7 @@ namespace MainModule.Drop
 
                 // The decimal is split at the point into dollars and cents. Cents of zero are left
                 // out: 45.00 is read as "45Dollars Please" and 45.50 as "45Dollars50Cents Please."
-                string strAmountTobeSpeeched = decAmountDue.ToString();
+                string strAmountTobeSpeeched = decAmountDue.ToString("0.00", CultureInfo.InvariantCulture);
                 string[] arr = new string[2];
                 arr = strAmountTobeSpeeched.Split('.');
 
