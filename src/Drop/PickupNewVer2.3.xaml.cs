@@ -345,19 +345,18 @@ namespace MainModule.Drop
                                 // The parameter is limited to 20 characters.
                                 sc1a.Parameters["@StrCom4"].Value = " C#" + parCheckNo;
                                 // The payment type picks a single column for the whole amount: 1
-                                // is cash, 2 is card (PaymentCredit), 3 is check. Store credit is
-                                // taken out. Discount and reward are not taken out, because they
-                                // were recorded inside Credit only when they came from decCredit.
+                                // is cash, 2 is card (PaymentCredit), 3 is check. Store credit,
+                                // discount and reward are taken out.
                                 switch (item.PaymentType)
                                 {
                                     case 1:
-                                        sc1a.Parameters["@PaymentCash"].Value = item.Payment - item.Credit;
+                                        sc1a.Parameters["@PaymentCash"].Value = item.Payment - item.Credit - item.Discount - item.Reward;
                                         break;
                                     case 2:
-                                        sc1a.Parameters["@PaymentCredit"].Value = item.Payment - item.Credit;
+                                        sc1a.Parameters["@PaymentCredit"].Value = item.Payment - item.Credit - item.Discount - item.Reward;
                                         break;
                                     case 3:
-                                        sc1a.Parameters["@PaymentCheck"].Value = item.Payment - item.Credit;
+                                        sc1a.Parameters["@PaymentCheck"].Value = item.Payment - item.Credit - item.Discount - item.Reward;
                                         break;
                                 }
                                 // Commands are not in a transaction. If one fails partway, the
@@ -487,6 +486,7 @@ namespace MainModule.Drop
                 // over invoices.
                 decimal decCreditcard = (this.decCreditcard - parZeroPay);
                 decimal decParZeroPay = parZeroPay;
+                decimal decZeroPayLeft = parZeroPay;
                 decimal decCheck = this.decCheck;
                 decimal decParTotalCredit = 0;
                 //Connect DB
@@ -764,7 +764,8 @@ namespace MainModule.Drop
                         // The payment recorded is the invoice balance minus the credit, discount
                         // and reward applied to it. Example: 50 - 10 - 20 - 0 = 20.
                         decimal decPayment1 = ((item.Balance - decDiscount1) - decCredit1) - decReward1;
-                        savePayToIncomTB(decPayment1, item.InvoiceNoStatus.Trim(), parPayType, Convert.ToDecimal(sc1.Parameters["@PaymentCash"].Value), Convert.ToDecimal(sc1.Parameters["@PaymentCredit"].Value), Convert.ToDecimal(sc1.Parameters["@PaymentCheck"].Value), CardAuthCode, parZeroPay);
+                        savePayToIncomTB(decPayment1, item.InvoiceNoStatus.Trim(), parPayType, Convert.ToDecimal(sc1.Parameters["@PaymentCash"].Value), Convert.ToDecimal(sc1.Parameters["@PaymentCredit"].Value), Convert.ToDecimal(sc1.Parameters["@PaymentCheck"].Value), CardAuthCode, decZeroPayLeft);
+                        decZeroPayLeft = decimal.Zero;
                     }
                 }
 
