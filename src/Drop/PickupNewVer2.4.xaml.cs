@@ -295,6 +295,11 @@ namespace MainModule.Drop
                             // change nothing.
                             updateChargeTB(dePixedChargeBalance);
                             savePickupedInvoiceToChargeTB2(invoice[0], objInvoice.Balance, decCustomerBalance, tkdd[0], tkando[0], -1);
+                            // Once the credit is used up, later invoices are added as plain charges.
+                            if (decCustomerBalance >= 0)
+                            {
+                                bolCustomerBalance = false;
+                            }
                          }
                         else
                         {
