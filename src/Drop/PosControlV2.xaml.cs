@@ -35,7 +35,7 @@ namespace MainModule.Drop
             // case-sensitive: "Red" and "red" count as different.
             List<string> lstColorDescriptions = lstColorList.Select(itemUpcharge => itemUpcharge.Description).ToList();
             List<ItemUpchargeTemplate> lstColorTemplateList =
-                   objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == intItemID.ToString()).ToList();
+                   objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == "-1" && itemUpcharge.ItemUpchargeGroup == "Color").ToList();
             foreach (ItemUpchargeTemplate t in lstColorTemplateList.Where(itemUpcharge => itemUpcharge.DropItemID == "-1").OrderBy(itemUpcharge => itemUpcharge.DisplayOrder).ThenBy(itemUpcharge => itemUpcharge.DisplayOrder))
             {
                 // An item row and a template row with the same description would show twice. The
@@ -68,7 +68,7 @@ namespace MainModule.Drop
             // fabric group.
             List<string> lstFabricDescriptions = lstFabricList.Select(itemUpcharge => itemUpcharge.Description).ToList();
             List<ItemUpchargeTemplate> lstFabricTemplateList =
-                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == intItemID.ToString()).ToList();
+                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == "-1" && itemUpcharge.ItemUpchargeGroup == "Fabric").ToList();
             foreach (ItemUpchargeTemplate t in lstFabricTemplateList.Where(itemUpcharge => itemUpcharge.DropItemID == "-1").OrderBy(itemUpcharge => itemUpcharge.DisplayOrder).ThenBy(itemUpcharge => itemUpcharge.DisplayOrder))
             {
                 if (lstFabricDescriptions.Contains(t.Description))
@@ -93,7 +93,7 @@ namespace MainModule.Drop
             // This is the same merge again, for the brand group.
             List<string> lstBrandDescriptions = lstBrandList.Select(itemUpcharge => itemUpcharge.Description).ToList();
             List<ItemUpchargeTemplate> lstBrandTemplateList =
-                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == intItemID.ToString()).ToList();
+                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == "-1" && itemUpcharge.ItemUpchargeGroup == "Brand").ToList();
             foreach (ItemUpchargeTemplate t in lstBrandTemplateList.Where(itemUpcharge => itemUpcharge.DropItemID == "-1").OrderBy(itemUpcharge => itemUpcharge.DisplayOrder).ThenBy(itemUpcharge => itemUpcharge.DisplayOrder))
             {
                 if (lstBrandDescriptions.Contains(t.Description))
@@ -118,7 +118,7 @@ namespace MainModule.Drop
             // also blocks a template row with that description.
             List<string> lstStarchDescriptions = lstStarchList.Select(itemUpcharge => itemUpcharge.Description).ToList();
             List<ItemUpchargeTemplate> lstStarchTemplateList =
-                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == intItemID.ToString()).ToList();
+                    objItemUpchargeTemplateDal.Get(itemUpcharge => itemUpcharge.DropItemID == "-1" && (itemUpcharge.ItemUpchargeGroup == "Starch" || itemUpcharge.ItemUpchargeGroup == "Pattern")).ToList();
             foreach (ItemUpchargeTemplate t in lstStarchTemplateList.Where(itemUpcharge => itemUpcharge.DropItemID == "-1").OrderBy(itemUpcharge => itemUpcharge.DisplayOrder).ThenBy(itemUpcharge => itemUpcharge.DisplayOrder))
             {
                 if (lstStarchDescriptions.Contains(t.Description))
