@@ -324,9 +324,9 @@ namespace MainModule.Drop
                     {
                         dlgPaymentSP30 dlg = new dlgPaymentSP30();
 
-                        // The terminal charges the pickup amount on top of the card part of this
-                        // prepayment.
-                        dlg.Total = ((decimal)(PickupAmt + lCreditcard)).ToString("0.00", CultureInfo.InvariantCulture);
+                        // The terminal charges the card part of this prepayment, which already
+                        // includes any pickup amount.
+                        dlg.Total = ((decimal)(lCreditcard)).ToString("0.00", CultureInfo.InvariantCulture);
                         dlg.PrepayOrPickup = 1;
                         dlg.PickupAmt = this.PickupAmt;
                         dlg.CustomerName = this.SelectedCustomer.FirstName + " " + this.SelectedCustomer.LastName;
@@ -390,6 +390,11 @@ namespace MainModule.Drop
                             }
 
                         }
+                        else
+                        {
+                            // A declined or cancelled terminal payment leaves this dialog open.
+                            return;
+                        }
                     }
                     else
                     {
@@ -401,8 +406,8 @@ namespace MainModule.Drop
                 }
             }
 
-            // Every path that reaches this point closes with DialogResult true. This includes a
-            // declined card and a tender below the balance.
+            // Every other path that reaches this point closes with DialogResult true. This
+            // includes a tender below the balance, which is a partial deposit.
             DialogResult = true;
             this.Close();
         }
@@ -678,7 +683,7 @@ namespace MainModule.Drop
             }
 
             // Pickup charges are not part of the held prepayment. The charge is removed from the
-            // deposit and total, then taken from cash first, then card, then check. Example:
+            // deposit, total and displayed balance, then taken from cash first, then card, then check. Example:
             // pickup 30.00 with cash 20.00 and card 50.00 leaves cash 0.00 and card 40.00.
             if (PickupAmt > 0)
             {
@@ -686,6 +691,7 @@ namespace MainModule.Drop
                 
                 Deposit -= xMoney;
                 Total -= xMoney;
+                txtBalance.Text = "$" + string.Format("{0:0.00}", Convert.ToDecimal(txtBalance.Text.Replace("$", "")) - xMoney);
 
                 if (Cash - xMoney >= 0)
                 {
