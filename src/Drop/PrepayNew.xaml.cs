@@ -114,8 +114,8 @@ namespace MainModule.Drop
             bFirstClickPayType = false;
 
             // A non-null hold list means earlier portions of this prepay were held. Their amounts
-            // are added back onto Subtotal and Total, and the tender used for the last hold is the
-            // only one left enabled.
+            // are added back onto Subtotal (Total already includes them), and the tender used for
+            // the last hold is the only one left enabled.
             if (GlobalValue.PrepayHoldList != null)
             {
                 boHoldPrepayFinalTr = false;
@@ -123,7 +123,7 @@ namespace MainModule.Drop
                 // This expects the hold list to hold at least one entry whenever it is non-null.
                 PayType = GlobalValue.PrepayHoldList.LastOrDefault().HoldPayType;
                 Subtotal = Subtotal + GlobalValue.PrepayHoldList.Sum(prepayHold => prepayHold.HoldAmount);
-                Total = Total + GlobalValue.PrepayHoldList.Sum(prepayHold => prepayHold.HoldAmount);
+                Total = decTotal;
                 Deposit = Total;
 
                 txtSubtotal.Text = Subtotal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
@@ -379,7 +379,7 @@ namespace MainModule.Drop
                 txtTendered.FontSize = txtTendered.FontSize + 3;
             }
 
-            if (Convert.ToDecimal(Options.ZeroPayRate) == 0)
+            if (Options.ZeroPayRate == "" || Convert.ToDecimal(Options.ZeroPayRate) == 0)
             {
                 lZeropay.Visibility = Visibility.Hidden;
                 txtZeropay.Visibility = Visibility.Hidden;
@@ -623,6 +623,7 @@ namespace MainModule.Drop
                             DisplayChange = "$" + (decTenderAmt - decBalanceAmt).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             this.DialogResult = true;
                             this.Close();
+                            return;
                         }
 
                         dlgPaymentSP30 paySP30;
@@ -682,6 +683,8 @@ namespace MainModule.Drop
                                 dlgpv.InvoiceNos = ""; dlgpv.RefNum = paySP30.RefNo; dlgpv.Type = 1;
                                 dlgpv.ShowDialog();
                                 DialogResult = false;
+                                this.Close();
+                                return;
                             }
                             else
                             {
@@ -980,6 +983,7 @@ namespace MainModule.Drop
                 }
                 else
                 {
+                    GlobalValue.PrepayHoldList = null;
                     return;
                 }
                 prepayHold.HoldPayType = PayType;
@@ -1048,14 +1052,14 @@ namespace MainModule.Drop
                 txtTendered.Text = string.Format("{0:0.00}", Deposit);
             }
 
-            // The held amount is always the balance shown, put entirely on the chosen tender.
+            // The held amount is the balance shown less any pickup part, put entirely on the chosen tender.
             switch (PayType)
             {
                 case (int)PayTypes.CASH:
                     PayType = 1;
                     resetButtonColor();
                     btnCash.Background = (Brush)new BrushConverter().ConvertFrom(buttonPressedColor);
-                    txtPay.Text = txtBalance.Text;
+                    txtPay.Text = "$" + (decBalance - PickupAmt).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     lblCash.Content = txtPay.Text;
                     lblCreditcard.Content = lblCheck.Content = "$0.00";
                     Deposit = Convert.ToDecimal(txtPay.Text.ToString().Replace("$", ""));
@@ -1067,7 +1071,7 @@ namespace MainModule.Drop
                     PayType = 2;
                     resetButtonColor();
                     btnCreditcard.Background = (Brush)new BrushConverter().ConvertFrom(buttonPressedColor);
-                    txtPay.Text = txtBalance.Text;
+                    txtPay.Text = "$" + (decBalance - PickupAmt).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     lblCreditcard.Content = txtPay.Text;
                     lblCash.Content = lblCheck.Content = "$0.00";
                     Deposit = Convert.ToDecimal(txtPay.Text.ToString().Replace("$", ""));
@@ -1079,7 +1083,7 @@ namespace MainModule.Drop
                     PayType = 3;
                     resetButtonColor();
                     btnCheck.Background = (Brush)new BrushConverter().ConvertFrom(buttonPressedColor);
-                    txtPay.Text = txtBalance.Text;
+                    txtPay.Text = "$" + (decBalance - PickupAmt).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
                     lblCheck.Content = txtPay.Text;
                     lblCreditcard.Content = lblCash.Content = "$0.00";
                     Deposit = Convert.ToDecimal(txtPay.Text.ToString().Replace("$", ""));
