@@ -37,6 +37,9 @@ namespace MainModule.Drop
                     g.Description = s.ItemDescription + Environment.NewLine;
                     g.Quantity = s.Quantity.ToString();
 
+                    s.Discount = 0;
+                    s.FinalPrice = s.SubtotalAL + s.SubtotalButAL + s.Tax;
+
                     // Service discounts are exclusive: only the first matching letter among D, L,
                     // P, O applies, so an item code holding both 'D' and 'L' gets only the
                     // DiscountDC rate. The rate is a whole percent, so 15 on a 20.00
@@ -55,6 +58,15 @@ namespace MainModule.Drop
                     else if (s.ItemCode.Contains('L') && customer.DiscountLD > 0)
                     {
                         decimal discountAmt = s.SubtotalButAL * customer.DiscountLD * 0.01m;
+                        // round to the value with 2 decimal places to avoid money discrepancy
+                        discountAmt = Math.Round(discountAmt, 2);
+
+                        s.Discount = discountAmt;
+                        s.FinalPrice = s.SubtotalAL + (s.SubtotalButAL - discountAmt);
+                    }
+                    else if (s.ItemCode.Contains('L') && s.ItemDescription.ToUpper().Contains("SHIRT") && customer.DiscountShirt > 0)
+                    {
+                        decimal discountAmt = s.SubtotalButAL * customer.DiscountShirt * 0.01m;
                         // round to the value with 2 decimal places to avoid money discrepancy
                         discountAmt = Math.Round(discountAmt, 2);
 
@@ -306,6 +318,8 @@ namespace MainModule.Drop
                     GridItem g = new GridItem();
                     g.Description = s.ItemDescription + Environment.NewLine;
                     g.Quantity = s.Quantity.ToString();
+
+                    s.FinalPrice = s.SubtotalAL + s.SubtotalButAL + s.Tax;
 
                     // The fixed amount is spent across items in list order. Each item absorbs as
                     // much as its FinalPrice allows, and the rest carries to the next item. For
