@@ -50,7 +50,7 @@ namespace MainModule.Drop {
                 DateString = ((string.Format("{0:ddd}", this.Page_DueDateTime).ToUpper() + (" " + (strHour + (string.Format("{0:tt}", this.Page_DueDateTime) + (" " + string.Format("{0:M/d/yyyy}", this.Page_DueDateTime)))))));
             }
             else {
-                DateString = ((string.Format("{0:ddd}", this.Page_DueDateTime).ToUpper() + (" " + (strHour + (":" + (string.Format("{0:mm}", this.Page_DueDateTime) + (string.Format("{0:tt}", this.Page_DueDateTime) + (" " + string.Format("{0:d/M/yyyy}", this.Page_DueDateTime)))))))));
+                DateString = ((string.Format("{0:ddd}", this.Page_DueDateTime).ToUpper() + (" " + (strHour + (":" + (string.Format("{0:mm}", this.Page_DueDateTime) + (string.Format("{0:tt}", this.Page_DueDateTime) + (" " + string.Format("{0:M/d/yyyy}", this.Page_DueDateTime)))))))));
             }
             // Compares short-date strings, so it is the same day whatever the time. Callers read
             // boSameDayService only after calling this method.
