@@ -186,11 +186,11 @@ namespace MainModule.Drop
                                         // "LATER".
                                         if (mySlipItem.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice).Count() > 0)
                                         {
-                                            ItemDescription = ItemDescription.PadRight(38) + "A: LATER".PadLeft(10);
+                                            ItemDescription = ItemDescription.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                             slip.InvoiceStatusCode = 2;
                                         }
                                         else
-                                            ItemDescription = ItemDescription.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                            ItemDescription = ItemDescription.PadRight(38) + ("A: $" + mySlipItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                     }
                                     else
                                     {
@@ -678,9 +678,9 @@ namespace MainModule.Drop
 
                                     strTemp = dbList[0] + " / " + description;
                                     strTemp = strTemp.PadRight(lengthBeforeRePrice);
-                                    // The header's newline is not put back here. The option text
-                                    // follows on the same line unless the newline below is added.
-                                    strTemp += dbList[1];
+                                    // The header's newline is put back here, so the option text
+                                    // starts on its own line.
+                                    strTemp += "\n" + dbList[1];
 
                                     ItemDescription = ItemDescription.TrimEnd();
                                     if (ItemDescription != "")
