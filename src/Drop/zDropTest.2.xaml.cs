@@ -386,8 +386,9 @@ namespace MainModule.Drop
         #region "Toggle Button"
         /// <summary>
         /// Every category button follows the same order: set the group, check only its own toggle,
-        /// clear the buttons, then fill them. Clearing first is needed because a smaller category
-        /// would otherwise leave the previous category's items on the trailing buttons.
+        /// clear the buttons and their item IDs, then fill them. Clearing first is needed because
+        /// a smaller category would otherwise leave the previous category's items on the trailing
+        /// buttons.
         /// </summary>
         private void btnDC_Click(object sender, RoutedEventArgs e)
         {
@@ -395,6 +396,7 @@ namespace MainModule.Drop
             {
                 Page_intCurrentGroup = 1;
                 reorganizeToggleButton(1);
+                itemButtons.ForEach(x => x.ItemID = -1);
                 initializeItemButtonControls();
                 displayItems(Page_intCurrentGroup);
                 // displayItems already resets the page number to 1, and this sets it again after
@@ -415,6 +417,7 @@ namespace MainModule.Drop
             {
                 Page_intCurrentGroup = 2;
                 reorganizeToggleButton(2);
+                itemButtons.ForEach(x => x.ItemID = -1);
                 initializeItemButtonControls();
                 displayItems(Page_intCurrentGroup);
                 intCurrentItemPageNo = 1;
@@ -433,6 +436,7 @@ namespace MainModule.Drop
             {
                 Page_intCurrentGroup = 3;
                 reorganizeToggleButton(3);
+                itemButtons.ForEach(x => x.ItemID = -1);
                 initializeItemButtonControls();
                 displayItems(Page_intCurrentGroup);
                 intCurrentItemPageNo = 1;
@@ -451,6 +455,7 @@ namespace MainModule.Drop
             {
                 Page_intCurrentGroup = 4;
                 reorganizeToggleButton(4);
+                itemButtons.ForEach(x => x.ItemID = -1);
                 initializeItemButtonControls();
                 displayItems(Page_intCurrentGroup);
                 intCurrentItemPageNo = 1;
@@ -469,6 +474,7 @@ namespace MainModule.Drop
             {
                 Page_intCurrentGroup = 5;
                 reorganizeToggleButton(5);
+                itemButtons.ForEach(x => x.ItemID = -1);
                 initializeItemButtonControls();
                 displayItems(Page_intCurrentGroup);
                 intCurrentItemPageNo = 1;
@@ -579,7 +585,7 @@ namespace MainModule.Drop
                 {
                     // Buttons are filled in list order, so the position on screen follows
                     // DisplayOrder within the category. Buttons beyond the item count keep the
-                    // cleared state and the ItemID of -1 set by initializeItemButtonControls.
+                    // cleared state and the ItemID of -1 set by the category button.
                     itemButtons[intCurrentItemMaxNum].ItemID = item.ItemID;
                     itemButtons[intCurrentItemMaxNum].LabelDescription.Text = item.Description.ToString();
 
