@@ -161,9 +161,9 @@ namespace MainModule.Drop
                 // so its extra-charge buttons show even if adding the item then fails.
                 reorganizeEveryUpchargePanelButtons(buttonRealIndex);
 
-                // Only the first line with this item ID is found; when merging, the count is added
-                // to that line even if later separate lines exist for the same item.
-                SlipItem slipItem = slipItems.Find(x => x.ItemID == itemButtons[buttonRealIndex - 1].ItemID);
+                // Only the first line with this item ID in the current group that is not a separate
+                // line is found; when merging, the count is added to that line.
+                SlipItem slipItem = slipItems.Find(x => x.ItemID == itemButtons[buttonRealIndex - 1].ItemID && x.GroupID == Page_intCurrentGroup && !x.IsSeperate);
 
                 // A new line is made when the item is not on the ticket yet or when merge is off;
                 // with merge on, the count is added to the existing line.
@@ -301,6 +301,7 @@ namespace MainModule.Drop
                     slipItem.Subtotal += addedSubtotal;
                     slipItem.SubtotalButAL += addedSubtotal;
 
+                    decimal addedStarch = 0m;
                     if (Page_intCurrentGroup == 2)
                     {
                         // The returned ID is thrown away; the call is made only to refresh
@@ -311,21 +312,20 @@ namespace MainModule.Drop
                         // holds a starch option at index 0.
                         SlipItemOption starchOption = slipItem.listSlipItemOptions[0];
                         int starchCount = Convert.ToInt16(lblCount.Content);
-                        decimal addedStarch = starchOption.UnitPrice * starchCount;
+                        addedStarch = starchOption.UnitPrice * starchCount;
                         starchOption.Quantity += starchCount;
                         starchOption.Subtotal += addedStarch;
                         slipItem.Subtotal += addedStarch;
                         slipItem.SubtotalButAL += addedStarch;
                     }
 
-                    // Only the added garment subtotal is discounted and taxed; added starch raises
-                    // Subtotal but not Discount, Tax or FinalPrice.
-                    decimal addedDiscount = getDicsountRate() * addedSubtotal;
+                    // The added garment subtotal and any added starch are discounted and taxed.
+                    decimal addedDiscount = getDicsountRate() * (addedSubtotal + addedStarch);
                     slipItem.Discount += addedDiscount;
-                    slipItem.FinalPrice += addedSubtotal - addedDiscount;
+                    slipItem.FinalPrice += addedSubtotal + addedStarch - addedDiscount;
 
                     Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[buttonRealIndex - 1].TaxRate) * 0.01m;
-                    decimal addedTax = (addedSubtotal - addedDiscount) * Page_currentItemTaxRate;
+                    decimal addedTax = (addedSubtotal + addedStarch - addedDiscount) * Page_currentItemTaxRate;
                     // Tax and total are rounded again each time a merge adds to them, so a line
                     // built by merges can differ by a cent from one entered in a single tap.
                     slipItem.Tax = Math.Round(slipItem.Tax + addedTax, 2);
@@ -368,6 +368,7 @@ namespace MainModule.Drop
                 // next tap.
                 btnMerge.IsChecked = true;
                 btnMerge.Content = "Merge";
+                Page_intMergeOrSeperate = 0;
 
                 reOrganizeInVoiceGrid();
 
@@ -463,8 +464,8 @@ namespace MainModule.Drop
 
         /// <summary>
         /// Besides returning the template ID, this sets decStarchPrice. Codes with a first digit of
-        /// 1 and unknown codes leave strDesc empty, which only matches templates with an empty
-        /// description.
+        /// 1 use the template for their starch level. Unknown codes leave strDesc empty, which only
+        /// matches templates with an empty description.
         /// </summary>
         private int getStarchID(string parStarchInfo)
         {
@@ -475,18 +476,23 @@ namespace MainModule.Drop
                 switch (parStarchInfo)
                 {
                     case "00":
+                    case "10":
                         strDesc = "No Starch";
                         break;
                     case "01":
+                    case "11":
                         strDesc = "Light Starch";
                         break;
                     case "02":
+                    case "12":
                         strDesc = "Medium Starch";
                         break;
                     case "03":
+                    case "13":
                         strDesc = "Heavy Starch";
                         break;
                     case "04":
+                    case "14":
                         // Spelled differently from getStarchDesc because it must match the
                         // template description text exactly.
                         strDesc = "Extra Heavy Starch";
