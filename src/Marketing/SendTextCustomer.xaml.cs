@@ -102,9 +102,7 @@ namespace MainModule.Marketing
                         SendText = Convert.ToBoolean(row["TextService"]);
                         SMSText = Convert.ToString(row["TextString"]);
                         Birthday = Convert.ToString(row["BirthMonth"]) + "/" + Convert.ToString(row["BirthDay"]);
-                        // A null LastVisit makes Convert.ToDateTime throw. The catch below then
-                        // ends the load, and rows already added stay in the grid.
-                        LastVisited = Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
+                        LastVisited = Convert.ToString(row["LastVisit"]) == "" ? "" : Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
                         Email = Convert.ToString(row["Email"]);
 
                         iRow++;
@@ -168,7 +166,7 @@ namespace MainModule.Marketing
                         SendText = Convert.ToBoolean(row["TextService"]);
                         SMSText = Convert.ToString(row["TextString"]);
                         Birthday = Convert.ToString(row["BirthMonth"]) + "/" + Convert.ToString(row["BirthDay"]);
-                        LastVisited = Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
+                        LastVisited = Convert.ToString(row["LastVisit"]) == "" ? "" : Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
                         Email = Convert.ToString(row["Email"]);
 
                         iRow++;
@@ -201,10 +199,10 @@ namespace MainModule.Marketing
                 DateTime SelectedDate = DateTime.Today;
 
                 SqlConnection conn = new SqlConnection(connectionString);
-                // The join is on invoices, so a customer gets one row for each invoice whose
+                // The invoice subquery gives one row per customer with any invoice whose
                 // DropDate is in range. This query has no Active or carrier condition.
-                SqlCommand cmd = new SqlCommand("select* from customer inner join invoice on invoice.customerid = customer.id "
-                    + "  where Invoice.DropDate between @LastVistFrom AND @LastVistTo"
+                SqlCommand cmd = new SqlCommand("select* from customer where customer.id in (select invoice.customerid from invoice "
+                    + "  where Invoice.DropDate between @LastVistFrom AND @LastVistTo)"
                     ,conn);
                 cmd.CommandType = CommandType.Text;
                 // BETWEEN is inclusive, and To is normally DateTime.Now, so drops made earlier
@@ -234,7 +232,7 @@ namespace MainModule.Marketing
                             RecipientNumber = PhoneNumber;
                         SendText = Convert.ToBoolean(row["TextService"]);
                         Birthday = Convert.ToString(row["BirthMonth"]) + "/" + Convert.ToString(row["BirthDay"]);
-                        LastVisited = Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
+                        LastVisited = Convert.ToString(row["LastVisit"]) == "" ? "" : Convert.ToDateTime(row["LastVisit"]).ToShortDateString();
                         Email = Convert.ToString(row["Email"]);
 
                         iRow++;
