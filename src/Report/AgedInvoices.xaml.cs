@@ -126,10 +126,9 @@ namespace MainModule.Report
                 oString = oString + " Order by duedate ";
                 SqlCommand cmd = new System.Data.SqlClient.SqlCommand(oString, myConnection);
                 cmd.CommandType = System.Data.CommandType.Text;
-                // Today is passed as the short date string of this machine's culture, so SQL
-                // Server must read it the same way; it carries no time, so it is compared as
-                // midnight.
-                cmd.Parameters.AddWithValue("@today", strToday);
+                // Today is passed as a typed date value, so no culture text is involved; it
+                // carries no time, so it is compared as midnight.
+                cmd.Parameters.Add("@today", SqlDbType.DateTime).Value = DateTime.Today;
                 SqlDataAdapter sqlDa = new SqlDataAdapter(cmd);
                 DataSet myDataSet2 = new DataSet();
                 sqlDa.Fill(myDataSet2);
