@@ -79,13 +79,13 @@ namespace MainModule.Report
                 sda.Fill(ds);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    // The new From date is the last active reset's EndDate plus one second. The
-                    // time boxes, however, take the hour, minute and second of CreatedDate. The
+                    // The new From date is the last active reset's EndDate. The
+                    // time boxes take the hour, minute and second of CreatedDate. The
                     // reset handler writes CreatedDate and EndDate from the same values, so the
                     // two agree for rows this screen saved. Example: EndDate 14:30:05 gives From
-                    // date-part 14:30:06 and time boxes 14:30:05. Only the date part of the picker
+                    // 14:30:05. Only the date part of the picker
                     // is used downstream, via dtFrom.
-                    dpFrom.SelectedDate = Convert.ToDateTime(ds.Tables[0].Rows[0]["EndDate"]).AddSeconds(1);
+                    dpFrom.SelectedDate = Convert.ToDateTime(ds.Tables[0].Rows[0]["EndDate"]);
                     txtHHFrom.Text = Convert.ToDateTime(ds.Tables[0].Rows[0]["CreatedDate"]).ToString("HH");
                     txtMMFrom.Text = Convert.ToDateTime(ds.Tables[0].Rows[0]["CreatedDate"]).ToString("mm");
                     txtSSFrom.Text = Convert.ToDateTime(ds.Tables[0].Rows[0]["CreatedDate"]).ToString("ss");
@@ -231,10 +231,9 @@ namespace MainModule.Report
                 }
                 SqlConnection conn = new SqlConnection(DBConnectionInfo.dbConnectionString);
                 SqlCommand sqlCmd = new SqlCommand();
-                // "Between" includes both endpoints. Rows whose PaidDate equals the stored EndDate
-                // of the previous reset fall inside that reset's window. The next window starts
-                // one second later, so a row at that second is not counted twice.
-                sqlCmd = new SqlCommand("Select * From Income where PayType > 0 and PaidDate Between @BeginDate and @EndDate"
+                // The window includes its begin time but not its end time. The next window
+                // begins at this EndDate, so a row is counted once and none is skipped.
+                sqlCmd = new SqlCommand("Select * From Income where PayType > 0 and PaidDate >= @BeginDate and PaidDate < @EndDate"
                     , conn);
                 sqlCmd.CommandType = CommandType.Text;
                 sqlCmd.Parameters.Add("@BeginDate", SqlDbType.DateTime).Value = MyBeginDate;
@@ -695,9 +694,8 @@ namespace MainModule.Report
                 // Takes the text after the first eight characters of the focused box's name. For
                 // the count boxes, "txtCount100" gives "100", and "txtCount0_25" gives "0_25", so
                 // only single-character tails like "5" or "1" match a case. The time boxes' names
-                // are only seven characters long, so Substring(8) throws there, and the catch
-                // reports it after the digit has already been added.
-                string txtBoxTag = _currentTextbox.Name.Substring(8);
+                // are only seven characters long, so they get an empty tag and match no case.
+                string txtBoxTag = _currentTextbox.Name.Length > 8 ? _currentTextbox.Name.Substring(8) : "";
                 switch (txtBoxTag)
                 {
                     case "3":
@@ -762,6 +760,7 @@ namespace MainModule.Report
                 // by code.
                 if (checkHours())
                 {
+                    getIncomeDataFromDB();
                     DateTime MyBeginDate = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtHHFrom.Text), (int)Convert.ToInt16(txtMMFrom.Text), (int)Convert.ToInt16(txtSSFrom.Text));
                     DateTime MyEndDate = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtHHTo.Text), (int)Convert.ToInt16(txtMMTo.Text), (int)Convert.ToInt16(txtSSTo.Text));
 
@@ -830,27 +829,26 @@ namespace MainModule.Report
                     command.Parameters["@Ext01"].Value = "";
                     command.Parameters["@Ext02"].Value = "";
                     // The money parameters receive the labels' currency-formatted text, such as
-                    // "$1,234.50", not the decimals. So the insert depends on the SQL money
-                    // conversion accepting that text. Other and balance fields are always written
-                    // as zero.
-                    command.Parameters["@TotalCash"].Value = lblTotal_Cash.Content;
-                    command.Parameters["@TotalCard"].Value = lblTotal_CC.Content;
-                    command.Parameters["@TotalCheck"].Value = lblTotal_Check.Content;
+                    // "$1,234.50", parsed back into decimals. Other and balance fields are always
+                    // written as zero.
+                    command.Parameters["@TotalCash"].Value = decimal.Parse(lblTotal_Cash.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@TotalCard"].Value = decimal.Parse(lblTotal_CC.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@TotalCheck"].Value = decimal.Parse(lblTotal_Check.Content.ToString(), System.Globalization.NumberStyles.Currency);
                     command.Parameters["@Active"].Value = true;
                     command.Parameters["@BeginDate"].Value = MyBeginDate;
                     command.Parameters["@EndDate"].Value = MyEndDate;
-                    command.Parameters["@PickupCash"].Value = lblPickup_Cash.Content.ToString();
-                    command.Parameters["@PickupCard"].Value = lblPickup_CC.Content.ToString();
-                    command.Parameters["@PickupCheck"].Value = lblPickup_Check.Content.ToString();
-                    command.Parameters["@PrepayCash"].Value = lblPrepay_Cash.Content.ToString();
-                    command.Parameters["@PrepayCard"].Value = lblPrepay_CC.Content.ToString();
-                    command.Parameters["@PrepayCheck"].Value = lblPrepay_Check.Content.ToString();
-                    command.Parameters["@SalesCash"].Value = lblSales_Cash.Content.ToString();
-                    command.Parameters["@SalesCard"].Value = lblSales_CC.Content.ToString();
-                    command.Parameters["@SalesCheck"].Value = lblSales_Check.Content.ToString();
-                    command.Parameters["@AccountCash"].Value = lblAccount_Cash.Content.ToString();
-                    command.Parameters["@AccountCard"].Value = lblAccount_CC.Content.ToString();
-                    command.Parameters["@AccountCheck"].Value = lblAccount_Check.Content.ToString();
+                    command.Parameters["@PickupCash"].Value = decimal.Parse(lblPickup_Cash.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@PickupCard"].Value = decimal.Parse(lblPickup_CC.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@PickupCheck"].Value = decimal.Parse(lblPickup_Check.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@PrepayCash"].Value = decimal.Parse(lblPrepay_Cash.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@PrepayCard"].Value = decimal.Parse(lblPrepay_CC.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@PrepayCheck"].Value = decimal.Parse(lblPrepay_Check.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@SalesCash"].Value = decimal.Parse(lblSales_Cash.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@SalesCard"].Value = decimal.Parse(lblSales_CC.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@SalesCheck"].Value = decimal.Parse(lblSales_Check.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@AccountCash"].Value = decimal.Parse(lblAccount_Cash.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@AccountCard"].Value = decimal.Parse(lblAccount_CC.Content.ToString(), System.Globalization.NumberStyles.Currency);
+                    command.Parameters["@AccountCheck"].Value = decimal.Parse(lblAccount_Check.Content.ToString(), System.Globalization.NumberStyles.Currency);
                     command.Parameters["@OtherCash"].Value = 0m;
                     command.Parameters["@OtherCard"].Value = 0m;
                     command.Parameters["@OtherCheck"].Value = 0m;
