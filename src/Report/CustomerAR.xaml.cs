@@ -126,8 +126,8 @@ namespace MainModule.Report
             foreach (MainModule.Model.ReportTemplate sel in reports)
             {
                 // This check runs before the filter is applied, so a skipped row that falls on a
-                // break still starts a new page. Later pages use a different column header set
-                // from the first page, while row positions stay the same.
+                // break still starts a new page. Later pages use the same column header set
+                // as the first page, while row positions stay the same.
                 if ((lineCount % 43) == 0)
                 {
                     page = doc.Pages.Add(PdfPageSize.Letter, margin);
@@ -135,9 +135,8 @@ namespace MainModule.Report
                     // write header part again
                     page.Canvas.DrawString("Customer Name", font12B, PdfBrushes.Black, new PointF(40, y));
                     page.Canvas.DrawString("Phone No.", font12B, PdfBrushes.Black, new PointF(200, y));
-                    page.Canvas.DrawString("Last Paid Date", font12B, PdfBrushes.Black, new PointF(290, y));
-                    page.Canvas.DrawString("Last Payment", font12B, PdfBrushes.Black, new PointF(400, y));
-                    page.Canvas.DrawString("Balance", font12B, PdfBrushes.Black, new PointF(510, y));
+                    page.Canvas.DrawString("Balance", font12B, PdfBrushes.Black, new PointF(300, y));
+                    page.Canvas.DrawString("Comment", font12B, PdfBrushes.Black, new PointF(450, y));
                     y = y + 20;
                     page.Canvas.DrawLine(PenP2, 30, y, 585, y);
 
