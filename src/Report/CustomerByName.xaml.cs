@@ -120,15 +120,13 @@ namespace MainModule.Report
                             // space indents the grid cell.
                             reportTemplate.Column01 = " " + Convert.ToString(dr["LastName"]);
                             reportTemplate.Column02 = Convert.ToString(dr["PhoneArea"]);
-                            reportTemplate.Column03 = Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
+                            reportTemplate.Column03 = dr["CreatedDate"] == System.DBNull.Value ? "" : Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
                             reportTemplate.Column04 = Convert.ToString(dr["Count"]);
                             // Invariant culture keeps the decimal point fixed whatever the
                             // machine's regional settings are, so 12.5 always shows as "$12.50".
                             reportTemplate.Column05 = "$" + Convert.ToDecimal(dr["TotalAmt"]).ToString("0.00", CultureInfo.InvariantCulture);
-                            // This throws if a customer with invoices has no LastVisit. The catch
-                            // below then stops the whole list partway through, leaving only the
-                            // rows added so far.
-                            reportTemplate.Column06 = Convert.ToDateTime(dr["LastVisit"]).ToString("MM/dd/yyyy");
+                            // A customer with invoices but no LastVisit gets a blank column.
+                            reportTemplate.Column06 = dr["LastVisit"] == System.DBNull.Value ? "" : Convert.ToDateTime(dr["LastVisit"]).ToString("MM/dd/yyyy");
                             reportTemplate.Column07 = Convert.ToString(dr["BirthMonth"]);
                             reportTemplate.Column08 = Convert.ToString(dr["Rank"]);
                             
@@ -137,16 +135,16 @@ namespace MainModule.Report
                     }
                 }
 
-                // Customers with no invoices all share this number, one past the count of ranked
-                // rows; it is not their position in the list. With 40 ranked customers, every
-                // invoice-free customer shows rank 41.
+                // Customers with no final, unvoided invoices all share this number, one past the
+                // count of ranked rows; it is not their position in the list. With 40 ranked
+                // customers, every such customer shows rank 41.
                 int iCnt = reports.Count + 1;
 
                 //---------- no invoice data
                 adapter = new SqlDataAdapter
                 {
                     SelectCommand = new SqlCommand(@" select * from Customer where ID in (select ID from Customer where Active = 1 ) " +
-                                                                  " and ID not in ( select CustomerID from Invoice )", Conn) { CommandType = CommandType.Text }
+                                                                  " and ID not in ( select CustomerID from Invoice where Invoice.FinalVersion = 'True' and Invoice.Voided = 'False' )", Conn) { CommandType = CommandType.Text }
                 };
 
                 ds = new DataSet();
@@ -161,11 +159,11 @@ namespace MainModule.Report
                             ReportTemplate reportTemplate = new ReportTemplate();
                             reportTemplate.Column01 = " " + Convert.ToString(dr["LastName"]) + ", " + Convert.ToString(dr["FirstName"]);
                             reportTemplate.Column02 = Convert.ToString(dr["PhoneArea"]) + "-" + Convert.ToString(dr["PhoneMid"]) + "-" + Convert.ToString(dr["PhoneLast"]);
-                            reportTemplate.Column03 = Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
+                            reportTemplate.Column03 = dr["CreatedDate"] == System.DBNull.Value ? "" : Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
                             reportTemplate.Column04 = "0";
                             reportTemplate.Column05 = "$0.00";
-                            // There is no visit date to show, so the column stays blank rather
-                            // than holding a placeholder date.
+                            // No counted invoice gives a visit date here, so the column stays
+                            // blank rather than holding a placeholder date.
                             reportTemplate.Column06 = "";
                             reportTemplate.Column07 = Convert.ToString(dr["BirthMonth"]) + "/" + Convert.ToString(dr["BirthDay"]);
                             reportTemplate.Column08 = iCnt.ToString();
