@@ -90,14 +90,14 @@ namespace MainModule.Report
         {
             try
             {
-                // Text still holds the previous item during SelectionChanged, so the query always
-                // runs with the count chosen one step earlier; on the first pick Text is empty and
-                // nothing loads.
-                if (cboHowMany.Text == "")
+                // Text still holds the previous item during SelectionChanged, so the count is read
+                // from the selected item instead.
+                object selectedCount = cboHowMany.SelectedItem is ComboBoxItem ? ((ComboBoxItem)cboHowMany.SelectedItem).Content : cboHowMany.SelectedItem;
+                string cboStr = Convert.ToString(selectedCount).Trim();
+                if (cboStr == "")
                 {
                     return;
                 }
-                string cboStr = cboHowMany.Text.Trim();
                 int howMany;
                 if (!int.TryParse(cboStr, out howMany))
                 {
