@@ -78,6 +78,7 @@ namespace MainModule.Report
 
                 if (Page_ComboBoxIndex < 1)
                 {
+                    reports.Clear();
                     return;
                 }
 
@@ -161,7 +162,7 @@ namespace MainModule.Report
 
                 List<ComboBoxData> comboList = new List<ComboBoxData>();
                 // The "ALL" entry with ID -1 stays at index 0; the data query treats any index
-                // below 1 as "show nothing", so picking ALL clears nothing and queries nothing.
+                // below 1 as "show nothing", so picking ALL clears the list and queries nothing.
                 ComboBoxData cmbData = new ComboBoxData();
                 cmbData.ID = "-1";
                 cmbData.Value = "ALL";
