@@ -352,8 +352,8 @@ namespace MainModule.Report
 
             // Clear and left fons style
             strPrint = strPrint + RawPrinterHelper.escBigCharOn + "*ITEM GROUP *\n";
-            // Assumes both pickers hold a date. Clearing one makes .Value throw.
-            strPrint = strPrint + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // Uses the range kept by the picker handlers, which already covers a cleared picker.
+            strPrint = strPrint + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             strPrint = strPrint + RawPrinterHelper.escClear + "   Description         Total Pcs    Amount \n";
             strPrint += "================================================\n";
 
