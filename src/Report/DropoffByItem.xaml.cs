@@ -100,12 +100,11 @@ namespace MainModule.Report
                 string sqlTxt = "";
                 SqlConnection sqlConnection = new SqlConnection(connectionString);
 
-                // This grand-total query does not filter on Voided, but the per-item query below
-                // does. Voided invoices therefore raise the denominators, and the shares can add
-                // up to less than 100%.
+                // Like the per-item query below, this grand-total query leaves out voided invoices,
+                // so the denominators match the item rows.
                 sqlTxt = "select sum(InvoiceItem.Quantity) as TotalCount, sum(InvoiceItem.FinalPrice) as TotalAmount "
                      + " from InvoiceItem inner join Invoice on Invoice.ID = InvoiceItem.InvoiceID"
-                          + " and Invoice.FinalVersion = 'True' "
+                          + " and Invoice.FinalVersion = 'True' and Voided = 'False' "
                           + " and ( Invoice.DropDate Between @dateFrom and @dateTo) ";
 
                 SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlTxt, sqlConnection);
@@ -165,8 +164,8 @@ namespace MainModule.Report
                         // The invariant culture keeps "." as the separator, because btnPrint
                         // parses this text back after dropping the "$".
                         rt.Column04 = "$" + tempAmount.ToString("0.00", CultureInfo.InvariantCulture);
-                        // Decimal division throws when totalAmount is 0. That happens if the only
-                        // matches are voided items totalling 0, and the catch block then reports
+                        // Decimal division throws when totalAmount is 0. That happens if the
+                        // matching items total 0, and the catch block then reports
                         // it.
                         rt.Column05 = (((double)(tempAmount / totalAmount)) * 100).ToString("0.0") + "%";
                         reports.Add(rt);
@@ -241,8 +240,8 @@ namespace MainModule.Report
 
             // Clear and left fons style
             strPrint = strPrint + RawPrinterHelper.escBigCharOn + "DROP OFF BY ITEM\n";
-            // Both pickers must hold a date, or .Value throws.
-            strPrint = strPrint + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // dtFrom and dtTo hold the picker dates, or their stand-ins when a picker is cleared.
+            strPrint = strPrint + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             strPrint = strPrint + RawPrinterHelper.escClear + "   Description         Total Pcs    Amount \n";
             strPrint += "================================================\n";
 
