@@ -225,8 +225,7 @@ namespace MainModule.Report
                         DataSet dsDataSet1 = new DataSet();
                         sqlDataAdap1.Fill(dsDataSet1);
 
-                        // When no original version is found, the Invoice No, Customer and amount
-                        // columns stay unset, yet the report is still added to the grid.
+                        // When no original version is found, the invoice is left out of the report.
                         if (dsDataSet1.Tables[0].Rows.Count > 0)
                         {
                             report.Column01 = Convert.ToString(drTemp["InvoiceNo"]);
@@ -262,8 +261,8 @@ namespace MainModule.Report
 
                             
                             // An aggregate query without grouping always returns exactly one row,
-                            // so this branch is taken even when no items match.
-                            if (dsDataSet2.Tables[0].Rows.Count > 0)
+                            // whose total is NULL when no items match.
+                            if (dsDataSet2.Tables[0].Rows.Count > 0 && dsDataSet2.Tables[0].Rows[0]["WFTotal"] != DBNull.Value)
                             {
                                 intTotalWFPcs = Convert.ToInt16(dsDataSet2.Tables[0].Rows[0]["WFTotal"]);
                             }
@@ -277,7 +276,7 @@ namespace MainModule.Report
 
                         // The same weight substitution is applied to the original version, looked
                         // up by that version's own ID rather than the edited one.
-                        if (Convert.ToInt16(dsDataSet1.Tables[0].Rows[0]["WFPcs"]) > 0)
+                        if (dsDataSet1.Tables[0].Rows.Count > 0 && Convert.ToInt16(dsDataSet1.Tables[0].Rows[0]["WFPcs"]) > 0)
                         {
                             SqlCommand sqlCmd3 = new SqlCommand("select " +
                             "Sum( cast(Comment as int) ) as WFTotal " +
@@ -293,7 +292,7 @@ namespace MainModule.Report
                             sqlDataAdap3.Fill(dsDataSet3);
 
                             
-                            if (dsDataSet3.Tables[0].Rows.Count > 0)
+                            if (dsDataSet3.Tables[0].Rows.Count > 0 && dsDataSet3.Tables[0].Rows[0]["WFTotal"] != DBNull.Value)
                             {
                                 intTotalWFPcs = Convert.ToInt16(dsDataSet3.Tables[0].Rows[0]["WFTotal"]);
                             }
@@ -306,7 +305,8 @@ namespace MainModule.Report
                         }
 
 
-                        reports.Add(report);
+                        if (dsDataSet1.Tables[0].Rows.Count > 0)
+                            reports.Add(report);
                     }
                 }
 
@@ -384,7 +384,7 @@ namespace MainModule.Report
             strPrintString = strPrintString + RawPrinterHelper.escRight;
             strPrintString = strPrintString + RawPrinterHelper.escDoubleWidth;
 
-            strPrintString = strPrintString + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            strPrintString = strPrintString + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
 
             // The column widths below are chosen to line up under this header on the receipt
             // paper.
