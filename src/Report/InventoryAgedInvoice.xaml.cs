@@ -90,10 +90,17 @@ namespace MainModule.Report
             // A due date X days ago is aged X days, so the From box (fewer days) gives the later
             // date and the To box gives the earlier one. Example: on 6/30 with 30 and 60, strFrom
             // is 5/31 and strTo is 4/30.
-            strFrom = DateTime.Now.AddDays(Convert.ToInt16(txtFrom.Text) * -1).ToShortDateString();
+            short intFromDays;
+            short intToDays;
+            if (!short.TryParse(txtFrom.Text, out intFromDays) || !short.TryParse(txtTo.Text, out intToDays))
+            {
+                MessageBox.Show("Please enter a whole number of days in From and To.");
+                return;
+            }
+            strFrom = DateTime.Now.AddDays(intFromDays * -1).ToShortDateString();
             // One extra day is subtracted from the To bound so that invoices due on the last day
             // of the range are still included.
-            strTo = DateTime.Now.AddDays((Convert.ToInt16(txtTo.Text) + 1) * -1).ToShortDateString();
+            strTo = DateTime.Now.AddDays((intToDays + 1) * -1).ToShortDateString();
         }
 
         private void btnReturn_Click(object sender, RoutedEventArgs e)
