@@ -257,7 +257,7 @@ namespace MainModule.Report
                 TotalCount++;
                 // Substring(1) drops the "$" added when the list was filled, leaving the "0.00"
                 // text to convert.
-                TotalAmount +=Convert.ToDecimal(reports[i].Column05.Substring(1));
+                TotalAmount +=Convert.ToDecimal(reports[i].Column05.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
             }
             strData = strData + "================================================\n\n";
             // Count is padded to 6 and "$" plus amount to 10, e.g. 3 orders and 45.5 print as "
