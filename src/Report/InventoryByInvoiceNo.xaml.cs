@@ -371,7 +371,7 @@ namespace MainModule.Report
             {
                 line = " ";
                 // The receipt columns are fixed width to fit the 48-character rule lines: 1
-                // leading space, then invoice 6+1, rack 6+1, customer 12+1, amount 9 and drop date
+                // leading space, then invoice 6+1, rack 6+1, customer 12+1, amount 9 and due date
                 // 11. Longer rack and customer text is cut, shorter text is padded.
                 line += reports[inx].Column02.PadLeft(6) + " ";
 
@@ -395,7 +395,7 @@ namespace MainModule.Report
 
                 line += reports[inx].Column05.PadLeft(9);
                 
-                line += reports[inx].Column06.PadLeft(11);
+                line += reports[inx].Column07.PadLeft(11);
 
 
                 receiptHeaderString += line + "\n";
