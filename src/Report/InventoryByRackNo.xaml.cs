@@ -271,7 +271,7 @@ namespace MainModule.Report
                 // Counts the rows printed, one per invoice.
                 dTotalInvoice++;
                 // Drop the "$" added when the row was built, then add the amount to the total.
-                dTotalAmount += Convert.ToDecimal(reports[i].Column05.Substring(1));
+                dTotalAmount += Convert.ToDecimal(reports[i].Column05.Substring(1), CultureInfo.InvariantCulture);
 
             }
 
