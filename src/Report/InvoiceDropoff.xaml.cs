@@ -141,11 +141,11 @@ namespace MainModule.Report
                 DataSet ds = new DataSet();
                 sqlAdapter.Fill(ds);                
 
+                intTotalPcs = 0;
+                decTotalAmount = 0;
+                decTotalDeposit = 0;
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    intTotalPcs = 0;
-                    decTotalAmount = 0;
-                    decTotalDeposit = 0;
 
                     foreach (DataRow dataRow in ds.Tables[0].Rows)
                     {
@@ -208,14 +208,14 @@ namespace MainModule.Report
                         decTotalAmount = decTotalAmount + Convert.ToDecimal(dataRow["Amount"]);
                         decTotalDeposit = decTotalDeposit + Convert.ToDecimal(dataRow["DepositCash"]) + Convert.ToDecimal(dataRow["DepositCheck"])+ Convert.ToDecimal(dataRow["DepositCredit"]);
                     }
-
-                    lblPieces.Content = intTotalPcs.ToString();
-                    lblAmount.Content = decTotalAmount.ToString("C");
-                    lblDeposit.Content = decTotalDeposit.ToString("C");
-                    // The count is taken after the loop, so it equals the number of rows added to
-                    // the bound collection.
-                    lblNoInvoice.Content = invoices.Count();
                 }
+
+                lblPieces.Content = intTotalPcs.ToString();
+                lblAmount.Content = decTotalAmount.ToString("C");
+                lblDeposit.Content = decTotalDeposit.ToString("C");
+                // The count is taken after the loop, so it equals the number of rows added to
+                // the bound collection.
+                lblNoInvoice.Content = invoices.Count();
                 DBCon.Close();
             }
             catch (Exception ex)
@@ -233,8 +233,12 @@ namespace MainModule.Report
             if (date == null) { dtFrom = DateTime.Now.Date; }
             else { dtFrom = (DateTime)date; }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             // Negative span means From is after To, so the current grid is kept instead of
@@ -251,8 +255,12 @@ namespace MainModule.Report
             if (date == null) { dtTo = DateTime.Now.Date; }
             else { dtTo = (DateTime)date; }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
 
@@ -448,8 +456,12 @@ namespace MainModule.Report
             // An emptied box would make Convert.ToInt16 throw, so the report waits until every box
             // has a value.
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             // A From later than To is left unqueried, and the grid keeps its previous contents.
@@ -467,8 +479,12 @@ namespace MainModule.Report
             if (txtToMin == null) { return; }
             if (txtToSec == null) { return; }
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
@@ -486,8 +502,12 @@ namespace MainModule.Report
             if (txtToSec == null) { return; }
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
@@ -504,8 +524,12 @@ namespace MainModule.Report
             if (txtToMin == null) { return; }
             if (txtToSec == null) { return; }
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
@@ -522,8 +546,12 @@ namespace MainModule.Report
             if (txtToMin == null) { return; }
             if (txtToSec == null) { return; }
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
@@ -540,8 +568,12 @@ namespace MainModule.Report
             if (txtToMin == null) { return; }
             if (txtToSec == null) { return; }
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception) { return; }
 
             TimeSpan span = dtTo - dtFrom;
             if (span.TotalDays < 0) { return; }
