@@ -163,6 +163,7 @@ namespace MainModule.Report
                         invoice.DropDate = Convert.ToDateTime(row["DropDate"]);
                         invoice.Amount = Convert.ToDecimal(row["Amount"]);
                         invoice.PickupTime = Convert.ToDateTime(row["PickupDate"]).ToShortTimeString();
+                        invoice.PickupDate = Convert.ToDateTime(row["PickupDate"]);
 
                         // The total is summed from every returned row, so it matches the row count
                         // shown in lblNoInvoice.
@@ -204,8 +205,15 @@ namespace MainModule.Report
             else
                 dtFrom = date.Value;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             // From and To may be briefly out of order while the pickers change one at a time.
             // Querying only when To >= From avoids showing an empty or reversed range.
@@ -232,8 +240,15 @@ namespace MainModule.Report
                 dtTo = date.Value;
 
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -433,8 +448,15 @@ namespace MainModule.Report
 
             // The date part comes from the last date chosen in a picker handler, and only the time
             // of day comes from the boxes.
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             // The query runs only when To is not earlier than From. Equal moments still query, and
             // Between matches that single instant.
             if ((dtTo - dtFrom).TotalDays >= 0)
@@ -448,8 +470,15 @@ namespace MainModule.Report
             if (txtFromHour == null || txtFromMin == null || txtFromSec == null || txtToHour == null || txtToMin == null || txtToSec == null) return;
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getPickupDataFromDBandGridDisplay();
@@ -461,8 +490,15 @@ namespace MainModule.Report
             if (txtFromHour == null || txtFromMin == null || txtFromSec == null || txtToHour == null || txtToMin == null || txtToSec == null) return;
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getPickupDataFromDBandGridDisplay();
@@ -474,8 +510,15 @@ namespace MainModule.Report
             if (txtFromHour == null || txtFromMin == null || txtFromSec == null || txtToHour == null || txtToMin == null || txtToSec == null) return;
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getPickupDataFromDBandGridDisplay();
@@ -487,8 +530,15 @@ namespace MainModule.Report
             if (txtFromHour == null || txtFromMin == null || txtFromSec == null || txtToHour == null || txtToMin == null || txtToSec == null) return;
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getPickupDataFromDBandGridDisplay();
@@ -501,8 +551,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") return;
 
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getPickupDataFromDBandGridDisplay();
