@@ -61,11 +61,11 @@ namespace MainModule.Report
                 SqlConnection myConn;
                 DataSet ds;
 
-                // Dates go to SQL as short-date strings in the current culture, so the server must
-                // read that format; both bounds are midnight, so BETWEEN covers all of today plus
+                // Dates go to SQL as yyyyMMdd strings, which the server reads the same under any
+                // language setting; both bounds are midnight, so BETWEEN covers all of today plus
                 // exactly midnight tomorrow.
-                strToday = DateTime.Now.ToShortDateString();
-                strTommorrow = DateTime.Now.AddDays(1).ToShortDateString();
+                strToday = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+                strTommorrow = DateTime.Now.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
                 myConn = new SqlConnection(connectionString);
 
