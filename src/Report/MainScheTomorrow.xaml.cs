@@ -56,14 +56,14 @@ namespace MainModule.Report
         {
             try
             {
-                string strToday, strTommorrow;
+                DateTime strToday, strTommorrow;
                 SqlConnection myConn;
                 DataSet ds;
 
                 // Window is shifted one day: from midnight tomorrow up to midnight the day after,
-                // both as short-date strings in the current culture that the server must parse.
-                strToday = DateTime.Now.AddDays(1).ToShortDateString();
-                strTommorrow = DateTime.Now.AddDays(2).ToShortDateString();
+                // both passed as date values so no culture-dependent parsing is needed.
+                strToday = DateTime.Now.AddDays(1).Date;
+                strTommorrow = DateTime.Now.AddDays(2).Date;
 
                 myConn = new SqlConnection(connectionString);
 
