@@ -171,8 +171,8 @@ namespace MainModule.Report
                                                                     "and InvoiceNo NOT IN (Select InvoiceNo From Rack where Invoice.InvoiceNo = Rack.InvoiceNo and Rack.Active = 'True') " +
                                                                     " inner join Employee on Invoice.DropEmpID = Employee.ID " +
                                                                     "Order by duedate ", myConn) { CommandType = CommandType.Text };
-                cmd.Parameters.AddWithValue("@dateFrom", this.strToday);
-                cmd.Parameters.AddWithValue("@dateTo", this.strTomorrow);
+                cmd.Parameters.AddWithValue("@dateFrom", DateTime.Parse(this.strToday, CultureInfo.CurrentCulture));
+                cmd.Parameters.AddWithValue("@dateTo", DateTime.Parse(this.strTomorrow, CultureInfo.CurrentCulture));
                 SqlDataAdapter daLocation = new SqlDataAdapter(cmd);
 
                 DataSet ds = new DataSet();
