@@ -212,9 +212,9 @@ namespace MainModule.Report
                         DataSet data2 = new DataSet();
                         sqlda2.Fill(data2);
 
-                        // rpa and rpb are added as a pair even when no original is found, so index
-                        // i in both collections always refers to the same invoice. btnPrint_Click
-                        // depends on that pairing.
+                        // rpa and rpb are added as a pair, and only when the original is found, so
+                        // index i in both collections always refers to the same invoice.
+                        // btnPrint_Click depends on that pairing.
                         if (data2.Tables[0].Rows.Count > 0)
                         {
                             rpa.Column01 = Convert.ToString(row["InvoiceNo"]);
@@ -357,7 +357,7 @@ namespace MainModule.Report
 
                         // This is the same weight lookup as above, keyed by the original invoice's
                         // own ID.
-                        if (Convert.ToInt16(data2.Tables[0].Rows[0]["WFPcs"]) > 0)
+                        if (data2.Tables[0].Rows.Count > 0 && Convert.ToInt16(data2.Tables[0].Rows[0]["WFPcs"]) > 0)
                         {
                             SqlDataAdapter sqlda3 = new SqlDataAdapter(new SqlCommand("select Sum( cast(Comment as int) ) as WFTotal from " +
                                                                             "InvoiceItem " +
@@ -378,8 +378,11 @@ namespace MainModule.Report
                             rpb.Column05 = qty.ToString() + "lb";
                             rpb.Column12 = qty.ToString() + "lb";
                         }
-                        reportsAfter.Add(rpa);
-                        reportsBefore.Add(rpb);
+                        if (data2.Tables[0].Rows.Count > 0)
+                        {
+                            reportsAfter.Add(rpa);
+                            reportsBefore.Add(rpb);
+                        }
                     }
                 }
                 sqlCon.Close();
@@ -439,9 +442,9 @@ namespace MainModule.Report
             string strBottom = "";
 
             strPrint = strPrint + RawPrinterHelper.escClear +RawPrinterHelper.escCenter + RawPrinterHelper.escDoubleWidth + "* Modified Invoices *\n\n";
-            // .Value requires both pickers to hold a date. The range printed is the one selected,
-            // not the extra day sent to the query.
-            strPrint = strPrint + RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // The dates come from dtFrom and dtTo, which hold a value even when a picker is cleared.
+            // The range printed is the one selected, not the extra day sent to the query.
+            strPrint = strPrint + RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             // The header has two lines, matching the two printed rows per invoice: the edited
             // version first, then the original.
             strPrint = strPrint + RawPrinterHelper.escClear + "Inv No. Type  Pcs  Amount  Deposit  Edit  Emp \n        Type  Pcs  Amount  Deposit  Drop  Emp \n";
