@@ -164,8 +164,8 @@ namespace MainModule.Report
         }
 
         /// <summary>
-        /// A cleared end picker counts as ten years ahead for the order check, but the query still
-        /// reads dpTo.SelectedDate.Value.
+        /// A cleared end picker counts as ten years ahead for the order check, and the query then
+        /// leaves the range open at the top.
         /// </summary>
         private void dpTo_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -212,7 +212,7 @@ namespace MainModule.Report
                 // One day is added so invoices dropped any time on the end date still fall inside
                 // BETWEEN, e.g. an end of 3/31 becomes 4/1 00:00; an invoice dropped exactly at
                 // that midnight is included too.
-                sqlCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.Value.AddDays(1));
+                sqlCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.AddDays(1) : System.Data.SqlTypes.SqlDateTime.MaxValue.Value);
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(sqlCommand);
 
                 DataSet dataSet1 = new DataSet();
@@ -220,8 +220,7 @@ namespace MainModule.Report
 
                 reports.Clear();
 
-                // With no invoices the totals are not rewritten and keep the figures from the
-                // previous range.
+                // With no invoices the totals are rewritten as zero.
                 if (dataSet1.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow row in dataSet1.Tables[0].Rows)
@@ -262,9 +261,9 @@ namespace MainModule.Report
                         }
                     }
 
-                    txtTotalPcs.Text = totalPcs.ToString();
-                    txtTotalAmt.Text = "$" + totalAmt.ToString("0.00", CultureInfo.InvariantCulture);
                 }
+                txtTotalPcs.Text = totalPcs.ToString();
+                txtTotalAmt.Text = "$" + totalAmt.ToString("0.00", CultureInfo.InvariantCulture);
                 sqlConnection.Close();
             }
             catch (Exception ex)
@@ -276,7 +275,7 @@ namespace MainModule.Report
 
         /// <summary>
         /// Builds the summary for the receipt printer from the rows currently in the grid, not from
-        /// a fresh query. Both pickers must hold a date, or Value throws.
+        /// a fresh query. A cleared picker prints as a blank date.
         /// </summary>
         private void btnPrint_Click(object sender, System.Windows.RoutedEventArgs e)
         {
@@ -296,7 +295,7 @@ namespace MainModule.Report
             headerSection = headerSection + "\n\n";
 
             headerSection = headerSection + RawPrinterHelper.escBigCharOn + "* ALTERATIONS *" + "\n";
-            headerSection = headerSection + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            headerSection = headerSection + RawPrinterHelper.escDoubleHeight + (dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.ToShortDateString() : "") + " - " + (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.ToShortDateString() : "") + "\n";
             // The column heading's spacing matches the padding in the row layout below; change
             // them together.
             headerSection = headerSection + RawPrinterHelper.escClear + "   Inv No.     Amount    Pieces    Drop Date" + "\n";
