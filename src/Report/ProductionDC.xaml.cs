@@ -207,8 +207,10 @@ namespace MainModule.Report
                 dataAdapter.Fill(dataSet1);
 
                 reports.Clear();
+                txtTotalPcs.Text = totalPcs.ToString();
+                txtTotalAmt.Text = "$" + totalAmt.ToString("0.00", CultureInfo.InvariantCulture);
 
-                // When nothing matches, the totals keep the previous range's values.
+                // When nothing matches, the totals show zero.
                 if (dataSet1.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow row in dataSet1.Tables[0].Rows)
@@ -247,7 +249,7 @@ namespace MainModule.Report
         }
 
         /// <summary>
-        /// Prints the rows now in the grid; both pickers need a date or Value throws.
+        /// Prints the rows now in the grid; a cleared picker prints as a blank date.
         /// </summary>
         private void btnPrint_Click(object sender, System.Windows.RoutedEventArgs e)
         {
@@ -267,7 +269,7 @@ namespace MainModule.Report
             headerSection = headerSection + "\n\n";
 
             headerSection = headerSection + RawPrinterHelper.escBigCharOn + "* DRYCLEANING *" + "\n";
-            headerSection = headerSection + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            headerSection = headerSection + RawPrinterHelper.escDoubleHeight + (dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.ToShortDateString() : "") + " - " + (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.ToShortDateString() : "") + "\n";
             // Heading spacing is aligned with the padding widths in the row loop.
             headerSection = headerSection + RawPrinterHelper.escClear + "   Inv No.     Amount    Pieces    Drop Date" + "\n";
             headerSection = headerSection + "================================================" + "\n";
