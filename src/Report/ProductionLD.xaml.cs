@@ -180,7 +180,7 @@ namespace MainModule.Report
                 myComm.Parameters.AddWithValue("@dateFrom", dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.Date : new DateTime(1900, 1, 1));
                 // BETWEEN is inclusive, so moving the end to the next midnight keeps drops made
                 // later on the last day; 03/31 becomes 04/01 00:00.
-                myComm.Parameters.AddWithValue("@dateTo", dpTo.SelectedDate.Value.AddDays(1));
+                myComm.Parameters.AddWithValue("@dateTo", (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value : dtTo).AddDays(1));
 
                 myComm.CommandType = CommandType.Text;
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(myComm);
@@ -216,10 +216,11 @@ namespace MainModule.Report
                         reports.Add(reportEntity);
                     }
 
-                    // Totals are written only when rows came back.
-                    txtTotalPcs.Text = totalLDPcs.ToString();
-                    txtTotalAmt.Text = "$" + totalLD.ToString("0.00", CultureInfo.InvariantCulture);
                 }
+
+                // Totals are written on every load, so an empty result shows zero.
+                txtTotalPcs.Text = totalLDPcs.ToString();
+                txtTotalAmt.Text = "$" + totalLD.ToString("0.00", CultureInfo.InvariantCulture);
 
                 myConn.Close();
             }
