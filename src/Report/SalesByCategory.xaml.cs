@@ -186,10 +186,9 @@ namespace MainModule.Report
                     }
                     else if (i == reports.Count - 1)
                     {
-                        // The last day runs from its midnight to the To time on the following
-                        // calendar day, not on the last day itself.
+                        // The last day runs from its midnight to the To time on that same day.
                         dtStart = Convert.ToDateTime(reports[i].Column00);
-                        dtEnd = Convert.ToDateTime(reports[i].Column00).AddDays(1);
+                        dtEnd = Convert.ToDateTime(reports[i].Column00);
                         dtEnd = new DateTime(dtEnd.Year, dtEnd.Month, dtEnd.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
                     }
                     else
@@ -418,9 +417,9 @@ namespace MainModule.Report
                     reports.Add(foo);
 
                     // Week numbers come from GetWeekOfYear and restart each year, so this loop
-                    // only spans weeks inside the start date's year. A range that ends in a later
-                    // year with a smaller week number adds no further rows.
-                    for (int i = numberOfWeekstarted + 1; i <= numberOfWeekended; i++)
+                    // runs until the week's Saturday reaches the To date. Saturdays are counted
+                    // from 1 January of the start year, so the weeks carry on into later years.
+                    for (int i = numberOfWeekstarted + 1; saturday < dtEndTime; i++)
                     {
                         ReportTemplate foo2 = new ReportTemplate();
                         // Each week after the first starts on the Sunday after the previous row's
@@ -489,8 +488,7 @@ namespace MainModule.Report
 
                         foreach (DataRow dataRowObj in ds.Tables[0].Rows)
                         {
-                            // Weekly mode has no default case, so items with unlisted codes are
-                            // not counted in any column.
+                            // As in daily mode, items with unlisted codes are counted as Other.
                             switch (Convert.ToString(dataRowObj["ItemCode"]))
                             {
                                 case "D":
@@ -524,18 +522,21 @@ namespace MainModule.Report
                                     numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                     break;
                                 case "AD":
+                                case "DA":
                                     numberOfDeliveryDC = numberOfDeliveryDC + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfAmountDC = numberOfAmountDC + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                     numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                     break;
                                 case "AL":
+                                case "LA":
                                     numberOfDLiveryLD = numberOfDLiveryLD + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfAmountLD = numberOfAmountLD + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                     numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                     break;
                                 case "AP":
+                                case "PA":
                                     numberOfDeliveryPO = numberOfDeliveryPO + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                     numberOfAmountPO = numberOfAmountPO + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
@@ -549,12 +550,16 @@ namespace MainModule.Report
                                     numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                     numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                     break;
+                                default:
+                                    numberOfDeliveryOther = numberOfDeliveryOther + Convert.ToSingle(dataRowObj["Quantity"]);
+                                    numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
+                                    break;
                             }
                         }
                         reports[i].Column01 = (numberOfDeliveryDC + numberOfDeliveryOther).ToString();
-                        // In weekly mode, Other pieces go into DC Pcs but the DC amount excludes
-                        // Other amounts.
-                        reports[i].Column02 = (numberOfAmountDC).ToString("C");
+                        // In weekly mode, Other pieces and amounts are both added into the DC
+                        // columns.
+                        reports[i].Column02 = (numberOfAmountDC + numberOfAmountOther).ToString("C");
                         reports[i].Column03 = numberOfDLiveryLD.ToString();
                         reports[i].Column04 = (numberOfAmountLD).ToString("C");
                         reports[i].Column05 = numberOfDeliveryAL.ToString();
@@ -607,6 +612,9 @@ namespace MainModule.Report
             decimal numberOfAmountOther = 0;
             decimal numberOfAmountWF = 0;
 
+            if ((dpTo.SelectedDate.HasValue == false) || (dpFrom.SelectedDate.HasValue == false))
+                return;
+
             if ((dpTo.SelectedDate.Value.Month == dpFrom.SelectedDate.Value.Month) && (dpTo.SelectedDate.Value.Year == dpFrom.SelectedDate.Value.Year))
             {
                 ReportTemplate foo = new ReportTemplate();
@@ -638,9 +646,11 @@ namespace MainModule.Report
                     // From date's day.
                     DateTime startdate = new DateTime(dpFrom.SelectedDate.Value.AddMonths(i).Year, dpFrom.SelectedDate.Value.AddMonths(i).Month, 1);
                     foo2.Column91 = startdate.ToShortDateString();
-                    // Later months always end on their last calendar day, even for the final
-                    // month. The To date's day is not applied here.
+                    // Later months end on their last calendar day, but the final month is cut
+                    // off at the To date.
                     enddate = startdate.AddMonths(1).AddDays(-1);
+                    if (enddate > dpTo.SelectedDate.Value)
+                        enddate = dpTo.SelectedDate.Value;
                     foo2.Column92 = enddate.ToShortDateString();
                     reports.Add(foo2);
                 }
@@ -725,18 +735,21 @@ namespace MainModule.Report
                                 numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                 break;
                             case "AD":
+                            case "DA":
                                 numberOfDeliveryDC = numberOfDeliveryDC + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfAmountDC = numberOfAmountDC + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                 numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                 break;
                             case "AL":
+                            case "LA":
                                 numberOfDLiveryLD = numberOfDLiveryLD + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfAmountLD = numberOfAmountLD + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                 numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                 break;
                             case "AP":
+                            case "PA":
                                 numberOfDeliveryPO = numberOfDeliveryPO + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfDeliveryAL = numberOfDeliveryAL + Convert.ToSingle(dataRowObj["Quantity"]);
                                 numberOfAmountPO = numberOfAmountPO + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
@@ -748,13 +761,17 @@ namespace MainModule.Report
                                 numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
                                 numberOfAmountAL = numberOfAmountAL + Convert.ToDecimal(dataRowObj["SubTotalAL"]);
                                 break;
+                            default:
+                                numberOfDeliveryOther = numberOfDeliveryOther + Convert.ToSingle(dataRowObj["Quantity"]);
+                                numberOfAmountOther = numberOfAmountOther + Convert.ToDecimal(dataRowObj["SubTotalButAL"]);
+                                break;
                         }
 
                     }
                     reports[i].Column01 = (numberOfDeliveryDC + numberOfDeliveryOther).ToString();
-                    // As in weekly mode, Other pieces are counted in DC Pcs while the DC amount
-                    // holds only DC amounts.
-                    reports[i].Column02 = (numberOfAmountDC).ToString("C");
+                    // As in weekly mode, Other pieces and amounts are both added into the DC
+                    // columns.
+                    reports[i].Column02 = (numberOfAmountDC + numberOfAmountOther).ToString("C");
                     reports[i].Column03 = numberOfDLiveryLD.ToString();
                     reports[i].Column04 = (numberOfAmountLD).ToString("C");
                     reports[i].Column05 = numberOfDeliveryAL.ToString();
@@ -832,7 +849,7 @@ namespace MainModule.Report
             lblPOAmt.Content = totalA4.ToString();
             lblWFAmt.Content = totalA5.ToString();
             // The grand total is the sum of the five category amounts. Other amounts are included
-            // only when the daily mode has put them into DC.
+            // through DC, where every mode puts them.
             lblGrandTotal.Content = (totalA1 + totalA2 + totalA3 + totalA4 + totalA5).ToString("C");
         }
 
@@ -919,7 +936,7 @@ namespace MainModule.Report
                                 RawPrinterHelper.escCenter + RawPrinterHelper.escDoubleWidth +
                                 "*Sales by Category *" + "\n";
 
-            receipt1 += RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            receipt1 += RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             // The column headers are spaced to fit the 48-character separator lines and the row
             // padding below.
             receipt1 += RawPrinterHelper.escClear +
@@ -1066,15 +1083,22 @@ namespace MainModule.Report
 
             // An empty box is a normal state while the user retypes a value, so the range is only
             // rebuilt once all six boxes hold text. Non-numeric text or a value outside the
-            // DateTime ranges (hour 0-23, minute and second 0-59) still throws from the next
-            // lines.
+            // DateTime ranges (hour 0-23, minute and second 0-59) is ignored below and no refill
+            // happens.
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
             // This keeps the selected dates and replaces only the time of day. dtFrom and dtTo
             // then carry the exact From/To moments that the date pickers cannot hold.
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             // The report is refilled only in daily mode, because only fillDailyData reads the time
             // boxes. Weekly and monthly rows always cover whole days.
@@ -1090,8 +1114,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (DailyWeeklyMonthly == 0)
                 fillDailyData();
@@ -1105,8 +1136,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (DailyWeeklyMonthly == 0)
                 fillDailyData();
@@ -1120,8 +1158,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (DailyWeeklyMonthly == 0)
                 fillDailyData();
@@ -1135,8 +1180,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (DailyWeeklyMonthly == 0)
                 fillDailyData();
@@ -1150,8 +1202,15 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if (DailyWeeklyMonthly == 0)
                 fillDailyData();
