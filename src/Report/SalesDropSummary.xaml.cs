@@ -124,9 +124,9 @@ namespace MainModule.Report
                                     ALAmt = ALAmt + Convert.ToDecimal(row["SubTotal"]);
                                     ALPcs = ALPcs + Convert.ToInt16(row["Pieces"]);
                                 }
-                                else if (Convert.ToString(row["ItemCode"]).Length == 2)
+                                else
                                 {
-                                    // A two-letter code starting with "A" is an alteration on top
+                                    // A code of two or more letters starting with "A" is an alteration on top
                                     // of another service: the second letter names that service,
                                     // SubTotalButAL goes to it and SubTotalAL goes to Alteration.
                                     // Pieces go to the base service only, so the garment is not
@@ -160,10 +160,16 @@ namespace MainModule.Report
                                             ALAmt = ALAmt + Convert.ToDecimal(row["SubTotalAL"]);
                                             OTPcs = OTPcs + Convert.ToInt16(row["Pieces"]);
                                             break;
-                                        // Codes such as "AW", and A-codes of three or more
-                                        // letters, add no amount or pieces, but their discount and
-                                        // tax below are still counted.
+                                        case "W":
+                                            WfAmt = WfAmt + Convert.ToDecimal(row["SubTotalButAL"]);
+                                            ALAmt = ALAmt + Convert.ToDecimal(row["SubTotalAL"]);
+                                            WfPcs = WfPcs + Convert.ToInt16(row["Pieces"]);
+                                            break;
+                                        // Any other second letter books its base service to Other.
                                         default:
+                                            OTAmt = OTAmt + Convert.ToDecimal(row["SubTotalButAL"]);
+                                            ALAmt = ALAmt + Convert.ToDecimal(row["SubTotalAL"]);
+                                            OTPcs = OTPcs + Convert.ToInt16(row["Pieces"]);
                                             break;
                                     }
                                 }
