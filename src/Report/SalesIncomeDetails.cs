@@ -246,11 +246,12 @@ namespace MainModule.Report
                         reports.Add(_reportTemplate);
                     }
 
-                    // The on-screen total uses the current culture's currency format, while the
-                    // printed total uses "$" with invariant "0.00".
-                    lblTotal.Content =   yTotal.ToString("C");
-                    lblNoInvoice.Content = reports.Count();
                 }
+
+                // The on-screen total uses the current culture's currency format, while the
+                // printed total uses "$" with invariant "0.00".
+                lblTotal.Content =   yTotal.ToString("C");
+                lblNoInvoice.Content = reports.Count();
 
                 cnn.Close();
             }
@@ -340,9 +341,8 @@ namespace MainModule.Report
                 dtFrom = date.Value;
             }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
             // dtTo is rebuilt here as well so the comparison below uses the current time boxes.
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             // The grid is reloaded only when To is not earlier than From. An inverted range leaves
             // the previous rows on screen.
@@ -366,8 +366,7 @@ namespace MainModule.Report
                 dtTo = date.Value;
             }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -662,6 +661,19 @@ namespace MainModule.Report
             txtToSec.Focus();
         }
 
+        private bool setRangeFromTimeBoxes()
+        {
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+                return true;
+            }
+            catch (FormatException) { return false; }
+            catch (OverflowException) { return false; }
+            catch (ArgumentOutOfRangeException) { return false; }
+        }
+
         private void txtFromHour_TextChanged(object sender, TextChangedEventArgs e)
         {
             // The time boxes are declared in different places in the XAML, so some of them are
@@ -672,8 +684,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -689,8 +700,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -706,8 +716,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -724,8 +733,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -741,8 +749,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -758,8 +765,7 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "")
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            if (!setRangeFromTimeBoxes()) return;
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
