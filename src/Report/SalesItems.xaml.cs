@@ -83,12 +83,11 @@ namespace MainModule.Report
                 SqlDataAdapter adapter = new SqlDataAdapter(command);
                 DataSet ds = new DataSet();
                 adapter.Fill(ds);
-                // Totals are reset only when rows come back; with an empty result the labels keep
-                // showing the totals from the previous query even though the grid is cleared.
+                // Totals are reset on every load, so an empty result shows zero totals.
+                amountTotal = 0;
+                quantityTotal = 0;
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    amountTotal = 0;
-                    quantityTotal = 0;
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         Invoice tempInvoice = new Invoice();
@@ -98,6 +97,7 @@ namespace MainModule.Report
                         // The date is stored as display text built from the current culture's
                         // short date and short time formats.
                         tempInvoice.Date1 = Convert.ToDateTime(row["TrDate"]).ToShortDateString() + " " + Convert.ToDateTime(row["TrDate"]).ToShortTimeString();
+                        tempInvoice.DropDate = Convert.ToDateTime(row["TrDate"]);
                         tempInvoice.DropEmpID = Convert.ToInt16(row["EmployeeID"]);
                         tempInvoice.Amount = Convert.ToDecimal(row["Amount"]);
                         tempInvoice.CustomerName = Convert.ToString(row["Description"]);
