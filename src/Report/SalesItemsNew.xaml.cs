@@ -120,11 +120,11 @@ namespace MainModule.Report
                 SqlDataAdapter da = new SqlDataAdapter(comm);
                 da.Fill(ds);
 
-                // Totals are reset only inside this branch.
+                // Totals are reset before the rows are read.
+                amountTotal = 0;
+                quantityTotal = 0;
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    amountTotal = 0;
-                    quantityTotal = 0;
 
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
@@ -209,8 +209,17 @@ namespace MainModule.Report
             {
                 dtFrom = date.Value;
             }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(this.txtFromHour.Text), Convert.ToInt16(this.txtFromMin.Text), Convert.ToInt16(this.txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(this.txtToHour.Text), Convert.ToInt16(this.txtToMin.Text), Convert.ToInt16(this.txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(this.txtFromHour.Text), Convert.ToInt16(this.txtFromMin.Text), Convert.ToInt16(this.txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(this.txtToHour.Text), Convert.ToInt16(this.txtToMin.Text), Convert.ToInt16(this.txtToSec.Text));
+            }
+            catch (Exception ex)
+            {
+                Common.GlobalModules.writeMessageToFile("SalesItemsNew-dpFrom_SelectedDateChanged() : " + ex.Message.ToString());
+                MessageBox.Show("SalesItemsNew-dpFrom_SelectedDateChanged() : " + ex.Message.ToString());
+                return;
+            }
 
 
             // The query only runs when To is not before From. A reversed range leaves the grid as
@@ -236,8 +245,17 @@ namespace MainModule.Report
             {
                 dtTo = date.Value;
             }
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(this.txtFromHour.Text), Convert.ToInt16(this.txtFromMin.Text), Convert.ToInt16(this.txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(this.txtToHour.Text), Convert.ToInt16(this.txtToMin.Text), Convert.ToInt16(this.txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(this.txtFromHour.Text), Convert.ToInt16(this.txtFromMin.Text), Convert.ToInt16(this.txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(this.txtToHour.Text), Convert.ToInt16(this.txtToMin.Text), Convert.ToInt16(this.txtToSec.Text));
+            }
+            catch (Exception ex)
+            {
+                Common.GlobalModules.writeMessageToFile("SalesItemsNew-dpTo_SelectedDateChanged() : " + ex.Message.ToString());
+                MessageBox.Show("SalesItemsNew-dpTo_SelectedDateChanged() : " + ex.Message.ToString());
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
