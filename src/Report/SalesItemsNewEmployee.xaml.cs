@@ -118,10 +118,11 @@ namespace MainModule.Report
                 DataSet ds = new DataSet();
                 da.Fill(ds);
 
+                amountTotal = 0;
+                quantityTotal = 0;
+
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    amountTotal = 0;
-                    quantityTotal = 0;
 
                     
                     foreach (DataRow dr in ds.Tables[0].Rows)
@@ -130,6 +131,7 @@ namespace MainModule.Report
                         invoice.InvoiceNum = Convert.ToInt32(dr["ReceiptNo"]);
                         invoice.Pieces = Convert.ToInt16(dr["Quantity"]);
                         invoice.Date1 = "  " + Convert.ToDateTime(dr["TrDate"]).ToShortDateString() + " " + Convert.ToDateTime(dr["TrDate"]).ToShortTimeString();
+                        invoice.DropDate = Convert.ToDateTime(dr["TrDate"]);
                         invoice.DropEmpID = Convert.ToInt16(dr["EmployeeID"]);
                         // The line amount is the total, minus the item discount, plus the
                         // UnitPiece column read as hundredths. For example, 20.00 - 2.00 + 150 *
