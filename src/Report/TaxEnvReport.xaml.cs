@@ -383,8 +383,8 @@ namespace MainModule.Report
             sCompanyInfo = sCompanyInfo + RawPrinterHelper.escBigCharOn + "* TAX DETAILS *\n";
 
 
-            // Both pickers must hold a date here, because .Value throws on an empty selection.
-            sCompanyInfo = sCompanyInfo + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // The printed range is the one the query used, including the fallbacks for a cleared picker.
+            sCompanyInfo = sCompanyInfo + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
 
 
 
@@ -466,7 +466,7 @@ namespace MainModule.Report
             sCompanyInfo = sCompanyInfo + RawPrinterHelper.escBigCharOn + "* TAX SUMMARY *\n";
 
 
-            sCompanyInfo = sCompanyInfo + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            sCompanyInfo = sCompanyInfo + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
 
             sCompanyInfo += "==========================================\n\n";
             sCompanyInfo = sCompanyInfo + " Total No of Invoices : " + txtNoInvoice.Text.PadLeft(10) + "\n";
