@@ -66,7 +66,7 @@ namespace MainModule.Drop
                 switch (text)
                 {
                     case "btnBothItemU":
-                        if (value.Substring(19) == "A")
+                        if (value.Substring(19, 1) == "A")
                         {
                             intButtonIndex = Convert.ToInt16(value.Substring(20));
                         }
@@ -111,7 +111,7 @@ namespace MainModule.Drop
                         }
                         break;
                     case "btnBothItemC":
-                        if (value.Substring(16) == "A")
+                        if (value.Substring(16, 1) == "A")
                         {
                             intButtonIndex = Convert.ToInt16(value.Substring(17));
                         }
@@ -142,10 +142,10 @@ namespace MainModule.Drop
                             {
                                 // A starch choice replaces the starch option at index 0 of the
                                 // line instead of adding a new one. This assumes the line's first
-                                // option holds its starch level. If the first option is not
-                                // starch, slipItemOption stays null and a new option is created
-                                // below.
-                                if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH"))
+                                // option holds its starch level. If the line has no options or
+                                // the first option is not starch, slipItemOption stays null and a
+                                // new option is created below.
+                                if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 && slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH"))
                                 {
                                     slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].ItemOptionID = itemStarchPatternButtons[intButtonIndex - 1].UpchargeID;
                                     // The decrement is undone later when lblCount is added back to
@@ -223,7 +223,7 @@ namespace MainModule.Drop
                                 // covered. For example, 0.50 × (2 + 1) = 1.50 when three pieces
                                 // move from light to heavy. When no starch option exists,
                                 // unitPrice2 is still zero and nothing is charged.
-                                unitPrice = unitPrice2 * (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1);
+                                unitPrice = unitPrice2 * (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 ? slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1 : 1);
                                 unitPiece = itemStarchPatternButtons[intButtonIndex - 1].ExtraPieces;
                             }
                             break;
