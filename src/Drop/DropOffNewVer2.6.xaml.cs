@@ -371,11 +371,9 @@ namespace MainModule.Drop
                                     // 1 untrimmed.
                                     if (intIsContainStar > 1)
                                         newItemOptionStarch.Description = newItemOptionStarch.Description.Substring(0, intIsContainStar);
-                                    // The cut position comes from the item description but is
-                                    // applied to the starch description. If the starch description
-                                    // is shorter than that position, Substring throws and the
-                                    // whole pick is aborted by the catch.
-                                    intIsContainStar = item.ItemDescription.ToUpper().IndexOf("BOX");
+                                    // The cut position is searched again in the starch
+                                    // description itself, so it always lies within that text.
+                                    intIsContainStar = newItemOptionStarch.Description.ToUpper().IndexOf("BOX");
                                     if (intIsContainStar > 1)
                                         newItemOptionStarch.Description = newItemOptionStarch.Description.Substring(0, intIsContainStar);
 
@@ -547,13 +545,14 @@ namespace MainModule.Drop
                                 SlipItemOption newItemOptionStarch = item.listSlipItemOptions[0];
                                 int intTempQty = Convert.ToInt16(lblCount.Content);
                                 // Starch added on merge uses the stored unit price and the
-                                // lblCount quantity. It goes into Subtotal but not into
-                                // ItemStarchCost, so the discount and tax below leave it out.
+                                // lblCount quantity. It goes into Subtotal and into
+                                // ItemStarchCost, so the discount and tax below include it.
                                 decimal CostOfStarch = (decimal)(newItemOptionStarch.UnitPrice * intTempQty);
                                 newItemOptionStarch.Quantity = newItemOptionStarch.Quantity + intTempQty;
                                 newItemOptionStarch.Subtotal = newItemOptionStarch.Subtotal + CostOfStarch;
                                 item.Subtotal = item.Subtotal + CostOfStarch;
                                 item.SubtotalButAL = item.SubtotalButAL + CostOfStarch;
+                                ItemStarchCost = ItemStarchCost + CostOfStarch;
                             }
                         }
                     }
