@@ -449,10 +449,8 @@ namespace MainModule.Drop
                                 }
 
                                 // For non-shirt items, the description is cut at "BOX". The second
-                                // cut uses the position of "BOX" in the item name but applies it
-                                // to the option description, so it can throw
-                                // ArgumentOutOfRangeException when the option description is
-                                // shorter.
+                                // cut searches "BOX" again in the option description itself, so
+                                // the position always lies within that text.
                                 if (!invoiceItem.ItemDescription.Contains("Shirt")
                                     && !invoiceItem.ItemDescription.Contains("SHIRT")
                                     && !invoiceItem.ItemDescription.Contains("Shirts")
@@ -466,7 +464,7 @@ namespace MainModule.Drop
                                         itemOption.Description = itemOption.Description.Substring(0, intIndexBox);
                                     }
 
-                                    intIndexBox = invoiceItem.ItemDescription.ToUpper().IndexOf("BOX");
+                                    intIndexBox = itemOption.Description.ToUpper().IndexOf("BOX");
                                     if (intIndexBox > 1)
                                     {
                                         itemOption.Description = itemOption.Description.Substring(0, intIndexBox);
