@@ -125,8 +125,8 @@ namespace MainModule.Drop {
                         if(itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text.ToUpper().Contains("STARCH"))//조건: starch area
                         {
                             // The starch option is expected at index 0 of the line's options. An
-                            // empty option list throws here.
-                            if(slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH")) //조건: 현재선택값 starch인경우
+                            // empty option list is treated as having no starch option.
+                            if(slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 && slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH")) //조건: 현재선택값 starch인경우
                             {
                                 slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].ItemOptionID = itemStarchPatternButtons[intButtonIndex - 1].UpchargeID;//현재선택값의 ItemOptionID를 누른 startch버튼의 UpchargeID로 대체
                                 // The quantity is lowered by one here, and the shared step below
@@ -237,7 +237,7 @@ namespace MainModule.Drop {
                             strDesc = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
                             // The charge covers the full count again. For example, a 1.00
                             // difference with the quantity lowered to 2 gives 1.00 * 3 = 3.00.
-                            decCost = newUnitAmountForU * (this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1);
+                            decCost = newUnitAmountForU * (this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 ? this.slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1 : 1);
                             pieces = itemStarchPatternButtons[intButtonIndex - 1].ExtraPieces;
                         }
                         #endregion
