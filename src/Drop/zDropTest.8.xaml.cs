@@ -289,12 +289,26 @@ namespace MainModule.Drop
 
                         // Choosing a starch button while the line's first option is already a
                         // starch replaces that option in place, so a garment holds only one starch
-                        // choice. This branch reads listSlipItemOptions[0] directly, so it expects
-                        // the line to have at least one option.
+                        // choice. A line without options gets a fresh starch option instead.
                         if (itemStarchPatternButtons[upchargeButtonIndex - 1].LabelDescription.Text.ToUpper().Contains("STARCH"))
                         {
-                            if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH"))
+                            if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 && slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description.ToUpper().Contains("STARCH"))
                             {
+                                // The old starch is taken out of the line totals and the units kept
+                                // are put back at the new price; the lblCount units are added below.
+                                Model.SlipItem starchSlipItem = slipItems[dgInvoice.SelectedIndex];
+                                Model.SlipItemOption oldStarchOption = starchSlipItem.listSlipItemOptions[0];
+                                int keptStarchCount = oldStarchOption.Quantity - 1;
+                                int newStarchPieces = itemStarchPatternButtons[upchargeButtonIndex - 1].ExtraPieces;
+                                Decimal starchChange = Convert.ToDecimal(itemStarchPatternButtons[upchargeButtonIndex - 1].LabelPrice.Content) * keptStarchCount - oldStarchOption.Subtotal;
+                                Decimal starchChangeDiscount = getDicsountRate() * starchChange;
+                                starchSlipItem.Subtotal = starchSlipItem.Subtotal + starchChange;
+                                starchSlipItem.SubtotalButAL = starchSlipItem.SubtotalButAL + starchChange;
+                                starchSlipItem.Discount = starchSlipItem.Discount + starchChangeDiscount;
+                                starchSlipItem.Tax = starchSlipItem.Tax + (starchChange - starchChangeDiscount) * (starchSlipItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[starchSlipItem.intButtonIndex - 1].TaxRate) * 0.01M);
+                                starchSlipItem.Pieces = starchSlipItem.Pieces - oldStarchOption.Pieces + newStarchPieces * keptStarchCount;
+                                oldStarchOption.Pieces = newStarchPieces * keptStarchCount;
+                                oldStarchOption.UnitPiece = newStarchPieces;
                                 slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].ItemOptionID = itemStarchPatternButtons[upchargeButtonIndex - 1].UpchargeID;
                                 // The quantity is lowered by one here and then raised by lblCount
                                 // below. With a count of 1, switching starch leaves the quantity
@@ -557,6 +571,7 @@ namespace MainModule.Drop
                 Decimal tempTax = 0;
                 gridItems.Clear();
                 resetTotalLabels();
+                slip.InvoiceStatusCode = 0;
 
                 foreach (Model.SlipItem slipItem in slipItems)
                 {
@@ -575,15 +590,14 @@ namespace MainModule.Drop
                         {
                             gridItem.Price = ("$" + slipItem.SubtotalButAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + "\n"
                                 + "A: LATER".PadLeft(10);
-                            // InvoiceStatusCode is overwritten on every line, so after the loop it
-                            // holds the value set by the last line on the ticket.
+                            // InvoiceStatusCode starts at 0 before the loop and only lines with a
+                            // pending price set it, so the last pending line decides the value.
                             slip.InvoiceStatusCode = 2;
                         }
                         else
                         {
                             gridItem.Price = ("$" + slipItem.SubtotalButAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10) + "\n"
                                 + ("A: $" + slipItem.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
-                            slip.InvoiceStatusCode = 0;
                         }
                     }
                     else if (slipItem.IsFuturePrice)
@@ -594,7 +608,6 @@ namespace MainModule.Drop
                     else
                     {
                         gridItem.Price = ("$" + slipItem.Subtotal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
-                        slip.InvoiceStatusCode = 0;
                     }
 
                     gridItem.Kinds = getCurrentGroupCode(slipItem.GroupID);
@@ -831,13 +844,22 @@ namespace MainModule.Drop
                     if (dialog.DialogResult == System.Windows.Forms.DialogResult.Yes)
                     {
                         // Removing an option subtracts its subtotal, pieces, discount and tax from
-                        // the line. The line's final price is left as it was.
+                        // the line, and the line's final price is worked out again.
                         slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
                         slipItems[dgInvoice.SelectedIndex].Pieces = slipItems[dgInvoice.SelectedIndex].Pieces - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Pieces;
                         decimal deDiscount = getDicsountRate() * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
                         slipItems[dgInvoice.SelectedIndex].Discount = slipItems[dgInvoice.SelectedIndex].Discount - deDiscount;
                         Page_currentItemTaxRate = slipItems[dgInvoice.SelectedIndex].intButtonIndex > 0 ? Convert.ToDecimal(itemButtons[slipItems[dgInvoice.SelectedIndex].intButtonIndex - 1].TaxRate) * 0.01m : 0m;
                         slipItems[dgInvoice.SelectedIndex].Tax = Math.Round(slipItems[dgInvoice.SelectedIndex].Tax - ((slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal - deDiscount) * Page_currentItemTaxRate), 2);
+                        if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration)
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalAL = slipItems[dgInvoice.SelectedIndex].SubtotalAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
+                        else
+                        {
+                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
+                        }
+                        slipItems[dgInvoice.SelectedIndex].FinalPrice = Math.Round(slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount + slipItems[dgInvoice.SelectedIndex].Tax, 2);
                         if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions != null && slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.Count > dgUpcharge.SelectedIndex)
                         {
                             slipItems[dgInvoice.SelectedIndex].listAlterationItemOptions.RemoveAt(dgUpcharge.SelectedIndex);
