@@ -410,6 +410,7 @@ namespace MainModule.Drop
 
                             s4 = System.Text.RegularExpressions.Regex.Replace(s4, "[0-9]", "");
                             s4 = s4.TrimStart();
+                            MainModule.Model.SlipItemOption optStarch = itm.listSlipItemOptions.FirstOrDefault(o => o.Description.ToUpper().Contains("STARCH")) ?? itm.listSlipItemOptions[0];
                             // The level word is upper-cased, so "Light" and "LIGHT" both match.
                             // Any other word leaves s4 as the raw text, for example "Starch", and
                             // no counter moves.
@@ -418,26 +419,26 @@ namespace MainModule.Drop
                                 case "NO":
                                     s4 = "NO STARCH";
                                     // Every starch counter adds the quantity times UnitPiece of
-                                    // the first option in the list, not of the option that carries
-                                    // the starch text. With options [2 Hanger, 1 Light Starch],
-                                    // LGT adds 2 times that option's UnitPiece.
-                                    intNoStarch += itm.listSlipItemOptions[0].Quantity * itm.listSlipItemOptions[0].UnitPiece;
+                                    // the option that carries the starch text. With options
+                                    // [2 Hanger, 1 Light Starch], LGT adds 1 times that option's
+                                    // UnitPiece.
+                                    intNoStarch += optStarch.Quantity * optStarch.UnitPiece;
                                     break;
                                 case "LIGHT":
                                     s4 = "LGT STARCH";
-                                    intLgtStarch += itm.listSlipItemOptions[0].Quantity * itm.listSlipItemOptions[0].UnitPiece;
+                                    intLgtStarch += optStarch.Quantity * optStarch.UnitPiece;
                                     break;
                                 case "MEDIUM":
                                     s4 = "MED STARCH";
-                                    intMedStarch += itm.listSlipItemOptions[0].Quantity * itm.listSlipItemOptions[0].UnitPiece;
+                                    intMedStarch += optStarch.Quantity * optStarch.UnitPiece;
                                     break;
                                 case "HEAVY":
                                     s4 = "HVY STARCH";
-                                    intHvyStarch += itm.listSlipItemOptions[0].Quantity * itm.listSlipItemOptions[0].UnitPiece;
+                                    intHvyStarch += optStarch.Quantity * optStarch.UnitPiece;
                                     break;
                                 case "EXTRA":
                                     s4 = "EXT HVY STARCH";
-                                    intExtHvyStarch += itm.listSlipItemOptions[0].Quantity * itm.listSlipItemOptions[0].UnitPiece;
+                                    intExtHvyStarch += optStarch.Quantity * optStarch.UnitPiece;
                                     break;
                             }
 
