@@ -593,8 +593,9 @@ namespace MainModule.Drop
                             selItem.FinalPrice = selItem.Subtotal - selItem.Discount;
                             // The button's tax rate is a percentage, and multiplying by 0.01 turns
                             // it into a fraction: 8.25 becomes 0.0825. On 10.00 with no discount,
-                            // that gives a tax of 0.83 and a final price of 10.83.
-                            Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[selItem.intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, 2);
+                            // that gives a tax of 0.83 and a final price of 10.83. A line with
+                            // no item button (index 0) takes a zero rate.
+                            Page_currentItemTaxRate = selItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[selItem.intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, 2);
                             selItem.Tax = (selItem.Subtotal - selItem.Discount) * Page_currentItemTaxRate;
                             selItem.Tax = Math.Round(selItem.Tax, 2);
                             selItem.FinalPrice = selItem.FinalPrice + selItem.Tax;
