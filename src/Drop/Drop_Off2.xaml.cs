@@ -359,7 +359,9 @@ namespace MainModule.Drop
         {
             int intInvoiceNo = 0;
 
-            String sql = "Select Value From zSetting Where Description = 'Invoice No'";
+            // One statement raises the stored number and returns the new value, so two screens
+            // cannot read the same value and hand out the same number.
+            String sql = "Update zSetting Set Value = Value + 1 Output Inserted.Value Where Description = 'Invoice No'";
 
             try
             {
@@ -377,30 +379,18 @@ namespace MainModule.Drop
                     if (ds0.Tables[0].Rows.Count > 0)
                     {
                         // The setting is stored as text and converted here. For example, a stored
-                        // "1500" yields 1501, which is written back below as "1501".
+                        // "1500" is raised to "1501", and 1501 is returned.
                         intInvoiceNo = Convert.ToInt32(ds0.Tables[0].Rows[0]["Value"]);
-                        intInvoiceNo++;
                     }
                     else
                     {
                         // With no 'Invoice No' setting row, numbering starts at 101. The UPDATE
-                        // below matches no row in that case, so nothing is stored and the next
+                        // above matches no row in that case, so nothing is stored and the next
                         // call again returns 101.
                         intInvoiceNo = 101;
                     }
 
-                    // The read and the write use separate connections with no lock between them.
-                    // Two screens running this at the same moment can read the same value and hand
-                    // out the same number.
-                    SqlConnection myConnection1 = new SqlConnection(DBConnectionInfo.dbConnectionString);
-                    myConnection1.Open();
-                    SqlCommand myCommand = myConnection1.CreateCommand();
-                    myCommand.CommandText = "Update zSetting Set Value = @Value where Description = 'Invoice No'";
-                    myCommand.Parameters.AddWithValue("@Value", intInvoiceNo.ToString());
-                    myCommand.ExecuteNonQuery();
-
                     myConnection0.Close();
-                    myConnection1.Close();
                 }
                 else
                 {
@@ -409,8 +399,7 @@ namespace MainModule.Drop
             }
             catch (Exception ex)
             {
-                // On failure the method still returns intInvoiceNo. That is 0 if the read failed,
-                // or the incremented value if only the update failed.
+                // On failure the method still returns intInvoiceNo, which is then 0.
                 GlobalModules.writeMessageToFile("Drop Off-getInvoiceNo() : " + ex.Message.ToString());
                 System.Windows.MessageBox.Show("Drop Off-getInvoiceNo() : " + ex.Message.ToString());
             }
