@@ -372,6 +372,10 @@ namespace MainModule.Royal.Drop
             }
         }
 
+        // The number drawn below for a card prepayment. getInvoiceNo hands it out once more, so
+        // the print paths that draw their own number save the ticket under it.
+        private int Page_DepositInvoiceNo;
+
         private bool processDeposit()
         {
             bool rtn = true;
@@ -446,7 +450,8 @@ namespace MainModule.Royal.Drop
                 payDialog.AddressZipcode = "";
 
                 // In edit mode the dialog is given the invoice number being edited. A new ticket
-                // instead gets the number after iInvoiceNo.
+                // instead gets the number it is saved under: its page invoice number, or the one
+                // getInvoiceNo takes for it.
                 if (Page_boEditMode)
                 {
                     iInvoiceNo = Page_EditInvoiceNo;
@@ -457,10 +462,10 @@ namespace MainModule.Royal.Drop
                     // A page invoice number below 100 is not used; a number is fetched through
                     // getInvoiceNo instead.
                     if(Page_invoiceNo < 100)
-                        iInvoiceNo = getInvoiceNo();
+                        iInvoiceNo = Page_DepositInvoiceNo = getInvoiceNo();
                     else
                         iInvoiceNo = Page_invoiceNo;
-                    payDialog.InvoiceNos = strPickupInvoiceNos + " " + GlobalValue.PrepayHoldInvoices + " " + (iInvoiceNo + 1).ToString();
+                    payDialog.InvoiceNos = strPickupInvoiceNos + " " + GlobalValue.PrepayHoldInvoices + " " + iInvoiceNo.ToString();
                 }
 
                 payDialog.ShowDialog();
