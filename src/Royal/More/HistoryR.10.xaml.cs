@@ -31,7 +31,9 @@ namespace MainModule.Royal.More
 
             int daysHistory = 0;
             // Inclusive day count. For example, Mon 1st to Sat 6th is 5 days apart, plus 1 gives 6
-            // columns. The cast drops any fractional day.
+            // columns. The cast drops any fractional day. With either picker empty nothing is
+            // printed.
+            if (!dpFrom.SelectedDate.HasValue || !dpTo.SelectedDate.HasValue) return;
             daysHistory = (int)(dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays + 1;
             // Seven days at most keeps each row near the width of the 48-character rule line: 11 +
             // 6 × 6 = 47 characters for a six-day range.
