@@ -628,10 +628,10 @@ namespace MainModule.Drop
 
                         dlgPaymentSP30 paySP30;
 
-                        // The terminal is charged the pickup amount plus the base card amount plus
-                        // the card fee, in one transaction. Example: 15.00 + 100.00 + 3.00 =
-                        // 118.00.
-                        decimal decSpTotal = PickupAmt + decCreditcardAmt + decZeroPayAmt;
+                        // The terminal is charged the base card amount, which already includes any
+                        // pickup amount, plus the card fee, in one transaction. Example: 100.00 +
+                        // 3.00 = 103.00.
+                        decimal decSpTotal = decCreditcardAmt + decZeroPayAmt;
     
                         paySP30 = new dlgPaymentSP30();
                         paySP30.Total = decSpTotal.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
