@@ -191,9 +191,9 @@ namespace MainModule.Drop
         }
         private void hideOptionFields()
         {
-            // The Zero Pay row is shown only when the configured rate is non-zero.
-            // Options.ZeroPayRate must parse as a decimal or loading throws.
-            if (Convert.ToDecimal(Options.ZeroPayRate) == 0)
+            // The Zero Pay row is shown only when the configured rate is non-zero; an empty rate
+            // counts as zero.
+            if (Options.ZeroPayRate == "" || Convert.ToDecimal(Options.ZeroPayRate) == 0)
             {
                 lZeropay.Visibility = Visibility.Hidden;
                 txtZeropay.Visibility = Visibility.Hidden;
