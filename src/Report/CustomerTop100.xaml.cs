@@ -146,10 +146,10 @@ namespace MainModule.Report
                         {
                             data.Column01 = " " + Convert.ToString(row["LastName"]);
                             data.Column02 = Convert.ToString(row["PhoneArea"]);
-                            data.Column03 = Convert.ToDateTime(row["CreatedDate"]).ToString("MM/dd/yyyy");
+                            data.Column03 = row["CreatedDate"] == DBNull.Value ? "" : Convert.ToDateTime(row["CreatedDate"]).ToString("MM/dd/yyyy");
                             data.Column04 = Convert.ToString(row["Count"]);
                             data.Column05 = "$" + Convert.ToDecimal(row["TotalAmt"]).ToString("0.00", CultureInfo.InvariantCulture);
-                            data.Column06 = Convert.ToDateTime(row["LastVisit"]).ToString("MM/dd/yyyy");
+                            data.Column06 = row["LastVisit"] == DBNull.Value ? "" : Convert.ToDateTime(row["LastVisit"]).ToString("MM/dd/yyyy");
                             data.Column07 = Convert.ToString(row["BirthMonth"]);
                             data.Column08 = Convert.ToString(row["Rank"]);
 
