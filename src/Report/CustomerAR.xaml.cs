@@ -286,7 +286,7 @@ namespace MainModule.Report
                             report.Column01 = " " + Convert.ToString(dr["LastName"])
                                               + ", " + Convert.ToString(dr["FirstName"]);
                             report.Column02 = Convert.ToString(dr["PhoneArea"]) + "-" + Convert.ToString(dr["PhoneMid"]) + "-" + Convert.ToString(dr["PhoneLast"]);
-                            report.Column03 = Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
+                            report.Column03 = dr["CreatedDate"] == System.DBNull.Value ? "" : Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
                             // Account values other than 1 or 2 leave the Account column empty.
                             if (Convert.ToInt16(dr["Account"]) == 1)
                             {
