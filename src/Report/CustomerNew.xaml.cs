@@ -172,8 +172,7 @@ namespace MainModule.Report
                         ReportTemplate data = new ReportTemplate();
 
                         // Skips invoices whose CustomerID has no customer row (or a null name);
-                        // other null columns such as LastVisit would throw in Convert.ToDateTime
-                        // and end the whole load in the catch.
+                        // a null LastVisit is shown blank.
                         if (row["LastName"] != DBNull.Value)
                         {
                             data.Column01 = " " + Convert.ToString(row["LastName"]);
@@ -183,7 +182,7 @@ namespace MainModule.Report
                             // Invariant culture keeps a dot decimal separator, e.g. 1234.5 prints
                             // as $1234.50.
                             data.Column05 = "$" + Convert.ToDecimal(row["TotalAmt"]).ToString("0.00", CultureInfo.InvariantCulture);
-                            data.Column06 = Convert.ToDateTime(row["LastVisit"]).ToString("MM/dd/yyyy");
+                            data.Column06 = row["LastVisit"] == DBNull.Value ? "" : Convert.ToDateTime(row["LastVisit"]).ToString("MM/dd/yyyy");
                             data.Column07 = Convert.ToString(row["BirthMonth"]);
                             data.Column08 = Convert.ToString(row["Rank"]);
 
