@@ -129,7 +129,7 @@ namespace MainModule.Report
 
                             reportTemplate.Column01 = " " + Convert.ToString(dr["LastName"]);
                             reportTemplate.Column02 = Convert.ToString(dr["PhoneArea"]);
-                            reportTemplate.Column03 = Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
+                            reportTemplate.Column03 = dr["CreatedDate"] == System.DBNull.Value ? "" : Convert.ToDateTime(dr["CreatedDate"]).ToString("MM/dd/yyyy");
                             reportTemplate.Column04 = Convert.ToString(dr["Count"]);
                             reportTemplate.Column05 = "$" + Convert.ToDecimal(dr["TotalAmt"]).ToString("0.00", CultureInfo.InvariantCulture); ;
                             // This cannot throw for a NULL LastVisit, because the subquery above
