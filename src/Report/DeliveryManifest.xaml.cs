@@ -61,20 +61,19 @@ namespace MainModule.Report
             {
                 var myConnection = new SqlConnection(DBConnectionInfo.dbConnectionString);
                 string mySQL = "";
-                String strTodayDate;
-                String strPast30Date;
+                DateTime strTodayDate;
+                DateTime strPast30Date;
                 // Range is 30 days back through tomorrow, e.g. on 6/15 it is 5/16 to 6/16; BETWEEN
                 // is inclusive, so due dates at midnight tomorrow still count.
                 DateTime td = DateTime.Today;
                 DataSet myDataSet;
 
                 td = td.AddDays(1);
-                // Dates go to SQL as culture-formatted strings, so SQL Server must parse them
-                // under its own date settings; a mismatch shifts or breaks the range.
-                strTodayDate = td.ToShortDateString();
+                // Dates go to SQL as typed date values, so no culture text is involved.
+                strTodayDate = td;
                 td = DateTime.Today;
                 td = td.AddDays(-30);
-                strPast30Date = td.ToShortDateString();
+                strPast30Date = td;
 
                 if (Page_ComboBoxIndex < 1)
                 {
