@@ -149,9 +149,9 @@ namespace MainModule.Report
                 DataSet ds = new DataSet();
                 da.Fill(ds);
 
+                reports.Clear();
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    reports.Clear();
 
                     foreach (DataRow dr in ds.Tables[0].Rows)
                     {
@@ -324,8 +324,15 @@ namespace MainModule.Report
                 dtFrom = tmpDate.Value;
             }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             // A negative span means From is later than To. In that case the grid is left as it is
             // and no query is made.
@@ -354,8 +361,15 @@ namespace MainModule.Report
                 dtTo = tmpDate.Value;
             }
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -388,9 +402,8 @@ namespace MainModule.Report
             string lastData = "";
 
             printData = printData + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escDoubleWidth  + " INVOICE HISTORY \n\n";
-            // SelectedDate.Value throws if a picker has no date. UserControl_Loaded sets both
-            // pickers to today, so they hold a date once the control has loaded.
-            printData = printData + RawPrinterHelper.escClear + RawPrinterHelper.escRight   + RawPrinterHelper.escDoubleWidth + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // dtFrom and dtTo hold the picker dates, or today when a picker is cleared.
+            printData = printData + RawPrinterHelper.escClear + RawPrinterHelper.escRight   + RawPrinterHelper.escDoubleWidth + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             printData = printData + RawPrinterHelper.escClear + " Inv No.  Amount     DropDate   DropEmp\n";
             printData = printData + RawPrinterHelper.escClear + "     Dep.Date     Dep.Emp     PickDate   PickEmp" + "\n";
             printData = printData + "================================================" + "\n";
@@ -554,8 +567,15 @@ namespace MainModule.Report
 
             // Only the time part changes here. The date parts come from the last value the pickers
             // stored.
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             // Every digit typed runs the full pair of queries again, as long as the range stays
             // forward.
@@ -573,8 +593,15 @@ namespace MainModule.Report
             if ((txtFromHour.Text == "") || (txtFromMin.Text == "") || (txtFromSec.Text == "") || (txtToHour.Text == "") || (txtToMin.Text == "") || (txtToSec.Text == ""))
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -590,8 +617,15 @@ namespace MainModule.Report
             if ((txtFromHour.Text == "") || (txtFromMin.Text == "") || (txtFromSec.Text == "") || (txtToHour.Text == "") || (txtToMin.Text == "") || (txtToSec.Text == ""))
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -608,8 +642,15 @@ namespace MainModule.Report
             if ((txtFromHour.Text == "") || (txtFromMin.Text == "") || (txtFromSec.Text == "") || (txtToHour.Text == "") || (txtToMin.Text == "") || (txtToSec.Text == ""))
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -625,8 +666,15 @@ namespace MainModule.Report
             if ((txtFromHour.Text == "") || (txtFromMin.Text == "") || (txtFromSec.Text == "") || (txtToHour.Text == "") || (txtToMin.Text == "") || (txtToSec.Text == ""))
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
@@ -642,8 +690,15 @@ namespace MainModule.Report
             if ((txtFromHour.Text == "") || (txtFromMin.Text == "") || (txtFromSec.Text == "") || (txtToHour.Text == "") || (txtToMin.Text == "") || (txtToSec.Text == ""))
                 return;
 
-            dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
-            dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            try
+            {
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
+            }
+            catch (Exception)
+            {
+                return;
+            }
 
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
