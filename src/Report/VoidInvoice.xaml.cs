@@ -260,8 +260,8 @@ namespace MainModule.Report
 
             reportContents += RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escDoubleWidth + "* VOIDED INVOICES *\n\n";
 
-            // Uses SelectedDate.Value, so both pickers must hold a date when printing.
-            reportContents += RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // Uses the range kept by the picker handlers, which already covers a cleared picker.
+            reportContents += RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
 
             // Each row below is 46 characters wide: 6+1+12+1+5+1+8+1+5+1+5. That fits under the
             // 48-character rule.
