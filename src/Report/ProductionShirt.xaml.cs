@@ -240,7 +240,7 @@ namespace MainModule.Report
             strData += "\n\n";
 
             strData += RawPrinterHelper.escBigCharOn + "* SHIRTS REPORT *\n";
-            strData += RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            strData += RawPrinterHelper.escDoubleHeight + (dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.ToShortDateString() : "") + " - " + (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.ToShortDateString() : "") + "\n";
             strData += RawPrinterHelper.escClear + "   Inv No.     Amount    Pieces    Drop Date\n";
 
             strData += "================================================\n";
