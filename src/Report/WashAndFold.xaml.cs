@@ -236,10 +236,10 @@ namespace MainModule.Report
                 DataSet ds = new DataSet();
                 adapter.Fill(ds);
 
+                amountTotal = 0;
+                poundTotal = 0;
                 if(ds.Tables[0].Rows.Count > 0)
                 {
-                    amountTotal = 0;
-                    poundTotal = 0;
                     foreach(DataRow dr in ds.Tables[0].Rows)
                     {
                         // A transaction row is listed and totaled only if its invoice has a final,
