@@ -414,7 +414,7 @@ namespace MainModule.Report
                 totalItemCount = totalItemCount + 1;
                 // Substring(1) drops the leading "$" added when the row was built, leaving the
                 // plain amount.
-                totalItemTax = totalItemTax + System.Convert.ToDecimal(reports[i].Column05.Substring(1));
+                totalItemTax = totalItemTax + System.Convert.ToDecimal(reports[i].Column05.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
             }
             sCompanyInfo += "================================================\n\n";
             // The printed totals come from the on-screen boxes, not from the loop above. They
