@@ -305,9 +305,8 @@ namespace MainModule.Report
             str = str + "\n";
             str = str + "\n";
             str = str + RawPrinterHelper.escBigCharOn + "* TAX DETAILS *" + "\n";
-            // SelectedDate.Value assumes both pickers hold a date. They are set to today when the
-            // control loads.
-            str = str + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // The printed range is the one the query used, including the fallbacks for a cleared picker.
+            str = str + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             str = str + RawPrinterHelper.escClear + " Inv No.  Pcs   Total     Tax    Amount   Drop" + "\n";
             str = str + "================================================" + "\n";
 
@@ -368,7 +367,7 @@ namespace MainModule.Report
             str = str + "\n";
             str = str + "\n";
             str = str + RawPrinterHelper.escBigCharOn + "* TAX SUMMARY *" + "\n";
-            str = str + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            str = str + RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             str = str + "================================================" + "\n\n";
             str = str + " Total No of Invoices : " + txtNoInvoice.Text.PadLeft(10) + "\n";
             str = str + "                Total : " + txtTotalGrand.Text.PadLeft(10) + "\n";
