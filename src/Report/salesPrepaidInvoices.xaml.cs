@@ -231,9 +231,8 @@ namespace MainModule.Report
             report += DateTime.Now.ToString(Common.GeneralFormat.dateTimeFormatStandard) + "\n\n";
 
             report += Common.RawPrinterHelper.escBigCharOn + "* PREPAID INVOICES *\n";
-            // Both pickers are filled on Loaded, so SelectedDate has a value here unless the user
-            // clears one.
-            report += Common.RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // The printed range is the one the query used, including the fallbacks for a cleared picker.
+            report += Common.RawPrinterHelper.escDoubleHeight + dtFrom.ToShortDateString() + " - " + dtTo.ToShortDateString() + "\n";
             // Column widths in this heading match the PadLeft widths used for each detail line: 6,
             // 5, 8, 8, 8 and 5, each followed by a space.
             report += Common.RawPrinterHelper.escClear + " Inv No.  Pcs   Amount  Prepaid  Balance   Drop\n";
