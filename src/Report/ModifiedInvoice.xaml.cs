@@ -343,7 +343,7 @@ namespace MainModule.Report
                             DataSet data3 = new DataSet();
                             sqlda3.Fill(data3);
 
-                            if (data3.Tables[0].Rows.Count > 0)
+                            if (data3.Tables[0].Rows.Count > 0 && data3.Tables[0].Rows[0]["WFTotal"] != DBNull.Value)
                             {
                                 qty = Convert.ToInt16(data3.Tables[0].Rows[0]["WFTotal"]);
                             }
@@ -367,7 +367,7 @@ namespace MainModule.Report
                             DataSet data3 = new DataSet();
                             sqlda3.Fill(data3);
 
-                            if (data3.Tables[0].Rows.Count > 0)
+                            if (data3.Tables[0].Rows.Count > 0 && data3.Tables[0].Rows[0]["WFTotal"] != DBNull.Value)
                             {
                                 qty = Convert.ToInt16(data3.Tables[0].Rows[0]["WFTotal"]);
                             }
