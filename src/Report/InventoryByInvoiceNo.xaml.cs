@@ -403,7 +403,7 @@ namespace MainModule.Report
                 LineCount++;
                 // The printed total is rebuilt from the displayed Amount text, not from decTotal.
                 // Both come from the same rows, so they agree while the "$0.00" format holds.
-                total = total + Convert.ToDecimal(reports[inx].Column05.Substring(1));
+                total = total + Convert.ToDecimal(reports[inx].Column05.Substring(1), CultureInfo.InvariantCulture);
             }
             #endregion
 
