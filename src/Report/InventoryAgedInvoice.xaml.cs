@@ -97,10 +97,10 @@ namespace MainModule.Report
                 MessageBox.Show("Please enter a whole number of days in From and To.");
                 return;
             }
-            strFrom = DateTime.Now.AddDays(intFromDays * -1).ToShortDateString();
+            strFrom = DateTime.Now.AddDays(intFromDays * -1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
             // One extra day is subtracted from the To bound so that invoices due on the last day
             // of the range are still included.
-            strTo = DateTime.Now.AddDays((intToDays + 1) * -1).ToShortDateString();
+            strTo = DateTime.Now.AddDays((intToDays + 1) * -1).ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private void btnReturn_Click(object sender, RoutedEventArgs e)
@@ -309,7 +309,7 @@ namespace MainModule.Report
                 strTotalrow = strTotalrow + 1;
                 // The amount is read back by removing the leading "$" from the grid text, so this
                 // sum depends on the format used when the rows were built.
-                strTotalAmt = strTotalAmt + Convert.ToDecimal(reports[i].Column07.Substring(1));
+                strTotalAmt = strTotalAmt + Convert.ToDecimal(reports[i].Column07.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
             }
             strPrintString = strPrintString + "================================================\n\n";
 
