@@ -319,7 +319,7 @@ namespace MainModule.Report
                 // Totals are parsed back from the displayed strings; Substring(1) removes the
                 // leading dollar sign added when the row was built.
                 totalPcs = totalPcs + Convert.ToInt16(reports[i].Column03);
-                totalAmt = totalAmt + Convert.ToDecimal(reports[i].Column02.Substring(1));
+                totalAmt = totalAmt + Convert.ToDecimal(reports[i].Column02.Substring(1), CultureInfo.InvariantCulture);
             }
 
             headerSection = headerSection + "================================================" + "\n";
