@@ -161,8 +161,8 @@ namespace MainModule.Report
         {
             DateTime? selectedDate = (sender as DatePicker).SelectedDate;
 
-            // A cleared end is taken as ten years ahead for the check, yet the query reads
-            // dpTo.SelectedDate.Value.
+            // A cleared end is taken as ten years ahead for the check, and the query then leaves
+            // the range open at the top.
             if (!selectedDate.HasValue)
                 dtTo = DateTime.Now.AddYears(10);
             else
@@ -200,7 +200,7 @@ namespace MainModule.Report
                 sqlCommand.Parameters.AddWithValue("@DateFrom", dpFrom.SelectedDate ?? System.Data.SqlTypes.SqlDateTime.MinValue.Value);
                 // Adding a day makes the end date inclusive, e.g. an end of 3/31 queries up to 4/1
                 // 00:00.
-                sqlCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.Value.AddDays(1));
+                sqlCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.AddDays(1) : System.Data.SqlTypes.SqlDateTime.MaxValue.Value);
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(sqlCommand);
 
                 DataSet dataSet1 = new DataSet();
@@ -290,7 +290,7 @@ namespace MainModule.Report
                 // Totals come from the displayed text, so the row format must stay "$" followed by
                 // an invariant number.
                 totalPcs = totalPcs + Convert.ToInt16(reports[i].Column03);
-                totalAmt = totalAmt + Convert.ToDecimal(reports[i].Column02.Substring(1));
+                totalAmt = totalAmt + Convert.ToDecimal(reports[i].Column02.Substring(1), CultureInfo.InvariantCulture);
             }
 
             headerSection = headerSection + "================================================" + "\n";
