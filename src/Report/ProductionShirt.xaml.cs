@@ -168,9 +168,9 @@ namespace MainModule.Report
                     // default is now minus 30 days) still starts at midnight. With no From date,
                     // the range starts at 01/01/1900.
                     dbCmd.Parameters.AddWithValue("@fromDate", dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.Date : new DateTime(1900, 1, 1));
-                    // Reads SelectedDate.Value with no null check, so a cleared To picker throws
-                    // here and the catch shows the message.
-                    dbCmd.Parameters.AddWithValue("@toDate", dpTo.SelectedDate.Value.AddDays(1));
+                    // A cleared To picker uses dtTo, ten years ahead, so the range stays open at
+                    // the end.
+                    dbCmd.Parameters.AddWithValue("@toDate", (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value : dtTo).AddDays(1));
 
                     SqlDataAdapter dbAdapter = new SqlDataAdapter(dbCmd);
 
@@ -269,7 +269,7 @@ namespace MainModule.Report
                 totalShirtPieces += Convert.ToInt16(reports[i].Column03);
                 // This relies on Column02 always being "$" followed by an invariant-format number,
                 // as built in getProductionShirtDataFromDB.
-                totalShirtAmount += Convert.ToDecimal(reports[i].Column02.Substring(1));       //Get rid of '$' at the start of the string
+                totalShirtAmount += Convert.ToDecimal(reports[i].Column02.Substring(1), CultureInfo.InvariantCulture);       //Get rid of '$' at the start of the string
             }
 
             strData += "================================================\n\n";
