@@ -165,7 +165,7 @@ namespace MainModule.Report
                 myComm.Parameters.AddWithValue("@dateFrom", dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.Date : new DateTime(1900, 1, 1));
                 // BETWEEN is inclusive, so the end moves to the next midnight to keep the whole
                 // last day; 03/31 becomes 04/01 00:00.
-                myComm.Parameters.AddWithValue("@dateTo", dpTo.SelectedDate.Value.AddDays(1));
+                myComm.Parameters.AddWithValue("@dateTo", (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value : dtTo).AddDays(1));
 
                 myComm.CommandType = CommandType.Text;
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(myComm);
@@ -199,10 +199,11 @@ namespace MainModule.Report
                         reports.Add(reportEntity);
                     }
 
-                    // Totals change only when rows came back.
-                    txtTotalPcs.Text = totalOTPcs.ToString();
-                    txtTotalAmt.Text = "$" + totalOT.ToString("0.00", CultureInfo.InvariantCulture);
                 }
+
+                // Totals are written on every load, so an empty result shows zero.
+                txtTotalPcs.Text = totalOTPcs.ToString();
+                txtTotalAmt.Text = "$" + totalOT.ToString("0.00", CultureInfo.InvariantCulture);
 
                 myConn.Close();
             }
@@ -228,8 +229,8 @@ namespace MainModule.Report
           
             PrintBill = PrintBill + "\n\n";
             PrintBill = PrintBill + RawPrinterHelper.escBigCharOn +"* OTHERS REPORT *" + "\n";
-            // Value is read without a check, so both pickers must hold a date when printing.
-            PrintBill = PrintBill + RawPrinterHelper.escDoubleHeight + dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString() + "\n";
+            // A cleared picker prints as a blank date.
+            PrintBill = PrintBill + RawPrinterHelper.escDoubleHeight + (dpFrom.SelectedDate.HasValue ? dpFrom.SelectedDate.Value.ToShortDateString() : "") + " - " + (dpTo.SelectedDate.HasValue ? dpTo.SelectedDate.Value.ToShortDateString() : "") + "\n";
 
             PrintBill = PrintBill + RawPrinterHelper.escClear + "   Inv No.     Amount    Pieces    Drop Date" + "\n";
 
@@ -252,7 +253,7 @@ namespace MainModule.Report
                 // Column03 must parse as Int16 or the print throws.
                 totalPcs = totalPcs + Convert.ToInt16(reports[index].Column03);
                 // Drops the leading "$" before parsing; "$12.50" adds 12.50.
-                total = total + Convert.ToDecimal((reports[index].Column02).Substring(1));
+                total = total + Convert.ToDecimal((reports[index].Column02).Substring(1), CultureInfo.InvariantCulture);
             }
             PrintBill = PrintBill + "================================================" + "\n\n";
             // Pieces pad to 6 and amount to 10 so the totals line up under the Pieces and Amount
