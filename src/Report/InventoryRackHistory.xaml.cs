@@ -370,7 +370,7 @@ namespace MainModule.Report
                 totalCount++;
                 // The leading "$" added when the row was built is stripped before the amount is
                 // parsed for the total.
-                totalAmount += Convert.ToDecimal(reports[i].Column05.Substring(1));
+                totalAmount += Convert.ToDecimal(reports[i].Column05.Substring(1), CultureInfo.InvariantCulture);
             }
             strInvoiceReport += "================================================\n";
 
