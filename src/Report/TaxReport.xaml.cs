@@ -331,7 +331,7 @@ namespace MainModule.Report
                 str = str + lineItemString + "\n";
 
                 // Substring(1) drops the leading "$" that was added when the row was built.
-                nTotalTax = nTotalTax + Convert.ToDecimal(reports[ii].Column05.Substring(1));
+                nTotalTax = nTotalTax + Convert.ToDecimal(reports[ii].Column05.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
             }
 
             str = str  + "================================================" + "\n\n";
