@@ -261,7 +261,7 @@ namespace MainModule.Report
                 noLines++;
                 // Column05 always starts with "$" and uses '.' as the decimal point, so dropping
                 // the first character leaves text Convert.ToDecimal can read.
-                sumPrepaid += Convert.ToDecimal(reports[i].Column05.Substring(1));
+                sumPrepaid += Convert.ToDecimal(reports[i].Column05.Substring(1), System.Globalization.CultureInfo.InvariantCulture);
             }
 
             report += "================================================\n\n";
