@@ -133,6 +133,7 @@ namespace MainModule.Report
                         invoice.Pieces = Convert.ToInt16(row["Quantity"]);
                         // The leading spaces indent the text in the grid cell.
                         invoice.Date1 = "  "+Convert.ToDateTime(row["TrDate"]).ToShortDateString() + " " + Convert.ToDateTime(row["TrDate"]).ToShortTimeString();
+                        invoice.DropDate = Convert.ToDateTime(row["TrDate"]);
                         invoice.DropEmpID = Convert.ToInt16(row["EmployeeID"]);
                         invoice.Amount = Convert.ToDecimal(row["TotalAmount"]);
                         // Invariant culture always gives "." as the separator, for example
