@@ -242,6 +242,12 @@ namespace MainModule.Drop
             dgUpcharge.SelectionChanged += dgUpcharge_SelectionChanged;
             btnNoTag = new ToggleButton();
             btnNoDiscount = NewToggleButton(null, btnNoDiscount_Checked);
+
+            // Each button is named after its field, as the XAML would name it, because the
+            // item, option and number pad handlers read the button number from the name.
+            foreach (var field in typeof(zDropTest).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                if (field.GetValue(this) is Button button)
+                    button.Name = field.Name;
         }
 
         private Button NewButton(RoutedEventHandler click)
