@@ -208,7 +208,7 @@ namespace MainModule.Drop
 
                         // TaxRate is stored as a percentage and intButtonIndex is 1-based, hence
                         // the -1 and the 0.01 factor. A rate of 8.25 becomes 0.0825.
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
+                        Page_currentItemTaxRate = slipItems[Page_intCurrentGridIndex].intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         decimal deUnitDiscount = (slipItems[Page_intCurrentGridIndex].UnitPrice - deDiscount) * Page_currentItemTaxRate;
                         slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + deUnitDiscount;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
@@ -250,7 +250,7 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount + deDiscount;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
 
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
+                        Page_currentItemTaxRate = slipItems[Page_intCurrentGridIndex].intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         // Tax grows by the discounted unit price times the rate. For example,
                         // (5.00 - 0.50) * 0.0825 = 0.37125, and the running total is then rounded
                         // to two places.
@@ -300,7 +300,7 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - deDiscount;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
 
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
+                        Page_currentItemTaxRate = slipItems[Page_intCurrentGridIndex].intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         decimal deUnitDiscount = (slipItems[Page_intCurrentGridIndex].UnitPrice - deDiscount) * Page_currentItemTaxRate;
                         slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - deUnitDiscount;
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
@@ -334,7 +334,7 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - deDiscount;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
 
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
+                        Page_currentItemTaxRate = slipItems[Page_intCurrentGridIndex].intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - ((deUnitPrice - deDiscount) * Page_currentItemTaxRate);
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
