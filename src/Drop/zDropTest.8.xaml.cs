@@ -444,7 +444,7 @@ namespace MainModule.Drop
 
                     // TaxRate is stored as a percent on the item button, so it is scaled by 0.01.
                     // The button is found from intButtonIndex, which starts at 1.
-                    Page_currentItemTaxRate = (Convert.ToDecimal(itemButtons[currentSlipItem.intButtonIndex - 1].TaxRate) * 0.01M);
+                    Page_currentItemTaxRate = currentSlipItem.intButtonIndex == 0 ? 0 : (Convert.ToDecimal(itemButtons[currentSlipItem.intButtonIndex - 1].TaxRate) * 0.01M);
                     currentSlipItem.Tax = currentSlipItem.Tax + (tempSubtotal - tempDisCurrentItem) * Page_currentItemTaxRate;
                     currentSlipItem.Tax = Math.Round(currentSlipItem.Tax, 2);
                     currentSlipItem.FinalPrice = currentSlipItem.FinalPrice + currentSlipItem.Tax;
@@ -486,7 +486,7 @@ namespace MainModule.Drop
                     curSlipItem.Discount = curSlipItem.Discount + tempDisCurrentItem;
                     curSlipItem.FinalPrice = curSlipItem.Subtotal - curSlipItem.Discount;
 
-                    Page_currentItemTaxRate = (Convert.ToDecimal(itemButtons[curSlipItem.intButtonIndex - 1].TaxRate) * 0.01M);
+                    Page_currentItemTaxRate = curSlipItem.intButtonIndex == 0 ? 0 : (Convert.ToDecimal(itemButtons[curSlipItem.intButtonIndex - 1].TaxRate) * 0.01M);
                     curSlipItem.Tax = curSlipItem.Tax + (tempSubtotal - tempDisCurrentItem) * Page_currentItemTaxRate;
                     curSlipItem.Tax = Math.Round(curSlipItem.Tax, 2);
                     curSlipItem.FinalPrice = curSlipItem.FinalPrice + curSlipItem.Tax;
