@@ -81,7 +81,14 @@ namespace MainModule.Royal.Drop
 
             try
             {
-                if (!Page_boEditMode && !Page_boHoldMode && !Page_boQuickMode)
+                // The number already drawn for the card prepayment (processDeposit) is used once,
+                // so the ticket is saved under the number the card was charged for.
+                if (!Page_boEditMode && !Page_boHoldMode && !Page_boQuickMode && Page_DepositInvoiceNo > 0 && !(bLaundrySeperate && Options.ShirtNo != "0"))
+                {
+                    getValue = Page_invoiceNo = Page_DepositInvoiceNo;
+                    Page_DepositInvoiceNo = 0;
+                }
+                else if (!Page_boEditMode && !Page_boHoldMode && !Page_boQuickMode)
                 {
                     SqlConnection myConnection = new SqlConnection(DBConnectionInfo.dbConnectionString);
                     myConnection.Open();
