@@ -143,11 +143,11 @@ namespace MainModule.Report
 
                     foreach (DataRow dr in dataSetAmount.Tables[0].Rows)
                     {
-                        // Combined codes beginning with A add the same pieces to alteration and to
+                        // Combined codes such as AD or DA add the same pieces to alteration and to
                         // a main group, so one garment can be counted twice in the totals. Their
                         // amount is split, with the SubTotalButAL part going to the main group and
                         // the SubTotalAL part going to alteration. Codes that are not listed are
-                        // ignored.
+                        // counted as Others.
                         switch (Convert.ToString(dr["ItemCode"]))
                         {
                             case "D":
@@ -188,6 +188,7 @@ namespace MainModule.Report
                                 break;
 
                             case "AD":
+                            case "DA":
                                 dcCount += Convert.ToSingle(dr["Quantity"]);
                                 aCount += Convert.ToSingle(dr["Quantity"]);
                                 dcAmount += Convert.ToDecimal(dr["SubTotalButAL"]);
@@ -195,6 +196,7 @@ namespace MainModule.Report
                                 break;
 
                             case "AL":
+                            case "LA":
                                 lCount += Convert.ToSingle(dr["Quantity"]);
                                 aCount += Convert.ToSingle(dr["Quantity"]);
                                 lAmount += Convert.ToDecimal(dr["SubTotalButAL"]);
@@ -202,6 +204,7 @@ namespace MainModule.Report
                                 break;
 
                             case "AP":
+                            case "PA":
                                 paCount += Convert.ToSingle(dr["Quantity"]);
                                 aCount += Convert.ToSingle(dr["Quantity"]);
                                 paAmount += Convert.ToDecimal(dr["SubTotalButAL"]);
@@ -215,6 +218,8 @@ namespace MainModule.Report
                                 aAmount += Convert.ToDecimal(dr["SubTotalAL"]);
                                 break;
                             default:
+                                othCount += Convert.ToSingle(dr["Quantity"]);
+                                othAmount += Convert.ToDecimal(dr["SubTotalButAL"]);
                                 break;
                         }
                     }
