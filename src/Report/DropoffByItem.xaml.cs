@@ -267,7 +267,7 @@ namespace MainModule.Report
                 // The totals come from parsing the displayed strings back. The amount is read
                 // after skipping its leading "$".
                 pc += Convert.ToDecimal(reports[i].Column02);
-                total += Convert.ToDecimal(reports[i].Column04.Substring(1));
+                total += Convert.ToDecimal(reports[i].Column04.Substring(1), CultureInfo.InvariantCulture);
             }
 
             strPrint += "================================================\n\n";
