@@ -144,7 +144,7 @@ namespace MainModule.Report
 
                     if (rbBalanced.IsChecked == true)
                     {
-                        if (Convert.ToDecimal(sel.Column05) > 0.00M)
+                        if (Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture) > 0.00M)
                         {
                             y = y + 15;
                             // Names longer than 25 characters are cut down and drawn in a smaller
@@ -169,7 +169,7 @@ namespace MainModule.Report
                             // Convert.ToDecimal parses the "0.00" string from getCustomerBalance.
                             // Any failed lookup has already been turned into "0.00", so it adds
                             // nothing to the total.
-                            totalDue = totalDue + Convert.ToDecimal(sel.Column05);
+                            totalDue = totalDue + Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture);
                         }                       
                     }
                     else
@@ -188,14 +188,14 @@ namespace MainModule.Report
                         page.Canvas.DrawString(sel.Column06, font11B, PdfBrushes.Black, new PointF(360, y));
                         page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10, PdfBrushes.Black, new PointF(30, y + 8));
                         lineCount = lineCount + 1;
-                        totalDue = totalDue + Convert.ToDecimal(sel.Column05);
+                        totalDue = totalDue + Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture);
                     } 
                 }
                 else
                 {
                     if (rbBalanced.IsChecked == true)
                     {
-                        if (Convert.ToDecimal(sel.Column05) > 0.00M)
+                        if (Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture) > 0.00M)
                         {
                             y = y + 15;
                             if (sel.Column01.Length > 25)
@@ -211,7 +211,7 @@ namespace MainModule.Report
                             page.Canvas.DrawString(sel.Column06, font11B, PdfBrushes.Black, new PointF(360, y));
                             page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10, PdfBrushes.Black, new PointF(30, y + 8));
                             lineCount = lineCount + 1;
-                            totalDue = totalDue + Convert.ToDecimal(sel.Column05);
+                            totalDue = totalDue + Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture);
                         }
                     }
                     else
@@ -230,7 +230,7 @@ namespace MainModule.Report
                         page.Canvas.DrawString(sel.Column06, font11B, PdfBrushes.Black, new PointF(360, y));
                         page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10, PdfBrushes.Black, new PointF(30, y + 8));
                         lineCount = lineCount + 1;
-                        totalDue = totalDue + Convert.ToDecimal(sel.Column05);
+                        totalDue = totalDue + Convert.ToDecimal(sel.Column05, CultureInfo.InvariantCulture);
                     }                    
                 }
 
@@ -367,9 +367,8 @@ namespace MainModule.Report
                 }
 
                 conn.Close();
-                // The balance is formatted with the invariant culture so that Convert.ToDecimal in
-                // btnPrint_Click, which uses the current culture, reads it back as a number. For
-                // example, 1234.5 is stored as "1234.50".
+                // The balance is formatted with the invariant culture, and btnPrint_Click reads it
+                // back with the invariant culture too. For example, 1234.5 is stored as "1234.50".
                 return_Balance = balance.ToString("0.00", CultureInfo.InvariantCulture);
             }
             catch (Exception ex)
