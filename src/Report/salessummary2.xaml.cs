@@ -127,6 +127,7 @@ namespace MainModule.Report
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getIncomeDataFromDB();
+                getWashAndFoldFromDB();
                 getSaleItemsDataFromDB();
             }
         }
@@ -146,6 +147,7 @@ namespace MainModule.Report
             if ((dtTo - dtFrom).TotalDays >= 0)
             {
                 getIncomeDataFromDB();
+                getWashAndFoldFromDB();
                 getSaleItemsDataFromDB();
             }
         }
@@ -363,10 +365,10 @@ namespace MainModule.Report
                 // visible list before new rows are added.
                 this.Reports.Clear();
                 ReportTemplate report;
+                // Pounds restart from zero on every query.
+                Page_TotalPounds = 0;
                 if (ds.Tables[0].Rows.Count > 0)
                 {
-                    // Pounds restart from zero only when rows come back.
-                    Page_TotalPounds = 0;
                     foreach (DataRow row in ds.Tables[0].Rows)
                     {
                         report = new ReportTemplate();
@@ -413,9 +415,13 @@ namespace MainModule.Report
                 SqlDataAdapter adapter = new SqlDataAdapter(command);
                 DataSet ds = new DataSet();
                 adapter.Fill(ds);
-                // This clears the list again before adding item rows. Only the rows added after
-                // this point remain in Reports.
-                this.Reports.Clear();
+                // This removes earlier item rows before adding new ones. Wash and fold rows stay
+                // in Reports.
+                for (int i = this.Reports.Count - 1; i >= 0; i--)
+                {
+                    if (this.Reports[i].Column01 == "Items")
+                        this.Reports.RemoveAt(i);
+                }
                 ReportTemplate report;
                 if (ds.Tables[0].Rows.Count > 0)
                 {
