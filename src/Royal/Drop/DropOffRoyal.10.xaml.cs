@@ -160,7 +160,7 @@ namespace MainModule.Royal.Drop
                             break;
                         case 20:
                             objNewSlipItem.LDAmount = objNewSlipItem.FinalPrice;
-                            if (objNewSlipItem.ItemDescription.Contains("Shirt"))
+                            if (objNewSlipItem.ItemDescription.ToUpper().Contains("SHIRT"))
                             {
                                 objNewSlipItem.ShirtAmount = objNewSlipItem.FinalPrice;
                             }
@@ -436,9 +436,8 @@ namespace MainModule.Royal.Drop
                         if (_itemsByGroup[ci].ItemID == slipItems[Page_CurrentGridIndex].ItemID)
                             break;
                     }
-                    // Throws if no category-"20" item contains SHIRT. The catch reports that as a
-                    // selection error.
-                    var shirtStarchPrice = _itemsByGroup.Where(item => item.CategoryID == "20" && item.Description.ToUpper().Contains("SHIRT")).OrderBy(item => item.DisplayOrder).ToList()[0];
+                    // Null if no category-"20" item contains SHIRT.
+                    var shirtStarchPrice = _itemsByGroup.Where(item => item.CategoryID == "20" && item.Description.ToUpper().Contains("SHIRT")).OrderBy(item => item.DisplayOrder).FirstOrDefault();
 
                     currentSLipItemGUid = slipItems[Page_CurrentGridIndex].ID;
 
