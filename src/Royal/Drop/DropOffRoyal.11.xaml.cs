@@ -170,7 +170,7 @@ namespace MainModule.Royal.Drop
                     {
                         strItems = strItems + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escEmpOn + " " + strBRNAME.ToUpper() + "\n";
                     }
-                    if (SettingInfo.InvoiceType == (int)EnumInvoiceType.M34)
+                    else if (SettingInfo.InvoiceType == (int)EnumInvoiceType.M34)
                     {
                         strItems = strItems + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escEmpOn + " " + strBRNAME.ToUpper() + "\n";
                     }
