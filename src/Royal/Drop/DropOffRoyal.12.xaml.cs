@@ -202,9 +202,8 @@ try
                                         MainModule.Common.RawPrinterHelper.escEmpOn +
                                         " " + businessNameStr.ToUpper() + "\n";
         }
-        // This is a separate if, not an else-if. For type 501 the else branch below also runs, so
-        // the name is appended a second time in centered form.
-        if (MainModule.Common.SettingInfo.InvoiceType == 502)
+        // Type 502 prints the name centered and emphasized. Other types print it centered.
+        else if (MainModule.Common.SettingInfo.InvoiceType == 502)
         {
             dashString = dashString + MainModule.Common.RawPrinterHelper.escClear +
                                         MainModule.Common.RawPrinterHelper.escCenter +
