@@ -231,9 +231,9 @@ namespace MainModule.Royal.Drop
 
 
                     // && is evaluated before ||, so this is read as (L with flag 0 on) or (LA with
-                    // flag 2 off). SeperateInvoice must be at least 4 characters long, or
+                    // flag 0 on and flag 2 off). SeperateInvoice must be at least 4 characters long, or
                     // Substring throws and the split stops part way.
-                    if (gi.Kinds == "L" && Common.Options.SeperateInvoice.Substring(0, 1) == "1" || gi.Kinds == "LA" && Common.Options.SeperateInvoice.Substring(2, 1) == "0")
+                    if (gi.Kinds == "L" && Common.Options.SeperateInvoice.Substring(0, 1) == "1" || gi.Kinds == "LA" && Common.Options.SeperateInvoice.Substring(0, 1) == "1" && Common.Options.SeperateInvoice.Substring(2, 1) == "0")
                     {
                         gridItemLDs.Add(gi);
 
@@ -693,7 +693,7 @@ namespace MainModule.Royal.Drop
                     // Every laundry line goes into the shirt text once any shirt is counted, not
                     // only the shirt lines. Everything after the first "$" is cut off, so prices
                     // do not show.
-                    if (shirtPcs > 0 && gridItem.Kinds.Contains("L"))
+                    if (shirtPcs > 0 && gridItem != null && gridItem.Kinds.Contains("L"))
                     {
                         string[] strTmp = strEachBody.Split('$');
                         Page_ShirtBodyString = Page_ShirtBodyString + strTmp[0] + "\n";
