@@ -312,7 +312,7 @@ namespace MainModule.Royal.Drop
 					result += text3;
 					// Keeps only the text before the first '$' of laundry lines, so the shirt copy
 					// carries no prices.
-					if (num6 > 0 && gridItem.Kinds.Contains("L"))
+					if (num6 > 0 && gridItem != null && gridItem.Kinds.Contains("L"))
 					{
 						string[] array4 = text3.Split('$');
 						this.Page_ShirtBodyString = this.Page_ShirtBodyString + array4[0] + "\n";
