@@ -666,6 +666,11 @@ namespace MainModule.Royal.Drop
                                 selectedBill.Subtotal = selectedBill.Subtotal + additionalPrice;
                                 selectedBill.SubtotalButAL = selectedBill.SubtotalButAL + additionalPrice;
                             }
+                            else
+                            {
+                                selectedBill.Subtotal = selectedBill.Subtotal + additionalPrice;
+                                selectedBill.SubtotalAL = selectedBill.SubtotalAL + additionalPrice;
+                            }
 
                             selectedBill.Pieces = selectedBill.Pieces + _increasingPieces;
 
@@ -828,6 +833,12 @@ namespace MainModule.Royal.Drop
                 SelectByPound();
 
                 cboByPound.SelectedIndex = tmpIdx;
+
+                if (Options.onlyWashNFold == 0)
+                {
+                    grdWF.Margin = new Thickness(323, 1040, 0, -544);
+                    grdWF.Visibility = Visibility.Hidden;
+                }
 
                 boEnterItemClicked = false;
                 boWashFoldSelectedInGrid = false;
