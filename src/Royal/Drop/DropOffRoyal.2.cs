@@ -635,9 +635,12 @@ namespace MainModule.Royal.Drop
                 var rsp = pg.PaymentResponse;
                 if (rsp != null && rsp.ResultCode != null)
                 {
-                    dlgOK dp = new dlgOK();
-                    dp.StrInformation = rsp.ResultTxt + "(" + rsp.ResultCode + ")";
-                    dp.ShowDialog();
+                    this.Dispatcher.Invoke((Action)(() =>
+                    {
+                        dlgOK dp = new dlgOK();
+                        dp.StrInformation = rsp.ResultTxt + "(" + rsp.ResultCode + ")";
+                        dp.ShowDialog();
+                    }));
 
                     // "000000" is the only result code treated as approved. Only then are receipts
                     // printed and the processing flag cleared.
@@ -653,22 +656,31 @@ namespace MainModule.Royal.Drop
                 }
                 else
                 {
-                    dlgOK dp = new dlgOK();
-                    dp.StrInformation = "Unknown error: pg.PaymentResponse is null.";
-                    dp.ShowDialog();
+                    this.Dispatcher.Invoke((Action)(() =>
+                    {
+                        dlgOK dp = new dlgOK();
+                        dp.StrInformation = "Unknown error: pg.PaymentResponse is null.";
+                        dp.ShowDialog();
+                    }));
                 }
             }
             else if (result.Code == ProcessTransResultCode.TimeOut)
             {
-                dlgOK dp = new dlgOK();
-                dp.StrInformation = "Action Timeout.";
-                dp.ShowDialog();
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    dlgOK dp = new dlgOK();
+                    dp.StrInformation = "Action Timeout.";
+                    dp.ShowDialog();
+                }));
             }
             else
             {
-                dlgOK dp = new dlgOK();
-                dp.StrInformation = "Error Processing Payment.";
-                dp.ShowDialog();
+                this.Dispatcher.Invoke((Action)(() =>
+                {
+                    dlgOK dp = new dlgOK();
+                    dp.StrInformation = "Error Processing Payment.";
+                    dp.ShowDialog();
+                }));
             }
             // Every outcome ends the polling thread, because Run2 loops forever on its own.
             process2.Abort();
