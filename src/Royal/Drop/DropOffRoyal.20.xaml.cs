@@ -428,11 +428,11 @@ namespace MainModule.Royal.Drop
                 decimal dc = Convert.ToDecimal(txtItemDC.Text);
 
                 // A line carries at most one discount option, found by the "DC" upcharge group
-                // code. When it is missing, a new one is created and inserted at index 0 of the
+                // code. When it is missing, a new one is created and added at the end of the
                 // options.
                 SlipItemOption dcOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find(x => x.UpchargeGroupCode == "DC");
 
-                decimal originSubTotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL;
+                decimal originSubTotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - (dcOption == null ? 0.00M : dcOption.Subtotal);
 
                 if (dcOption == null)
                 {
@@ -460,9 +460,9 @@ namespace MainModule.Royal.Drop
                     // positive discount amount.
                     dcOption.Subtotal = dc * decimal.MinusOne;
 
-                    // Inserting at index 0 moves the option that was at index 0 down one place.
+                    // Adding at the end keeps the option at index 0 in place.
                     // The starch handlers read and write listSlipItemOptions[0].
-                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Insert(0, dcOption);
+                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Add(dcOption);
                     slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - dc;
                     slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                     // FinalPrice is Subtotal minus Discount plus Tax plus Env. Every handler that
@@ -477,7 +477,7 @@ namespace MainModule.Royal.Drop
 
                     dcOption.Subtotal = dc * decimal.MinusOne;
 
-                    slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - dc;
+                    slipItems[dgInvoice.SelectedIndex].SubtotalButAL = originSubTotal - dc;
                     slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                     slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount + slipItems[dgInvoice.SelectedIndex].Tax + slipItems[dgInvoice.SelectedIndex].Env;
                 }
@@ -527,7 +527,7 @@ namespace MainModule.Royal.Drop
 
                 SlipItemOption dcOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find(x => x.UpchargeGroupCode == "DC");
 
-                decimal originSubTotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL;
+                decimal originSubTotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - (dcOption == null ? 0.00M : dcOption.Subtotal);
 
                 // The percent applies to SubtotalButAL, the non-alteration part only. For example,
                 // 10% of 25.00 gives a realDC of 2.50 and a new base of 22.50.
@@ -554,7 +554,7 @@ namespace MainModule.Royal.Drop
                     dcOption.Pieces = 1;
                     dcOption.Subtotal = realDC * decimal.MinusOne;
 
-                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Insert(0, dcOption);
+                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Add(dcOption);
                     slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - realDC;
                     slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                     slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount + slipItems[dgInvoice.SelectedIndex].Tax + slipItems[dgInvoice.SelectedIndex].Env;
@@ -569,7 +569,7 @@ namespace MainModule.Royal.Drop
 
                     dcOption.Subtotal = realDC * decimal.MinusOne;
 
-                    slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - realDC;
+                    slipItems[dgInvoice.SelectedIndex].SubtotalButAL = originSubTotal - realDC;
                     slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                     slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount + slipItems[dgInvoice.SelectedIndex].Tax + slipItems[dgInvoice.SelectedIndex].Env;
                 }
@@ -600,7 +600,8 @@ namespace MainModule.Royal.Drop
             if (Common.GlobalModules.isNumeric(txtItemDC.Text, System.Globalization.NumberStyles.Integer) == false)
                 return;
 
-            int dcPercent = Convert.ToInt16(txtItemDC.Text);
+            short parsedPercent;
+            int dcPercent = short.TryParse(txtItemDC.Text, out parsedPercent) ? parsedPercent : 0;
         }
 
         private void btnDiscountReturn_Click(object sender, RoutedEventArgs e)
@@ -749,9 +750,9 @@ namespace MainModule.Royal.Drop
                     }
                 }
 
-                // The alteration subtotal is reduced by the full amount typed, as captured before
-                // the loop, not by what the loop applied to each alteration line.
-                slipItems[dgInvoice.SelectedIndex].SubtotalAL = slipItems[dgInvoice.SelectedIndex].SubtotalAL - original_AL_Subtotal;
+                // The alteration subtotal is reduced by what the loop applied to the alteration
+                // lines, which is the amount typed less any remainder left in dc.
+                slipItems[dgInvoice.SelectedIndex].SubtotalAL = slipItems[dgInvoice.SelectedIndex].SubtotalAL - (original_AL_Subtotal - dc);
                 slipItems[dgInvoice.SelectedIndex].Subtotal = slipItems[dgInvoice.SelectedIndex].SubtotalButAL + slipItems[dgInvoice.SelectedIndex].SubtotalAL;
                 slipItems[dgInvoice.SelectedIndex].FinalPrice = slipItems[dgInvoice.SelectedIndex].Subtotal - slipItems[dgInvoice.SelectedIndex].Discount + slipItems[dgInvoice.SelectedIndex].Tax + slipItems[dgInvoice.SelectedIndex].Env;
 
