@@ -207,6 +207,15 @@ namespace MainModule.Royal.Drop
                         // gives 3.00, and tax at 13% on 17.00 gives 2.21.
                         decimal maxDiscount = slipItem.SubtotalAL * (decimal)customer.DiscountAL * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
+                        // An item with no other category letter starts from its non-alteration part
+                        // alone, priced as reCalculateDiscountTaxEnv prices it (no discount,
+                        // dry-cleaning rates).
+                        if (slipItem.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O', 'W' }) < 0)
+                        {
+                            slipItem.Discount = 0;
+                            slipItem.Tax = slipItem.SubtotalButAL > 0 ? Math.Round(slipItem.SubtotalButAL * Convert.ToDecimal((itemCategories[0].TaxRate * 0.01)), 2) : 0;
+                            slipItem.Env = slipItem.SubtotalButAL > 0 ? Math.Round(slipItem.SubtotalButAL * Convert.ToDecimal((itemCategories[0].EnvRate * 0.01)), 2) : 0;
+                        }
                         slipItem.Discount += maxDiscount;
 
                         decimal tax = (slipItem.SubtotalAL - maxDiscount) * Convert.ToDecimal((itemCategories[2].TaxRate * 0.01));
@@ -606,7 +615,8 @@ namespace MainModule.Royal.Drop
             if (!GlobalModules.isNumeric(txtItemDCTotal.Text, System.Globalization.NumberStyles.Integer))
                 return;
 
-            int iPercent = Convert.ToInt16(txtItemDCTotal.Text);
+            int iPercent;
+            int.TryParse(txtItemDCTotal.Text, out iPercent);
         }
 
         private void btnWFColorNext_Click(object sender, RoutedEventArgs e)
