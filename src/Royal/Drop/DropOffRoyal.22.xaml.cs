@@ -215,9 +215,12 @@ namespace MainModule.Royal.Drop {
             // soFarPound is the weight of earlier wash-and-fold lines of the same tier on this
             // ticket. It decides whether the flat minimum has already been charged.
             decimal soFarPound = this.getSoFarPound();
-            // Any non-numeric text here, such as a lone ".", throws. This handler has no
-            // try/catch, so the exception leaves the handler.
-            decimal thisPound = System.Convert.ToDecimal(this.txtByPound.Text);
+            // Text that isn't yet a number, such as a lone ".", shows 0.00 like an empty box.
+            decimal thisPound;
+            if (!decimal.TryParse(this.txtByPound.Text, out thisPound)) {
+                this.txtByPoundPrice.Text = this.txtByPoundTotal.Text = "0.00";
+                return;
+            }
             decimal upToLbs = System.Convert.ToDecimal(this.byPounds[this.cboByPound.SelectedIndex].UpTolbs);
             // For these business names, and when ScaleAccumulationWay is 1, each entry is priced
             // alone as if nothing earlier counted toward the minimum.
@@ -462,7 +465,7 @@ namespace MainModule.Royal.Drop {
                         else if (item.ItemCode.Contains('A') && (this.cbALDC.IsChecked == true || this.cbALDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
                             decimal mytax = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].TaxRate);
                             mytax = Math.Round(mytax, 2);
-                            decimal myenv = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                            decimal myenv = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].EnvRate);
                             myenv = Math.Round(myenv, 2);
                             item.Tax = mytax;
                             item.Env = myenv;
@@ -480,31 +483,31 @@ namespace MainModule.Royal.Drop {
                         item.FinalPrice = 0;
 
                         if (item.ItemCode.Contains('D') && (this.cbALDC.IsChecked == true || this.cbDCDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[0].TaxRate);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('L') && (this.cbALDC.IsChecked == true || this.cbLDDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[1].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[1].TaxRate);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('P') && (this.cbALDC.IsChecked == true || this.cbPODC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[3].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[3].TaxRate);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('O') && (this.cbALDC.IsChecked == true || this.cbOTDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[4].TaxRate);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('A') && (this.cbALDC.IsChecked == true || this.cbALDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal mytax = (item.SubtotalAL - item.Discount) * System.Convert.ToDecimal(itemCategories[2].TaxRate);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalButAL + (item.SubtotalAL - item.Discount) + mytax;
@@ -516,9 +519,9 @@ namespace MainModule.Royal.Drop {
                 }                
                 this.reOrganizeInVoiceGrid();
                 // The previous selection is restored after the rebuild. If nothing was selected,
-                // index -1 makes GetItemAt throw, and the catch below reports it.
+                // there is no row to scroll to.
                 this.dgInvoice.SelectedIndex = mySelectedIndex;
-                this.dgInvoice.ScrollIntoView(this.dgInvoice.Items.GetItemAt(this.dgInvoice.SelectedIndex));
+                if (this.dgInvoice.SelectedIndex >= 0) this.dgInvoice.ScrollIntoView(this.dgInvoice.Items.GetItemAt(this.dgInvoice.SelectedIndex));
                 // Moves the wash-and-fold panel off screen as well as hiding it.
                 this.grdWF.Margin = new System.Windows.Thickness(323, 1040, 0, -544);
                 this.grdWF.Visibility = System.Windows.Visibility.Hidden;
