@@ -288,9 +288,9 @@ namespace MainModule.Royal.Drop
             {
                 return;
             }
-            // Only an item already coded "L" stops here. An item coded "AL" passes this check, so
-            // it can be marked again and get a second " LAUNDRY" suffix.
-            if (slipItems[dgInvoice.SelectedIndex].ItemCode == "L")
+            // An item already coded "L" or "AL" stops here, so it never gets a second
+            // " LAUNDRY" suffix.
+            if (slipItems[dgInvoice.SelectedIndex].ItemCode == "L" || slipItems[dgInvoice.SelectedIndex].ItemCode == "AL")
             {
                 return;
             }
