@@ -73,12 +73,12 @@ namespace MainModule.Royal.Drop
                 if (MainModule.Common.Options.ScaleEntryDisable == 1)
                 {
                     txtByPound.IsEnabled = true;
-                    this._currentTextbox.Name = "txtByPound";
+                    this._currentTextbox = txtByPound;
                     txtByPound.IsEnabled = false;
                 }
                 else
                 {
-                    this._currentTextbox.Name = "txtByPound";
+                    this._currentTextbox = txtByPound;
                 }
 
                 this.calculatePrice();
@@ -155,7 +155,7 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
@@ -209,12 +209,12 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
                     {
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                     }
 
                     this.calculatePrice();
@@ -277,7 +277,7 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
@@ -326,7 +326,7 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
@@ -387,7 +387,7 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
@@ -436,7 +436,7 @@ namespace MainModule.Royal.Drop
                     if (MainModule.Common.Options.ScaleEntryDisable == 1)
                     {
                         txtByPound.IsEnabled = true;
-                        this._currentTextbox.Name = "txtByPound";
+                        this._currentTextbox = txtByPound;
                         txtByPound.IsEnabled = false;
                     }
                     else
@@ -620,7 +620,7 @@ namespace MainModule.Royal.Drop
                         if (MainModule.Common.Options.ScaleEntryDisable == 1)
                         {
                             txtByPound.IsEnabled = true;
-                            this._currentTextbox.Name = "txtByPound";
+                            this._currentTextbox = txtByPound;
                             txtByPound.IsEnabled = false;
                         }
                         else
