@@ -168,10 +168,10 @@ namespace MainModule.Royal.Drop
                     if ((int)dtTemporaryDueDate.DayOfWeek == 0)
                         dtTemporaryDueDate = dtTemporaryDueDate.AddDays(1);
 
-                    // Page_DueDateTime takes the date before the holiday check. The day name and
-                    // the Saturday test below use the holiday-adjusted date.
-                    Page_DueDateTime = dtTemporaryDueDate;
+                    // Page_DueDateTime, the day name and the Saturday test below all use the
+                    // holiday-adjusted date.
                     dtTemporaryDueDate = this.checkDueDateForHolidyas(dueDays, dtTemporaryDueDate);
+                    Page_DueDateTime = dtTemporaryDueDate;
 
                     lblDueDay.Content = dtTemporaryDueDate.DayOfWeek.ToString().ToUpper();
                     // Saturday has its own closing time in settings, and it is used for both the
@@ -427,7 +427,7 @@ namespace MainModule.Royal.Drop
                 else
                 {
                     // Merging adds one unit: quantity goes up by 1, pieces by the button's pieces,
-                    // and the subtotals by one button price.
+                    // and the subtotals by one button price, plus the starch charge for laundry.
                     newSlipItem.Quantity = newSlipItem.Quantity + 1;
                     newSlipItem.Pieces = newSlipItem.Pieces + itemButtons[intButtonIndex - 1].Pieces;
                     //Subtotal 계산 시 bundle price 를 제외한 option 가격의 합이 들어가야 함.
@@ -449,6 +449,9 @@ namespace MainModule.Royal.Drop
                         tempSlipOption.Subtotal = tempSlipOption.Subtotal + subtotalOptionTemp;
                         newSlipItem.Subtotal = newSlipItem.Subtotal + subtotalOptionTemp;
                         newSlipItem.SubtotalButAL = newSlipItem.SubtotalButAL + subtotalOptionTemp;
+                        getStarchID(thisStarchInfo);
+                        newSlipItem.Subtotal = newSlipItem.Subtotal + decStarchPrice;
+                        newSlipItem.SubtotalButAL = newSlipItem.SubtotalButAL + decStarchPrice;
                     }
 
                     newSlipItem.FinalPrice = newSlipItem.Subtotal - newSlipItem.Discount + newSlipItem.Tax + newSlipItem.Env;
@@ -461,7 +464,7 @@ namespace MainModule.Royal.Drop
                             break;
                         case 20:
                             newSlipItem.LDAmount = newSlipItem.FinalPrice;
-                            if (newSlipItem.ItemDescription.Contains("Shirt"))
+                            if (newSlipItem.ItemDescription.ToUpper().Contains("SHIRT"))
                                 newSlipItem.ShirtAmount = newSlipItem.FinalPrice;
                             break;
                         case 30:
