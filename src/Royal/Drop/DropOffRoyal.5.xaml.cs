@@ -30,7 +30,7 @@ namespace MainModule.Royal.Drop
 
             try
             {
-                switch (parStarchInfo)
+                switch ("0" + parStarchInfo.Substring(1))
                 {
                     case "00":
                         strDesc = "No Starch";
