@@ -94,9 +94,8 @@ namespace MainModule.Royal.Drop
                         intButtonIndex = Convert.ToInt16(pstrButtonName.Substring(15));
 
 
-                        // Only the fabric branch adds MorePageIndex to the button index; here the
-                        // button number alone picks from itemMoreButtons, so the page offset
-                        // computed above is not used.
+                        // As in the other categories, the button number alone picks from
+                        // itemMoreButtons, so the page offset computed above is not used.
                         lselectedOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find(x => x.ItemOptionID == itemMoreButtons[intButtonIndex - 1].UpchargeID);
 
                         lstrGroupCode = "AL";
@@ -171,16 +170,16 @@ namespace MainModule.Royal.Drop
                         // The option is looked up by UpchargeID on the selected ticket line so
                         // that a second press on the same button adds to the existing option
                         // instead of creating a duplicate.
-                        lselectedOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find(x => x.ItemOptionID == itemMoreButtons[MorePageIndex + intButtonIndex - 1].UpchargeID);
+                        lselectedOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find(x => x.ItemOptionID == itemMoreButtons[intButtonIndex - 1].UpchargeID);
 
                         lstrGroupCode = "FB";
-                        intItemOptionID = itemMoreButtons[MorePageIndex + intButtonIndex - 1].UpchargeID;
+                        intItemOptionID = itemMoreButtons[intButtonIndex - 1].UpchargeID;
                         if (intItemOptionID < 0) { return; }
 
-                        loLabelText = itemMoreButtons[MorePageIndex + intButtonIndex - 1].LabelDescription.Text;
+                        loLabelText = itemMoreButtons[intButtonIndex - 1].LabelDescription.Text;
 
-                        loLabelPrice = Convert.ToDecimal(itemMoreButtons[MorePageIndex + intButtonIndex - 1].LabelPrice.Content);
-                        lintExtraPieces = itemMoreButtons[MorePageIndex + intButtonIndex - 1].ExtraPieces;
+                        loLabelPrice = Convert.ToDecimal(itemMoreButtons[intButtonIndex - 1].LabelPrice.Content);
+                        lintExtraPieces = itemMoreButtons[intButtonIndex - 1].ExtraPieces;
 
                         break;
 
@@ -1016,9 +1015,9 @@ namespace MainModule.Royal.Drop
 
                     if (this.slipItems[this.dgInvoice.SelectedIndex].UnitPrice == 0)
                     {
-                        // A unit price of 0 is filled in from Subtotal divided by Pieces. This
-                        // divides by zero when Pieces is 0.
-                        this.slipItems[this.dgInvoice.SelectedIndex].UnitPrice = this.slipItems[this.dgInvoice.SelectedIndex].Subtotal / this.slipItems[this.dgInvoice.SelectedIndex].Pieces;
+                        // A unit price of 0 is filled in from Subtotal divided by Quantity. This
+                        // divides by zero when Quantity is 0.
+                        this.slipItems[this.dgInvoice.SelectedIndex].UnitPrice = this.slipItems[this.dgInvoice.SelectedIndex].Subtotal / this.slipItems[this.dgInvoice.SelectedIndex].Quantity;
                     }
                     this.slipItems[this.dgInvoice.SelectedIndex].Quantity = pintInputCount;
                     this.slipItems[this.dgInvoice.SelectedIndex].Pieces = pintInputCount * this.slipItems[this.dgInvoice.SelectedIndex].UnitPieces;
