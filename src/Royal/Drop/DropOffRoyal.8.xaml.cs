@@ -437,7 +437,7 @@ namespace MainModule.Royal.Drop
                     itemMisceButtons[i].UpchargeID = Convert.ToInt32(misceUpchargesByItem[i].ID);
                     // Convert.ToInt16 throws when ExtraPieces is outside the short range or is not
                     // numeric. The loop then stops and the remaining buttons stay blank.
-                    itemMoreButtons[i].ExtraPieces = Convert.ToInt16(misceUpchargesByItem[i].ExtraPieces);
+                    itemMisceButtons[i].ExtraPieces = Convert.ToInt16(misceUpchargesByItem[i].ExtraPieces);
                 }
 
                 intCurrentMisceMaxNum = intMisceMaxCount;
