@@ -561,9 +561,9 @@ namespace MainModule.Royal.Drop
                 itemMoreButtons[4].LabelDescription.Text = "SALES";
                 itemMoreButtons[4].LabelPrice.Content = "";
                 itemMoreButtons[4].UpchargeID = 999;
-                itemMoreButtons[4].LabelDescription.Text = "KIDS";
-                itemMoreButtons[4].LabelPrice.Content = "";
-                itemMoreButtons[4].UpchargeID = 999;
+                itemMoreButtons[10].LabelDescription.Text = "KIDS";
+                itemMoreButtons[10].LabelPrice.Content = "";
+                itemMoreButtons[10].UpchargeID = 999;
                 itemMoreButtons[5].LabelDescription.Text = "STORAGE";
                 itemMoreButtons[5].LabelPrice.Content = "";
                 itemMoreButtons[5].UpchargeID = 999;
@@ -579,7 +579,7 @@ namespace MainModule.Royal.Drop
                 itemMoreButtons[9].LabelDescription.Text = "NAME TAG";
                 itemMoreButtons[9].LabelPrice.Content = "";
                 itemMoreButtons[9].UpchargeID = 999;
-                // Buttons 10 to 19 are left as initializeMoreUpchargeButton set them. QUICK DROP
+                // Buttons 11 to 19 are left as initializeMoreUpchargeButton set them. QUICK DROP
                 // is placed on the last of the 21 More buttons.
                 itemMoreButtons[20].LabelDescription.Text = "QUICK DROP";
                 itemMoreButtons[20].LabelPrice.Content = "";
