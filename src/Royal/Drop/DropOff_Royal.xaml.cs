@@ -167,7 +167,7 @@ namespace MainModule.Royal.Drop
                 }
 
                 lblCustomerInfo.Content = customer.LastName +  ", " + customer.FirstName + " \n (" + customer.PhoneArea + ")" + customer.PhoneMid + "-" + customer.PhoneLast;
-                string lastVisitDate = "Last " + (Convert.ToDateTime(dataSetCustomer.Tables[0].Rows[0]["LastVisit"]).ToShortDateString()).ToString() + "\n$" + dataSetCustomer.Tables[0].Rows[0]["StrCom3"].ToString();
+                string lastVisitDate = dataSetCustomer.Tables[0].Rows.Count > 0 ? "Last " + (Convert.ToDateTime(dataSetCustomer.Tables[0].Rows[0]["LastVisit"]).ToShortDateString()).ToString() + "\n$" + dataSetCustomer.Tables[0].Rows[0]["StrCom3"].ToString() : "";
 
                 if (customer.Account == "1") { tStr += "A "; }
                 if (customer.Delivery == "True") { tStr += "D "; }
@@ -180,7 +180,7 @@ namespace MainModule.Royal.Drop
                 // D ", and one with neither shows "NO".
                 if (tStr == "") { lblChargeDelivery.Content = "NO"; }
                 else { lblChargeDelivery.Content = tStr; }
-                lblLastVisit.Content = (Convert.ToDateTime(dataSetCustomer.Tables[0].Rows[0]["LastVisit"]).ToShortDateString()).ToString();
+                if (dataSetCustomer.Tables[0].Rows.Count > 0) { lblLastVisit.Content = (Convert.ToDateTime(dataSetCustomer.Tables[0].Rows[0]["LastVisit"]).ToShortDateString()).ToString(); }
                 lblSince.Content = sSinceDate;
                 lblBalance1.Content = "$0.00";
                 // StarchInfo is read as two digit characters. The second character is the shirt
