@@ -187,11 +187,11 @@ namespace MainModule.Royal.Drop
 
                     // The hold file name must have the form "h<invoice>^<name>.xml". For example,
                     // "h1234^SMITH.xml" gives InvoiceNo "1234" and Name "SMITH". A name without
-                    // "^" makes s[1] throw, and nothing in the load path catches that.
+                    // "^" is listed with an empty Name.
                     string[] s = Path.GetFileName(file).Substring(1).Split('.')[0].Split('^');
 
                     item.InvoiceNo = s[0];
-                    item.Name = s[1];
+                    item.Name = s.Length > 1 ? s[1] : string.Empty;
                     item.filePath = file;
                     hist.Add(item);
 
@@ -326,7 +326,7 @@ namespace MainModule.Royal.Drop
                     case "Clear1":
                         // This removes the character at the caret, not the whole text. Emptying
                         // the whole box is done by bClear_Click.
-                        if (this.txtDropSearch.SelectionStart != 0)
+                        if (this.txtDropSearch.SelectionStart != 0 && this.txtDropSearch.SelectionStart < this.txtDropSearch.Text.Length)
                         {
                             this.txtDropSearch.Text = this.txtDropSearch.Text.Remove(this.txtDropSearch.SelectionStart, 1);
                         }
@@ -1267,7 +1267,7 @@ namespace MainModule.Royal.Drop
         /// </summary>
         private void txtDropSearch_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            if (this.txtDropSearch.Text.Length == 1)
+            if (this.txtDropSearch.Text.Length == 1 && !this.worker.IsBusy)
             {
                 this.worker.RunWorkerAsync();
             }
