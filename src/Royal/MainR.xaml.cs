@@ -778,14 +778,17 @@ namespace MainModule.Royal
 
                         if (checkEmpWindow.DialogResult == "OK")
                         {
-                            SaleItems();
+                            if (txtSaleItems.Text == "Manager" || txtSaleItems.Text == "Management")
+                                this.Manager();
+                            else
+                                SaleItems();
                         }
                     }
                     else
                     {
-                        // A "Manager" caption here opens the manager screen without a further
-                        // prompt.
-                        if (txtSaleItems.Text == "Manager")
+                        // A "Manager" or "Management" caption here opens the manager screen
+                        // without a further prompt.
+                        if (txtSaleItems.Text == "Manager" || txtSaleItems.Text == "Management")
                             this.Manager();
                         else
                             SaleItems();
@@ -827,6 +830,7 @@ namespace MainModule.Royal
 
             if (_Button.Content.ToString() == "Logout")
             {
+                pressedOption = "Logout";
                 jumpOptionMenu();
             }
             else if (_Button.Content.ToString() == "Manager")
@@ -863,12 +867,18 @@ namespace MainModule.Royal
 
                         if (checkEmpWindow.DialogResult == "OK")
                         {
-                            WashAndFold();
+                            if (txtWashFold.Text == "Invoice Details")
+                                InvoiceDetails();
+                            else
+                                WashAndFold();
                         }
                     }
                     else
                     {
-                        WashAndFold();
+                        if (txtWashFold.Text == "Invoice Details")
+                            InvoiceDetails();
+                        else
+                            WashAndFold();
                     }
                 }
             }
