@@ -195,10 +195,9 @@ namespace MainModule.Royal.Manager
                         {
                             if (itemNo == ShirtOrder)
                             {
-                                // Post-increment: itemNo gets the old ShirtOrder, then ShirtOrder
-                                // goes up by one. This differs from the skip used in the other
+                                // Steps over the shirt's number, the same skip used in the other
                                 // branches.
-                                itemNo = ShirtOrder++;
+                                itemNo += 1;
                             }
                             // The target slot reserves two numbers here, one for the moved item
                             // and one for the pushed-up target. Neither is rewritten by the loop.
@@ -1330,7 +1329,7 @@ namespace MainModule.Royal.Manager
                 // Matches on ItemID rather than the ID key, so every row sharing that ItemID,
                 // active or not, gets the update.
                 dbCommand.CommandText = "update item SET " + strPriceGroup + "@Price , Description = @Description , " 
-                    + "PriceGroupPO = @PricePO , PriceGroupKids = @PriceKids , PriceGroup10 = @PriceLaundry , Pieces = @Pieces , ImagePath = @ImagePath Where ItemID = " + itemID.Content.ToString();
+                    + "PriceGroupPO = @PricePO , PriceGroupKids = @PriceKids , " + (cboxPriceGroup.SelectedIndex == 10 ? "" : "PriceGroup10 = @PriceLaundry , ") + "Pieces = @Pieces , ImagePath = @ImagePath Where ItemID = " + itemID.Content.ToString();
                 // Convert.ToDecimal uses the current culture and throws on text like "abc". The
                 // catch then shows the error and nothing is written.
                 dbCommand.Parameters.AddWithValue("@Price", Convert.ToDecimal(strPrice));
