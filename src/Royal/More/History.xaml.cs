@@ -477,6 +477,9 @@ namespace MainModule.Royal.More
 
             Page_boBox = false;
 
+            int intCountSlip_WF = 0; //Wash&Fold
+            decimal intSumSubAmt_WF = 0.00M; //Wash&Fold
+
             try
             {
                 foreach (SlipItem mySlipItem in slipItemsForReprint)
@@ -537,6 +540,12 @@ namespace MainModule.Royal.More
                             intSumSubAmt_OT += mySlipItem.OTAmount; //OTHER AMOUNT 
                             break;
 
+                        case "W":
+                            intCountSlip_WF += 1;
+                            intSumSubAmt_WF += mySlipItem.WFAmount;
+                            break;
+
+                        case "DA":
                         case "AD":
                             intCountSlip_DC += (mySlipItem.UnitPieces * mySlipItem.Quantity); //DRY CLEANING PIECES 
                             intCountSlip_AL += (mySlipItem.UnitPieces * mySlipItem.Quantity); //ALTERATION PIECES 
@@ -545,6 +554,7 @@ namespace MainModule.Royal.More
                             intSumSubAmt_AL += mySlipItem.ALAmount; //ALTERATION AMOUNT 
                             break;
 
+                        case "LA":
                         case "AL":
                             intCountSlip_LD += (mySlipItem.UnitPieces * mySlipItem.Quantity); //LAUNDRY PIECES 
                             intCountSlip_AL += (mySlipItem.UnitPieces * mySlipItem.Quantity); //ALTERATION PIECES 
@@ -564,6 +574,7 @@ namespace MainModule.Royal.More
                             intSumSubAmt_AL += mySlipItem.ALAmount; //ALTERATION AMOUNT   
                             break;
 
+                        case "PA":
                         case "AP":
                             // In this layout "AP" and "AO" items add their pieces and amounts to
                             // the dry cleaning totals, not to press or others.
@@ -574,6 +585,7 @@ namespace MainModule.Royal.More
                             intSumSubAmt_AL += mySlipItem.ALAmount; //ALTERATION AMOUNT
                             break;
 
+                        case "OA":
                         case "AO":
                             intCountSlip_DC += (mySlipItem.UnitPieces * mySlipItem.Quantity); //OTHER PIECES 
                             intCountSlip_AL += (mySlipItem.UnitPieces * mySlipItem.Quantity); //ALTERATION PIECES 
@@ -826,6 +838,7 @@ namespace MainModule.Royal.More
                 slip.POPcs = intCountSlip_PO;
                 slip.OTPcs = intCountSlip_OT;
                 slip.ShirtPcs = intCountSlip_SH;
+                slip.WFPcs = intCountSlip_WF;
 
                 slip.DCAmt = intSumSubAmt_DC;
                 slip.LDAmt = intSumSubAmt_LD;
@@ -833,6 +846,7 @@ namespace MainModule.Royal.More
                 slip.ALAmt = intSumSubAmt_AL;
                 slip.OTAmt = intSumSubAmt_OT;
                 slip.ShirtAmt = intSumSubAmt_SH;
+                slip.WFAmt = intSumSubAmt_WF;
 
             }
             catch (Exception ex)
