@@ -179,6 +179,7 @@ namespace MainModule.Royal.More
                             else
                             {
                                 string strLastOptionValue = gi.Description.Split('\n').LastOrDefault();
+                                int intLineCount = gi.Description.Split('\n').Length;
                                 //when ALT => Remain option must start new line
                                 if (spaceOption)
                                 {
@@ -231,7 +232,9 @@ namespace MainModule.Royal.More
                                     }                                  
                                 }
                                 spaceOption = false;
-                                gi.NoPriceOption += "\n";
+                                // An option that stays on the current line adds no segment.
+                                if (gi.Description.Split('\n').Length > intLineCount)
+                                    gi.NoPriceOption += "\n";
                             }
                             nIndex++;
                         }
