@@ -43,7 +43,7 @@ namespace MainModule.Royal.More
             Label lblDueTime = new Label();
             lblDueTime.Content = slip.DueDate.ToString("hh:mm tt", CultureInfo.InvariantCulture);
             Label lblDueDate = new Label();
-            lblDueDate.Content = slip.DueDate.ToString("M/d", CultureInfo.InstalledUICulture);
+            lblDueDate.Content = slip.DueDate.ToString("M/d", CultureInfo.InvariantCulture);
             Label lblDueday = new Label();
             lblDueday.Content = slip.DueDate.DayOfWeek.ToString().ToUpper();
 
@@ -562,7 +562,7 @@ namespace MainModule.Royal.More
                             text += " ";
                             // Due month and day are zero-padded to two digits. For example, "3/7"
                             // becomes "03/07". This relies on the M/d format producing a '/'
-                            // separator, and InstalledUICulture may not.
+                            // separator, which the invariant culture does.
                             string[] bb = lblDueDate.Content.ToString().Split('/');
                             bb[0] = string.Format("{0:D2}", Convert.ToInt16(bb[0]));
                             bb[1] = string.Format("{0:D2}", Convert.ToInt16(bb[1]));
