@@ -22,7 +22,7 @@ namespace MainModule.Royal.More
             bool GoStoragePageNow = false;
             Label lblEnvelope = new Label() { Content = slip.EnvCharge.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) };
             Label lblDueTime = new Label() { Content = slip.DueDate.ToString("hh:mm tt", System.Globalization.CultureInfo.InvariantCulture) };
-            Label lblDueDate = new Label() { Content = slip.DueDate.ToString("M/d", System.Globalization.CultureInfo.InstalledUICulture) };
+            Label lblDueDate = new Label() { Content = slip.DueDate.ToString("M/d", System.Globalization.CultureInfo.InvariantCulture) };
             Label lblDueDay = new Label() { Content = slip.DueDate.DayOfWeek.ToString().ToUpper() };
             isDelivery = slip.IsDelivery;
             totCopy = 0;
@@ -495,8 +495,8 @@ namespace MainModule.Royal.More
                             filetext += ",";
                             filetext += lblDueDay.Content.ToString();
                             filetext += " ";
-                            // The date was formatted as "M/d" in the installed UI culture, so this
-                            // split assumes a "/" separator. Each part is zero-padded, so 3/7
+                            // The date was formatted as "M/d" in the invariant culture, so this
+                            // split relies on its "/" separator. Each part is zero-padded, so 3/7
                             // becomes 03/07.
                             who = lblDueDate.Content.ToString().Split('/');
                             who[0] = string.Format("{0:D2}", Convert.ToInt16(who[0]));
