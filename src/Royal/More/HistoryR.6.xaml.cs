@@ -38,7 +38,7 @@ namespace MainModule.Royal.More
             Label lblDueTime = new Label();
             lblDueTime.Content = slip.DueDate.ToString("hh:mm tt", CultureInfo.InvariantCulture);
             Label lblDueDate = new Label();
-            lblDueDate.Content = slip.DueDate.ToString("M/d", CultureInfo.InstalledUICulture);
+            lblDueDate.Content = slip.DueDate.ToString("M/d", CultureInfo.InvariantCulture);
             Label lblDueWeekday = new Label();
             lblDueWeekday.Content = slip.DueDate.DayOfWeek.ToString().ToUpper();
 
@@ -673,7 +673,7 @@ namespace MainModule.Royal.More
                             data = data + " ";
                             string[] dayPickup3 = lblDueDate.Content.ToString().Split('/');
                             // Month and day get two digits each, so "3/7" becomes "03/07". This
-                            // relies on lblDueDate using M/d order in the installed UI culture.
+                            // relies on lblDueDate using M/d order with the invariant culture.
                             dayPickup3[0] = String.Format("{0:D2}", Convert.ToInt16(dayPickup3[0]));
                             dayPickup3[1] = String.Format("{0:D2}", Convert.ToInt16(dayPickup3[1]));
                             data = data + dayPickup3[0] + "/" + dayPickup3[1];
