@@ -65,10 +65,10 @@ namespace MainModule.Royal.More
                                 case "L":
                                     LDPcs += value.UnitPieces * value.Quantity;
                                     LDAmt += value.LDAmount;
-                                    // Only items whose description contains "Shirt" are counted in
-                                    // the shirt totals. Other laundered items add only to the LD
-                                    // totals.
-                                    if (value.ItemDescription.Contains("Shirt"))
+                                    // Only items whose description contains "Shirt" or "SHIRT" are
+                                    // counted in the shirt totals. Other laundered items add only
+                                    // to the LD totals.
+                                    if (value.ItemDescription.Contains("Shirt") || value.ItemDescription.Contains("SHIRT"))
                                     {
                                         ShirtPcs += value.UnitPieces * value.Quantity;
                                         ShirtAmt += value.ShirtAmount;
@@ -98,7 +98,7 @@ namespace MainModule.Royal.More
                                 case "AL":
                                     LDPcs += value.UnitPieces * value.Quantity;
                                     ALPcs += value.UnitPieces * value.Quantity;
-                                    if (value.ItemDescription.Contains("Shirt"))
+                                    if (value.ItemDescription.Contains("Shirt") || value.ItemDescription.Contains("SHIRT"))
                                     {
                                         ShirtPcs += value.UnitPieces * value.Quantity;
                                         ShirtAmt += value.ShirtAmount;
@@ -551,8 +551,8 @@ namespace MainModule.Royal.More
                             case "L":
                                 LDPcs += value.UnitPieces * value.Quantity;
                                 LDAmt += value.LDAmount;
-                                // Unlike the older shirt method, both "Shirt" and "SHIRT" count
-                                // toward the shirt totals here.
+                                // As in the shirt methods, both "Shirt" and "SHIRT" count toward
+                                // the shirt totals here.
                                 if (value.ItemDescription.Contains("Shirt") || value.ItemDescription.Contains("SHIRT"))
                                 {
                                     ShirtPcs += value.UnitPieces * value.Quantity;
@@ -706,10 +706,14 @@ namespace MainModule.Royal.More
                                 i++;
 
                             }
+                            body1 += someSTR;
+                            if (someSTR.TrimEnd() != "")
+                            {
+                                body1 += "\n";
+                            }
                         }
 
-                        // Only body1 is added to the slip text here, and body1 ends with the
-                        // header line's '\n'.
+                        // body1 holds the header line followed by any option lines.
                         body += body1;
                     }
                 }
