@@ -188,12 +188,12 @@ namespace MainModule.Royal.More
                                         // the item is future-priced, not only the current one.
                                         if (myItem.listSlipItemOptions.Where(option => option.isFuturePrice == true).Count() > 0)
                                         {
-                                            myOptionString_0213 = myOptionString_0213.PadRight(38) + "A: LATER".PadLeft(10);
+                                            myOptionString_0213 = myOptionString_0213.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                             slip.InvoiceStatusCode = 2;
                                         }
                                         else
                                         {
-                                            myOptionString_0213 = myOptionString_0213.PadRight(38) + ("A: $" + myItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                            myOptionString_0213 = myOptionString_0213.PadRight(38) + ("A: $" + myItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                         }
                                     }
                                     else
@@ -555,12 +555,12 @@ namespace MainModule.Royal.More
                                         {
                                             if (myItem.listSlipItemOptions.Where(option => option.isFuturePrice == true).Count() > 0)
                                             {
-                                                myOptionString_0213 = myOptionString_0213.PadRight(38) + "A: LATER".PadLeft(10);
+                                                myOptionString_0213 = myOptionString_0213.PadRight(38) + "A: LATER".PadLeft(10) + Environment.NewLine;
                                                 slip.InvoiceStatusCode = 2;
                                             }
                                             else
                                             {
-                                                myOptionString_0213 = myOptionString_0213.PadRight(38) + ("A: $" + myItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                                                myOptionString_0213 = myOptionString_0213.PadRight(38) + ("A: $" + myItem.SubtotalAL.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + Environment.NewLine;
                                             }
                                         }
                                         else
