@@ -366,9 +366,8 @@ namespace MainModule.Royal.More {
       // Date changes raised while the control is still initialising are ignored until it has been
       // shown.
       if (!boAlreadyShown) { return; }
-      // The list is reloaded only when From is not after To. Both pickers must have a date, or
-      // .Value throws.
-      if ((dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays >= 0) {
+      // The list is reloaded only when both pickers have a date and From is not after To.
+      if (dpTo.SelectedDate.HasValue && dpFrom.SelectedDate.HasValue && (dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays >= 0) {
         findPickupList_Display(customerID);
         slipItems.Clear();
         getInvoiceDetailsFromDB();
@@ -380,7 +379,7 @@ namespace MainModule.Royal.More {
 
     private void dpTo_SelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
       if (!boAlreadyShown) { return; }
-      if ((dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays >= 0) {
+      if (dpTo.SelectedDate.HasValue && dpFrom.SelectedDate.HasValue && (dpTo.SelectedDate.Value - dpFrom.SelectedDate.Value).TotalDays >= 0) {
         findPickupList_Display(customerID);
         slipItems.Clear();
         getInvoiceDetailsFromDB();
