@@ -133,8 +133,9 @@ namespace MainModule.Royal.More
                         break;
                     case "Clear":
                     case "Clear1":
-                        // A caret at 0 has nothing after it to remove here, so the key is ignored.
-                        if (txtDropSearch.SelectionStart <= 0)
+                        // A caret at 0 counts as the end, the same rule typing uses, and neither it
+                        // nor a caret at the end has anything after it to remove, so the key is ignored.
+                        if (txtDropSearch.SelectionStart <= 0 || txtDropSearch.SelectionStart >= txtDropSearch.Text.Length)
                             break;
                         txtDropSearch.Text = txtDropSearch.Text.Remove(txtDropSearch.SelectionStart, 1);
                         break;
@@ -611,8 +612,9 @@ namespace MainModule.Royal.More
                 string phoneMid = "";
                 string phoneLast = "";
                 SqlConnection oDBConnection = new SqlConnection(DBConnectionInfo.dbConnectionString);
-                // Three input shapes are understood: ".1234" (5 chars) matches on PhoneLast
+                // Four input shapes are understood: ".1234" (5 chars) matches on PhoneLast
                 // "1234"; ".5551234" (8 chars) matches on PhoneMid "555" and PhoneLast "1234";
+                // "5551234" (7 chars) matches on PhoneMid "555" and PhoneLast "1234";
                 // "2125551234" (10 chars) matches on PhoneArea "212", PhoneMid "555" and PhoneLast
                 // "1234". Any other length leaves strCommand empty, so no query runs and 0 is
                 // returned.
@@ -626,6 +628,14 @@ namespace MainModule.Royal.More
                 {
                     phoneLast = txtDropSearch.Text.Substring(4, 4);
                     phoneMid = txtDropSearch.Text.Substring(1, 3);
+                    strCommand = "Select * From Customer where ( PhoneLast = @phoneLast) " +
+                        "and ( PhoneMid = @phoneMid) " +
+                        "and ( Active = 'True' ) order by LastName Asc, FirstName Asc;";
+                }
+                else if (txtDropSearch.Text.Length == 7)
+                {
+                    phoneLast = txtDropSearch.Text.Substring(3, 4);
+                    phoneMid = txtDropSearch.Text.Substring(0, 3);
                     strCommand = "Select * From Customer where ( PhoneLast = @phoneLast) " +
                         "and ( PhoneMid = @phoneMid) " +
                         "and ( Active = 'True' ) order by LastName Asc, FirstName Asc;";
