@@ -439,7 +439,7 @@ namespace MainModule.Royal.Pickup
                 // "0." is entered instead of a lone "." so that the text still parses as a
                 // decimal.
                 if (txtPay.Text == "") txtPay.Text = "0.";
-                else txtPay.Text = txtPay.Text + ".";
+                else if (!txtPay.Text.Contains(".")) txtPay.Text = txtPay.Text + ".";
             }
             else
                 txtPay.Text = txtPay.Text + parButtonName;
