@@ -221,13 +221,24 @@ namespace MainModule.Royal.Pickup {
                         {
                             // The payment falls short of this item. Whatever payment is left goes
                             // on it, and the shortfall is taken from store credit. Any discount
-                            // still left is not applied in this branch.
+                            // still left is taken off its price first.
                             invoicePayment.Payment = invoicePayment.Payment + parPayment;
                             tempSlipItem.Payment = tempSlipItem.Payment + parPayment;
 
 
 
-                            // This shortfall is worked out from the price before any discount.
+                            // The discount here is always smaller than the price.
+                            tempAmount = tempAmount - tempDiscount;
+                            tempSlipItem.Discount = tempDiscount;
+                            tempSlipItem.FinalPrice = tempAmount;
+
+                            invoicePayment.Discount = invoicePayment.Discount + tempDiscount;
+                            invoicePayment.Amount = invoicePayment.Amount - tempDiscount;
+                            invoicePayment.Balance = invoicePayment.Balance - tempDiscount;
+
+                            tempDiscount = 0;
+
+                            // This shortfall is worked out from the price after the discount.
                             decimal tempOStandard = tempAmount - parPayment;
 
                             parPayment = 0;
@@ -294,6 +305,10 @@ namespace MainModule.Royal.Pickup {
 
                     if (invoicePayments.Count > 0)
                     {
+                        decimal tempCashLeft = parCash;
+                        decimal tempCardLeft = parCard;
+                        decimal tempCheckLeft = parCheck;
+
                         foreach (MainModule.Drop.InvoicePayment tmpPayment in invoicePayments)
                         {
                             // This branch runs when pieces were taken and some still remain. It
@@ -386,6 +401,9 @@ namespace MainModule.Royal.Pickup {
                                 invoicePaymentCommand.Parameters["@SplitPieces"].Value = tmpPayment.ThisTimePieces;
                                 invoicePaymentCommand.Parameters["@RemainPieces"].Value = tmpPayment.RemainPieces - tmpPayment.ThisTimePieces;
 
+                                decimal tempShare = tmpPayment.Payment - tmpPayment.Credit;
+                                bool tempLast = tmpPayment == invoicePayments[invoicePayments.Count - 1];
+
                                 switch (tmpPayment.PaymentType)
                                 {
                                     case 1:
@@ -397,25 +415,25 @@ namespace MainModule.Royal.Pickup {
                                     case 3:
                                         invoicePaymentCommand.Parameters["@PaymentCheck"].Value = tmpPayment.Payment - tmpPayment.Credit;
                                         break;
-                                    // Mixed tender types 4 to 7 write the whole cash, card and
-                                    // check amounts for the call to every invoice in this loop,
-                                    // not each invoice's share.
+                                    // Mixed tender types 4 to 7 write each invoice's share of
+                                    // the cash, card and check amounts, and the last invoice
+                                    // takes whatever remains.
                                     case 4:
-                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = parCash;
-                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = parCard;
+                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = takeTender(ref tempCashLeft, ref tempShare, tempLast);
+                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = takeTender(ref tempCardLeft, ref tempShare, tempLast);
                                         break;
                                     case 5:
-                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = parCash;
-                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = parCheck;
+                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = takeTender(ref tempCashLeft, ref tempShare, tempLast);
+                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = takeTender(ref tempCheckLeft, ref tempShare, tempLast);
                                         break;
                                     case 6: // Card Check
-                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = parCard;
-                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = parCheck;
+                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = takeTender(ref tempCardLeft, ref tempShare, tempLast);
+                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = takeTender(ref tempCheckLeft, ref tempShare, tempLast);
                                         break;
                                     case 7: // Card Cash Check
-                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = parCash;
-                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = parCard;
-                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = parCheck;
+                                        invoicePaymentCommand.Parameters["@PaymentCash"].Value = takeTender(ref tempCashLeft, ref tempShare, tempLast);
+                                        invoicePaymentCommand.Parameters["@PaymentCredit"].Value = takeTender(ref tempCardLeft, ref tempShare, tempLast);
+                                        invoicePaymentCommand.Parameters["@PaymentCheck"].Value = takeTender(ref tempCheckLeft, ref tempShare, tempLast);
                                         break;
                                 }
 
@@ -481,9 +499,9 @@ namespace MainModule.Royal.Pickup {
 
                     if (parCash + parCard + parCheck > 0)
                     {
-                        // parAmountDue already had Page_Discount taken off above, so the discount
-                        // is subtracted twice in the amount passed here.
-                        saveDepositToIncomTB(parAmountDue - Page_Discount, tempInvoiceNos.Trim(), parPayType, parCash, parCard, parCheck, CardAuthCode, 2);
+                        // parAmountDue already had Page_Discount taken off above, so it is passed
+                        // as it is.
+                        saveDepositToIncomTB(parAmountDue, tempInvoiceNos.Trim(), parPayType, parCash, parCard, parCheck, CardAuthCode, 2);
                     }
                 }
                 
@@ -494,6 +512,14 @@ namespace MainModule.Royal.Pickup {
                 GlobalModules.writeMessageToFile(" Pickup - PaymentProcess() : " + ex.Message.ToString());
                 System.Windows.MessageBox.Show(" Pickup - PaymentProcess() : " + ex.Message.ToString());
             }
+        }
+
+        private decimal takeTender(ref decimal parLeft, ref decimal parShare, bool parAll)
+        {
+            decimal tempTake = parAll ? parLeft : Math.Min(parLeft, Math.Max(parShare, 0));
+            parLeft = parLeft - tempTake;
+            parShare = parShare - tempTake;
+            return tempTake;
         }
         #endregion
     }
