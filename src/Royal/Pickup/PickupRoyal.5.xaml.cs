@@ -27,7 +27,7 @@ namespace MainModule.Royal.Pickup
         /// <summary>
         /// Releases the items selected in grdDetails without taking payment. It writes each changed
         /// slip item back to InvoiceItem with zero payment, then writes one Invoice row per invoice
-        /// touched. Any exception is logged and shown, and nothing is rolled back.
+        /// touched. Any exception is logged and shown, and the database writes are rolled back.
         /// </summary>
         private void processDebit()
         {
@@ -136,11 +136,15 @@ namespace MainModule.Royal.Pickup
                 // method ends without opening a connection.
                 if (slipItems.Count() > 0)
                 {
-                    // The connection has no using block and no transaction. An exception between
-                    // Open and Close leaves it open, with some rows already updated.
+                    // The connection has no using block. All updates run in one transaction,
+                    // which is rolled back and the connection closed if any update fails.
                     SqlConnection conn = new SqlConnection(this.connectionString);
                     conn.Open();
+                    SqlTransaction tran = conn.BeginTransaction();
+                    try
+                    {
                     SqlCommand command = conn.CreateCommand();
+                    command.Transaction = tran;
 
                     // One parameterised command is reused for every item, and only the values
                     // change on each pass.
@@ -177,6 +181,7 @@ namespace MainModule.Royal.Pickup
                             if (payment.RemainPieces != (payment.RemainPieces - payment.ThisTimePieces) && (payment.RemainPieces - payment.ThisTimePieces) > 0)
                             {
                                 SqlCommand cmdUpdateInvoicePayment = conn.CreateCommand();
+                                cmdUpdateInvoicePayment.Transaction = tran;
                                 cmdUpdateInvoicePayment.CommandText = "update Invoice SET PaymentType=@PaymentType, PaymentCash= PaymentCash+@PaymentCash" +
                                     ", PaymentCheck= PaymentCheck+@PaymentCheck, Balance=@Balance, RemainPieces=@RemainPieces, IsCharged=@IsCharged" +
                                     ",  PaymentCredit=PaymentCredit+@PaymentCredit, PickupDate=@PickupDate, PickupEmpID=@PickupEmpID, SplitPieces=@SplitPieces" +
@@ -217,6 +222,7 @@ namespace MainModule.Royal.Pickup
                             else
                             {
                                 SqlCommand cmdUpdateInvoicePayment = conn.CreateCommand();
+                                cmdUpdateInvoicePayment.Transaction = tran;
                                 cmdUpdateInvoicePayment.CommandText = "update Invoice SET PaymentType=@PaymentType, PaymentCash=PaymentCash+@PaymentCash" +
                                     ", PaymentCheck=PaymentCheck+@PaymentCheck, Balance=@Balance, RemainPieces=@RemainPieces, IsCharged=@IsCharged" +
                                     ",  PaymentCredit= PaymentCredit+@PaymentCredit, PickupDate=@PickupDate, PickupEmpID=@PickupEmpID" +
@@ -253,6 +259,14 @@ namespace MainModule.Royal.Pickup
                     }
 
 
+                    tran.Commit();
+                    }
+                    catch
+                    {
+                        tran.Rollback();
+                        conn.Close();
+                        throw;
+                    }
                     conn.Close();
                 }
             }
@@ -326,18 +340,18 @@ namespace MainModule.Royal.Pickup
             }
             else
             {
-                // On any other key the amount is parsed without stripping '$'. Typing "$" alone or
-                // "$12" therefore throws before Enter is pressed.
+                // On any other key a leading '$' is stripped, and text that is not a decimal
+                // keeps the previous amount until it becomes valid.
                 if (lblCard.Text != "")
-                    Page_Card = Convert.ToDecimal(lblCard.Text);
+                    Page_Card = parseAmount(lblCard.Text, Page_Card);
                 else
                     Page_Card = 0;
             }
         }
 
         /// <summary>
-        /// Mirrors lblCard_PreviewKeyUp for the check amount: a leading '$' is allowed only on
-        /// Enter, and Enter raises btnPay.
+        /// Mirrors lblCard_PreviewKeyUp for the check amount: a leading '$' is allowed, and Enter
+        /// raises btnPay.
         /// </summary>
         private void lblCheck_PreviewKeyUp(object sender, KeyEventArgs e)
         {
@@ -357,10 +371,17 @@ namespace MainModule.Royal.Pickup
             else
             {
                 if (lblCheck.Text != "")
-                    Page_Check = Convert.ToDecimal(lblCheck.Text);
+                    Page_Check = parseAmount(lblCheck.Text, Page_Check);
                 else
                     Page_Check = 0;
             }
+        }
+
+        private static decimal parseAmount(string text, decimal current)
+        {
+            decimal value;
+            string amount = text.StartsWith("$") ? text.Substring(1) : text;
+            return decimal.TryParse(amount, out value) ? value : current;
         }
     }
 }
