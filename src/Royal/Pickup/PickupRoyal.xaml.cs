@@ -475,11 +475,11 @@ namespace MainModule.Royal.Pickup
                         {
                             message = message + rackNos[0] + "\n";
 
-                            // Rack lines after the first are indented by ten spaces. They are
-                            // appended without their own line breaks.
+                            // Rack lines after the first are indented by ten spaces. Each ends
+                            // with its own line break.
                             for (int j = 1; j < rackNos.Length; j++)
                             {
-                                fivePrintSpace = "          " + rackNos[j];
+                                fivePrintSpace = "          " + rackNos[j] + "\n";
                                 message = message + fivePrintSpace;
                             }
                         }
