@@ -560,7 +560,7 @@ namespace MainModule.Royal.Pickup
                     // A leading point becomes "0." so the text still parses as a decimal.
                     txtPay.Text = "0.";
                 }
-                else
+                else if (!txtPay.Text.Contains("."))
                 {
                     txtPay.Text = txtPay.Text + ".";
                 }
@@ -576,8 +576,8 @@ namespace MainModule.Royal.Pickup
             switch (Page_Cursor)
             {
                 case 1:
-                    // Convert.ToDecimal uses the current culture. Text that doesn't parse, such as
-                    // a second decimal point, throws, and there is no handler here.
+                    // Convert.ToDecimal uses the current culture. Text that doesn't parse throws,
+                    // and there is no handler here.
                     Page_Cash = Convert.ToDecimal(txtPay.Text);
                     lblCash.Text = String.Format("{0:C2}", Page_Cash);
 
