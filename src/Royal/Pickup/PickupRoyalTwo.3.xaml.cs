@@ -50,7 +50,7 @@ namespace MainModule.Royal.Pickup
                     // is written.
                     num2 = Convert.ToDecimal(selectedItem.Price.Split('\n')[0].Trim());
                     SlipItem slipItem = slipItems.Find((SlipItem x) => x.ID == selectedItem.ItemID);
-                    if (slipItem != null)
+                    if (slipItem != null && num > decimal.Zero)
                     {
                         slipItem.Updated = true;
                         // Whole row covered: the item's upcharge becomes the negated price, so the
