@@ -146,6 +146,12 @@ namespace MainModule.Royal.Pickup
                         {                       
                             // The payment is short. All of what is left goes to this item, and the
                             // gap is taken from store credit as far as it reaches.
+                            decPrice = decPrice - decDiscount;
+                            item.Discount = decDiscount;
+                            thisInvoice.Discount = thisInvoice.Discount + decDiscount;
+                            thisInvoice.Amount = thisInvoice.Amount - decDiscount;
+                            thisInvoice.Balance = thisInvoice.Balance - decDiscount;
+                            decDiscount = 0;
                             thisInvoice.Payment = thisInvoice.Payment + parPayment;
                             item.Payment = item.Payment + parPayment;
                             decimal temp = decPrice - parPayment;
@@ -212,6 +218,11 @@ namespace MainModule.Royal.Pickup
                     {
                         // Write payment to Invoce Table
                         decZeropay = this.decZeropay;
+                        // Running amounts of the cash, card and check tender not yet given to an
+                        // order.
+                        decimal decCashLeft = parCash;
+                        decimal decCardLeft = parCard;
+                        decimal decCheckLeft = parCheck;
 
                         foreach (InvoicePayment payment in invoicePayments)
                         {
@@ -267,6 +278,8 @@ namespace MainModule.Royal.Pickup
                                 cmd.Parameters["@Credit"].Value = payment.Credit;
                                 cmd.Parameters["@RemainPieces"].Value = (payment.RemainPieces - payment.ThisTimePieces);
                                 cmd.Parameters["@PaymentZeroPay"].Value = 0;
+                                // Share of this order still to be taken from the mixed tenders.
+                                decimal decShare = payment.Payment;
                                 switch (payment.PaymentType)
                                 {   // Cash
                                     case 1:                                       
@@ -296,27 +309,27 @@ namespace MainModule.Royal.Pickup
                                         break;
                                     // Cash + Card
                                     case 4:
-                                        // On this path each order in the batch receives the full
-                                        // cash and card tender amounts, not a share.
-                                        cmd.Parameters["@PaymentCash"].Value = parCash;
-                                        cmd.Parameters["@PaymentCredit"].Value = parCard;
+                                        // Each order gets its share of the tenders. Cash is
+                                        // taken last, so any change given comes off cash.
+                                        cmd.Parameters["@PaymentCredit"].Value = takeTender(ref decCardLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCash"].Value = takeTender(ref decCashLeft, ref decShare);
 
                                         break;
                                     // Cash + Check
                                     case 5:
-                                        cmd.Parameters["@PaymentCash"].Value = parCash;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCash"].Value = takeTender(ref decCashLeft, ref decShare);
                                         break;
                                     // Card + Check
                                     case 6:
-                                        cmd.Parameters["@PaymentCredit"].Value = parCard;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCredit"].Value = takeTender(ref decCardLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
                                         break;
                                     // Cash + Card + Check
                                     case 7:
-                                        cmd.Parameters["@PaymentCash"].Value = parCash;
-                                        cmd.Parameters["@PaymentCredit"].Value = parCard;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCredit"].Value = takeTender(ref decCardLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCash"].Value = takeTender(ref decCashLeft, ref decShare);
                                         break;
                                 }
                                 // On partial pickups the check number is recorded only for pure
@@ -374,6 +387,7 @@ namespace MainModule.Royal.Pickup
                                 cmd.Parameters["@SplitPieces"].Value = payment.ThisTimePieces;                               
                                 cmd.Parameters["@RemainPieces"].Value = (payment.RemainPieces - payment.ThisTimePieces);
                                 cmd.Parameters["@PaymentZeroPay"].Value = 0;
+                                decimal decShare = payment.Payment;
 
                                 switch (payment.PaymentType)
                                 {   // Cash
@@ -403,22 +417,22 @@ namespace MainModule.Royal.Pickup
                                         // Cash + Card is shared out across orders. Cash is used
                                         // first, and only the card part earns a rebate. Example:
                                         // cash 50 and an order payment of 80 give cash 50, card
-                                        // 30, a rebate on 30, and parCash becomes 0.
-                                        if (parCash >= payment.Payment)
+                                        // 30, a rebate on 30, and decCashLeft becomes 0.
+                                        if (decCashLeft >= payment.Payment)
                                         {
                                             cmd.Parameters["@PaymentCash"].Value = payment.Payment;
                                             cmd.Parameters["@PaymentCredit"].Value = 0;
-                                            parCash = parCash - payment.Payment;
+                                            decCashLeft = decCashLeft - payment.Payment;
                                         }
                                         else
                                         {
-                                            cmd.Parameters["@PaymentCash"].Value = parCash;
-                                            decimal decRemainCash = payment.Payment - parCash;
+                                            cmd.Parameters["@PaymentCash"].Value = decCashLeft;
+                                            decimal decRemainCash = payment.Payment - decCashLeft;
                                             cmd.Parameters["@PaymentCredit"].Value = decRemainCash;
-                                            // parCard is reduced so that later orders see only the
-                                            // card amount not yet assigned.
-                                            parCard = parCard - decRemainCash;
-                                            parCash = 0;
+                                            // decCardLeft is reduced so that later orders see
+                                            // only the card amount not yet assigned.
+                                            decCardLeft = decCardLeft - decRemainCash;
+                                            decCashLeft = 0;
                                             if (decZeropay >= Math.Round(decRemainCash * _zeropayRate * 0.01m, 2, MidpointRounding.AwayFromZero))
                                             {
                                                 cmd.Parameters["@PaymentZeroPay"].Value = Math.Round(decRemainCash * _zeropayRate * 0.01m, 2, MidpointRounding.AwayFromZero);
@@ -433,19 +447,19 @@ namespace MainModule.Royal.Pickup
                                         break;
                                     // Cash + Check
                                     case 5:
-                                        cmd.Parameters["@PaymentCash"].Value = parCash;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCash"].Value = takeTender(ref decCashLeft, ref decShare);
                                         break;
                                     // Card + Check
                                     case 6:
-                                        cmd.Parameters["@PaymentCredit"].Value = parCard;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCredit"].Value = takeTender(ref decCardLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
                                         break;
                                     // Cash + Card + Check
                                     case 7:
-                                        cmd.Parameters["@PaymentCash"].Value = parCash;
-                                        cmd.Parameters["@PaymentCredit"].Value = parCard;
-                                        cmd.Parameters["@PaymentCheck"].Value = parCheck;
+                                        cmd.Parameters["@PaymentCredit"].Value = takeTender(ref decCardLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCheck"].Value = takeTender(ref decCheckLeft, ref decShare);
+                                        cmd.Parameters["@PaymentCash"].Value = takeTender(ref decCashLeft, ref decShare);
                                         break;
                                 }
                                 // The check number is added to StrCom4 for every payment type that
@@ -519,7 +533,7 @@ namespace MainModule.Royal.Pickup
                     if (parCash + parCard + parCheck > 0)
                     {
                         // 판매대금 Income 테블에 저장 병행
-                        saveDepositToIncomTB(parAmountDue - Page_Discount, strInvoiceIDs.Trim(), parPayType, parCash, parCard, parCheck, CardAuthCode, 2);
+                        saveDepositToIncomTB(parAmountDue, strInvoiceIDs.Trim(), parPayType, parCash, parCard, parCheck, CardAuthCode, 2);
                     
                     }
                     
@@ -532,6 +546,17 @@ namespace MainModule.Royal.Pickup
                 GlobalModules.writeMessageToFile(" Pickup - PaymentProcess() : " + ex.Message.ToString());
                 System.Windows.MessageBox.Show(" Pickup - PaymentProcess() : " + ex.Message.ToString());
             }
+        }
+
+        /// <summary>
+        /// Takes as much of an order's share as the tender still has, and lowers both.
+        /// </summary>
+        private static decimal takeTender(ref decimal parLeft, ref decimal parShare)
+        {
+            decimal decTake = Math.Min(parLeft, parShare);
+            parLeft = parLeft - decTake;
+            parShare = parShare - decTake;
+            return decTake;
         }
     }
 }
