@@ -158,11 +158,19 @@ namespace MainModule.Royal.Pickup
                             // The payment falls short. Whatever is left of it goes to this row,
                             // and the gap is taken from store credit. Any gap the credit can't
                             // cover stays on the balance.
+                            iPrice = iPrice - (decimal)oldDiscount;
+                            si.Discount = (decimal)oldDiscount;
+                            si.FinalPrice = iPrice;
+                            newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)oldDiscount;
+                            newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)oldDiscount;
+                            newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)oldDiscount;
+                            oldDiscount = 0;
+
                             newInvoicePayment.Payment = newInvoicePayment.Payment + parPayment;
                             si.Payment = si.Payment + parPayment;
 
-                            // Here iPrice still has no discount taken off, so the gap is measured
-                            // from the full price.
+                            // Here iPrice has the remaining discount taken off, so the gap is
+                            // measured from the discounted price.
                             decimal toCredit = iPrice - parPayment;
                             parPayment = 0;
 
@@ -421,7 +429,7 @@ namespace MainModule.Royal.Pickup
                     }
 
                     // Pieces : 2/2
-                    string[] fields = item.Pieces.Split('/');
+                    string[] fields = item.Pieces.Split('\n').Last().Split('/');
                     Convert.ToInt16(fields[0].Trim());
 
                     if (fields[0].Trim() != fields[1].Trim())
