@@ -213,7 +213,9 @@ public partial class PickupRoyalTwo : UserControl, INotifyPropertyChanged
  pickupDiscount.Value = txtDiscount.Text;
  // The percent is applied to the full amount due and rounded to cents. Example: 15 off 80.00 gives
  // 12.00.
- decimal discount = Page_AmountDue * Convert.ToDecimal(txtDiscount.Text) * 0.01M;
+ decimal percent;
+ if (!decimal.TryParse(txtDiscount.Text, out percent)) return;
+ decimal discount = Page_AmountDue * percent * 0.01M;
  Page_Discount = Math.Round(discount, 2);
  txtDiscount.Text = Page_Discount.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
  lblDiscount.Text = txtDiscount.Text;
@@ -427,6 +429,8 @@ public partial class PickupRoyalTwo : UserControl, INotifyPropertyChanged
  }
  private void btnCard_PreviewKeyUp(object sender, System.Windows.Input.KeyEventArgs e)
  {
+ try
+ {
  if (e.Key == Key.Return)
  {
  if (lblCard.Text != "")
@@ -439,7 +443,14 @@ public partial class PickupRoyalTwo : UserControl, INotifyPropertyChanged
  btnPay.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
  }
  }
+ catch (Exception x)
+ {
+ MessageBox.Show(x.ToString());
+ }
+ }
  private void btnCheck_PreviewKeyUp(object sender, KeyEventArgs e)
+ {
+ try
  {
  if (e.Key == Key.Return)
  {
@@ -450,6 +461,11 @@ public partial class PickupRoyalTwo : UserControl, INotifyPropertyChanged
  }
  else Page_Check = 0;
  btnPay.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+ }
+ }
+ catch (Exception x)
+ {
+ MessageBox.Show(x.ToString());
  }
  }
  /// <summary>
