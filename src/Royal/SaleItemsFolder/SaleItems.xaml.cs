@@ -63,6 +63,7 @@ namespace MainModule.Royal.SaleItemsFolder
         string PrinterName = "";
         ObservableCollection<GridItem> gridItems = new ObservableCollection<GridItem>();
         string sFinalBackup = "";
+        bool bInvoiceSaveFailed = false;          // True when saveInvoice could not write the invoice
 
         public SaleItemsMain()
         {
@@ -1254,6 +1255,8 @@ namespace MainModule.Royal.SaleItemsFolder
                         // later quantity change rebuilds the total from the unit price and drops
                         // this override.
                         slipItem.TotalAmount = decChangePrice;
+                        string strTax = Strings.FormatNumber((slipItem.TotalAmount * slipItem.TaxRate), 2);
+                        slipItem.Tax = Convert.ToDecimal(strTax);
                     }
                 }
                 reOrganizeInVoiceGrid();
@@ -1777,6 +1780,10 @@ namespace MainModule.Royal.SaleItemsFolder
                 // the total labels, and it also saves the invoice and lowers stock. Once
                 // initializeSlipInfo clears the slip there is nothing left to save or print.
                 printReceipt();
+                if (bInvoiceSaveFailed)
+                {
+                    return;
+                }
                 GlobalModules.writeHistoryToFile(20, "@@@SalesItem - Total:" + lblGrandTotal.Content.ToString().PadLeft(8) + " / Paid Cash:" + ("$" + txtCash.Text.ToString()).PadLeft(8) + " / Change:" + lblChange.Content.ToString().PadLeft(8) + " / Inv #:" + Page_invoiceNo.ToString() + " / Emp:" + SettingInfo.EmployeeID);
 
                 if (decPrepayCash > 0)
@@ -1913,6 +1920,10 @@ namespace MainModule.Royal.SaleItemsFolder
                 // The invoice is saved and stock lowered before any copy goes to the printer. A
                 // printer failure therefore does not undo the sale records.
                 saveInvoice();
+                if (bInvoiceSaveFailed)
+                {
+                    return;
+                }
                 updateInventoryLevel();
 
 
@@ -2022,6 +2033,10 @@ namespace MainModule.Royal.SaleItemsFolder
                 string strBuff = Buff + "\n" + body + "\n" + strFinale + "\n";
 
                 saveInvoice();
+                if (bInvoiceSaveFailed)
+                {
+                    return;
+                }
                 updateInventoryLevel();
 
                 int noOfCopies = Options.NoOfDropCopies - 1;
@@ -2047,6 +2062,7 @@ namespace MainModule.Royal.SaleItemsFolder
             // The surcharge is copied onto the slip before printing. The receipt then prints it
             // and adds it to the subtotal.
             slip.PaymentZeropay = decZeropay;
+            bInvoiceSaveFailed = false;
 
             // Receipt width comes from the printer setting. Only "42" and "48" are handled. Any
             // other value returns before printing, so in that case the invoice is neither saved
@@ -2262,6 +2278,7 @@ namespace MainModule.Royal.SaleItemsFolder
             }
             catch (Exception ex)
             {
+                bInvoiceSaveFailed = true;
                 MessageBox.Show("Drop-Off : saveInvoice " + ex.Message.ToString());
             }
         }
@@ -2289,11 +2306,11 @@ namespace MainModule.Royal.SaleItemsFolder
                     item = salesItemsEvery.Find(x => x.ID == slipItem.ItemID);
                     if (item != null)
                     {
-                        // The in-memory stock is lowered first. The database row is updated only
-                        // when that lowered level is still above zero.
+                        // The in-memory stock is lowered first. The database row is then lowered
+                        // by the same quantity.
                         item.StockLevel = item.StockLevel - quantity;
                     }
-                    if (item.StockLevel > 0)
+                    if (item != null)
                     {
                         // The quantity is an int, so it is placed into the statement text as
                         // digits. The item id goes in as a parameter.
@@ -2515,6 +2532,7 @@ namespace MainModule.Royal.SaleItemsFolder
                         tax = Convert.ToDecimal(salesItems[intButtonIndex - 1].TaxRate);
                     }
 
+                    slipItem.TaxRate = tax;
                     slipItem.Tax = slipItem.TotalAmount * tax;
 
                     slipItems.Add(slipItem);
