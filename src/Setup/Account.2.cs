@@ -141,12 +141,12 @@ namespace MainModule.Setup
 					{
 						// num3 is the index of the next invoice to draw, shared by all pages. num4
 						// sets the loop bound for the full 45-row continuation pages. num5 is the
-						// remainder after the first 30 rows and the full pages.
+						// remainder after the first 31 rows and the full pages.
 						int num3 = 0;
-						// For example, with 100 invoices: num4 = (100 - 30) / 45 = 1 and num5 = 70
-						// % 45 = 25. Because 25 is not over 40, num4 becomes 2.
-						int num4 = (this.invoiceHistorys.Count - 30) / 45;
-						int num5 = (this.invoiceHistorys.Count - 30) % 45;
+						// For example, with 100 invoices: num4 = (100 - 31) / 45 = 1 and num5 = 69
+						// % 45 = 24. Because 24 is not over 40, num4 becomes 2.
+						int num4 = (this.invoiceHistorys.Count - 31) / 45;
+						int num5 = (this.invoiceHistorys.Count - 31) % 45;
 						if (num5 > 40)
 						{
 							num4 += 2;
@@ -168,7 +168,7 @@ namespace MainModule.Setup
 							num3++;
 						}
 						// k starts at 1, so num4 - 1 continuation pages are added, each holding
-						// exactly 45 rows. With 100 invoices this is one page, leaving num3 at 76.
+						// up to 45 rows. With 100 invoices this is one page, leaving num3 at 76.
 						for (int k = 1; k < num4; k++)
 						{
 							PdfPageBase pdfPageBase2 = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
@@ -182,7 +182,7 @@ namespace MainModule.Setup
 							pdfPageBase2.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, num2));
 							num2 += 20f;
 							pdfPageBase2.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-							for (int l = 0; l < 45; l++)
+							for (int l = 0; l < 45 && num3 < this.invoiceHistorys.Count; l++)
 							{
 								Account.InvoiceHistory invoiceHistory3 = this.invoiceHistorys[num3];
 								num2 += 15f;
@@ -194,9 +194,9 @@ namespace MainModule.Setup
 								num3++;
 							}
 						}
-						// The final page, with the remaining rows and the totals, is added only
-						// while invoices are still left to draw.
-						if (num3 < this.invoiceHistorys.Count)
+						// The final page, with the remaining rows and the totals, is always
+						// added, even when no invoices are left to draw.
+						if (num3 <= this.invoiceHistorys.Count)
 						{
 							PdfPageBase pdfPageBase3 = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
 							num2 = 50f;
@@ -207,9 +207,9 @@ namespace MainModule.Setup
 							pdfPageBase3.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, num2));
 							num2 += 20f;
 							pdfPageBase3.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-							// This draws num5 - 1 rows. With 100 invoices that is 24 rows, so num3
+							// This draws the remaining rows. With 100 invoices that is 24 rows, so num3
 							// ends at 100.
-							for (int m = 0; m < num5 - 1; m++)
+							for (int m = 0; m < num5 && num3 < this.invoiceHistorys.Count; m++)
 							{
 								Account.InvoiceHistory invoiceHistory4 = this.invoiceHistorys[num3];
 								num2 += 15f;
