@@ -141,13 +141,14 @@ namespace MainModule.Setup
         /// </summary>
         void getCustomerLastPayment_Stored(int parCustomerID)
         {
+            SqlConnection conn = null;
             try
             {
                 // The fields are reset first so that a failed lookup leaves a blank date and
                 // "0.00" and never the values of an earlier customer.
                 Page_LastPaidDate = "";
                 Page_LastPayment = "0.00";
-                SqlConnection conn = new SqlConnection(connectionString);
+                conn = new SqlConnection(connectionString);
                 conn.Open();
                 SqlCommand objCmd = new SqlCommand("GetCustomerLastPayment", conn);
                 objCmd.CommandType = CommandType.StoredProcedure;
@@ -182,6 +183,11 @@ namespace MainModule.Setup
             catch (Exception ex)
             {
                 MessageBox.Show("Account - getCustomerLastPayment() " + ex.ToString());
+            }
+            finally
+            {
+                if (conn != null)
+                    conn.Dispose();
             }
         }
 
