@@ -114,8 +114,9 @@ namespace MainModule.Setup
                 #region Print all pages
                 if (invoiceHistorys.Count > 0)
                 {
-                    // Up to 30 invoices fit on the first page together with the totals block. The
-                    // last row ends at 280 + 30 * 15 = 730, and the totals add 100 more points.
+                    // Up to 30 invoices fit on the first page, and the totals block follows them on
+                    // a new page when it would pass the page bottom. The last row ends at
+                    // 280 + 30 * 15 = 730, and the totals add 100 more points.
                     if (invoiceHistorys.Count < 31)
                     {
                         InvoiceHistory invoiceHistoryCur;
@@ -129,6 +130,14 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(invoiceHistoryCur.Pieces, font12, PdfBrushes.Black, new System.Drawing.PointF(320, y1));
                             page.Canvas.DrawString(invoiceHistoryCur.Total, font12, PdfBrushes.Black, new System.Drawing.PointF(390, y1));
                             page.Canvas.DrawString(invoiceHistoryCur.Balance, font12, PdfBrushes.Black, new System.Drawing.PointF(480, y1));
+                        }
+
+                        // The totals block and its last line must end above the 792-point page
+                        // height, or the block starts on a new page.
+                        if (y1 + 115 > 792)
+                        {
+                            page = doc.Pages.Add(PdfPageSize.Letter, margins);
+                            y1 = 50;
                         }
 
                         // The totals block starts 20 points below the last row and takes 100
@@ -158,7 +167,7 @@ namespace MainModule.Setup
                         string strDue = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
 
                         doc.Pages[0].Canvas.DrawString(strDue, font12B, 
-                            PdfBrushes.Black, new System.Drawing.PointF(485, 171));
+                            PdfBrushes.Black, new System.Drawing.PointF(485, 122));
                     }
                     else
                     {
@@ -171,8 +180,8 @@ namespace MainModule.Setup
                         // - 1. For 100 invoices, _28n is 25, so the closing page prints 24 rows
                         // and the index ends at exactly 100.
                         int _28n = (invoiceHistorys.Count - 30) % 45;
-                        // A remainder above 40 adds one more page to the count. That page is a
-                        // further full 45-row page printed before the closing page.
+                        // A remainder above 40 adds one more page to the count. That page holds
+                        // the remaining rows, up to 45, before the closing page.
                         if (_28n > 40)
                             pageCount_InvoiceHistory += 2;
                         else
@@ -195,7 +204,7 @@ namespace MainModule.Setup
                         }
 
                         // The count includes the closing page, so this loop runs count - 1 times.
-                        // Each pass adds a full page of 45 rows, with no totals on it.
+                        // Each pass adds a page of up to 45 rows, with no totals on it.
                         if (pageCount_InvoiceHistory > 1)
                         {
                             for (int i = 1; i < pageCount_InvoiceHistory; i++)
@@ -216,7 +225,7 @@ namespace MainModule.Setup
 
                                 // At 15 points per row, 45 rows run from 70 to 745 points. That
                                 // matches the bottom reached on the first page.
-                                for (int j = 0; j < 45; j++)
+                                for (int j = 0; j < 45 && invoiceNoIndex < invoiceHistorys.Count; j++)
                                 {
                                     InvoiceHistory invoiceHistoryCur = invoiceHistorys[invoiceNoIndex];
                                     y1 += 15;
@@ -230,9 +239,9 @@ namespace MainModule.Setup
                             }
                         }
 
-                        // Totals are printed only here, on the closing page. If the index has
-                        // already reached the list's end, no closing page and no totals are drawn.
-                        if (invoiceNoIndex < invoiceHistorys.Count)
+                        // Totals are printed only here, on the closing page. The closing page is
+                        // drawn even when no rows remain, so the totals always appear.
+                        if (invoiceNoIndex <= invoiceHistorys.Count)
                         {
                             PdfPageBase pageFull = doc.Pages.Add(PdfPageSize.Letter, margins);
 
@@ -246,9 +255,9 @@ namespace MainModule.Setup
                             y1 += 20;
                             pageFull.Canvas.DrawLine(pen, 35, y1, 570, y1);
 
-                            // This prints _28n - 1 rows, so the list index stops at the same place
-                            // the page count assumed.
-                            for (int i = 0; i < _28n - 1; i++)
+                            // This prints at most _28n - 1 rows, so the list index stops at the
+                            // list's end.
+                            for (int i = 0; i < _28n - 1 && invoiceNoIndex < invoiceHistorys.Count; i++)
                             {
                                 InvoiceHistory invoiceHistoryCur = invoiceHistorys[invoiceNoIndex];
                                 y1 += 15;
@@ -279,7 +288,7 @@ namespace MainModule.Setup
 
                             // The amount due always goes on the first page, in the top-right box,
                             // whichever page carries the totals.
-                            doc.Pages[0].Canvas.DrawString(strDue, font12B, PdfBrushes.Black, new System.Drawing.PointF(485, 171));
+                            doc.Pages[0].Canvas.DrawString(strDue, font12B, PdfBrushes.Black, new System.Drawing.PointF(485, 122));
                         }
                     }
                 }
@@ -304,7 +313,7 @@ namespace MainModule.Setup
 
                     string strDue = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
 
-                    doc.Pages[0].Canvas.DrawString(strDue, font12B, PdfBrushes.Black, new System.Drawing.PointF(485, 171));
+                    doc.Pages[0].Canvas.DrawString(strDue, font12B, PdfBrushes.Black, new System.Drawing.PointF(485, 122));
                 }
                 #endregion
 
