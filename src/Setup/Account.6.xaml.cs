@@ -46,11 +46,11 @@ namespace MainModule.Setup
                 var cmd1Accounts = new SqlCommand(SqlStatement, conn) { CommandType = CommandType.Text };
                 cmd1Accounts.Parameters.Add("@CustomerID", SqlDbType.Int).Value = parCustomerID;
                 cmd1Accounts.Parameters.Add("@FromDate", SqlDbType.DateTime).Value = dpFrom.SelectedDate.Value;
-                // Between is inclusive at both ends, so the upper bound is moved to midnight after
-                // the chosen end date. That way invoices stamped with any time on that last day
-                // are included. For example, an end date of the 31st becomes the 1st at 00:00:00,
-                // and a row stamped exactly at that midnight also matches.
-                cmd1Accounts.Parameters.Add("@ToDate", SqlDbType.DateTime).Value = dpTo.SelectedDate.Value.AddDays(1);
+                // Between is inclusive at both ends, so the upper bound is moved to one second before
+                // midnight after the chosen end date. That way invoices stamped with any time on that
+                // last day are included. For example, an end date of the 31st becomes the 31st at
+                // 23:59:59, and a row stamped exactly at the next midnight is left out.
+                cmd1Accounts.Parameters.Add("@ToDate", SqlDbType.DateTime).Value = dpTo.SelectedDate.Value.AddDays(1).AddSeconds(-1);
 
                 sqlAdapter = new SqlDataAdapter(cmd1Accounts);
 
@@ -177,7 +177,7 @@ namespace MainModule.Setup
                 var cmd1Accounts = new SqlCommand(SqlStatement, conn) { CommandType = CommandType.Text };
                 cmd1Accounts.Parameters.Add("@GroupID", SqlDbType.Int).Value = parCustomerID;
                 cmd1Accounts.Parameters.Add("@FromDate", SqlDbType.DateTime).Value = dpFrom.SelectedDate.Value;
-                // Unlike the individual query, this bound stops one second before the next
+                // As in the individual query, this bound stops one second before the next
                 // midnight. An end date of the 31st becomes the 31st at 23:59:59, so a row stamped
                 // exactly at the next midnight is left out.
                 cmd1Accounts.Parameters.Add("@ToDate", SqlDbType.DateTime).Value = dpTo.SelectedDate.Value.AddDays(1).AddSeconds(-1);
@@ -349,7 +349,7 @@ namespace MainModule.Setup
                 {
                     // Only customers with a balance above zero are printed. Balance is held as
                     // text and parsed here, so a non-numeric value throws.
-                    if (Convert.ToDecimal(customer.Balance) > 0)
+                    if (Convert.ToDecimal(customer.Balance, System.Globalization.CultureInfo.InvariantCulture) > 0)
                     {
                         addressLine1 = customer.AddressLine1;
                         addressLine2 = customer.AddressLine2;
@@ -403,7 +403,7 @@ namespace MainModule.Setup
                 AccountCustomer customer = (AccountCustomer)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
 
                 dlgAccountPayment dlgAccountPayment1 = new dlgAccountPayment();
-                dlgAccountPayment1.AmtDUe = Convert.ToDecimal( customer.Balance);
+                dlgAccountPayment1.AmtDUe = Convert.ToDecimal( customer.Balance, System.Globalization.CultureInfo.InvariantCulture);
                 dlgAccountPayment1.CustomerID = customer.CustomerID;
                 dlgAccountPayment1.CustomerName = customer.CustomerName;
                 dlgAccountPayment1.AccountInfo = customer.AccountInfo;
@@ -431,7 +431,7 @@ namespace MainModule.Setup
                 AccountGroup group = (AccountGroup)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
 
                 dlgAccountPayment dlgAccountPayment1 = new dlgAccountPayment();
-                dlgAccountPayment1.AmtDUe = Convert.ToDecimal(group.Balance);
+                dlgAccountPayment1.AmtDUe = Convert.ToDecimal(group.Balance, System.Globalization.CultureInfo.InvariantCulture);
                 dlgAccountPayment1.CustomerID = group.CustomerID;
                 // Groups pass the group name as the customer name and do not set account info or
                 // zip code.
