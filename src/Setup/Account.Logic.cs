@@ -81,11 +81,11 @@ namespace MainModule.Setup
                 // This reads .Value on both date pickers, so it throws if either has no date
                 // selected. The catch below then shows the error.
                 page.Canvas.DrawString(dpFrom.SelectedDate.Value.ToShortDateString() + " - " + dpTo.SelectedDate.Value.ToShortDateString(), font10, PdfBrushes.Black, new PointF(445, 62));
-                // Page_LastPaidDate is drawn on the row labelled Last Payment Amt and
-                // Page_LastPayment on the Last Payment Date row, following the y positions of the
+                // Page_LastPayment is drawn on the row labelled Last Payment Amt and
+                // Page_LastPaidDate on the Last Payment Date row, following the y positions of the
                 // labels above.
-                page.Canvas.DrawString(Page_LastPaidDate, font12B, PdfBrushes.Black, new PointF(470, 82));
-                page.Canvas.DrawString("$" + Page_LastPayment, font12B, PdfBrushes.Black, new PointF(490, 102));
+                page.Canvas.DrawString(Page_LastPaidDate, font12B, PdfBrushes.Black, new PointF(470, 102));
+                page.Canvas.DrawString("$" + Page_LastPayment, font12B, PdfBrushes.Black, new PointF(490, 82));
                 page.Canvas.DrawString(dueDate.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture), font12B, PdfBrushes.Black, new PointF(470, 122));
 
                 page.Canvas.DrawString("Invoice No.", font14B, PdfBrushes.Black, new PointF(40, 220));
@@ -171,8 +171,8 @@ namespace MainModule.Setup
                         }
 
                         // This starts at 1 because the first page already exists. It adds nPage -
-                        // 1 full pages of 45 rows, and j carries on from where the first page
-                        // stopped.
+                        // 1 pages of up to 45 rows, stopping at the end of the list, and j carries
+                        // on from where the first page stopped.
                         for (int k = 1; k < nPage; k++)
                         {
                             page = doc.Pages.Add(PdfPageSize.Letter, margin);
@@ -193,7 +193,7 @@ namespace MainModule.Setup
                             // j is shared across pages and moves forward one row at a time, so
                             // each invoice is printed once and in list order. With 100 invoices, j
                             // is 78 after this page.
-                            for (int l = 0; l < 45; l++)
+                            for (int l = 0; l < 45 && j < invoiceHistorys.Count; l++)
                             {
                                 InvoiceHistory invoiceHistory = invoiceHistorys[j];
                                 ypoint = ypoint + 15;
@@ -207,9 +207,9 @@ namespace MainModule.Setup
                             }
                         }
 
-                        // The tail page and the totals are drawn only while unprinted invoices
-                        // remain after the full pages.
-                        if (j < invoiceHistorys.Count)
+                        // The tail page takes any invoices left after the full pages and always
+                        // carries the totals.
+                        if (j <= invoiceHistorys.Count)
                         {
                             page = doc.Pages.Add(PdfPageSize.Letter, margin);
 
@@ -223,9 +223,10 @@ namespace MainModule.Setup
                             ypoint = ypoint + 20;
                             page.Canvas.DrawLine(pen, 35, ypoint, 570, ypoint);
 
-                            // This prints remain - 1 rows. With 100 invoices that is 22 rows,
-                            // taking j from 78 to 100, which is the end of the list.
-                            for (int l = 0; l < remain - 1; l++)
+                            // This prints up to remain - 1 rows, stopping at the end of the list.
+                            // With 100 invoices that is 22 rows, taking j from 78 to 100, which is
+                            // the end of the list.
+                            for (int l = 0; l < remain - 1 && j < invoiceHistorys.Count; l++)
                             {
                                 InvoiceHistory invoiceHistory = invoiceHistorys[j];
                                 ypoint = ypoint + 15;
