@@ -147,6 +147,11 @@ namespace MainModule.Setup {
                                 page.Canvas.DrawString(history.Balance, font12, PdfBrushes.Black, new PointF(480, nowPos));
                             }
                         }
+                        if (invoiceHistorys.Count > 26)
+                        {
+                            page = doc.Pages.Add(PdfPageSize.Letter, margin);
+                            nowPos = 50;
+                        }
                         nowPos += 20;
                         page.Canvas.DrawLine(pen, 35, nowPos, 570, nowPos);
 
@@ -169,9 +174,9 @@ namespace MainModule.Setup {
 
                         string strTotal = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
                         // The Total Due is written again into the Amount Due cell of the first
-                        // page's header box, at y = 171. This is always doc.Pages[0], even when
+                        // page's header box, at y = 122. This is always doc.Pages[0], even when
                         // the totals block itself lands on a later page.
-                        doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 171));
+                        doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 122));
                     }
                     else
                     {
@@ -183,12 +188,12 @@ namespace MainModule.Setup {
                         int remainder = ((invoiceHistorys.Count - 30) % 45);
 
 
-                        // pageCnt is then raised by 1, or by 2 when remainder exceeds 40, and the
-                        // loop below adds pageCnt - 1 full pages. With 100 rows pageCnt becomes 2,
-                        // so one 45-row page follows page one and then the remainder page.
+                        // pageCnt is then raised by 1, and the loop below adds pageCnt - 1 full
+                        // pages. With 100 rows pageCnt becomes 2, so one 45-row page follows page
+                        // one and then the remainder page.
                         if (remainder > 40)
                         {
-                            pageCnt += 2;
+                            pageCnt++;
                         }
                         else
                         {
@@ -196,11 +201,11 @@ namespace MainModule.Setup {
                         }
 
 
-                        // This loop always draws exactly 31 rows on page one, leaving j at 31. It
+                        // This loop always draws exactly 30 rows on page one, leaving j at 30. It
                         // is reached only when there are at least 31 rows, so the index stays in
                         // range. Rows here are drawn without the "-1" Balance Forward check used
                         // on the short path.
-                        for (; j < 31; j++)
+                        for (; j < 30; j++)
                         {
                             InvoiceHistory curP = invoiceHistorys[j];
 
@@ -246,10 +251,9 @@ namespace MainModule.Setup {
                             }
                         }
 
-                        // The closing totals are drawn only when rows are left after the full
-                        // pages, and only on the last page added. If j already equals the count,
-                        // no totals block is drawn.
-                        if (j < invoiceHistorys.Count)
+                        // The closing totals are drawn on a last page added after the full
+                        // pages, below any rows that are left.
+                        if (j <= invoiceHistorys.Count)
                         {
                             PdfPageBase page2 = doc.Pages.Add(PdfPageSize.Letter, margin);
 
@@ -265,10 +269,9 @@ namespace MainModule.Setup {
 
                             page2.Canvas.DrawLine(pen, 35, nowPos, 570, nowPos);
 
-                            // This loop runs remainder - 1 times, starting from the shared j, so
-                            // the number of rows drawn depends on how many rows the earlier loops
-                            // consumed.
-                            for (int i = 0; i < remainder - 1; i++)
+                            // This loop runs remainder times, starting from the shared j, and
+                            // draws the rows the earlier loops left.
+                            for (int i = 0; i < remainder; i++)
                             {
                                 InvoiceHistory history = invoiceHistorys[j];
 
@@ -281,6 +284,12 @@ namespace MainModule.Setup {
                                 page2.Canvas.DrawString(history.Balance, font12, PdfBrushes.Black, new PointF(480, nowPos));
 
                                 j++;
+                            }
+
+                            if (remainder > 40)
+                            {
+                                page2 = doc.Pages.Add(PdfPageSize.Letter, margin);
+                                nowPos = 50;
                             }
 
                             nowPos += 20;
@@ -303,7 +312,7 @@ namespace MainModule.Setup {
                             page2.Canvas.DrawString((decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), font14B, PdfBrushes.Black, new PointF(475, nowPos));
 
                             string strTotal = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-                            doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 171));
+                            doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 122));
                         }
                     }
                 }
@@ -330,7 +339,7 @@ namespace MainModule.Setup {
                     page.Canvas.DrawString((decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), font14B, PdfBrushes.Black, new PointF(475, nowPos));
 
                     string strTotal = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-                    doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 171));
+                    doc.Pages[0].Canvas.DrawString(strTotal, font12B, PdfBrushes.Black, new PointF(485, 122));
                 }
 
                 string fileName = "";
