@@ -375,7 +375,7 @@ namespace MainModule.Setup
                         // Balance parses back cleanly only because getCustomerBalance uses
                         // invariant formatting; only positive balances count as owing, though
                         // credits still lower the total.
-                        amt = Convert.ToDecimal(ac.Balance);
+                        amt = Convert.ToDecimal(ac.Balance, CultureInfo.InvariantCulture);
 
                         if (amt > 0)
                         {
