@@ -358,7 +358,7 @@ namespace MainModule.Setup
                         }
                 
                     // The loop starts at 1 because the first page is already drawn. Each pass adds
-                    // a page holding exactly 45 rows taken from index onward. With 100 invoices
+                    // a page holding up to 45 rows taken from index onward. With 100 invoices
                     // one such page holds rows 33 to 77.
                     for(int i = 1; i < TotalPages; i++)
                         {
@@ -375,7 +375,7 @@ namespace MainModule.Setup
                             Page_Y_Position = Page_Y_Position + 20;
                             page1.Canvas.DrawLine(pen1, 35, Page_Y_Position, 570, Page_Y_Position);
 
-                            for(int j = 0; j < 45; j++)
+                            for(int j = 0; j < 45 && index < invoiceHistorys.Count; j++)
                                 {
                                     InvoiceHistory data = invoiceHistorys[index];
                                     Page_Y_Position = Page_Y_Position + 15;
@@ -387,9 +387,9 @@ namespace MainModule.Setup
                                     index++;
                                 }
                         }
-                    // The totals block is drawn only here, on the closing page. It appears only
-                    // when rows are still left after the full pages.
-                    if(index < invoiceHistorys.Count)
+                    // The totals block is drawn only here, on the closing page, together with any
+                    // rows still left after the full pages.
+                    if(index <= invoiceHistorys.Count)
                     {
 
                         PdfPageBase page2 = doc.Pages.Add(PdfPageSize.Letter, margin);
@@ -405,7 +405,7 @@ namespace MainModule.Setup
 
                         // The closing page draws lastPage-1 rows. With 100 invoices that is 22
                         // rows, 78 to 99, so the 33 + 45 + 22 rows account for all 100.
-                        for(int j = 0; j < lastPage-1; j++)
+                        for(int j = 0; j < lastPage-1 && index < invoiceHistorys.Count; j++)
                         {
                             InvoiceHistory data = invoiceHistorys[index];
                             Page_Y_Position = Page_Y_Position + 15;
