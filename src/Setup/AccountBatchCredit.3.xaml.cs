@@ -120,8 +120,7 @@ namespace MainModule.Setup
                 float addX = 280;
                 if (invoiceHistorys.Count > 0)
                 {
-                    // With fewer than 31 rows, the whole table and the totals fit on the first
-                    // page.
+                    // With fewer than 31 rows, the whole table fits on the first page.
                     if (invoiceHistorys.Count < 31)
                     {
                         for (int i = 0; i < invoiceHistorys.Count; i++)
@@ -147,6 +146,12 @@ namespace MainModule.Setup
                                 page.Canvas.DrawString(components.Balance, font12, PdfBrushes.Black, new PointF(480, addX));
                             }
                         }
+                        // When the totals would run past the page bottom, they go on a new page.
+                        if (addX > 670)
+                        {
+                            page = doc.Pages.Add(PdfPageSize.Letter, margins);
+                            addX = 50;
+                        }
                         addX += 20;
                         page.Canvas.DrawLine(pen, 35, addX, 570, addX);
                         addX += 15;
@@ -167,7 +172,7 @@ namespace MainModule.Setup
                         string moneyStr1 = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
                         // The total due is written into the first page's summary box at a fixed
                         // spot, separate from the total under the invoice table.
-                        doc.Pages[0].Canvas.DrawString(moneyStr1, font12B, PdfBrushes.Black, new PointF(485, 171));
+                        doc.Pages[0].Canvas.DrawString(moneyStr1, font12B, PdfBrushes.Black, new PointF(485, 122));
                     }
                     else
                     {
@@ -203,7 +208,7 @@ namespace MainModule.Setup
                         }
 
                         // Starts at 1, so addLineCount - 1 full continuation pages are added, each
-                        // with its own header and 45 rows.
+                        // with its own header and up to 45 rows.
                         for (int i = 1; i < addLineCount; i++)
                         {
                             PdfPageBase page1 = doc.Pages.Add(PdfPageSize.Letter, margins);
@@ -216,7 +221,7 @@ namespace MainModule.Setup
                             addX += 20;
                             page1.Canvas.DrawLine(pen, 35, addX, 570, addX);
 
-                            for (int j = 0; j < 45; j++)
+                            for (int j = 0; j < 45 && index < invoiceHistorys.Count; j++)
                             {
                                 InvoiceHistory component = invoiceHistorys[index++];
                                 addX += 15;
@@ -228,7 +233,7 @@ namespace MainModule.Setup
                             }
                         }
 
-                        if (index < invoiceHistorys.Count)
+                        if (index <= invoiceHistorys.Count)
                         {
                             PdfPageBase page2 = doc.Pages.Add(PdfPageSize.Letter, margins);
                             addX = 50;
@@ -240,9 +245,9 @@ namespace MainModule.Setup
                             addX += 20;
                             page2.Canvas.DrawLine(pen, 35, addX, 570, addX);
 
-                            // The last page draws remainHistory - 1 rows, starting from where
+                            // The last page draws up to remainHistory - 1 rows, starting from where
                             // index stopped after the full pages.
-                            for (int j = 0; j < remainHistory - 1; j++)
+                            for (int j = 0; j < remainHistory - 1 && index < invoiceHistorys.Count; j++)
                             {
                                 InvoiceHistory component = invoiceHistorys[index++];
                                 addX += 15;
@@ -269,7 +274,7 @@ namespace MainModule.Setup
                             string moneyStr2 = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
                             // This writes to doc.Pages[0], not page2, so the first-page summary
                             // box shows the total even when the table ends on a later page.
-                            doc.Pages[0].Canvas.DrawString(moneyStr2, font12B, PdfBrushes.Black, new PointF(485, 171));
+                            doc.Pages[0].Canvas.DrawString(moneyStr2, font12B, PdfBrushes.Black, new PointF(485, 122));
                         }
                     }
                 }
@@ -290,7 +295,7 @@ namespace MainModule.Setup
                     page.Canvas.DrawString((decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), font14B, PdfBrushes.Black, new PointF(475, addX));
 
                     string moneyStr = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-                    doc.Pages[0].Canvas.DrawString(moneyStr, font12B, PdfBrushes.Black, new PointF(485, 171));
+                    doc.Pages[0].Canvas.DrawString(moneyStr, font12B, PdfBrushes.Black, new PointF(485, 122));
                 }
 
                 // Any parKinds other than 1, 2 or 3 builds the document but saves and prints
