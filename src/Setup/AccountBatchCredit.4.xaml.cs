@@ -130,9 +130,9 @@ namespace MainModule.Setup
                 
                 if (invoiceHistorys.Count > 0)
                 {
-                    // Fewer than 31 invoices fit under the column headings on the first page, so
-                    // everything, including the totals, stays on one page.
-                    if (invoiceHistorys.Count < 31)
+                    // Fewer than 27 invoices leave room for the totals below the rows on the first
+                    // page, so everything, including the totals, stays on one page.
+                    if (invoiceHistorys.Count < 27)
                     {
                         for (int i = 0; i < invoiceHistorys.Count; i++)
                         {
@@ -186,18 +186,17 @@ namespace MainModule.Setup
                         int shiftPage = (invoiceHistorys.Count - 30) / 45;
                         int intRemainder = (invoiceHistorys.Count - 30) % 45;
 
-                        // A remainder over 40 counts as one extra page. Such a remainder is rolled
-                        // into a further full 45-row page, on the assumption that the closing page
+                        // A remainder over 40 counts as one extra page. Such a remainder is placed
+                        // on a further continuation page, on the assumption that the closing page
                         // would have no room left for the totals block below its rows.
                         if (intRemainder > 40)
                             shiftPage = shiftPage + 2;
                         else
                             shiftPage ++;
 
-                        // This loop draws indices 0 to 30, which is 31 rows, on the first page.
-                        // itemCount leaves the loop at 31, and every later page continues from
-                        // that index.
-                        for (; itemCount < 31; itemCount++)
+                        // This loop draws at most indices 0 to 29, which is 30 rows, on the first
+                        // page. Every later page continues from the index where it stops.
+                        for (; itemCount < 30 && itemCount < invoiceHistorys.Count; itemCount++)
                         {
                             InvoiceHistory tmpItem = invoiceHistorys[itemCount];
 
@@ -210,9 +209,8 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(tmpItem.Balance, this.font12, PdfBrushes.Black, new PointF(480, intBPCounter));
                         }
 
-                        // The loop starts at 1, so it adds shiftPage - 1 full pages of exactly 45
-                        // rows each. Each row reads invoiceHistorys[itemCount] with no bounds
-                        // check, so the page count must not exceed the rows that are left.
+                        // The loop starts at 1, so it adds shiftPage - 1 continuation pages of up
+                        // to 45 rows each, stopping when the rows run out.
                         for (int i = 1; i < shiftPage; i++)
                         {
                             PdfPageBase pageNew = doc.Pages.Add(PdfPageSize.Letter, margin);
@@ -229,7 +227,7 @@ namespace MainModule.Setup
                             y += 20;
                             pageNew.Canvas.DrawLine(pen, 35, y, 570, y);
 
-                            for (int j = 0; j < 45; j++)
+                            for (int j = 0; j < 45 && itemCount < invoiceHistorys.Count; j++)
                             {
                                 InvoiceHistory tmpItem = invoiceHistorys[itemCount];
 
@@ -245,10 +243,9 @@ namespace MainModule.Setup
                             }
                         }
 
-                        // The totals for the multi-page case are drawn only inside this block. If
-                        // every row has already been placed, no totals and no first-page amount
-                        // due are printed.
-                        if (itemCount < invoiceHistorys.Count)
+                        // The totals for the multi-page case are drawn only inside this block. It
+                        // runs even when every row has already been placed.
+                        if (itemCount <= invoiceHistorys.Count)
                         {
                             PdfPageBase pageNew = doc.Pages.Add(PdfPageSize.Letter, margin);
 
@@ -262,9 +259,9 @@ namespace MainModule.Setup
                             y += 20;
                             pageNew.Canvas.DrawLine(pen, 35, y, 570, y);
 
-                            // The closing page draws intRemainder - 1 rows. With 100 invoices that
-                            // is 31 + 45 + 24 = 100, which ends exactly at the last index.
-                            for (int i = 0; i < intRemainder - 1; i++)
+                            // The closing page draws the rows that are left. With 100 invoices that
+                            // is 30 + 45 + 25 = 100, which ends exactly at the last index.
+                            for (int i = 0; itemCount < invoiceHistorys.Count; i++)
                             {
                                 InvoiceHistory tmpItem = invoiceHistorys[itemCount];
 
