@@ -199,9 +199,9 @@ namespace MainModule.Setup
                             // page, because only the first page carries the header box. It uses
                             // the same sum as the totals block. For example, 120.00 past due plus
                             // 35.50 balance gives "  $155.50".
-                            doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 171));
+                            doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 122));
                         }
-                        else if (d == 0 && y < 640)
+                        else if (d == 0 && y <= 640)
                         {
                             y = y + 20;
                             page.Canvas.DrawLine(pen, 35, y, 570, y);
@@ -217,7 +217,7 @@ namespace MainModule.Setup
                             page.Canvas.DrawString("Total Due : ".PadLeft(30), font14B, PdfBrushes.Black, new PointF(220, y));
                             page.Canvas.DrawString((decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), font14B, PdfBrushes.Black, new PointF(475, y));
                             string strAmount = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-                            doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 171));
+                            doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 122));
                         }
 
                         // While more rows remain, a new page starts once y passes 700. The column
@@ -260,7 +260,7 @@ namespace MainModule.Setup
                     page.Canvas.DrawString("Total Due : ".PadLeft(30), font14B, PdfBrushes.Black, new PointF(220, y));
                     page.Canvas.DrawString((decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), font14B, PdfBrushes.Black, new PointF(475, y));
                     string strAmount = ("$" + (decPastDue + decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-                    doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 171));
+                    doc.Pages[0].Canvas.DrawString(strAmount, font12B, PdfBrushes.Black, new PointF(485, 122));
                 }
 
                 // parKinds selects the output: 1 previews from the working directory, 2 saves and
@@ -359,9 +359,10 @@ namespace MainModule.Setup
                 thisCommand.CommandType = CommandType.Text;
                 thisCommand.Parameters.AddWithValue("@CustomerID", parCustomerID);
                 thisCommand.Parameters.AddWithValue("@DateFrom", dpFrom.SelectedDate.Value);
-                // Adding a day makes the whole selected To day count. For example, a To date of
-                // 03/31 becomes 04/01 00:00, so invoices timed during 03/31 fall inside the range.
-                thisCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.Value.AddDays(1));
+                // Between is inclusive, so the bound is one second before the midnight after the To
+                // date. For example, a To date of 03/31 becomes 03/31 23:59:59, so invoices timed
+                // during 03/31 fall inside the range and one stamped 04/01 00:00 does not.
+                thisCommand.Parameters.AddWithValue("@DateTo", dpTo.SelectedDate.Value.AddDays(1).AddSeconds(-1));
                 SqlDataAdapter thisAdapter = new SqlDataAdapter(thisCommand);
 
                 DataSet _dataSet = new DataSet();
