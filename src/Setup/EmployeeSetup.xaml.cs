@@ -217,6 +217,11 @@ namespace MainModule.Setup
                 updateDefaultEmployee();
                 MainModule.Common.Options.DefaultEmp = DefaultEmpID.ToString();
             }
+            else if (MainModule.Common.Options.DefaultEmp != "0")
+            {
+                updateDefaultEmployee();
+                MainModule.Common.Options.DefaultEmp = "0";
+            }
         }
 
         private void updateDefaultEmployee()
@@ -231,7 +236,7 @@ namespace MainModule.Setup
                 cmd.CommandText = "update zSetting SET Value = @Value WHERE Description = 'Default Employee'";
 
                 cmd.Parameters.Add("@Value", SqlDbType.VarChar, 50);
-                cmd.Parameters["@Value"].Value = DefaultEmpID;
+                cmd.Parameters["@Value"].Value = DefaultEmpID > -1 ? DefaultEmpID.ToString() : "0";
 
                 cmd.ExecuteNonQuery();
                 con.Close();
@@ -378,7 +383,7 @@ namespace MainModule.Setup
                 SqlCommand cmd = con.CreateCommand();
                 string Authority = getAuthorityCodes();
                 cmd.CommandText = "Update Employee "
-                        + " set Name=@Name , Password=@Password , Authority=@Authority , Emplevel=@Emplevel , FirstName=@FirstName , LastName=@LastName , Address=@Address , City=@City , State=@State , Zipcode=@Zipcode , PhoneNo=@PhoneNo , Birthday=@Birthday , Wage=@Wage , CreateDate=@CreateDate , InactiveDate=@InactiveDate , Active=@Active, StrCom1=@StrCom1, StrCom2=@StrCom2, StrCom3=@StrCom3, HourlyWage=@HourlyWage, Memo=@Memo "
+                        + " set Name=@Name , Password=@Password , Authority=@Authority , Emplevel=@Emplevel , FirstName=@FirstName , LastName=@LastName , Address=@Address , City=@City , State=@State , Zipcode=@Zipcode , PhoneNo=@PhoneNo , Birthday=@Birthday , Wage=@Wage , Active=@Active, StrCom1=@StrCom1, StrCom2=@StrCom2, StrCom3=@StrCom3, HourlyWage=@HourlyWage, Memo=@Memo "
                         + " where ID =  " + Page_EmployeeID.ToString() + ";";
 
                 cmd.Parameters.Add("@Name", SqlDbType.VarChar, 50);
