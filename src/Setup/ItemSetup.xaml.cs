@@ -104,7 +104,7 @@ namespace MainModule.Setup
                         decPrice = 0;
                     }
 
-                    // The connection opened here is not closed in this method.
+                    // The connection opened here is closed once the insert has run.
                     SqlConnection connection = new SqlConnection(connectionString);
                     connection.Open();
                     SqlCommand command = connection.CreateCommand();
@@ -169,6 +169,7 @@ namespace MainModule.Setup
                     }
 
                     command.ExecuteNonQuery();
+                    connection.Close();
 
                     initializeItemSInfoFromDB();
                     int count = Page_CurrentItemPage;
@@ -298,6 +299,8 @@ namespace MainModule.Setup
                         connection.Close();
                     }
                 }
+
+                connection.Close();
             }
             catch (Exception err)
             {
