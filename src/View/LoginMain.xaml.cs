@@ -548,7 +548,7 @@ namespace MainModule.View
                 if (!dataTable12.Columns.Contains("StrCom1"))
                 {
                     using (SqlCommand command = new SqlCommand(
-                               "Alter TABLE[dbo].[Employee] ADD[StrCom1][varchar](20) default '' NOT NULL; Alter TABLE[dbo].[Employee] ADD[StrCom2][varchar](10) default '' NOT NULL; Alter TABLE[dbo].[Employee] ADD[StrCom3][varchar](10) default '' NOT NULL; Alter TABLE[dbo].[Employee] ADD [IntCom1] [int] default 0 NOT NULL;Alter TABLE[dbo].[Employee] ADD [IntCom2] [int] default 0 NOT NULL;",
+                               "Alter TABLE[dbo].[Employee] ADD[StrCom1][varchar](20) default '' NOT NULL; IF COL_LENGTH('dbo.Employee','StrCom2') IS NULL Alter TABLE[dbo].[Employee] ADD[StrCom2][varchar](10) default '' NOT NULL; IF COL_LENGTH('dbo.Employee','StrCom3') IS NULL Alter TABLE[dbo].[Employee] ADD[StrCom3][varchar](10) default '' NOT NULL; Alter TABLE[dbo].[Employee] ADD [IntCom1] [int] default 0 NOT NULL;Alter TABLE[dbo].[Employee] ADD [IntCom2] [int] default 0 NOT NULL;",
                                new SqlConnection(this.connectionString)))
                     {
                         command.Connection.Open();
@@ -1349,7 +1349,7 @@ namespace MainModule.View
                     {
                         if (System.IO.File.GetLastWriteTime(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName)
                             > new DateTime(2016, 9, 27))
-                            return;
+                            continue;
                         if (employee.EmpLevel == (short) 0 && employee.Authority.Substring(8, 1) == "0")
                         {
                             string authority = employee.Authority;
