@@ -1,5 +1,6 @@
 using MainModule.Common;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -101,13 +102,13 @@ namespace MainModule.View
 			{
 				string todayDate, tomorrowDate, dayAfterTomorrDate, yesterdayDate;
 
-				// Dates are sent as short-date strings in the current culture, and SQL Server must
-				// parse them back. For example, the today and tomorrow values go in as @date0 and
-				// @date1.
-				todayDate = DateTime.Now.ToShortDateString();
-				tomorrowDate = DateTime.Now.AddDays(1).ToShortDateString();
-				dayAfterTomorrDate = DateTime.Now.AddDays(2).ToShortDateString();
-				yesterdayDate = DateTime.Now.AddDays(-1).ToShortDateString();
+				// Dates are sent as unseparated yyyyMMdd strings, which SQL Server parses the same
+				// way under any language or date-format setting. For example, the today and
+				// tomorrow values go in as @date0 and @date1.
+				todayDate = DateTime.Now.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+				tomorrowDate = DateTime.Now.AddDays(1).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+				dayAfterTomorrDate = DateTime.Now.AddDays(2).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+				yesterdayDate = DateTime.Now.AddDays(-1).ToString("yyyyMMdd", CultureInfo.InvariantCulture);
 
 				int nCount = 0;
 
