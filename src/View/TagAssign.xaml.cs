@@ -264,8 +264,16 @@ namespace MainModule.View
                 return;
             }
             // An update retires the selected row and inserts a fresh one, so the edited link gets
-            // a new ID and its CreateDate comes from the assign date box. If the insert fails, the
-            // old row is already inactive.
+            // a new ID and its CreateDate comes from the assign date box. The invoice number and
+            // date are checked first, so a row is not retired for an insert that cannot take them.
+            int invoiceNo;
+            DateTime assignDate;
+            if (!int.TryParse(txtInvoiceNo.Text, out invoiceNo) || !DateTime.TryParseExact(txtAssignDate.Text, "MM/dd/yy", CultureInfo.CurrentCulture, DateTimeStyles.None, out assignDate))
+            {
+                new dlgOK { StrInformation = "Please check Invoice Number and Assign Date." }.ShowDialog();
+                txtInvoiceNo.Focus();
+                return;
+            }
             InactiveSelected();
             insertNewTagInfo();
         }
