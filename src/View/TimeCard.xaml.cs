@@ -124,6 +124,10 @@ namespace MainModule.View
                     {
                         btnSummary.IsEnabled = true;
                     }
+                    else
+                    {
+                        btnSummary.IsEnabled = false;
+                    }
                     btnViewButton.IsEnabled = true;
                 }
                 Conn.Close();
