@@ -21,12 +21,20 @@ namespace MainModule.View
         public string EmpPassword { get; set; }
         public string EmpName { get; set;  }
         int Page_CurrentUserID;
+        DispatcherTimer timer;
 
         public int FromScreen { get; set; }
 
         public TimeCardNew()
         {
             InitializeComponent();
+            this.Unloaded += delegate
+            {
+                if (timer != null)
+                {
+                    timer.Stop();
+                }
+            };
         }
 
         private void UserControl_Loaded_1(object sender, RoutedEventArgs e)
@@ -35,7 +43,11 @@ namespace MainModule.View
 
             // The timer ticks once a second on this control's dispatcher and updates only the time
             // label; the date is set once on load and does not roll over at midnight.
-            DispatcherTimer timer = new DispatcherTimer(new TimeSpan(0, 0, 0, 1), DispatcherPriority.Normal, delegate
+            if (timer != null)
+            {
+                timer.Stop();
+            }
+            timer = new DispatcherTimer(new TimeSpan(0, 0, 0, 1), DispatcherPriority.Normal, delegate
             {
                 lblTime.Content = DateTime.Now.ToString("HH:mm:ss");
             }, this.Dispatcher);
