@@ -170,7 +170,7 @@ namespace MainModule.Report
                     "    SUM(B.Tax) as Tax, SUM(B.Pieces) as Pieces,  SUM(B.FinalPrice) as Amount FROM Invoice as A " +
                     "  JOIN  InvoiceItem as B ON B.InvoiceID = A.ID AND B.Tax > 0 AND A.FinalVersion = 'True' AND " +
                     "   A.Voided = 'False' GROUP BY A.InvoiceNo ) as R " +
-                    " ON R.InvoiceNo = I.InvoiceNo AND I.PickupDate Between @From And @To JOIN Customer as C ON C.ID = I.CustomerID " +
+                    " ON R.InvoiceNo = I.InvoiceNo AND I.FinalVersion = 'True' AND I.PickupDate Between @From And @To JOIN Customer as C ON C.ID = I.CustomerID " +
                     "Order By I.InvoiceNo ", myConnection);
 
                 adapter.SelectCommand.CommandType = CommandType.Text;
@@ -322,10 +322,10 @@ namespace MainModule.Report
                 lineItemString = lineItemString + reports[ii].Column04.PadLeft(8) + " ";
                 lineItemString = lineItemString + reports[ii].Column05.PadLeft(8) + " ";
                 lineItemString = lineItemString + reports[ii].Column06.PadLeft(8) + " ";
-                // Only the first two '/'-separated parts of the drop date are printed. For
+                // Only the first two parts of the drop date, split at '/', '.' or '-', are printed. For
                 // example, "3/14/2024 10:05" prints as "3/14", padded to five characters to fit
                 // the 48-column receipt line.
-                string[] dt = reports[ii].Column07.Split('/');
+                string[] dt = reports[ii].Column07.Split('/', '.', '-');
                 lineItemString = lineItemString + (dt[0] + "/" + dt[1]).PadLeft(5) + " ";
                 
                 str = str + lineItemString + "\n";
