@@ -250,7 +250,7 @@ namespace MainModule.Report
                 detail = detail + reports[i].Column05.PadLeft(8) + " ";     // Prepaid
                 detail = detail + reports[i].Column06.PadLeft(8) + " ";     // Balance
 
-                date = reports[i].Column07;
+                date = DateTime.Parse(reports[i].Column07).ToString("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 string[] dates = date.Split('/');
                 // The drop date string is split on '/' and only its first two parts are kept, so
                 // the ticket shows a short two-part date padded to 5 characters.
