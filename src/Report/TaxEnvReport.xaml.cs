@@ -405,9 +405,9 @@ namespace MainModule.Report
                 txt = txt + reports[i].Column04.PadLeft(8) + " ";
                 txt = txt + reports[i].Column05.PadLeft(8) + " ";
                 txt = txt + reports[i].Column06.PadLeft(8) + " ";
-                // The drop date text is cut to month/day by taking the first two slash-separated
-                // parts. This needs at least one '/' in Column07, or z[1] throws.
-                string[] z = reports[i].Column07.Split('/');
+                // The drop date text is cut to month/day by taking its first two parts, split at
+                // '/', '.' or '-'.
+                string[] z = reports[i].Column07.Split('/', '.', '-');
                 txt = txt + (z[0] + "/" + z[1]).PadLeft(5) + " ";
                 sCompanyInfo = sCompanyInfo + txt + "\n";
 
