@@ -287,12 +287,11 @@ namespace MainModule.Report
                 
                 item = item + reports[i].Column03.PadLeft(5) + " ";
                 item = item + reports[i].Column04.PadLeft(8) + " ";
-                // Keeps only the first two '/'-separated parts of the date text, such as month and
-                // day in a month/day/year short date. This depends on the culture's date format
-                // using '/'.
-                arrStr = reports[i].Column05.Split('/');
+                // Keeps only the first two parts of the date text, split at '/', '.' or '-', such as
+                // month and day in a month/day/year short date.
+                arrStr = reports[i].Column05.Split('/', '.', '-');
                 item = item + (arrStr[0] + "/" + arrStr[1]).PadLeft(5)+ " ";
-                arrStr = reports[i].Column06.Split('/');
+                arrStr = reports[i].Column06.Split('/', '.', '-');
                 item = item + (arrStr[0] + "/" + arrStr[1]).PadLeft(5);
 
 
