@@ -402,9 +402,8 @@ namespace MainModule.Report
                 strTemp = strTemp + reports[i].Column09.PadLeft(6) + " ";
                 strTemp = strTemp + reports[i].Column10.PadLeft(8) + " ";
 
-                // The edit date is cut to its first two slash-separated parts, which assumes the
-                // date text contains at least two slashes.
-                string[] strSplit = reports[i].Column08.Split('/');
+                // The edit date is cut to its first two parts, split at '/', '.' or '-'.
+                string[] strSplit = reports[i].Column08.Split('/', '.', '-');
 
                 strTemp = strTemp + (strSplit[0]+"/" + strSplit[1]).PadLeft(6);
 
