@@ -461,7 +461,7 @@ namespace MainModule.Report
                 strRow1 += reportsAfter[i].Column05.PadLeft(5) + " ";
                 strRow1 += reportsAfter[i].Column06.PadLeft(9) + " ";
                 strRow1 += reportsAfter[i].Column07.PadLeft(9) + " ";
-                var dtArray = reportsAfter[i].Column04.Split('/');
+                var dtArray = reportsAfter[i].Column04.Split('/', '.', '-');
                 strRow1 += (dtArray[0] + "/" + dtArray[1]).PadLeft(5) + " ";
                 // Names longer than 7 characters are cut to their first 6. Names of 7 characters
                 // or fewer are printed whole, so a 7-letter name runs one character past the
@@ -483,7 +483,7 @@ namespace MainModule.Report
                 strRow2 += reportsBefore[i].Column05.PadLeft(5) + " ";
                 strRow2 += reportsBefore[i].Column06.PadLeft(9) + " ";
                 strRow2 += reportsBefore[i].Column07.PadLeft(9) + " ";
-                dtArray = reportsBefore[i].Column04.Split('/');
+                dtArray = reportsBefore[i].Column04.Split('/', '.', '-');
                 strRow2 += (dtArray[0] + "/" + dtArray[1]).PadLeft(5) + " ";
                 if (reportsBefore[i].Column03.Length > 7)
                 {
