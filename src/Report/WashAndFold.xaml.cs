@@ -624,6 +624,9 @@ namespace MainModule.Report
                     if (invoice.Emp3 != "-1")
                         cboxEmp3.SelectedValue = Convert.ToInt16(invoice.Emp3ID);
 
+                    if (invoice.Emp4 != "-1")
+                        cboxEmp4.SelectedValue = Convert.ToInt16(invoice.Emp4ID);
+
                     TrID = Convert.ToInt32(invoice.ID);
 
                     grdModify.Visibility = Visibility.Visible;
