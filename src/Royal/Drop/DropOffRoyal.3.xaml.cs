@@ -99,6 +99,7 @@ namespace MainModule.Royal.Drop
         //Edit
         private void getInvoiceInfoFromDB(int parInvoiceID)
         {
+            int intItemStart = slipItems.Count;
             try
             {
                 // Loads one ticket version by its PID for editing. Every field below comes from
@@ -326,10 +327,14 @@ namespace MainModule.Royal.Drop
             catch (Exception ex)
             {
                 // The error is written to the log file before the message box is shown, so it is
-                // recorded even if the box is dismissed. Items added before the failure stay in
-                // slipItems.
+                // recorded even if the box is dismissed. Items added before the failure are
+                // removed from slipItems.
                 GlobalModules.writeMessageToFile("DropOffNew - getInvoiceInfoFromDB() : " + ex.Message.ToString());
                 MessageBox.Show("DropOffNew - getInvoiceInfoFromDB() : " + ex.Message.ToString());
+                while (slipItems.Count > intItemStart)
+                {
+                    slipItems.RemoveAt(slipItems.Count - 1);
+                }
             }
         }
 
@@ -501,6 +506,10 @@ namespace MainModule.Royal.Drop
                     strSince = Convert.ToDateTime(ds.Tables[0].Rows[0]["CreatedDate"]).ToShortDateString();
                 }
                 cnn.Close();
+                if (ds.Tables[0].Rows.Count == 0)
+                {
+                    return;
+                }
                 lblCustomerInfo.Content = customer.LastName + ", " + customer.FirstName + " \n (" + customer.PhoneArea + ")" + customer.PhoneMid + "-" + customer.PhoneLast;
                 String dropInfo = "Last " + Convert.ToDateTime(ds.Tables[0].Rows[0]["LastVisit"]).ToShortDateString().ToString() + "\n$" + ds.Tables[0].Rows[0]["StrCom3"].ToString();
                 strResult = "";
