@@ -222,6 +222,7 @@ namespace MainModule.Drop
         }
         private void getInvoiceInfoFromDB(int parInvoiceID)
         {
+            int intItemStart = slipItems.Count;
             try
             {
                 SqlConnection cn = new SqlConnection(connectionString);
@@ -466,6 +467,10 @@ namespace MainModule.Drop
             {
                 Common.GlobalModules.writeMessageToFile("DropOffNew - getInvoiceInfoFromDB() : " + ex.Message.ToString());
                 MessageBox.Show("DropOffNew - getInvoiceInfoFromDB() : " + ex.Message.ToString());
+                while (slipItems.Count > intItemStart)
+                {
+                    slipItems.RemoveAt(slipItems.Count - 1);
+                }
             }
         }
 
