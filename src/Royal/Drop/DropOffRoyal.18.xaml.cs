@@ -483,7 +483,7 @@ namespace MainModule.Royal.Drop
             }
             var findPriceData = slipItems[dgInvoice.SelectedIndex];
             // An item already marked press-only is left alone, so the tag is not added twice.
-            if (findPriceData.ItemCode == "P")
+            if (findPriceData.ItemCode == "P" || findPriceData.ItemCode == "AP")
             {
                 return;
             }
