@@ -190,6 +190,7 @@ namespace MainModule.Royal.Drop
                             else
                             {
                                 string strLastLine = gridItem.Description.Split('\n').LastOrDefault(); //拿出最後一行
+                                int intLineCount = gridItem.Description.Split('\n').Length;
 
                                 if (bdFirst)
                                     gridItem.Description = gridItem.Description + "\n ";
@@ -222,7 +223,8 @@ namespace MainModule.Royal.Drop
                                 }
 
                                 bdFirst = false;
-                                gridItem.NoPriceOption = gridItem.NoPriceOption + "\n";
+                                if (gridItem.Description.Split('\n').Length > intLineCount)
+                                    gridItem.NoPriceOption = gridItem.NoPriceOption + "\n";
                             }
 
                             i++;
