@@ -473,11 +473,10 @@ namespace MainModule.Royal.Pickup
                         {
                             custName = custName + rackItem[0] + "\n";
                             // Extra rack lines are indented by ten spaces so they sit under the
-                            // first line. Their line breaks come from the newlines already inside
-                            // RackNo.
+                            // first line. Each ends with its own line break.
                             for (int i = 1; i < rackItem.Length; i++)
                             {
-                                temp = "          " + rackItem[i];
+                                temp = "          " + rackItem[i] + "\n";
                                 custName = custName + temp;
                             }
                         }
