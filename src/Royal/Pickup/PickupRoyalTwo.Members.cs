@@ -405,17 +405,22 @@ namespace MainModule.Royal.Pickup
                 using (SqlConnection cnn = new SqlConnection(DBConnectionInfo.dbConnectionString))
                 {
                     cnn.Open();
+                    // One transaction for all updates; on an error the connection closes
+                    // without a commit, so none of them stays.
+                    SqlTransaction tran = cnn.BeginTransaction();
                     for (int i = 0; i < grdInventory.SelectedItems.Count; i++)
                     {
                         GridPickupInvoice invoice = (GridPickupInvoice)grdInventory.SelectedItems[i];
                         SqlCommand cmd = cnn.CreateCommand();
+                        cmd.Transaction = tran;
                         cmd.CommandText = "update Invoice set RemainPieces = RemainPieces - @Pieces, SplitPieces = SplitPieces + @Pieces, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID;";
                         cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
                         cmd.Parameters.Add("@PickupEmp", SqlDbType.Int).Value = SettingInfo.EmployeeID;
                         cmd.Parameters.Add("@ID", SqlDbType.UniqueIdentifier).Value = invoice.InvoiceGuid;
-                        cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = countOffSelectedPieces(cnn, invoice.InvoiceGuid);
+                        cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = countOffSelectedPieces(cnn, invoice.InvoiceGuid, tran);
                         cmd.ExecuteNonQuery();
                     }
+                    tran.Commit();
                 }
                 strInvoiceNos = getInvoiceNos();
             }
@@ -431,7 +436,7 @@ namespace MainModule.Royal.Pickup
         /// does: each selected item ("taken/remaining") loses the pieces taken, items not selected
         /// keep theirs. Returns the pieces taken from the invoice.
         /// </summary>
-        private int countOffSelectedPieces(SqlConnection cnn, Guid parInvoiceID)
+        private int countOffSelectedPieces(SqlConnection cnn, Guid parInvoiceID, SqlTransaction tran = null)
         {
             int pieces = 0;
             foreach (GridItem selItem in grdDetails.SelectedItems)
@@ -440,6 +445,7 @@ namespace MainModule.Royal.Pickup
                     continue;
                 int taken = Convert.ToInt16(selItem.Pieces.Split('/')[0].Trim());
                 SqlCommand cmd = cnn.CreateCommand();
+                cmd.Transaction = tran;
                 cmd.CommandText = "update InvoiceItem set RemainPieces = RemainPieces - @Pieces, PickupDate = @PickupDate, PickupEmpID = @PickupEmp where ID = @ID;";
                 cmd.Parameters.Add("@Pieces", SqlDbType.Int).Value = taken;
                 cmd.Parameters.Add("@PickupDate", SqlDbType.DateTime).Value = DateTime.Now;
