@@ -248,10 +248,8 @@ namespace MainModule.Setup
                         else
                             accountCustomer.AddressZipcode = Convert.ToString(dsReport.Tables[0].Rows[i]["Address"]) + ", " + Convert.ToString(dsReport.Tables[0].Rows[i]["Zipcode"]);
                         // Balance comes from getCustomerBalance, which formats with the invariant
-                        // culture, while Convert.ToDecimal parses with the current culture. Under
-                        // a culture whose decimal separator is a comma, "12.50" would not parse as
-                        // 12.50.
-                        decimal thebalance = Convert.ToDecimal(accountCustomer.Balance);
+                        // culture, so it is parsed back with the invariant culture too.
+                        decimal thebalance = Convert.ToDecimal(accountCustomer.Balance, CultureInfo.InvariantCulture);
                         // Only customers with a positive balance count as owing. Credits (negative
                         // balances) are left out of cnt, but they are still added to decBalance
                         // below, so the total is the net of all listed customers. For example,
