@@ -145,7 +145,7 @@ namespace MainModule.Setup
                             // Only customers with a positive balance are printed and added to the
                             // total. A zero or credit balance is skipped but still goes through
                             // this page-break check.
-                            if (System.Convert.ToDecimal(intem.Balance) > 0)
+                            if (System.Convert.ToDecimal(intem.Balance, CultureInfo.InvariantCulture) > 0)
                             {
                                 Location += 15;
                                 // On a page-break row, names longer than 23 characters are cut to
@@ -167,7 +167,7 @@ namespace MainModule.Setup
                                 // balance that Convert.ToDecimal cannot parse throws, and the
                                 // catch below logs it and shows a message box, so no PDF is saved
                                 // or printed.
-                                dAmount += (System.Convert.ToDecimal(intem.Balance));
+                                dAmount += (System.Convert.ToDecimal(intem.Balance, CultureInfo.InvariantCulture));
                                 // The dashed rule is drawn 8 points below the text baseline. It
                                 // serves as the row separator inside the 15-point step between
                                 // rows.
@@ -175,7 +175,7 @@ namespace MainModule.Setup
                                 i++;
                             }
                         }
-                        else if (System.Convert.ToDecimal(intem.Balance) > 0)
+                        else if (System.Convert.ToDecimal(intem.Balance, CultureInfo.InvariantCulture) > 0)
                         {
                             Location += 15;
                             if (intem.CustomerName.Length > 25)
@@ -190,7 +190,7 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(intem.LastPaidDate.ToString(), font11B, PdfBrushes.Black, new System.Drawing.PointF(305, Location));
                             page.Canvas.DrawString(intem.LastPayment.ToString().PadLeft(7), font11B, PdfBrushes.Black, new System.Drawing.PointF(420, Location));
                             page.Canvas.DrawString(intem.Balance.ToString().PadLeft(7), font11B, PdfBrushes.Black, new System.Drawing.PointF(510, Location));
-                            dAmount += (System.Convert.ToDecimal(intem.Balance));
+                            dAmount += (System.Convert.ToDecimal(intem.Balance, CultureInfo.InvariantCulture));
                             page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10, PdfBrushes.Black, new System.Drawing.PointF(30, Location + 8));
                             i++;
                         }
