@@ -177,7 +177,7 @@ namespace MainModule.Setup
             {
                 // Batch printing skips customers whose balance is zero or less; Balance has to be
                 // a string that Convert.ToDecimal can parse.
-                if( Convert.ToDecimal(person.Balance) > 0)
+                if( Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture) > 0)
                 {
                     addressLine1 = person.AddressLine1;
                     addressLine2 = person.AddressLine2;
@@ -209,7 +209,7 @@ namespace MainModule.Setup
             AccountCustomer person = (AccountCustomer)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
             dlgAccountPayment dlgPay = new dlgAccountPayment();
 
-            dlgPay.AmtDUe = Convert.ToDecimal(person.Balance);
+            dlgPay.AmtDUe = Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture);
             dlgPay.CustomerID = person.CustomerID;
             dlgPay.CustomerName = person.CustomerName;
             dlgPay.AccountInfo = person.AccountInfo;
@@ -451,7 +451,7 @@ namespace MainModule.Setup
                         // customer does not land on another multiple of 43 and start yet another
                         // page.
                         rows++;
-                        if (Convert.ToDecimal(person.Balance) > 0)
+                        if (Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture) > 0)
                         {
                             y = y + 15;
                             // On the first row of a new page the name is cut at 22 characters when
@@ -467,7 +467,7 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(person.LastPayment.PadRight(7), font11B, new PdfSolidBrush(Color.Black), 420, y);
                             page.Canvas.DrawString(person.Balance.PadRight(7), font11B, new PdfSolidBrush(Color.Black), 510, y);
 
-                            decTotalAmt = decTotalAmt + Convert.ToDecimal(person.Balance);
+                            decTotalAmt = decTotalAmt + Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture);
 
                             page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10,
                                  new PdfSolidBrush(Color.Black), 30, y + 8);
@@ -476,7 +476,7 @@ namespace MainModule.Setup
                     }
                     else
                     {
-                        if (Convert.ToDecimal(person.Balance) > 0)
+                        if (Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture) > 0)
                         {
                             y = y + 15;
                             if (person.CustomerName.Length > 25)                    
@@ -489,7 +489,7 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(person.LastPayment.PadLeft(7), font11B, new PdfSolidBrush(Color.Black), 420, y);
                             page.Canvas.DrawString(person.Balance.PadLeft(7), font11B, new PdfSolidBrush(Color.Black), 510, y);
 
-                            decTotalAmt = decTotalAmt + Convert.ToDecimal(person.Balance);
+                            decTotalAmt = decTotalAmt + Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture);
 
                             page.Canvas.DrawString("-------------------------------------------------------------------------------------------", font10,
                                  new PdfSolidBrush(Color.Black), 30, y + 8);
@@ -582,7 +582,7 @@ namespace MainModule.Setup
             var transactionRequest = new transactionRequestType
             {
                 transactionType = transactionTypeEnum.authCaptureTransaction.ToString(),    // charge the card
-                amount = Convert.ToDecimal(person.Balance),
+                amount = Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture),
                 profile = profileToCharge
             };
 
@@ -619,7 +619,7 @@ namespace MainModule.Setup
                             person.CustomerName, person.Balance);
 
                         // save payDeposit
-                        decimal decAmount = Convert.ToDecimal(person.Balance); ;
+                        decimal decAmount = Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture); ;
                         string strPayType = "Account Pay";
                         int nPayKind = 2;
                         decimal decChild = 0;
