@@ -30,7 +30,7 @@ namespace MainModule.Setup
                     cmd.CommandText = "insert into CCTransactions ( TrDate, Amount, Name, BogusNum, ExpDate, AuthCode, RefNum, Message, Comment, Kinds, InvoiceNos )" +
                                       "  values ( @TrDate, @Amount, @Name, @BogusNum, @ExpDate, @AuthCode, @RefNum, @Message, @Comment, @Kinds, @InvoiceNos )";
                     cmd.Parameters.Add("@TrDate", SqlDbType.DateTime).Value = DateTime.Now;
-                    cmd.Parameters.Add("@Amount", SqlDbType.Money).Value = Convert.ToDecimal(parAmount);
+                    cmd.Parameters.Add("@Amount", SqlDbType.Money).Value = Convert.ToDecimal(parAmount, System.Globalization.CultureInfo.InvariantCulture);
                     cmd.Parameters.Add("@Name", SqlDbType.VarChar, 30).Value = parName;
                     cmd.Parameters.Add("@BogusNum", SqlDbType.VarChar, 4).Value = parLast4;
                     cmd.Parameters.Add("@ExpDate", SqlDbType.VarChar, 6).Value = parExpDate ?? "";
@@ -117,7 +117,7 @@ namespace MainModule.Setup
                 List<decimal> balances = new List<decimal>();
                 foreach (DataRow row in balancedInvoices.Rows)
                     balances.Add(Convert.ToDecimal(row["Balance"]));
-                decimal[] paid = dlgAccountPayment.SpreadPayment(Convert.ToDecimal(parAmount), balances);
+                decimal[] paid = dlgAccountPayment.SpreadPayment(Convert.ToDecimal(parAmount, System.Globalization.CultureInfo.InvariantCulture), balances);
 
                 using (SqlConnection conn = new SqlConnection(connectionString))
                 {
