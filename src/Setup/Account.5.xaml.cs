@@ -212,7 +212,7 @@ namespace MainModule.Setup
                             // The running subtotal restarts at the first balance of the new
                             // member. Convert.ToDecimal throws on a balance that is empty or not
                             // numeric, and the catch then abandons the whole statement.
-                            sum = Convert.ToDecimal(accountGroupMember.Balance);
+                            sum = Convert.ToDecimal(accountGroupMember.Balance, CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -228,7 +228,7 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(accountGroupMember.Balance, font10,
                                       PdfBrushes.Black, new PointF(500f, y));
                             preCustomerID = accountGroupMember.Name;
-                            sum += Convert.ToDecimal(accountGroupMember.Balance);
+                            sum += Convert.ToDecimal(accountGroupMember.Balance, CultureInfo.InvariantCulture);
                         }
                         // This counts the items left after this one. With 5 items, i = 4 gives 0,
                         // so the summary branches run only once, on the final item.
