@@ -213,10 +213,10 @@ namespace MainModule.Report
             {
                 messages = messages + "\n";
                 messages = messages + (RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escDoubleWidth + "* Cashout Cancelled *\n\n");
-                // SelectedDate.Value throws when either picker is empty; the catch below shows
-                // that exception.
-                messages = messages + (RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dpFrom.SelectedDate.Value.ToShortDateString() + " - "
-                                        + dpTo.SelectedDate.Value.ToShortDateString() + "\n");
+                // The printed range comes from dtFrom and dtTo, which hold the fallback dates when
+                // a picker is cleared.
+                messages = messages + (RawPrinterHelper.escClear + RawPrinterHelper.escRight + RawPrinterHelper.escDoubleWidth + dtFrom.ToShortDateString() + " - "
+                                        + dtTo.ToShortDateString() + "\n");
                 messages = messages + (RawPrinterHelper.escClear + "Inv No.  Pcs   Amount   Picked   Correct    Emp  \n");
                 messages = messages + ("================================================\n");
                 String message;
