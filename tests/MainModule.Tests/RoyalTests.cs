@@ -34,7 +34,7 @@ namespace MainModule.Tests
             return tables;
         }
 
-        // The Royal screens of this part: everything under src/Royal but the drop-off.
+        // The Royal screens: everything under src/Royal but the drop-off.
         private static IEnumerable<string> royalSources()
         {
             return Directory.GetFiles(Path.Combine(root(), "src", "Royal"), "*.cs", SearchOption.AllDirectories)
