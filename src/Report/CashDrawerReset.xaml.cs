@@ -219,8 +219,8 @@ namespace MainModule.Report
                 // box is empty or not numeric, Convert.ToInt16 throws and the catch shows the
                 // message. An hour above 23 or a minute or second above 59 makes the DateTime
                 // constructor throw.
-                DateTime MyBeginDate = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtHHFrom.Text), (int)Convert.ToInt16(txtMMFrom.Text), (int)Convert.ToInt16(txtSSFrom.Text));
-                DateTime MyEndDate = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtHHTo.Text), (int)Convert.ToInt16(txtMMTo.Text), (int)Convert.ToInt16(txtSSTo.Text));
+                DateTime MyBeginDate = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtHHFrom.Text), Convert.ToInt16(txtMMFrom.Text), Convert.ToInt16(txtSSFrom.Text));
+                DateTime MyEndDate = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtHHTo.Text), Convert.ToInt16(txtMMTo.Text), Convert.ToInt16(txtSSTo.Text));
                 // The guard rejects any window before 2000-01-01. This matters because dtFrom and
                 // dtTo start as default(DateTime), year 1, until both pickers have fired
                 // SelectedDateChanged. It also covers the Loaded call that runs before the first
@@ -761,12 +761,12 @@ namespace MainModule.Report
                 if (checkHours())
                 {
                     getIncomeDataFromDB();
-                    DateTime MyBeginDate = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtHHFrom.Text), (int)Convert.ToInt16(txtMMFrom.Text), (int)Convert.ToInt16(txtSSFrom.Text));
-                    DateTime MyEndDate = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtHHTo.Text), (int)Convert.ToInt16(txtMMTo.Text), (int)Convert.ToInt16(txtSSTo.Text));
+                    DateTime MyBeginDate = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtHHFrom.Text), Convert.ToInt16(txtMMFrom.Text), Convert.ToInt16(txtSSFrom.Text));
+                    DateTime MyEndDate = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtHHTo.Text), Convert.ToInt16(txtMMTo.Text), Convert.ToInt16(txtSSTo.Text));
 
                     // CreatedDate is set to the same end date and time as EndDate, not the clock
                     // time. The next screen load reads its time part as the new From time.
-                    DateTime MyCreatedTime = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtHHTo.Text), (int)Convert.ToInt16(txtMMTo.Text), (int)Convert.ToInt16(txtSSTo.Text));
+                    DateTime MyCreatedTime = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtHHTo.Text), Convert.ToInt16(txtMMTo.Text), Convert.ToInt16(txtSSTo.Text));
 
 
                     SqlConnection conn = new SqlConnection(DBConnectionInfo.dbConnectionString);

@@ -94,8 +94,8 @@ namespace MainModule.Report
                 // apply. A non-numeric box makes Convert.ToInt16 throw, and an hour above 23 or a
                 // minute or second above 59 makes the DateTime constructor throw. The catch below
                 // reports both cases.
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
 
                 // While a bound is still DateTime.MinValue, no picker date has been applied yet,
                 // so nothing is queried. This happens during load, when dpFrom changes before dpTo
@@ -235,8 +235,8 @@ namespace MainModule.Report
 
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -257,8 +257,8 @@ namespace MainModule.Report
 
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
             TimeSpan span = dtTo - dtFrom;
@@ -341,7 +341,7 @@ namespace MainModule.Report
 
                 // Print totals are summed again from the displayed collection, so they cover
                 // exactly the rows being printed.
-                totalPcs = totalPcs + (decimal)invoices[i].Pieces;
+                totalPcs = totalPcs + invoices[i].Pieces;
                 totalAmount = totalAmount + invoices[i].Amount;
 
                 strData = strData + strAllInvoice + "\n";
@@ -458,8 +458,8 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -481,8 +481,8 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -504,8 +504,8 @@ namespace MainModule.Report
 
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -526,8 +526,8 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -548,8 +548,8 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
@@ -570,8 +570,8 @@ namespace MainModule.Report
             if (txtFromHour.Text == "" || txtFromMin.Text == "" || txtFromSec.Text == "" || txtToHour.Text == "" || txtToMin.Text == "" || txtToSec.Text == "") { return; }
             try
             {
-                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, (int)Convert.ToInt16(txtFromHour.Text), (int)Convert.ToInt16(txtFromMin.Text), (int)Convert.ToInt16(txtFromSec.Text));
-                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, (int)Convert.ToInt16(txtToHour.Text), (int)Convert.ToInt16(txtToMin.Text), (int)Convert.ToInt16(txtToSec.Text));
+                dtFrom = new DateTime(dtFrom.Year, dtFrom.Month, dtFrom.Day, Convert.ToInt16(txtFromHour.Text), Convert.ToInt16(txtFromMin.Text), Convert.ToInt16(txtFromSec.Text));
+                dtTo = new DateTime(dtTo.Year, dtTo.Month, dtTo.Day, Convert.ToInt16(txtToHour.Text), Convert.ToInt16(txtToMin.Text), Convert.ToInt16(txtToSec.Text));
             }
             catch (Exception) { return; }
 
