@@ -93,7 +93,7 @@ namespace MainModule.Drop
             // ZeroPayRate is read as a percent, e.g. "3" gives 0.03; an empty or "0" setting means
             // no surcharge. Text that is not a number makes Convert.ToDecimal throw.
             if (Options.ZeroPayRate != "" && Options.ZeroPayRate != "0")
-                zRate = Convert.ToDecimal(Options.ZeroPayRate) * (decimal)0.01;
+                zRate = Convert.ToDecimal(Options.ZeroPayRate) * 0.01M;
             else
                 zRate = 0;
             // The button caption holds the state: "Surcharge" adds the fee and "Remove Surcharge"

@@ -612,7 +612,7 @@ namespace MainModule.Drop
                 // only a single selected invoice is snapped back. For example, total 10.03 against
                 // a stored balance of 10.00 gives a gap of 0.03, so decTotal becomes 10.00. A gap
                 // of 0.06, or two selected invoices, leaves decTotal as it is.
-                if (( decGap > 0 && decGap <= new decimal (0.05) || ( decGap < 0 && decGap >= new decimal(-0.05) )) )
+                if (( decGap > 0 && decGap <= 0.05M || ( decGap < 0 && decGap >= -0.05M )) )
                 {
                     if (iSelectCount == 1)
                         decTotal = decOriginalBalance;          //compensation only one invoice

@@ -86,7 +86,7 @@ namespace MainModule.Drop
                     lastItem.FinalPrice = lastItem.Subtotal - lastItem.Discount;
                     // intButtonIndex is 1-based; a line with no button (0) takes a zero rate. A
                     // TaxRate of 8.25 becomes a multiplier of 0.0825.
-                    Page_currentItemTaxRate = lastItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[lastItem.intButtonIndex - 1].TaxRate) * (decimal).01;
+                    Page_currentItemTaxRate = lastItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[lastItem.intButtonIndex - 1].TaxRate) * 0.01M;
 
                     // Tax is charged on the amount after discount, for example (10.00 - 1.00) *
                     // 0.0825 = 0.7425, then rounded to 0.74.
@@ -135,7 +135,7 @@ namespace MainModule.Drop
                     datasourceFocusItem.FinalPrice = datasourceFocusItem.Subtotal - datasourceFocusItem.Discount;
                     // Same 1-based button lookup and percentage-to-multiplier conversion as in the
                     // last-row branch.
-                    Page_currentItemTaxRate = datasourceFocusItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[datasourceFocusItem.intButtonIndex - 1].TaxRate) * (decimal).01;
+                    Page_currentItemTaxRate = datasourceFocusItem.intButtonIndex == 0 ? 0 : Convert.ToDecimal(itemButtons[datasourceFocusItem.intButtonIndex - 1].TaxRate) * 0.01M;
                     datasourceFocusItem.Tax = datasourceFocusItem.Tax + (newItemOption.Subtotal - discount) * Page_currentItemTaxRate;
                     datasourceFocusItem.Tax = Math.Round(datasourceFocusItem.Tax, 2);
                     datasourceFocusItem.FinalPrice = datasourceFocusItem.FinalPrice + datasourceFocusItem.Tax;
