@@ -110,7 +110,7 @@ namespace MainModule.Drop
                     txtBtnZeropay.Text = "Remove Surcharge";
                     // The fee is rounded to cents away from zero, e.g. 10.25 at 3% gives 0.3075,
                     // rounded to 0.31, so the card amount becomes 10.56.
-                    decZeroPay = Math.Round((decimal)decCreditcard * zRate, 2, MidpointRounding.AwayFromZero);
+                    decZeroPay = Math.Round(decCreditcard * zRate, 2, MidpointRounding.AwayFromZero);
 
                     decCreditcard += decZeroPay;
                     break;

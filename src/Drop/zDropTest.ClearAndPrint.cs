@@ -6,7 +6,7 @@ namespace MainModule.Drop {
         /// still returned.
         /// </summary>
         private string getPickupDate_OLD() {
-            this.dtDue = System.DateTime.Now.AddDays(((double)(MainModule.Common.SettingInfo.dueDay)));
+            this.dtDue = System.DateTime.Now.AddDays(MainModule.Common.SettingInfo.dueDay);
             System.DayOfWeek dOW = this.dtDue.DayOfWeek;
             try {
                 if ((dOW == System.DayOfWeek.Saturday)) {

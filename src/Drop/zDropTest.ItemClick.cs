@@ -532,28 +532,28 @@ namespace MainModule.Drop
                 switch (Page_intCurrentGroup)
                 {
                     case 1:
-                        discount = (decimal)customer.DiscountDC;
+                        discount = customer.DiscountDC;
                         break;
                     case 2:
                         // Case-insensitive, so any laundry item whose name contains "shirt" gets
                         // the shirt rate.
                         if (Page_currentItemDescription.ToUpper().Contains("SHIRT"))
                         {
-                            discount = (decimal)customer.DiscountShirt;
+                            discount = customer.DiscountShirt;
                         }
                         else
                         {
-                            discount = (decimal)customer.DiscountLD;
+                            discount = customer.DiscountLD;
                         }
                         break;
                     case 3:
-                        discount = (decimal)customer.DiscountAL;
+                        discount = customer.DiscountAL;
                         break;
                     case 4:
-                        discount = (decimal)customer.DiscountPO;
+                        discount = customer.DiscountPO;
                         break;
                     case 5:
-                        discount = (decimal)customer.DiscountOT;
+                        discount = customer.DiscountOT;
                         break;
                 }
             }

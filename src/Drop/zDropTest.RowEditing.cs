@@ -654,7 +654,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             // DiscountAL is a percentage applied only to alteration amounts. A
                             // value of 10 gives 0.10, so a 20.00 alteration adds 2.00 to Discount.
-                            decimal deTempDCRate = (decimal)customer.DiscountAL * 0.01m;
+                            decimal deTempDCRate = customer.DiscountAL * 0.01m;
                             slipItem.Discount = slipItem.Discount + deTempDCRate * slipItemOption.Subtotal;
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
@@ -672,7 +672,7 @@ namespace MainModule.Drop
                         {
                             if (slipItem.listSlipItemOptions[i].IsAlteration)
                             {
-                                slipItem.Discount = slipItem.Discount - (decimal)customer.DiscountAL * 0.01m * slipItem.listSlipItemOptions[i].Subtotal;
+                                slipItem.Discount = slipItem.Discount - customer.DiscountAL * 0.01m * slipItem.listSlipItemOptions[i].Subtotal;
                                 slipItem.listSlipItemOptions.RemoveAt(i);
                                 i--;
                             }
@@ -716,7 +716,7 @@ namespace MainModule.Drop
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlg.GridAlterationOptions;
 
-                            decimal deTempDCRate = (decimal)customer.DiscountAL * 0.01m;
+                            decimal deTempDCRate = customer.DiscountAL * 0.01m;
                             slipItem.Discount = slipItem.Discount + deTempDCRate * slipItemOption.Subtotal;
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
