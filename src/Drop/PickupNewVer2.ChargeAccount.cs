@@ -269,7 +269,7 @@ namespace MainModule.Drop
 
                 // This is a snapshot of the starting balance, used to match the existing ledger
                 // rows that hold exactly that balance.
-                decimal dePixedChargeBalance = decCustomerBalance;
+                decimal deFixedChargeBalance = decCustomerBalance;
 
                 if (decCustomerBalance < 0)
                 {
@@ -293,7 +293,7 @@ namespace MainModule.Drop
                             // This runs once per invoice with the same starting balance. After the
                             // first pass, no row matches that balance any more, so the later calls
                             // change nothing.
-                            updateChargeTB(dePixedChargeBalance);
+                            updateChargeTB(deFixedChargeBalance);
                             savePickupedInvoiceToChargeTB2(invoice[0], objInvoice.Balance, decCustomerBalance, tkdd[0], tkando[0], -1);
                             // Once the credit is used up, later invoices are added as plain charges.
                             if (decCustomerBalance >= 0)
@@ -562,7 +562,7 @@ namespace MainModule.Drop
         /// Marks as fully paid every ledger row of the customer whose Balance equals the given
         /// value exactly. Comment2 records today's short date.
         /// </summary>
-        private void updateChargeTB(decimal parPixedChargeBalance)
+        private void updateChargeTB(decimal parFixedChargeBalance)
         {
             try
             {
@@ -576,7 +576,7 @@ namespace MainModule.Drop
                 cmd.Parameters.Add("@Comment2", System.Data.SqlDbType.VarChar, 20);
 
                 cmd.Parameters["@CustomerID"].Value = customerID;
-                cmd.Parameters["@Balance"].Value = parPixedChargeBalance;
+                cmd.Parameters["@Balance"].Value = parFixedChargeBalance;
                 cmd.Parameters["@Comment2"].Value = DateTime.Now.ToShortDateString();
 
                 cmd.ExecuteNonQuery();

@@ -230,11 +230,11 @@ namespace MainModule.Drop
                         // Collects the flagged items of each paid invoice in SerialNo order. Flags
                         // are never cleared here, so an item flagged by an earlier call is written
                         // again.
-                        var sliItem = slipItems.OrderBy(item => item.SerialNo).Where(item => item.InvoiceNo == ip.InvoiceNo);
+                        var invoiceSlipItems = slipItems.OrderBy(item => item.SerialNo).Where(item => item.InvoiceNo == ip.InvoiceNo);
 
-                        if (sliItem.Count() > 0)
+                        if (invoiceSlipItems.Count() > 0)
                         {
-                            foreach (var slt in sliItem)
+                            foreach (var slt in invoiceSlipItems)
                             {
                                 if (slt.Updated)
                                     updatedInvoices.Add(slt);

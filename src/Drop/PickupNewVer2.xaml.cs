@@ -445,14 +445,14 @@ namespace MainModule.Drop
                         break;
                 }
                 // The second character of strCustomerInfo is the account kind ("1" shows as A, "2"
-                // as G in displayCustomerInfomation). It is raised after the default pay type, so
+                // as G in displayCustomerInformation). It is raised after the default pay type, so
                 // an account customer ends on Charge whatever the option says. strCustomerInfo
                 // must have at least two characters here.
                 if (this.strCustomerInfo.Substring(1, 1) != "0" )
                     btnCharge.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
                 // Dsiplay cusotmer information to 
-                displayCustomerInfomation();
+                displayCustomerInformation();
 
                 this.lblInfo.Content = this.customerInfo2; //strMsg;
             }
@@ -492,7 +492,7 @@ namespace MainModule.Drop
                 MessageBox.Show(er.Message);
             }
         }
-        private void displayCustomerInfomation()
+        private void displayCustomerInformation()
         {
             lblName.Content = customerName;
             // strCustomerInfo is two characters. The first is "1" for D, and the second is "0",

@@ -569,7 +569,7 @@ namespace MainModule.Drop
                 dlgDropDiscount dlgCheckNo = new dlgDropDiscount();
                 dlgCheckNo.ShowDialog();
                 int intticketcount =0;
-                decimal intticketmount =0;
+                decimal decTicketAmount =0;
                 // On Cancel, nothing is changed.
                 if (dlgCheckNo.DialogResult == System.Windows.Forms.DialogResult.OK)
                 {
@@ -582,7 +582,7 @@ namespace MainModule.Drop
                     customer.DiscountOT = dlgCheckNo.DiscountOT;
 
                     intticketcount= dlgCheckNo.Total;
-                    intticketmount = dlgCheckNo.TotalAmt;
+                    decTicketAmount = dlgCheckNo.TotalAmt;
 
                     // PercentOrAmount 1 means percentage and 2 means fixed amount. Any other value
                     // keeps the new rates but leaves the invoice unchanged.
@@ -597,7 +597,7 @@ namespace MainModule.Drop
                     {
                         // Passes the ticket count and the total amount from the dialog to spread a
                         // fixed discount across the invoice.
-                        reOrganizeInVoiceDiscountAmountAndGrid(intticketcount,intticketmount);
+                        reOrganizeInVoiceDiscountAmountAndGrid(intticketcount,decTicketAmount);
                     }
 
                 }

@@ -215,7 +215,7 @@ namespace MainModule.Drop
             try
             {
                 // Read text from a upcharge option button.
-                string buttoName = ((Button)sender).Name.ToString().Substring(0, 12);
+                string buttonName = ((Button)sender).Name.ToString().Substring(0, 12);
                 string upchargeGroupCode = "";
                 itemOptionID = 0;
                 string optionDescription = "";
@@ -228,7 +228,7 @@ namespace MainModule.Drop
                 currentIndex = dgInvoice.SelectedIndex;
                 Model.SlipItemOption slipItemOption = null;
 
-                switch (buttoName)
+                switch (buttonName)
                 {
                     case "btnBothItemU":
                         // Buttons in the A set carry an extra "A" at the offset where the number

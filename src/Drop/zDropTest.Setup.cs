@@ -631,20 +631,20 @@ namespace MainModule.Drop
                         addingValueOfDueDay++;
                     }
 
-                    DateTime ttt = DateTime.Now.AddDays(addingValueOfDueDay);
+                    DateTime dueDate = DateTime.Now.AddDays(addingValueOfDueDay);
 
                     //일요일을 건너뜀
-                    if ((int)ttt.DayOfWeek == 0)
-                        ttt = ttt.AddDays(1);
+                    if ((int)dueDate.DayOfWeek == 0)
+                        dueDate = dueDate.AddDays(1);
 
-                    Page_DueDateTime = ttt;
-                    lblDueDay.Content = ttt.DayOfWeek.ToString().Substring(0, 3);
-                    lblDueDate.Content = string.Format("{0:M/d}", ttt);
+                    Page_DueDateTime = dueDate;
+                    lblDueDay.Content = dueDate.DayOfWeek.ToString().Substring(0, 3);
+                    lblDueDate.Content = string.Format("{0:M/d}", dueDate);
                     
                     // Saturday takes its own pickup time from the settings. The label and
                     // Page_DueDateTime must both be set from the same setting so that the button
                     // and the saved due date agree.
-                    if(ttt.DayOfWeek == DayOfWeek.Saturday)
+                    if(dueDate.DayOfWeek == DayOfWeek.Saturday)
                     {
                         lblDueTime.Content = timeOfDueDay_Sat;
                         // ToShortDateString and DateTime.Parse both use the current culture, so
