@@ -348,8 +348,8 @@ namespace MainModule.Drop
 
                     // Type 2 prints the customer name in title case through UppercaseWords. Type 0
                     // prints it in upper case and type 1 prints it as entered.
-                    string str2 = GlobalModules.GlobalModules.UppercaseWords(lblCustomerInfo.Content.ToString());
-                    strData = strData + GlobalModules.RawPrinterHelper.escLeft + GlobalModules.RawPrinterHelper.escBigCharOn + " " + str2;
+                    string customerName = GlobalModules.GlobalModules.UppercaseWords(lblCustomerInfo.Content.ToString());
+                    strData = strData + GlobalModules.RawPrinterHelper.escLeft + GlobalModules.RawPrinterHelper.escBigCharOn + " " + customerName;
                     strData = strData + "\n";
 
                     string empName = getEmployeeName();

@@ -839,11 +839,11 @@ namespace MainModule.Drop
                     }
                 }             
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
                 // Any exception shows its full text and ends the method. Printing and saving that
                 // has already happened stays done.
-                MessageBox.Show(ex2.ToString());
+                MessageBox.Show(ex.ToString());
             }
         }
     }

@@ -152,13 +152,13 @@ namespace MainModule.Drop
                             PrintingString = PrintingString + RawPrinterHelper.escClear + RawPrinterHelper.escDoubleHeight + strBlankSpace + "Drop : " + string.Format("{0:ddd}", DateTime.Now).ToUpper() + " " + string.Format("{0:d}", DateTime.Now) + " " + string.Format("{0:T}", DateTime.Now) + "\n";
                         }
 
-                        string str = getPickupDateElite();
+                        string pickupDate = getPickupDateElite();
                         if (GlobalModules.Common.Options.PrintTopReady == 1)
                         {
                             // The first three characters of the pickup date text print
                             // right-aligned above the barcode. getPickupDateElite must return at
                             // least three characters, or Substring throws.
-                            PrintingString = PrintingString + RawPrinterHelper.escClear + RawPrinterHelper.escBarcodeNo01 + RawPrinterHelper.escRight + str.Substring(0, 3).ToUpper();
+                            PrintingString = PrintingString + RawPrinterHelper.escClear + RawPrinterHelper.escBarcodeNo01 + RawPrinterHelper.escRight + pickupDate.Substring(0, 3).ToUpper();
                             PrintingString = PrintingString + "\n";
                         }
 
@@ -235,10 +235,10 @@ namespace MainModule.Drop
                 else if (GlobalModules.Common.SettingInfo.InvoiceType == 2)
                 {
 
-                    string str = getPickupDateElite();
+                    string pickupDate = getPickupDateElite();
                     if (GlobalModules.Common.Options.PrintTopReady == 1)
                     {
-                        PrintingString = PrintingString + RawPrinterHelper.escClear + RawPrinterHelper.escBarcodeNo01 + RawPrinterHelper.escRight + str.Substring(0, 3).ToUpper();
+                        PrintingString = PrintingString + RawPrinterHelper.escClear + RawPrinterHelper.escBarcodeNo01 + RawPrinterHelper.escRight + pickupDate.Substring(0, 3).ToUpper();
                         PrintingString = PrintingString + "\n";
                     }
 
@@ -511,30 +511,30 @@ namespace MainModule.Drop
                 {
                     if (GlobalModules.Common.SettingInfo.InvoiceType == 1)
                     {
-                        string str = getPickupDateElite();
+                        string pickupDate = getPickupDateElite();
 
                         PrintingStringElse = PrintingStringElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
                         PrintingStringTop = PrintingStringTop + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
 
                         if (GlobalModules.Common.BusinessInfo.BusinessName.ToUpper().Contains("BRIGHTWAY LAUNDRY"))
                         {
-                            PrintingStringElse = PrintingStringElse + RawPrinterHelper.escReversePrint + RawPrinterHelper.escBarcodeNoHeight + " " + RawPrinterHelper.escBarcodeNo + str.Substring(0, 3) + RawPrinterHelper.escBarcodeNoHeight + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escReversePrintOff + str.Substring(3) + "\n";
-                            PrintingStringTop = PrintingStringTop + RawPrinterHelper.escReversePrint + RawPrinterHelper.escBarcodeNoHeight + " " + str.Substring(0, 3) + RawPrinterHelper.escBarcodeNoHeight + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escReversePrintOff + str.Substring(3) + "\n";
+                            PrintingStringElse = PrintingStringElse + RawPrinterHelper.escReversePrint + RawPrinterHelper.escBarcodeNoHeight + " " + RawPrinterHelper.escBarcodeNo + pickupDate.Substring(0, 3) + RawPrinterHelper.escBarcodeNoHeight + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escReversePrintOff + pickupDate.Substring(3) + "\n";
+                            PrintingStringTop = PrintingStringTop + RawPrinterHelper.escReversePrint + RawPrinterHelper.escBarcodeNoHeight + " " + pickupDate.Substring(0, 3) + RawPrinterHelper.escBarcodeNoHeight + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escReversePrintOff + pickupDate.Substring(3) + "\n";
                         }
                         else
                         {
-                            PrintingStringElse = PrintingStringElse + RawPrinterHelper.escBarcodeNo + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
-                            PrintingStringTop = PrintingStringTop + RawPrinterHelper.escBarcodeNo + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                            PrintingStringElse = PrintingStringElse + RawPrinterHelper.escBarcodeNo + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
+                            PrintingStringTop = PrintingStringTop + RawPrinterHelper.escBarcodeNo + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
                         }
                     }
                     else if (GlobalModules.Common.SettingInfo.InvoiceType == 2)
                     {
-                        string str = getPickupDateElite();
+                        string pickupDate = getPickupDateElite();
                         PrintingStringElse = PrintingStringElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                        PrintingStringElse = PrintingStringElse + RawPrinterHelper.escBarcodeNo + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                        PrintingStringElse = PrintingStringElse + RawPrinterHelper.escBarcodeNo + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
 
                         PrintingStringTop = PrintingStringTop + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                        PrintingStringTop = PrintingStringTop + RawPrinterHelper.escBarcodeNo + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                        PrintingStringTop = PrintingStringTop + RawPrinterHelper.escBarcodeNo + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
                     }
 
 
@@ -1132,15 +1132,15 @@ namespace MainModule.Drop
 
                                     if (GlobalModules.Common.SettingInfo.InvoiceType == 1)
                                     {
-                                        string str1 = getPickupDateElite();
+                                        string pickupDate = getPickupDateElite();
                                         PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                                        PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escBigCharOn + str1.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str1.Substring(3) + "\n\n";
+                                        PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escBigCharOn + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n\n";
                                     }
                                     else
                                     {
-                                        string str1 = getPickupDateElite();
+                                        string pickupDate = getPickupDateElite();
                                         PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                                        PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escBigCharOn + str1.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str1.Substring(3) + "\n\n";
+                                        PrintingStringShirtElse = PrintingStringShirtElse + RawPrinterHelper.escBigCharOn + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n\n";
                                     }
 
                                     // The slip sections test only for non-empty text, so the
@@ -1274,15 +1274,15 @@ namespace MainModule.Drop
 
                                 if (GlobalModules.Common.SettingInfo.InvoiceType == 1)
                                 {
-                                    string str = getPickupDateElite();
+                                    string pickupDate = getPickupDateElite();
                                     PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                                    PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escBigCharOn + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                                    PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escBigCharOn + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
                                 }
                                 else
                                 {
-                                    string str = getPickupDateElite();
+                                    string pickupDate = getPickupDateElite();
                                     PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                                    PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escBigCharOn + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                                    PrintingStringBoxElse = PrintingStringBoxElse + RawPrinterHelper.escBigCharOn + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
                                     PrintingStringBoxElse = PrintingStringBoxElse + "\n";
                                 }
 
@@ -1350,9 +1350,9 @@ namespace MainModule.Drop
 
                         if (GlobalModules.Common.SettingInfo.InvoiceType == 1)
                         {
-                            string str = getPickupDateElite();
+                            string pickupDate = getPickupDateElite();
                             PrintingStringHHElse = PrintingStringHHElse + RawPrinterHelper.escClear + RawPrinterHelper.escLeft + "Ready:\n";
-                            PrintingStringHHElse = PrintingStringHHElse + RawPrinterHelper.escBigCharOn + str.Substring(0, 3) + RawPrinterHelper.escBigCharOn + str.Substring(3) + "\n";
+                            PrintingStringHHElse = PrintingStringHHElse + RawPrinterHelper.escBigCharOn + pickupDate.Substring(0, 3) + RawPrinterHelper.escBigCharOn + pickupDate.Substring(3) + "\n";
                         }
                         else
                         {

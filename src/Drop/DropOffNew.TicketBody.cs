@@ -510,11 +510,11 @@ namespace MainModule.Drop
                                                 // When the next word would overflow, the current
                                                 // line is cut back to its last space. The previous
                                                 // word is then carried into the new line together
-                                                // with the current word. If there is no space, num
+                                                // with the current word. If there is no space, lastSpace
                                                 // becomes 0 and an empty segment is added.
-                                                int num = tmpLine.Substring(0, tmpLine.Length - 1).LastIndexOf(' ');
-                                                if (num < 0) num = 0;
-                                                tmpSlipItemOption.Description = tmpSlipItemOption.Description + tmpLine.Substring(0, num) + "\n";
+                                                int lastSpace = tmpLine.Substring(0, tmpLine.Length - 1).LastIndexOf(' ');
+                                                if (lastSpace < 0) lastSpace = 0;
+                                                tmpSlipItemOption.Description = tmpSlipItemOption.Description + tmpLine.Substring(0, lastSpace) + "\n";
                                                 // When i is 0 this reads tmpWords[-1]. That can only
                                                 // happen if the first word alone is over 35
                                                 // characters.
