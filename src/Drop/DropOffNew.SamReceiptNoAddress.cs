@@ -222,16 +222,14 @@ namespace MainModule.Drop
 					}
 					if (Common.Options.ShirtInvoiceItems == 0)
 					{
-						string obj = totalPcs4all;
 						// Dry-cleaning count = total pieces minus shirt pieces. For example, 10
 						// total with 4 shirts prints "(D:6, S:4)". Convert.ToInt16 throws if the
 						// total label is not numeric.
-						totalPcs4all = obj + Common.RawPrinterHelper.escReversePrintOff + Common.RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intShirtPcs).ToString() + ", S:" + Page_intShirtPcs.ToString() + ")" + Common.RawPrinterHelper.escBigCharOff + Common.RawPrinterHelper.escEmpOn + "Pcs";
+						totalPcs4all = totalPcs4all + Common.RawPrinterHelper.escReversePrintOff + Common.RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intShirtPcs).ToString() + ", S:" + Page_intShirtPcs.ToString() + ")" + Common.RawPrinterHelper.escBigCharOff + Common.RawPrinterHelper.escEmpOn + "Pcs";
 					}
 					else
 					{
-						string obj2 = totalPcs4all;
-						totalPcs4all = obj2 + Common.RawPrinterHelper.escReversePrintOff + Common.RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intLaundryPcs).ToString() + ", L:" + Page_intLaundryPcs.ToString() + ")" + Common.RawPrinterHelper.escBigCharOff + Common.RawPrinterHelper.escEmpOn + "Pcs";
+						totalPcs4all = totalPcs4all + Common.RawPrinterHelper.escReversePrintOff + Common.RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intLaundryPcs).ToString() + ", L:" + Page_intLaundryPcs.ToString() + ")" + Common.RawPrinterHelper.escBigCharOff + Common.RawPrinterHelper.escEmpOn + "Pcs";
 					}
 				}
 				else if (Common.Options.TotalHowShow == 2)
