@@ -178,7 +178,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalButAL = slipItem.SubtotalButAL;
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
 
-                            decimal discountRateAL = new decimal();
+                            decimal discountRateAL = 0M;
                             discountRateAL = 0;
 
                             slipItem.ALAmount = (slipItem.SubtotalAL * 1) - discountRateAL * slipItemOption.Subtotal;
@@ -338,7 +338,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalButAL = slipItem.SubtotalButAL;
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
 
-                            decimal discountRateAL = new decimal();
+                            decimal discountRateAL = 0M;
                             discountRateAL = 0;
                             Page_intCurrentGroup = 3;
                             discountRateAL = getDicsountRate(0M);  // getDicsountRate(itemGroup) : 3: LaundryDown, 6: AlterationDown
@@ -567,7 +567,7 @@ namespace MainModule.Drop
             List<SlipItem> _environmentItem = new List<SlipItem>();
             if (Options.EnvOption != 0)
             {
-                decimal environmentCharge = new decimal();
+                decimal environmentCharge = 0M;
                 environmentCharge = 0M;
                 int i = 0;
                 for (i = 0; i < slipItems.Count; i++)

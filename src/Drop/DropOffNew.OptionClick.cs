@@ -376,7 +376,7 @@ namespace MainModule.Drop {
                         // The stored rate is a percentage. The decimal constructor builds 0.01, so
                         // 8.25 becomes 0.0825. A button index of 0 means no item button and falls
                         // through to the category rate.
-                        this.Page_currentItemTaxRate = System.Convert.ToDecimal(this.itemButtons[dgrowcurSlipItem.intButtonIndex - 1].TaxRate) * (decimal)new decimal(1, 0, 0, false, 2);//CBT_역할은 item tax영역임.
+                        this.Page_currentItemTaxRate = System.Convert.ToDecimal(this.itemButtons[dgrowcurSlipItem.intButtonIndex - 1].TaxRate) * 0.01M;//CBT_역할은 item tax영역임.
                     }
                     if (this.Page_currentItemTaxRate != decimal.Zero)
                     {
@@ -391,7 +391,7 @@ namespace MainModule.Drop {
                         // The category ID is the current group times 10, as text. First() throws
                         // if no category matches, and the catch below reports it.
                         decimal taxrate = System.Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate);//Item Category tax분리위해
-                        taxrate *= (decimal)new decimal(1, 0, 0, false, 2);//전체*0.01
+                        taxrate *= 0.01M;//전체*0.01
                         // Page_NoTax zeroes only the category-rate path. An item-level rate above
                         // is still applied.
                         if (Page_NoTax) { taxrate = decimal.Zero; }//options tax포기
