@@ -137,18 +137,18 @@ namespace MainModule.Drop
                             // Worked example: the last line is 30 characters, so curlines = 0.
                             // Appending ", 1 Starch" makes 40 characters, so newLineNumers = 40/35
                             // = 1. Because 1 > 0, "1 Starch" goes on a new line.
-                            int curlines = (int)templine.Length / maxLength;
+                            int curlines = templine.Length / maxLength;
 
                             int newLineNumers;
                             // The comment in brackets counts toward the wrap check. For display it
                             // is trimmed, for the check it is not.
                             if (slipItemOption.Comment == "")
                             {
-                                newLineNumers = (int)(templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description).Length / maxLength;
+                                newLineNumers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description).Length / maxLength;
                             }
                             else
                             {
-                                newLineNumers = (int)(templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + "[" + slipItemOption.Comment + "]").Length / maxLength;
+                                newLineNumers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + "[" + slipItemOption.Comment + "]").Length / maxLength;
                             }
 
                             string curitem;

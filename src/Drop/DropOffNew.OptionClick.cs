@@ -558,13 +558,13 @@ namespace MainModule.Drop {
                 }
                 else
                 {
-                    ItemTaxRate = (float)0;
+                    ItemTaxRate = 0;
                 }
             }
             catch(System.Exception ex)
             {
                 System.Windows.MessageBox.Show(ex.Message);
-                ItemTaxRate = (float)0;
+                ItemTaxRate = 0;
             }
 
             return ItemTaxRate * (float)0.01;

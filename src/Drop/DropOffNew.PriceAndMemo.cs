@@ -63,7 +63,7 @@ namespace MainModule.Drop
                         SelectedSlip.Pieces = pDescription * TempItemQty;
                         SelectedSlip.UnitPieces = pDescription;
 
-                        decimal decSubtotal = (decimal)decPrice * (int)TempItemQty;
+                        decimal decSubtotal = decPrice * TempItemQty;
                         SelectedSlip.Subtotal = decSubtotal;
                         // Group 3 prices go to SubtotalAL and every other group to SubtotalButAL.
                         // Later repricing in btnChangePrice_Click rebuilds Subtotal from these two
@@ -81,7 +81,7 @@ namespace MainModule.Drop
                         // discount rate is read, then restored.
                         int intTempCurrentRep = Page_intCurrentGroup;
                         Page_intCurrentGroup = intGroup;
-                        decimal decDiscount = (decimal)getDicsountRate(0) * SelectedSlip.Subtotal;
+                        decimal decDiscount = getDicsountRate(0) * SelectedSlip.Subtotal;
                         Page_intCurrentGroup = intTempCurrentRep;
                         // FormatNumber to two decimals and back rounds the discount to cents, so a
                         // rate of 0.15 on 12.99 (1.9485) becomes 1.95. The text passes through the
@@ -309,7 +309,7 @@ namespace MainModule.Drop
                             decimal decTentativeDiscount = getDicsountRate(0);
                             Page_intCurrentGroup = intTempCurrentRep;
 
-                            decimal decDiscount = (decimal)decTentativeDiscount * SelectedItem.SubtotalButAL;
+                            decimal decDiscount = decTentativeDiscount * SelectedItem.SubtotalButAL;
                             decDiscount = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(decDiscount, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
 
                             if (Options.Rounding == 1)
@@ -602,7 +602,7 @@ namespace MainModule.Drop
                     // Discount and tax are computed on the memo's own subtotal and added to the
                     // item's running values, then FinalPrice is rebuilt from the totals plus the
                     // accumulated tax.
-                    decimal decDiscount = (decimal)getDicsountRate(0) * SelectedMemo.Subtotal;
+                    decimal decDiscount = getDicsountRate(0) * SelectedMemo.Subtotal;
                     decDiscount = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(decDiscount, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
 
                     if (Options.Rounding == 1)
