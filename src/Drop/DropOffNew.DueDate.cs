@@ -343,7 +343,7 @@ namespace MainModule.Drop
                     DateTime dueDate = DateTime.Now.AddDays(iDueday);
                     // This still lands on a Sunday when the span itself is zero days and starts on
                     // a Sunday, so that case is moved to Monday.
-                    if ((int)(dueDate.DayOfWeek) == 0)
+                    if (dueDate.DayOfWeek == DayOfWeek.Sunday)
                         dueDate = dueDate.AddDays(1);
                     Page_DueDateTime = dueDate;
                     lblDueDay.Content = dueDate.DayOfWeek.ToString().Substring(0, 3);
@@ -415,7 +415,7 @@ namespace MainModule.Drop
                     DateTime dueDate = DateTime.Now.AddDays(iDueday);
                     // This still lands on a Sunday when the span itself is zero days and starts on
                     // a Sunday, so that case is moved to Monday.
-                    if ((int)(dueDate.DayOfWeek) == 0)
+                    if (dueDate.DayOfWeek == DayOfWeek.Sunday)
                         dueDate = dueDate.AddDays(1);
 
                     // Check the dueDate For Holidays
@@ -511,12 +511,12 @@ namespace MainModule.Drop
                     {
                         // A holiday on a Sunday adds nothing, because Sundays are already skipped
                         // when the due date is built.
-                        if ((int)(dtHoliday.DayOfWeek) != 0)
+                        if (dtHoliday.DayOfWeek != DayOfWeek.Sunday)
                         {
                             Page_DueDateTime = parDueDate.AddDays(1);
                             // A one-day push from Saturday lands on Sunday, so the date moves on
                             // to Monday.
-                            if ((int)Page_DueDateTime.DayOfWeek == 0)
+                            if (Page_DueDateTime.DayOfWeek == DayOfWeek.Sunday)
                                 Page_DueDateTime = Page_DueDateTime.AddDays(1);
                             // The first table holiday in range ends the method, so the computed
                             // holidays are not checked as well.
@@ -531,10 +531,10 @@ namespace MainModule.Drop
                 {
                     if (DateTime.Now.Date <= holiday.Date && holiday.Date <= parDueDate.Date)
                     {
-                        if ((int)(holiday.DayOfWeek) != 0)
+                        if (holiday.DayOfWeek != DayOfWeek.Sunday)
                         {
                             Page_DueDateTime = parDueDate.AddDays(1);
-                            if ((int)Page_DueDateTime.DayOfWeek == 0)
+                            if (Page_DueDateTime.DayOfWeek == DayOfWeek.Sunday)
                                 Page_DueDateTime = Page_DueDateTime.AddDays(1);
                             // Stops after the first hit, so at most one day is added here too.
                             break;
