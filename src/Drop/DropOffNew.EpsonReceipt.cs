@@ -529,27 +529,27 @@ namespace MainModule.Drop
                 PrintAlterPriceMessage = 1;
                 if (isEditMode)
                 {
-                    dlgHowManyCopies copiess = new dlgHowManyCopies {EditMode = true};
-                    copiess.NoDCTag = (Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intShirtPcs);
-                    copiess.NoShirtTag = Page_intShirtPcs;
+                    dlgHowManyCopies copiesDialog = new dlgHowManyCopies {EditMode = true};
+                    copiesDialog.NoDCTag = (Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intShirtPcs);
+                    copiesDialog.NoShirtTag = Page_intShirtPcs;
                     if (SettingInfo.PrtAltCondition == "1")
                     {
-                        copiess.AlterationMessage = 1;
+                        copiesDialog.AlterationMessage = 1;
                     }
                     else
                     {
-                        copiess.AlterationMessage = 0;
+                        copiesDialog.AlterationMessage = 0;
                     }
 
-                    copiess.ShowDialog();
-                    if (copiess.DialogResult == System.Windows.Forms.DialogResult.OK)
+                    copiesDialog.ShowDialog();
+                    if (copiesDialog.DialogResult == System.Windows.Forms.DialogResult.OK)
                     {
-                        EditCopies = copiess.TotalCopies;
-                        PrintAlterPriceMessage = copiess.AlterationMessage;
-                        EditedNoDCTag = copiess.NoDCTag;
-                        EditedNoShirtTag = copiess.NoShirtTag;
+                        EditCopies = copiesDialog.TotalCopies;
+                        PrintAlterPriceMessage = copiesDialog.AlterationMessage;
+                        EditedNoDCTag = copiesDialog.NoDCTag;
+                        EditedNoShirtTag = copiesDialog.NoShirtTag;
                     }
-                    else if (copiess.DialogResult == System.Windows.Forms.DialogResult.Cancel)
+                    else if (copiesDialog.DialogResult == System.Windows.Forms.DialogResult.Cancel)
                     {
                         // Cancelling returns before the invoice number is fetched or anything is
                         // saved or printed.

@@ -135,20 +135,20 @@ namespace MainModule.Drop
                             // segment, not on the last one.
                             string templine = curDescription.Split('\n').LastOrDefault();
                             // Worked example: the last line is 30 characters, so curlines = 0.
-                            // Appending ", 1 Starch" makes 40 characters, so newLineNumers = 40/35
+                            // Appending ", 1 Starch" makes 40 characters, so newLineNumbers = 40/35
                             // = 1. Because 1 > 0, "1 Starch" goes on a new line.
                             int curlines = templine.Length / maxLength;
 
-                            int newLineNumers;
+                            int newLineNumbers;
                             // The comment in brackets counts toward the wrap check. For display it
                             // is trimmed, for the check it is not.
                             if (slipItemOption.Comment == "")
                             {
-                                newLineNumers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description).Length / maxLength;
+                                newLineNumbers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description).Length / maxLength;
                             }
                             else
                             {
-                                newLineNumers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + "[" + slipItemOption.Comment + "]").Length / maxLength;
+                                newLineNumbers = (templine + ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + "[" + slipItemOption.Comment + "]").Length / maxLength;
                             }
 
                             string curitem;
@@ -178,7 +178,7 @@ namespace MainModule.Drop
                             }
                             else
                             {
-                                if (newLineNumers > curlines)
+                                if (newLineNumbers > curlines)
                                 {
                                     if (slipItemOption.Quantity != 0)
                                         curDescription = curDescription + Environment.NewLine + slipItemOption.Quantity.ToString() + " " + curitem;

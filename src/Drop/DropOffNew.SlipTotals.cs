@@ -284,7 +284,7 @@ namespace MainModule.Drop
                                     var header = printStr.Split('\n');
                                     // The header's original width less one is kept so the rebuilt
                                     // header can be padded back to it.
-                                    var headerlenght = header[0].Length - 1;
+                                    var headerLength = header[0].Length - 1;
                                     // TrimEnd with an empty char array trims whitespace, so the
                                     // trailing spaces and newline split off earlier are removed.
                                     header[0] = header[0].TrimEnd(new char[0]);
@@ -388,7 +388,7 @@ namespace MainModule.Drop
                                     // The starch header may be longer than the original width;
                                     // PadRight never shortens, so a long label widens the line.
                                     printStr = header[0] + " / " + ShirtStarch;
-                                    printStr = printStr.PadRight(headerlenght);
+                                    printStr = printStr.PadRight(headerLength);
                                     printStr += "\n" + header[1];
 
                                     allOption = allOption.TrimEnd(new char[0]);

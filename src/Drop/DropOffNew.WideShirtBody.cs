@@ -284,7 +284,7 @@ namespace MainModule.Drop
 									// after that newline. The width kept here is the header length
 									// minus one.
 									String[] strArrItemCode = strTemp.Split('\n');
-									int intMaxLenthLine1 = strArrItemCode[0].Length - 1;
+									int intMaxLengthLine1 = strArrItemCode[0].Length - 1;
 									strArrItemCode[0] = strArrItemCode[0].TrimEnd();
 									strArrItemCode[1] = strArrItemCode[1];
 
@@ -407,7 +407,7 @@ namespace MainModule.Drop
 									strTemp = strArrItemCode[0] + " / " + _strShirtOption1;
 									// The header is padded back to its original width before the
 									// newline.
-									strTemp = strTemp.PadRight(intMaxLenthLine1 - 1);
+									strTemp = strTemp.PadRight(intMaxLengthLine1 - 1);
 									strTemp += "\n"; 
 
 									strTempItemOptions = strTempItemOptions.TrimEnd();
@@ -693,7 +693,7 @@ namespace MainModule.Drop
                             // This splits the header at the "$" of its price. Index 1 holds the
                             // amount and the trailing newline, which are rejoined below.
                             String[] strArrItemCode = strTemp.Split('$');
-                            int intMaxLenthLine1 = strArrItemCode[0].Length;
+                            int intMaxLengthLine1 = strArrItemCode[0].Length;
                             strArrItemCode[0] = strArrItemCode[0].TrimEnd();
                             strArrItemCode[1] = strArrItemCode[1];
 
@@ -785,7 +785,7 @@ namespace MainModule.Drop
 							strTemp = strArrItemCode[0] + " / " + strShirtOption1;
                             // Padding to the original width before "$" keeps the price column
                             // where it was.
-                            strTemp = strTemp.PadRight(intMaxLenthLine1);
+                            strTemp = strTemp.PadRight(intMaxLengthLine1);
                             strTemp = strTemp + "$" + strArrItemCode[1];
                             strTempItemOptions = strTempItemOptions.TrimEnd();
                             if (strTempItemOptions != "")
