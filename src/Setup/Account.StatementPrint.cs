@@ -35,24 +35,24 @@ namespace MainModule.Setup
 				pdfMargins.Top = pdfUnitConvertor.ConvertUnits((float)0, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
 				pdfMargins.Left = pdfUnitConvertor.ConvertUnits((float)0, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
 				PdfPageBase pdfPageBase = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
-				// num is the running vertical position for the left-hand header block. Each
+				// headerY is the running vertical position for the left-hand header block. Each
 				// increment below sets the gap before the next line.
-				float num = 5f;
-				pdfPageBase.Canvas.DrawString("Account Billing Invoice", this.font10, PdfBrushes.Black, new System.Drawing.PointF(360f, num));
-				num += 30f;
-				pdfPageBase.Canvas.DrawString(BusinessInfo.BusinessName, this.font14B, PdfBrushes.Black, new System.Drawing.PointF(30f, num));
-				num += 14f;
-				pdfPageBase.Canvas.DrawString(BusinessInfo.Address, this.font10, PdfBrushes.Black, new System.Drawing.PointF(30f, num));
-				num += 8f;
-				pdfPageBase.Canvas.DrawString(BusinessInfo.City + ", " + BusinessInfo.State + " " + BusinessInfo.Zipcode, this.font10, PdfBrushes.Black, new System.Drawing.PointF(30f, num));
+				float headerY = 5f;
+				pdfPageBase.Canvas.DrawString("Account Billing Invoice", this.font10, PdfBrushes.Black, new System.Drawing.PointF(360f, headerY));
+				headerY += 30f;
+				pdfPageBase.Canvas.DrawString(BusinessInfo.BusinessName, this.font14B, PdfBrushes.Black, new System.Drawing.PointF(30f, headerY));
+				headerY += 14f;
+				pdfPageBase.Canvas.DrawString(BusinessInfo.Address, this.font10, PdfBrushes.Black, new System.Drawing.PointF(30f, headerY));
+				headerY += 8f;
+				pdfPageBase.Canvas.DrawString(BusinessInfo.City + ", " + BusinessInfo.State + " " + BusinessInfo.Zipcode, this.font10, PdfBrushes.Black, new System.Drawing.PointF(30f, headerY));
 				// This 100-point gap leaves room for the customer name and address block.
-				num += 100f;
-				pdfPageBase.Canvas.DrawString(this.customerName.TrimStart(new char[0]), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(75f, num));
-				num += 14f;
-				pdfPageBase.Canvas.DrawString(this.addressLine1, this.font12, PdfBrushes.Black, new System.Drawing.PointF(75f, num));
-				num += 10f;
-				pdfPageBase.Canvas.DrawString(this.addressLine2, this.font12, PdfBrushes.Black, new System.Drawing.PointF(75f, num));
-				// The summary box labels use fixed y positions, independent of num. They must stay
+				headerY += 100f;
+				pdfPageBase.Canvas.DrawString(this.customerName.TrimStart(new char[0]), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(75f, headerY));
+				headerY += 14f;
+				pdfPageBase.Canvas.DrawString(this.addressLine1, this.font12, PdfBrushes.Black, new System.Drawing.PointF(75f, headerY));
+				headerY += 10f;
+				pdfPageBase.Canvas.DrawString(this.addressLine2, this.font12, PdfBrushes.Black, new System.Drawing.PointF(75f, headerY));
+				// The summary box labels use fixed y positions, independent of headerY. They must stay
 				// aligned with the grid lines below, which sit 4 points above each label.
 				pdfPageBase.Canvas.DrawString("Date ", this.font12B, PdfBrushes.Black, new System.Drawing.PointF(305f, 41f));
 				pdfPageBase.Canvas.DrawString("Billing Period ", this.font12B, PdfBrushes.Black, new System.Drawing.PointF(305f, 61f));
@@ -83,10 +83,10 @@ namespace MainModule.Setup
 				pdfPageBase.Canvas.DrawString(("$" + this.Page_LastPayment).PadLeft(9), this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 82f));
 				pdfPageBase.Canvas.DrawString(this.Page_LastPaidDate, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 102f));
 				pdfPageBase.Canvas.DrawString(dateTime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture), this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 142f));
-				num += 50f;
-				pdfPageBase.Canvas.DrawString("Please return this portion with the payment.", this.font8B, PdfBrushes.Black, new System.Drawing.PointF(180f, num));
-				num += 8f;
-				pdfPageBase.Canvas.DrawString("--------------------------------------------------------------------------------------------------", this.font10B, PdfBrushes.Black, new System.Drawing.PointF(10f, num));
+				headerY += 50f;
+				pdfPageBase.Canvas.DrawString("Please return this portion with the payment.", this.font8B, PdfBrushes.Black, new System.Drawing.PointF(180f, headerY));
+				headerY += 8f;
+				pdfPageBase.Canvas.DrawString("--------------------------------------------------------------------------------------------------", this.font10B, PdfBrushes.Black, new System.Drawing.PointF(10f, headerY));
 				// The list is cleared before filling so that rows from a previously printed
 				// customer don't carry over into this statement.
 				this.invoiceHistorys.Clear();
@@ -99,7 +99,7 @@ namespace MainModule.Setup
 				pdfPageBase.Canvas.DrawString("Total Amt", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(390f, 260f));
 				pdfPageBase.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, 260f));
 				pdfPageBase.Canvas.DrawLine(pen, 35f, 280f, 570f, 280f);
-				float num2 = 280f;
+				float rowY = 280f;
 				string path;
 				// With no invoices, the else branch still prints the balance, past due and total
 				// lines.
@@ -111,152 +111,152 @@ namespace MainModule.Setup
 						for (int i = 0; i < this.invoiceHistorys.Count; i++)
 						{
 							Account.InvoiceHistory invoiceHistory = this.invoiceHistorys[i];
-							num2 += 15f;
-							pdfPageBase.Canvas.DrawString(invoiceHistory.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, num2));
+							rowY += 15f;
+							pdfPageBase.Canvas.DrawString(invoiceHistory.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, rowY));
 						}
-						num2 += 20f;
-						pdfPageBase.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-						num2 += 15f;
-						pdfPageBase.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-						pdfPageBase.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-						num2 += 15f;
-						pdfPageBase.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-						pdfPageBase.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-						num2 += 30f;
-						pdfPageBase.Canvas.DrawLine(pen, 300f, num2, 570f, num2);
-						num2 += 20f;
-						pdfPageBase.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-						pdfPageBase.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
+						rowY += 20f;
+						pdfPageBase.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);
+						rowY += 15f;
+						pdfPageBase.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+						pdfPageBase.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+						rowY += 15f;
+						pdfPageBase.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+						pdfPageBase.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+						rowY += 30f;
+						pdfPageBase.Canvas.DrawLine(pen, 300f, rowY, 570f, rowY);
+						rowY += 20f;
+						pdfPageBase.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+						pdfPageBase.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
 						// The combined total is also written onto page 0 at y 171, below the
 						// summary box. This is done after the rows so it always lands on the first
 						// page.
-						string s = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-						pdfDocument.Pages[0].Canvas.DrawString(s, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
+						string totalDueText = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
+						pdfDocument.Pages[0].Canvas.DrawString(totalDueText, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
 					}
 					else
 					{
-						// num3 is the index of the next invoice to draw, shared by all pages. num4
-						// sets the loop bound for the full 45-row continuation pages. num5 is the
+						// invoiceIndex is the index of the next invoice to draw, shared by all pages. pageBound
+						// sets the loop bound for the full 45-row continuation pages. remainder is the
 						// remainder after the first 31 rows and the full pages.
-						int num3 = 0;
-						// For example, with 100 invoices: num4 = (100 - 31) / 45 = 1 and num5 = 69
-						// % 45 = 24. Because 24 is not over 40, num4 becomes 2.
-						int num4 = (this.invoiceHistorys.Count - 31) / 45;
-						int num5 = (this.invoiceHistorys.Count - 31) % 45;
-						if (num5 > 40)
+						int invoiceIndex = 0;
+						// For example, with 100 invoices: pageBound = (100 - 31) / 45 = 1 and remainder = 69
+						// % 45 = 24. Because 24 is not over 40, pageBound becomes 2.
+						int pageBound = (this.invoiceHistorys.Count - 31) / 45;
+						int remainder = (this.invoiceHistorys.Count - 31) % 45;
+						if (remainder > 40)
 						{
-							num4 += 2;
+							pageBound += 2;
 						}
 						else
 						{
-							num4++;
+							pageBound++;
 						}
-						// The first page takes exactly 31 rows, so num3 is 31 after this loop.
+						// The first page takes exactly 31 rows, so invoiceIndex is 31 after this loop.
 						for (int j = 0; j < 31; j++)
 						{
-							Account.InvoiceHistory invoiceHistory2 = this.invoiceHistorys[num3];
-							num2 += 15f;
-							pdfPageBase.Canvas.DrawString(invoiceHistory2.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory2.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory2.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory2.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-							pdfPageBase.Canvas.DrawString(invoiceHistory2.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, num2));
-							num3++;
+							Account.InvoiceHistory invoiceHistory = this.invoiceHistorys[invoiceIndex];
+							rowY += 15f;
+							pdfPageBase.Canvas.DrawString(invoiceHistory.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+							pdfPageBase.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, rowY));
+							invoiceIndex++;
 						}
-						// k starts at 1, so num4 - 1 continuation pages are added, each holding
-						// up to 45 rows. With 100 invoices this is one page, leaving num3 at 76.
-						for (int k = 1; k < num4; k++)
+						// k starts at 1, so pageBound - 1 continuation pages are added, each holding
+						// up to 45 rows. With 100 invoices this is one page, leaving invoiceIndex at 76.
+						for (int k = 1; k < pageBound; k++)
 						{
-							PdfPageBase pdfPageBase2 = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
+							PdfPageBase continuationPage = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
 							// Continuation pages have no header block, so the table header starts
 							// at y 50.
-							num2 = 50f;
-							pdfPageBase2.Canvas.DrawString("Invoice No.", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(40f, num2));
-							pdfPageBase2.Canvas.DrawString("Transaction Date", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(150f, num2));
-							pdfPageBase2.Canvas.DrawString("Pieces", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(310f, num2));
-							pdfPageBase2.Canvas.DrawString("Total Amt", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-							pdfPageBase2.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, num2));
-							num2 += 20f;
-							pdfPageBase2.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-							for (int l = 0; l < 45 && num3 < this.invoiceHistorys.Count; l++)
+							rowY = 50f;
+							continuationPage.Canvas.DrawString("Invoice No.", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(40f, rowY));
+							continuationPage.Canvas.DrawString("Transaction Date", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(150f, rowY));
+							continuationPage.Canvas.DrawString("Pieces", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(310f, rowY));
+							continuationPage.Canvas.DrawString("Total Amt", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+							continuationPage.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, rowY));
+							rowY += 20f;
+							continuationPage.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);
+							for (int l = 0; l < 45 && invoiceIndex < this.invoiceHistorys.Count; l++)
 							{
-								Account.InvoiceHistory invoiceHistory3 = this.invoiceHistorys[num3];
-								num2 += 15f;
-								pdfPageBase2.Canvas.DrawString(invoiceHistory3.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, num2));
-								pdfPageBase2.Canvas.DrawString(invoiceHistory3.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, num2));
-								pdfPageBase2.Canvas.DrawString(invoiceHistory3.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, num2));
-								pdfPageBase2.Canvas.DrawString(invoiceHistory3.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-								pdfPageBase2.Canvas.DrawString(invoiceHistory3.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, num2));
-								num3++;
+								Account.InvoiceHistory invoiceHistory = this.invoiceHistorys[invoiceIndex];
+								rowY += 15f;
+								continuationPage.Canvas.DrawString(invoiceHistory.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, rowY));
+								continuationPage.Canvas.DrawString(invoiceHistory.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, rowY));
+								continuationPage.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, rowY));
+								continuationPage.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+								continuationPage.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, rowY));
+								invoiceIndex++;
 							}
 						}
 						// The final page, with the remaining rows and the totals, is always
 						// added, even when no invoices are left to draw.
-						if (num3 <= this.invoiceHistorys.Count)
+						if (invoiceIndex <= this.invoiceHistorys.Count)
 						{
-							PdfPageBase pdfPageBase3 = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
-							num2 = 50f;
-							pdfPageBase3.Canvas.DrawString("Invoice No.", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(40f, num2));
-							pdfPageBase3.Canvas.DrawString("Transaction Date", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(150f, num2));
-							pdfPageBase3.Canvas.DrawString("Pieces", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(310f, num2));
-							pdfPageBase3.Canvas.DrawString("Total Amt", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-							pdfPageBase3.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, num2));
-							num2 += 20f;
-							pdfPageBase3.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-							// This draws the remaining rows. With 100 invoices that is 24 rows, so num3
+							PdfPageBase lastPage = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
+							rowY = 50f;
+							lastPage.Canvas.DrawString("Invoice No.", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(40f, rowY));
+							lastPage.Canvas.DrawString("Transaction Date", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(150f, rowY));
+							lastPage.Canvas.DrawString("Pieces", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(310f, rowY));
+							lastPage.Canvas.DrawString("Total Amt", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+							lastPage.Canvas.DrawString("Balance", this.font14B, PdfBrushes.Black, new System.Drawing.PointF(490f, rowY));
+							rowY += 20f;
+							lastPage.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);
+							// This draws the remaining rows. With 100 invoices that is 24 rows, so invoiceIndex
 							// ends at 100.
-							for (int m = 0; m < num5 && num3 < this.invoiceHistorys.Count; m++)
+							for (int m = 0; m < remainder && invoiceIndex < this.invoiceHistorys.Count; m++)
 							{
-								Account.InvoiceHistory invoiceHistory4 = this.invoiceHistorys[num3];
-								num2 += 15f;
-								pdfPageBase3.Canvas.DrawString(invoiceHistory4.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, num2));
-								pdfPageBase3.Canvas.DrawString(invoiceHistory4.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, num2));
-								pdfPageBase3.Canvas.DrawString(invoiceHistory4.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, num2));
-								pdfPageBase3.Canvas.DrawString(invoiceHistory4.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, num2));
-								pdfPageBase3.Canvas.DrawString(invoiceHistory4.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, num2));
-								num3++;
+								Account.InvoiceHistory invoiceHistory = this.invoiceHistorys[invoiceIndex];
+								rowY += 15f;
+								lastPage.Canvas.DrawString(invoiceHistory.invoiceNo, this.font12, PdfBrushes.Black, new System.Drawing.PointF(70f, rowY));
+								lastPage.Canvas.DrawString(invoiceHistory.PickupDate, this.font12, PdfBrushes.Black, new System.Drawing.PointF(180f, rowY));
+								lastPage.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, rowY));
+								lastPage.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
+								lastPage.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, rowY));
+								invoiceIndex++;
 							}
-							num2 += 20f;
-							pdfPageBase3.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-							num2 += 15f;
-							pdfPageBase3.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-							pdfPageBase3.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-							num2 += 15f;
-							pdfPageBase3.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-							pdfPageBase3.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-							num2 += 30f;
-							pdfPageBase3.Canvas.DrawLine(pen, 300f, num2, 570f, num2);
-							num2 += 20f;
-							pdfPageBase3.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-							pdfPageBase3.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-							string s2 = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
+							rowY += 20f;
+							lastPage.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);
+							rowY += 15f;
+							lastPage.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+							lastPage.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+							rowY += 15f;
+							lastPage.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+							lastPage.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+							rowY += 30f;
+							lastPage.Canvas.DrawLine(pen, 300f, rowY, 570f, rowY);
+							rowY += 20f;
+							lastPage.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+							lastPage.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+							string totalDueText = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
 							// The amount due on the first page is written last, once the totals
 							// are known.
-							pdfDocument.Pages[0].Canvas.DrawString(s2, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
+							pdfDocument.Pages[0].Canvas.DrawString(totalDueText, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
 						}
 					}
 				}
 				else
 				{
-					num2 += 20f;
-					pdfPageBase.Canvas.DrawLine(pen, 35f, num2, 570f, num2);
-					num2 += 15f;
-					pdfPageBase.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-					pdfPageBase.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-					num2 += 15f;
-					pdfPageBase.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-					pdfPageBase.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-					num2 += 30f;
-					pdfPageBase.Canvas.DrawLine(pen, 300f, num2, 570f, num2);
-					num2 += 20f;
-					pdfPageBase.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, num2));
-					pdfPageBase.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, num2));
-					string s3 = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
-					pdfDocument.Pages[0].Canvas.DrawString(s3, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
+					rowY += 20f;
+					pdfPageBase.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);
+					rowY += 15f;
+					pdfPageBase.Canvas.DrawString("Billing Period Balance : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+					pdfPageBase.Canvas.DrawString(this.decBalance.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+					rowY += 15f;
+					pdfPageBase.Canvas.DrawString("Past Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+					pdfPageBase.Canvas.DrawString(this.decPastDue.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+					rowY += 30f;
+					pdfPageBase.Canvas.DrawLine(pen, 300f, rowY, 570f, rowY);
+					rowY += 20f;
+					pdfPageBase.Canvas.DrawString("Total Due : ".PadLeft(30), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(220f, rowY));
+					pdfPageBase.Canvas.DrawString((this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8), this.font14B, PdfBrushes.Black, new System.Drawing.PointF(475f, rowY));
+					string totalDueText = ("$" + (this.decPastDue + this.decBalance).ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(9);
+					pdfDocument.Pages[0].Canvas.DrawString(totalDueText, this.font12B, PdfBrushes.Black, new System.Drawing.PointF(485f, 171f));
 				}
 				// The path is relative to the process's current directory and is named by today's
 				// date and the trimmed customer name. SaveToFile writes into the Statements folder
