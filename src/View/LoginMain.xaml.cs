@@ -103,7 +103,7 @@ namespace MainModule.View
 
         private bool existStoredProcedure(string spName)
         {
-            bool flag = false;
+            bool exists = false;
             try
             {
                 string cmdText = "select * from sysobjects where type='P' and name= @name";
@@ -117,7 +117,7 @@ namespace MainModule.View
                         {
                             while (sqlDataReader.Read())
                             {
-                                flag = true;
+                                exists = true;
                                 break;
                             }
                         }
@@ -126,11 +126,11 @@ namespace MainModule.View
             }
             catch (Exception ex)
             {
-                flag = false;
+                exists = false;
                 System.Windows.MessageBox.Show(ex.Message);
             }
 
-            return flag;
+            return exists;
         }
 
         private void createSP()
@@ -431,8 +431,8 @@ namespace MainModule.View
 
                 if (!this.checkInvoiceNoRecord())
                 {
-                    string str = this.getInvoiceNo();
-                    this.insertSettingValues("999", "999", "Options", "Invoice No", str, "");
+                    string invoiceNo = this.getInvoiceNo();
+                    this.insertSettingValues("999", "999", "Options", "Invoice No", invoiceNo, "");
                     new WindowOK()
                     {
                         StrInformation = "Please check Invoice Number!!!"
@@ -1085,16 +1085,16 @@ namespace MainModule.View
 
         private bool checkDiscountOptionsTable()
         {
-            bool flag = false;
-            string str = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='DiscountReserved'";
+            bool exists = false;
+            string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='DiscountReserved'";
             try
             {
-                string cmdText = string.Format(str, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString))
                 {
                     sqlConnection.Open();
                     using (SqlCommand command = new SqlCommand(cmdText, sqlConnection))
-                        flag = command.ExecuteScalar() != null;
+                        exists = command.ExecuteScalar() != null;
                 }
             }
             catch (Exception ex)
@@ -1102,7 +1102,7 @@ namespace MainModule.View
                 System.Windows.MessageBox.Show(ex.Message.ToString());
             }
 
-            return flag;
+            return exists;
         }
 
         private void createDiscountOptionsTable()
@@ -1144,16 +1144,16 @@ namespace MainModule.View
 
         private bool checkByPoundTable()
         {
-            bool flag = false;
-            string str = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='ByPound'";
+            bool exists = false;
+            string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='ByPound'";
             try
             {
-                string cmdText = string.Format(str, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString))
                 {
                     sqlConnection.Open();
                     using (SqlCommand command = new SqlCommand(cmdText, sqlConnection))
-                        flag = command.ExecuteScalar() != null;
+                        exists = command.ExecuteScalar() != null;
                 }
             }
             catch (Exception ex)
@@ -1161,7 +1161,7 @@ namespace MainModule.View
                 System.Windows.MessageBox.Show(ex.Message.ToString());
             }
 
-            return flag;
+            return exists;
         }
 
         private void createByPoundTable()
@@ -1220,7 +1220,7 @@ namespace MainModule.View
 
         private string getInvoiceNo()
         {
-            string str = "-1";
+            string invoiceNo = "-1";
             try
             {
                 SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString);
@@ -1234,15 +1234,15 @@ namespace MainModule.View
                 if (dataSet.Tables[0].Rows.Count > 0)
                 {
                     if (DBNull.Value.Equals(dataSet.Tables[0].Rows[0]["MaxNo"]))
-                        str = "101";
+                        invoiceNo = "101";
                     else
-                        str = (Convert.ToInt32(dataSet.Tables[0].Rows[0]["MaxNo"]) + 10).ToString();
+                        invoiceNo = (Convert.ToInt32(dataSet.Tables[0].Rows[0]["MaxNo"]) + 10).ToString();
                 }
                 else
-                    str = "101";
+                    invoiceNo = "101";
 
                 sqlConnection.Close();
-                return str;
+                return invoiceNo;
             }
             catch (Exception ex)
             {
@@ -1250,21 +1250,21 @@ namespace MainModule.View
                 System.Windows.MessageBox.Show("dlgPrepayNew-getInvoiceNo() : " + ex.Message);
             }
 
-            return str;
+            return invoiceNo;
         }
 
         private bool checkCouponCountTable()
         {
-            bool flag = false;
-            string str = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='CouponCount'";
+            bool exists = false;
+            string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='CouponCount'";
             try
             {
-                string cmdText = string.Format(str, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(this.connectionString))
                 {
                     sqlConnection.Open();
                     using (SqlCommand command = new SqlCommand(cmdText, sqlConnection))
-                        flag = command.ExecuteScalar() != null;
+                        exists = command.ExecuteScalar() != null;
                 }
             }
             catch (Exception ex)
@@ -1272,12 +1272,12 @@ namespace MainModule.View
                 System.Windows.MessageBox.Show(" Error - create CouponCount Table - " + ex.Message.ToString());
             }
 
-            return flag;
+            return exists;
         }
 
         private bool checkInvoiceNoRecord()
         {
-            bool flag = false;
+            bool exists = false;
             try
             {
                 SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString);
@@ -1289,14 +1289,14 @@ namespace MainModule.View
                 DataSet dataSet = new DataSet();
                 sqlDataAdapter.Fill(dataSet);
                 if (dataSet.Tables[0].Rows.Count > 0)
-                    flag = true;
+                    exists = true;
             }
             catch (Exception ex)
             {
                 System.Windows.MessageBox.Show(ex.ToString());
             }
 
-            return flag;
+            return exists;
         }
 
         private void createCouponCountTB()
@@ -1339,10 +1339,10 @@ namespace MainModule.View
                     employee.EmpLevel = Convert.ToInt16(dataSet.Tables[0].Rows[index]["EmpLevel"]);
                     if (employee.Authority.Length < 5)
                     {
-                        string str = "Update Employee Set Authority = '11111111000000000000' where ID = " +
+                        string updateQuery = "Update Employee Set Authority = '11111111000000000000' where ID = " +
                                      employee.ID.ToString();
                         connection.Open();
-                        new SqlCommand(str, connection).ExecuteNonQuery();
+                        new SqlCommand(updateQuery, connection).ExecuteNonQuery();
                         connection.Close();
                     }
                     else
@@ -1390,8 +1390,8 @@ namespace MainModule.View
 
         private void Keypad_Clicked(object sender, RoutedEventArgs e)
         {
-            string str = (sender as Button).Content.ToString();
-            switch (str)
+            string key = (sender as Button).Content.ToString();
+            switch (key)
             {
                 case "0":
                 case "1":
@@ -1403,7 +1403,7 @@ namespace MainModule.View
                 case "7":
                 case "8":
                 case "9":
-                    this.txtPassword.Password = this.txtPassword.Password + str;
+                    this.txtPassword.Password = this.txtPassword.Password + key;
                     break;
             }
 
@@ -1454,7 +1454,7 @@ namespace MainModule.View
 
         private bool findEmployeeInDB()
         {
-            bool flag = false;
+            bool isFound = false;
             try
             {
                 SqlConnection selectConnection = new SqlConnection(this.connectionString);
@@ -1469,7 +1469,7 @@ namespace MainModule.View
                 selectCommand.Fill(dataSet);
                 if (dataSet.Tables[0].Rows.Count > 0)
                 {
-                    flag = true;
+                    isFound = true;
                     MainModule.Common.SettingInfo.EmployeeID = Convert.ToInt32(dataSet.Tables[0].Rows[0]["ID"]);
                     MainModule.Common.SettingInfo.EmployeeAuthCodes =
                         Convert.ToString(dataSet.Tables[0].Rows[0]["AUthority"]);
@@ -1484,7 +1484,7 @@ namespace MainModule.View
                 System.Windows.MessageBox.Show("Login-findEmployeeInDB() : " + ex.Message);
             }
 
-            return flag;
+            return isFound;
         }
 
         private void findEmployeeInDBwithID(string parID)
