@@ -32,8 +32,8 @@ namespace MainModule.Setup
 				PdfUnitConvertor pdfUnitConvertor = new PdfUnitConvertor();
 				// Top and left margins are zero, so every coordinate below is an absolute position
 				// on the Letter page in points.
-				pdfMargins.Top = pdfUnitConvertor.ConvertUnits((float)0, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
-				pdfMargins.Left = pdfUnitConvertor.ConvertUnits((float)0, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
+				pdfMargins.Top = pdfUnitConvertor.ConvertUnits(0f, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
+				pdfMargins.Left = pdfUnitConvertor.ConvertUnits(0f, PdfGraphicsUnit.Point, PdfGraphicsUnit.Millimeter);
 				PdfPageBase pdfPageBase = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
 				// headerY is the running vertical position for the left-hand header block. Each
 				// increment below sets the gap before the next line.

@@ -71,12 +71,12 @@ namespace MainModule.View
                     MainModule.Common.SettingInfo.EmployeeID = Convert.ToInt32(MainModule.Common.Options.DefaultEmp);
                     this.findEmployeeInDBwithID(MainModule.Common.Options.DefaultEmp);
                     MainR mainR = new MainR();
-                    MainModule.Common.GlobalModules.JumpToWindow((UserControl) this, (UserControl) mainR);
+                    MainModule.Common.GlobalModules.JumpToWindow(this, mainR);
                 }
                 else if (!MainModule.Common.SettingInfo.checkPassword)
                 {
                     MainR mainR = new MainR();
-                    MainModule.Common.GlobalModules.JumpToWindow((UserControl) this, (UserControl) mainR);
+                    MainModule.Common.GlobalModules.JumpToWindow(this, mainR);
                 }
             }
 
@@ -196,8 +196,8 @@ namespace MainModule.View
         private void checkSqlServerRunning()
         {
             string myServiceName = "MSSQL$SQLEXPRESS";
-            if (!ServiceController.GetServices().Any<ServiceController>((Func<ServiceController, bool>) (s =>
-                s.ServiceName == myServiceName)))
+            if (!ServiceController.GetServices().Any<ServiceController>(s =>
+                s.ServiceName == myServiceName))
                 return;
             ServiceController serviceController = new ServiceController(myServiceName);
             try
@@ -208,7 +208,7 @@ namespace MainModule.View
             {
             }
 
-            if (!serviceController.Status.Equals((object) ServiceControllerStatus.Stopped))
+            if (!serviceController.Status.Equals(ServiceControllerStatus.Stopped))
                 return;
             try
             {
@@ -443,8 +443,8 @@ namespace MainModule.View
                 sqlConnection1.Open();
                 int invoiceColumnSize = Enumerable.Single<DataRow>(DataTableExtensions.AsEnumerable(new SqlCommand(
                     "SELECT * FROM Invoice WHERE 1 = 0", sqlConnection1).ExecuteReader().GetSchemaTable()),
-                    (Func<DataRow, bool>) (s =>
-                        DataRowExtensions.Field<string>(s, "ColumnName") == "StrCom5")).Field<int>("ColumnSize");
+                    s =>
+                        DataRowExtensions.Field<string>(s, "ColumnName") == "StrCom5").Field<int>("ColumnSize");
                 sqlConnection1.Close();
                 if (invoiceColumnSize < 50)
                 {
@@ -462,8 +462,8 @@ namespace MainModule.View
                 sqlConnection2.Open();
                 int incomeColumnSize = Enumerable.Single<DataRow>(DataTableExtensions.AsEnumerable(new SqlCommand(
                     "SELECT * FROM Income WHERE 1 = 0", sqlConnection2).ExecuteReader().GetSchemaTable()),
-                    (Func<DataRow, bool>) (s =>
-                        DataRowExtensions.Field<string>(s, "ColumnName") == "ExtraInfo")).Field<int>("ColumnSize");
+                    s =>
+                        DataRowExtensions.Field<string>(s, "ColumnName") == "ExtraInfo").Field<int>("ColumnSize");
                 sqlConnection2.Close();
                 if (incomeColumnSize < 50)
                 {
@@ -701,8 +701,8 @@ namespace MainModule.View
                 sqlConnection4.Open();
                 int customerColumnSize = Enumerable.Single<DataRow>(DataTableExtensions.AsEnumerable(new SqlCommand(
                     "SELECT * FROM Customer WHERE 1 = 0", sqlConnection4).ExecuteReader().GetSchemaTable()),
-                    (Func<DataRow, bool>) (s =>
-                        DataRowExtensions.Field<string>(s, "ColumnName") == "StrCom3")).Field<int>("ColumnSize");
+                    s =>
+                        DataRowExtensions.Field<string>(s, "ColumnName") == "StrCom3").Field<int>("ColumnSize");
                 sqlConnection4.Close();
                 if (customerColumnSize < 100)
                 {
@@ -1089,7 +1089,7 @@ namespace MainModule.View
             string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='DiscountReserved'";
             try
             {
-                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString))
                 {
                     sqlConnection.Open();
@@ -1148,7 +1148,7 @@ namespace MainModule.View
             string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='ByPound'";
             try
             {
-                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(MainModule.Common.DBConnectionInfo.dbConnectionString))
                 {
                     sqlConnection.Open();
@@ -1204,12 +1204,12 @@ namespace MainModule.View
                 sqlCommand.Parameters.Add("@Description", SqlDbType.VarChar, 50);
                 sqlCommand.Parameters.Add("@Value", SqlDbType.VarChar, 50);
                 sqlCommand.Parameters.Add("@Comment", SqlDbType.NVarChar, 100);
-                sqlCommand.Parameters["@ID"].Value = (object) parID;
-                sqlCommand.Parameters["@OrderNo"].Value = (object) parOrderNo;
-                sqlCommand.Parameters["@GroupCode"].Value = (object) parGroupCode;
-                sqlCommand.Parameters["@Description"].Value = (object) parDescription;
-                sqlCommand.Parameters["@Value"].Value = (object) parValue;
-                sqlCommand.Parameters["@Comment"].Value = (object) parComment;
+                sqlCommand.Parameters["@ID"].Value = parID;
+                sqlCommand.Parameters["@OrderNo"].Value = parOrderNo;
+                sqlCommand.Parameters["@GroupCode"].Value = parGroupCode;
+                sqlCommand.Parameters["@Description"].Value = parDescription;
+                sqlCommand.Parameters["@Value"].Value = parValue;
+                sqlCommand.Parameters["@Comment"].Value = parComment;
                 sqlCommand.ExecuteNonQuery();
                 connection.Close();
             }
@@ -1259,7 +1259,7 @@ namespace MainModule.View
             string query = "select 1 from INFORMATION_SCHEMA.TABLES where TABLE_NAME='CouponCount'";
             try
             {
-                string cmdText = string.Format(query, (object) "DISPLAY_STAT");
+                string cmdText = string.Format(query, "DISPLAY_STAT");
                 using (SqlConnection sqlConnection = new SqlConnection(this.connectionString))
                 {
                     sqlConnection.Open();
@@ -1350,7 +1350,7 @@ namespace MainModule.View
                         if (System.IO.File.GetLastWriteTime(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName)
                             > new DateTime(2016, 9, 27))
                             continue;
-                        if (employee.EmpLevel == (short) 0 && employee.Authority.Substring(8, 1) == "0")
+                        if (employee.EmpLevel == 0 && employee.Authority.Substring(8, 1) == "0")
                         {
                             string authority = employee.Authority;
                             authority = authority.Remove(8, 1);
@@ -1378,7 +1378,7 @@ namespace MainModule.View
             {
                 case 1:
                     MainScreen mainScreen = new MainScreen();
-                    MainModule.Common.GlobalModules.JumpToWindow((UserControl) this, (UserControl) mainScreen);
+                    MainModule.Common.GlobalModules.JumpToWindow(this, mainScreen);
                     break;
                 case 2:
                 case 3:
@@ -1432,12 +1432,12 @@ namespace MainModule.View
                 if (MainModule.Common.Options.Version == 0)
                 {
                     MainScreen mainScreen = new MainScreen();
-                    MainModule.Common.GlobalModules.JumpToWindow((UserControl) this, (UserControl) mainScreen);
+                    MainModule.Common.GlobalModules.JumpToWindow(this, mainScreen);
                 }
                 else
                 {
                     MainR mainR = new MainR();
-                    MainModule.Common.GlobalModules.JumpToWindow((UserControl) this, (UserControl) mainR);
+                    MainModule.Common.GlobalModules.JumpToWindow(this, mainR);
                 }
             }
             else
