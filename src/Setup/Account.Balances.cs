@@ -289,7 +289,7 @@ namespace MainModule.Setup
             return tempBalance;
         }
 
-        string getGroupAcountBalance(int parCustomerID)
+        string getGroupAccountBalance(int parCustomerID)
         {
             string wBalance = "0.00";
             return wBalance;

@@ -403,7 +403,7 @@ namespace MainModule.Setup
                 AccountCustomer customer = (AccountCustomer)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
 
                 dlgAccountPayment dlgAccountPayment1 = new dlgAccountPayment();
-                dlgAccountPayment1.AmtDUe = Convert.ToDecimal( customer.Balance, System.Globalization.CultureInfo.InvariantCulture);
+                dlgAccountPayment1.AmtDue = Convert.ToDecimal( customer.Balance, System.Globalization.CultureInfo.InvariantCulture);
                 dlgAccountPayment1.CustomerID = customer.CustomerID;
                 dlgAccountPayment1.CustomerName = customer.CustomerName;
                 dlgAccountPayment1.AccountInfo = customer.AccountInfo;
@@ -431,7 +431,7 @@ namespace MainModule.Setup
                 AccountGroup group = (AccountGroup)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
 
                 dlgAccountPayment dlgAccountPayment1 = new dlgAccountPayment();
-                dlgAccountPayment1.AmtDUe = Convert.ToDecimal(group.Balance, System.Globalization.CultureInfo.InvariantCulture);
+                dlgAccountPayment1.AmtDue = Convert.ToDecimal(group.Balance, System.Globalization.CultureInfo.InvariantCulture);
                 dlgAccountPayment1.CustomerID = group.CustomerID;
                 // Groups pass the group name as the customer name and do not set account info or
                 // zip code.

@@ -60,7 +60,7 @@ namespace MainModule.Setup
 
         }
         // Group Account Balance
-        private string getGroupAcountBalance(int parCustomerID)
+        private string getGroupAccountBalance(int parCustomerID)
         {
             string returnValue = "0.00";
 

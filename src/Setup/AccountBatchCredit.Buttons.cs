@@ -209,7 +209,7 @@ namespace MainModule.Setup
             AccountCustomer person = (AccountCustomer)grdAccountCustomer.Items[grdAccountCustomer.SelectedIndex];
             dlgAccountPayment dlgPay = new dlgAccountPayment();
 
-            dlgPay.AmtDUe = Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture);
+            dlgPay.AmtDue = Convert.ToDecimal(person.Balance, CultureInfo.InvariantCulture);
             dlgPay.CustomerID = person.CustomerID;
             dlgPay.CustomerName = person.CustomerName;
             dlgPay.AccountInfo = person.AccountInfo;

@@ -404,7 +404,7 @@ namespace MainModule.Setup
                     accountGroup.AddressLine1 = Convert.ToString(dsReport.Tables[0].Rows[i]["Address"]) == null ? "" : Convert.ToString(dsReport.Tables[0].Rows[i]["Address"]); ;
                     accountGroup.AddressLine2 = Convert.ToString(dsReport.Tables[0].Rows[i]["City"]) + " " + Convert.ToString(dsReport.Tables[0].Rows[i]["State"]) + " " + Convert.ToString(dsReport.Tables[0].Rows[i]["Zipcode"]);
                     accountGroup.Email = Convert.ToString(dsReport.Tables[0].Rows[i]["Email"]) == null ? "" : Convert.ToString(dsReport.Tables[0].Rows[i]["Email"]);
-                    accountGroup.Balance = getGroupAcountBalance(accountGroup.CustomerID);
+                    accountGroup.Balance = getGroupAccountBalance(accountGroup.CustomerID);
                     // The group's ID is passed as a customer ID here, so the last-payment lookup
                     // matches Income rows whose ExtraInfo equals that number.
                     getCustomerLastPayment(accountGroup.CustomerID);

@@ -41,7 +41,7 @@ namespace MainModule.View
             this.checkTableExists();
             this.checkMandatoryDBTables();
             this.checkIndexDBTables();
-            this.updateEmployeePrivileageCodes();
+            this.updateEmployeePrivilegeCodes();
             if (!MainModule.Common.BusinessInfo.BusinessName.Contains<char>('\n'))
             {
                 this.lblBusinessName.Text = MainModule.Common.BusinessInfo.BusinessName;
@@ -1318,7 +1318,7 @@ namespace MainModule.View
             }
         }
 
-        private void updateEmployeePrivileageCodes()
+        private void updateEmployeePrivilegeCodes()
         {
             try
             {

@@ -15,7 +15,7 @@ namespace MainModule.Setup
     /// </summary>
     public partial class dlgAccountPayment : Form
     {
-        public decimal AmtDUe { get; set; }
+        public decimal AmtDue { get; set; }
         public int CustomerID { get; set; }
         public string CustomerName { get; set; }
         public string AccountInfo { get; set; }
@@ -79,8 +79,8 @@ namespace MainModule.Setup
         {
             lblCustomer.Text = CustomerName;
             lblAccountInfo.Text = (AccountInfo ?? "") + " " + (AddressZipcode ?? "");
-            lblAmountDue.Text = AmtDUe.ToString("0.00");
-            txtAmount.Text = AmtDUe.ToString("0.00");
+            lblAmountDue.Text = AmtDue.ToString("0.00");
+            txtAmount.Text = AmtDue.ToString("0.00");
             rbCash.Checked = true;
         }
 
