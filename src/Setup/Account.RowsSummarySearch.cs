@@ -217,7 +217,7 @@ namespace MainModule.Setup
                 {
                     foreach (var item in grdAccountCustomer.Items)
                     {
-                        AccountGroup local = (AccountGroup)item;
+                        AccountGroup accountGroup = (AccountGroup)item;
                     }
                 }
             }
