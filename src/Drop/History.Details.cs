@@ -335,46 +335,46 @@ namespace MainModule.Drop
                                         gridItem.Price = gridItem.Price + "\n" + item3.Subtotal.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8);
                                     }
                                      
-                                    int iTemp1;
-                                    int iTemp2;
-                                    String str1;
-                                    String templenstr1 = strOption.Split('\n').LastOrDefault();
+                                    int blocksBefore;
+                                    int blocksAfter;
+                                    String optionText;
+                                    String lastLine = strOption.Split('\n').LastOrDefault();
                                     int maxLineWidth = 20;
-                                    // Options are wrapped at 20 characters: iTemp1 is the number
-                                    // of full 20-character blocks on the current line and iTemp2
+                                    // Options are wrapped at 20 characters: blocksBefore is the number
+                                    // of full 20-character blocks on the current line and blocksAfter
                                     // the count after appending this option, so a higher count
                                     // starts a new line instead of a comma.
-                                    iTemp1 = templenstr1.Length / maxLineWidth;
+                                    blocksBefore = lastLine.Length / maxLineWidth;
                                     if (item3.Comment == "")
                                     {
-                                        iTemp2 = (templenstr1 + ", " + item3.Quantity.ToString() + item3.Description).Length / maxLineWidth;
+                                        blocksAfter = (lastLine + ", " + item3.Quantity.ToString() + item3.Description).Length / maxLineWidth;
                                     }
                                     else
                                     {
-                                        iTemp2 = (templenstr1 + ", " + item3.Quantity.ToString() + item3.Description+"["+item3.Comment+"]").Length / maxLineWidth;
+                                        blocksAfter = (lastLine + ", " + item3.Quantity.ToString() + item3.Description+"["+item3.Comment+"]").Length / maxLineWidth;
                                     }
                                     if (item3.Comment == "")
                                     {
-                                        str1 = item3.Description;
+                                        optionText = item3.Description;
                                     }
                                     else
                                     {
-                                        str1 = item3.Description + "[" + item3.Comment.Trim() + "]";
+                                        optionText = item3.Description + "[" + item3.Comment.Trim() + "]";
                                     }                                  
                                     // The first option never gets a separator.
                                     if (iCounter == 0)
                                     {
-                                        strOption = item3.Quantity.ToString() + " " + str1;
+                                        strOption = item3.Quantity.ToString() + " " + optionText;
                                     }
                                     else
                                     {
-                                        if (iTemp2 > iTemp1)
+                                        if (blocksAfter > blocksBefore)
                                         {
-                                            strOption = strOption + Environment.NewLine + item3.Quantity.ToString() + " " + str1;
+                                            strOption = strOption + Environment.NewLine + item3.Quantity.ToString() + " " + optionText;
                                         }
                                         else
                                         {
-                                            strOption = strOption + ", " + item3.Quantity.ToString() + " " + str1;
+                                            strOption = strOption + ", " + item3.Quantity.ToString() + " " + optionText;
                                         }
                                     }
                                     iCounter++;

@@ -61,7 +61,7 @@ namespace MainModule.Drop
                 foreach (SlipItem slipItem in slipItemsForReprint)
                 {
                     string line = "";
-                    int flag = 1;
+                    int optionLineNo = 1;
                     line = getCurrentGroupCode(slipItem.GroupID);
                     line = line + slipItem.Quantity.ToString().PadLeft(2);
                     line = line + "  ";
@@ -193,10 +193,10 @@ namespace MainModule.Drop
                             }
                             else if (calIndex > lastIndex)
                             {
-                                // flag stays 1 until the first wrap happens. The alteration price
+                                // optionLineNo stays 1 until the first wrap happens. The alteration price
                                 // is attached only to the first option line, just before the first
                                 // wrap, and is never repeated on later lines.
-                                if (flag == 1 && slipItem.ItemCode.Contains("A"))
+                                if (optionLineNo == 1 && slipItem.ItemCode.Contains("A"))
                                 {
                                     if (mySlipItemOption.isFuturePrice)
                                     {
@@ -234,9 +234,9 @@ namespace MainModule.Drop
                                     itemOption = itemOption + Environment.NewLine;
                                 }
                                 itemOption = itemOption + "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
-                                flag++;
+                                optionLineNo++;
                             }
-                            else if (flag == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
+                            else if (optionLineNo == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
                             {
                                 itemOption = itemOption + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
                                 // Contains("A") matches any item code holding an A. This is wider
@@ -280,7 +280,7 @@ namespace MainModule.Drop
                             string starch = "";
                             int starchTarget = itemOption.IndexOf("Starch");
                             int innerIndex = 0;
-                            int flag2 = 0;
+                            int spacesFound = 0;
                             // Scans back from two characters before "Starch" over at most 10
                             // characters, stopping at the second space found. This captures "<qty>
                             // <level> Starch". For example, in "     1 Light Starch" the scan
@@ -293,8 +293,8 @@ namespace MainModule.Drop
                                 if (itemOption[a] == ' ')
                                 {
                                     innerIndex = a;
-                                    flag2++;
-                                    if (flag2 == 2)
+                                    spacesFound++;
+                                    if (spacesFound == 2)
                                     {
                                         break;
                                     }
@@ -470,7 +470,7 @@ namespace MainModule.Drop
                         if (slipItem.ItemDescription.Contains("Shirt") || slipItem.ItemDescription.Contains("SHIRT") || slipItem.ItemDescription.Contains("Shirts") || slipItem.ItemDescription.Contains("Shirts"))
                         {
                             string line = "";
-                            int flag = 1;
+                            int optionLineNo = 1;
                             line = getCurrentGroupCode(slipItem.GroupID);
                             line = line + slipItem.Quantity.ToString().PadLeft(2);
                             line = line + "  ";
@@ -558,7 +558,7 @@ namespace MainModule.Drop
                                     }
                                     else if (calIndex > lastIndex)
                                     {
-                                        if (flag == 1 && slipItem.ItemCode.Contains("A"))
+                                        if (optionLineNo == 1 && slipItem.ItemCode.Contains("A"))
                                         {
                                             if (mySlipItemOption.isFuturePrice)
                                             {
@@ -588,9 +588,9 @@ namespace MainModule.Drop
                                             itemOption = itemOption + Environment.NewLine;
                                         }
                                         itemOption = itemOption + "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
-                                        flag++;
+                                        optionLineNo++;
                                     }
-                                    else if (flag == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
+                                    else if (optionLineNo == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
                                     {
                                         itemOption = itemOption + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
                                         if (slipItem.ItemCode.Contains("A"))
@@ -627,14 +627,14 @@ namespace MainModule.Drop
                                     string starch = "";
                                     int starchTarget = itemOption.IndexOf("Starch");
                                     int innerIndex = 0;
-                                    int flag2 = 0;
+                                    int spacesFound = 0;
                                     for (int a = (starchTarget - 2); a > (starchTarget - 12); a--)
                                     {
                                         if (itemOption[a] == ' ')
                                         {
                                             innerIndex = a;
-                                            flag2++;
-                                            if (flag2 == 2)
+                                            spacesFound++;
+                                            if (spacesFound == 2)
                                             {
                                                 break;
                                             }
@@ -804,7 +804,7 @@ namespace MainModule.Drop
                     if (slipItem.ItemCode.Contains("O"))
                     {
                         string line = "";
-                        int flag = 1;
+                        int optionLineNo = 1;
                         line = getCurrentGroupCode(slipItem.GroupID);
                         line = line + slipItem.Quantity.ToString().PadLeft(2);
                         line = line + "  ";
@@ -890,7 +890,7 @@ namespace MainModule.Drop
                                 }
                                 else if (calIndex > lastIndex)
                                 {
-                                    if (flag == 1 && slipItem.ItemCode.Contains("A"))
+                                    if (optionLineNo == 1 && slipItem.ItemCode.Contains("A"))
                                     {
                                         if (mySlipItemOption.isFuturePrice)
                                         {
@@ -920,9 +920,9 @@ namespace MainModule.Drop
                                         itemOption = itemOption + Environment.NewLine;
                                     }
                                     itemOption = itemOption + "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
-                                    flag++;
+                                    optionLineNo++;
                                 }
-                                else if (flag == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
+                                else if (optionLineNo == 1 && (slipItem.listSlipItemOptions.Count - 1) == count)
                                 {
                                     itemOption = itemOption + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
                                     if (slipItem.ItemCode.Contains("A"))

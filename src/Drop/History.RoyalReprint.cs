@@ -594,7 +594,7 @@ namespace MainModule.Drop
                 DateTime CurDate = System.DateTime.Now;
                 string temp = "";
                 string strEnd = "";
-                string aa1 = "";
+                string bodyText = "";
                 string cc = "";
                 string cc1 = "";
                 string cc2 = "";
@@ -679,15 +679,15 @@ namespace MainModule.Drop
 
                 temp = temp + RawPrinterHelper.escClear + "------------------------------------------------\n";
 
-                aa1 = RawPrinterHelper.escEmpOn + getBodyRoyalString();
+                bodyText = RawPrinterHelper.escEmpOn + getBodyRoyalString();
 
-                aa1 = aa1 + "------------------------------------------------\n";
+                bodyText = bodyText + "------------------------------------------------\n";
 
                 // strEnd and cc start with the same header and body. strEnd becomes the customer
                 // copy with store hours, and cc becomes the store copy with the piece summary.
-                strEnd = temp + aa1;
+                strEnd = temp + bodyText;
 
-                cc = temp + aa1;
+                cc = temp + bodyText;
 
 
                 cc = cc + "  D : " + Page_DryCleaningPcs.ToString() + " Pcs, L: " + Page_LaundryPcs.ToString() + " Pcs, A: " +
@@ -775,7 +775,7 @@ namespace MainModule.Drop
                 cc = cc + RawPrinterHelper.escClear + RawPrinterHelper.escCenter +
                 "Store Copy\n" + RawPrinterHelper.escCutPaperAfterFeed + "\n";
 
-                temp = temp + RawPrinterHelper.escEmpOn + aa1 + RawPrinterHelper.escCutPaperAfterFeed;
+                temp = temp + RawPrinterHelper.escEmpOn + bodyText + RawPrinterHelper.escCutPaperAfterFeed;
 
                 temp = temp + "\n";
 

@@ -290,16 +290,16 @@ namespace MainModule.Drop
                                     // position 0 when there is none.
                                     int s = strComments.ToUpper().IndexOf("STARCH");
                                     int startSpace = 0;
-                                    int s1 = 0; ;
+                                    int spacesFound = 0; ;
 
                                     for (int j = s - 2; j > s - 12; j--)
                                     {
                                         if (strComments[j] == ' ')
                                         {
                                             startSpace = j;
-                                            s1++;
+                                            spacesFound++;
 
-                                            if (s1 == 2)
+                                            if (spacesFound == 2)
                                                 break;
                                         }
                                     }
