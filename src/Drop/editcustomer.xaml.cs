@@ -1139,14 +1139,14 @@ namespace MainModule.Drop
 
                     this.chBoxPrintCustomerCopy.IsChecked = Convert.ToBoolean(sqlDs.Tables[0].Rows[i]["PrintCustomerInvoice"]);
 
-                    int i1 = Convert.ToInt32(sqlDs.Tables[0].Rows[i]["Account"]);
+                    int accountType = Convert.ToInt32(sqlDs.Tables[0].Rows[i]["Account"]);
 
 
-                    if (i1 == 1)
+                    if (accountType == 1)
                     {
                         rbtnIndividualAct.IsChecked = true;
                     }
-                    else if (i1 == 2)
+                    else if (accountType == 2)
                     {
                         rbtnGroupAct.IsChecked = true;
                     }
@@ -1398,7 +1398,7 @@ namespace MainModule.Drop
             try
             {
 
-                int r1 = 0;
+                int rowsDeleted = 0;
 
                 SqlConnection conn = new SqlConnection(connectionString);
 
@@ -1424,24 +1424,24 @@ namespace MainModule.Drop
                 {
                     for( int i = 0; i < ds.Tables[0].Rows.Count;  i++)
                     {
-                        string t1 = ds.Tables[0].Rows[i]["InvoiceNo"].ToString();
+                        string invoiceNo = ds.Tables[0].Rows[i]["InvoiceNo"].ToString();
 
                         // Income rows are matched when InvoiceNo equals the invoice number, or
                         // when the number appears in the text followed by a space or preceded by a
                         // space. For "123", the patterns are "%123 %" and "% 123%".
                         cmd1.CommandText = "delete from income where Invoiceno = @InvoiceNo or Invoiceno  like @InvoiceNoLike1 or InvoiceNo like @InvoiceNoLike2";
                         cmd1.Parameters.Clear();
-                        cmd1.Parameters.AddWithValue("@InvoiceNo", t1);
-                        cmd1.Parameters.AddWithValue("@InvoiceNoLike1", "%" + t1 + " %");
-                        cmd1.Parameters.AddWithValue("@InvoiceNoLike2", "% " + t1 + "%");
-                        r1 = cmd1.ExecuteNonQuery();
+                        cmd1.Parameters.AddWithValue("@InvoiceNo", invoiceNo);
+                        cmd1.Parameters.AddWithValue("@InvoiceNoLike1", "%" + invoiceNo + " %");
+                        cmd1.Parameters.AddWithValue("@InvoiceNoLike2", "% " + invoiceNo + "%");
+                        rowsDeleted = cmd1.ExecuteNonQuery();
 
                         // Each invoice is deleted after its income rows, one invoice number at a
                         // time.
                         cmd.CommandText = "delete from invoice where invoiceno = @InvoiceNo";
                         cmd.Parameters.Clear();
-                        cmd.Parameters.AddWithValue("@InvoiceNo", t1);
-                        r1 = cmd.ExecuteNonQuery();
+                        cmd.Parameters.AddWithValue("@InvoiceNo", invoiceNo);
+                        rowsDeleted = cmd.ExecuteNonQuery();
                     }
                     conn.Close();
                 }
