@@ -326,7 +326,7 @@ namespace MainModule.Drop
 
                         // The terminal charges the card part of this prepayment, which already
                         // includes any pickup amount.
-                        dlg.Total = ((decimal)(lCreditcard)).ToString("0.00", CultureInfo.InvariantCulture);
+                        dlg.Total = lCreditcard.ToString("0.00", CultureInfo.InvariantCulture);
                         dlg.PrepayOrPickup = 1;
                         dlg.PickupAmt = this.PickupAmt;
                         dlg.CustomerName = this.SelectedCustomer.FirstName + " " + this.SelectedCustomer.LastName;

@@ -974,7 +974,7 @@ namespace MainModule.Drop
             conn.Close();
             if (x != null)
             {
-                c = (int)Convert.ToInt32(x);
+                c = Convert.ToInt32(x);
                 c++;
             }
             else

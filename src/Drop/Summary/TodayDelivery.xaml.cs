@@ -314,19 +314,19 @@ namespace MainModule.Drop.Summary
                 margins.Left = convertor.ConvertUnits(0f, PdfGraphicsUnit.Centimeter, PdfGraphicsUnit.Point);
                 PdfPageBase page = document.Pages.Add(PdfPageSize.Letter, margins);
                 float y = 20f;
-                page.Canvas.DrawString("Delivery Manifest", (PdfFontBase)this.font12B, black, (float)(page.Canvas.ClientSize.Width / 2), y, format);
+                page.Canvas.DrawString("Delivery Manifest", this.font12B, black, page.Canvas.ClientSize.Width / 2, y, format);
                 s = "Period : " + this.dtFrom.ToShortDateString() + " - " + this.dtTo.ToShortDateString();
                 y += 14f;
-                page.Canvas.DrawString(s, (PdfFontBase)this.font10B, black, (float)(page.Canvas.ClientSize.Width - 10), y, format3);
+                page.Canvas.DrawString(s, this.font10B, black, page.Canvas.ClientSize.Width - 10, y, format3);
                 y += 20f;
-                page.Canvas.DrawString("Route", (PdfFontBase)this.font12B, black, new PointF(10f, y));
-                page.Canvas.DrawString("Inv. No", (PdfFontBase)this.font12B, black, new PointF(80f, y));
-                page.Canvas.DrawString("Rack No", (PdfFontBase)this.font12B, black, new PointF(130f, y));
-                page.Canvas.DrawString("Customer", (PdfFontBase)this.font11B, black, new PointF(270f, y));
-                page.Canvas.DrawString("Phone No.", (PdfFontBase)this.font11B, black, new PointF(380f, y));
-                page.Canvas.DrawString("Address", (PdfFontBase)this.font11B, black, new PointF(450f, y));
+                page.Canvas.DrawString("Route", this.font12B, black, new PointF(10f, y));
+                page.Canvas.DrawString("Inv. No", this.font12B, black, new PointF(80f, y));
+                page.Canvas.DrawString("Rack No", this.font12B, black, new PointF(130f, y));
+                page.Canvas.DrawString("Customer", this.font11B, black, new PointF(270f, y));
+                page.Canvas.DrawString("Phone No.", this.font11B, black, new PointF(380f, y));
+                page.Canvas.DrawString("Address", this.font11B, black, new PointF(450f, y));
                 y += 15f;
-                page.Canvas.DrawLine(pen, (float)10, y, (float)590, y);
+                page.Canvas.DrawLine(pen, 10, y, 590, y);
                 string route = "";
                 // The PDF lists only the selected grid rows, unlike the receipt printouts, which
                 // list every loaded invoice. Everything is drawn on one Letter page with no page
@@ -374,18 +374,18 @@ namespace MainModule.Drop.Summary
                         address = item.Address;
                     }
                     y += 15f;
-                    page.Canvas.DrawString(route, (PdfFontBase)this.font11B, black, new PointF(10f, y));
-                    page.Canvas.DrawString(invoiceNo, (PdfFontBase)this.font11B, black, new PointF(70f, y));
-                    page.Canvas.DrawString(rackNo, (PdfFontBase)this.font11B, black, new PointF(130f, y));
-                    page.Canvas.DrawString(customerName, (PdfFontBase)this.font10, black, new PointF(260f, y));
-                    page.Canvas.DrawString(phoneNo, (PdfFontBase)this.font10B, black, new PointF(370f, y));
-                    page.Canvas.DrawString(address, (PdfFontBase)this.font8B, black, new PointF(450f, y));
+                    page.Canvas.DrawString(route, this.font11B, black, new PointF(10f, y));
+                    page.Canvas.DrawString(invoiceNo, this.font11B, black, new PointF(70f, y));
+                    page.Canvas.DrawString(rackNo, this.font11B, black, new PointF(130f, y));
+                    page.Canvas.DrawString(customerName, this.font10, black, new PointF(260f, y));
+                    page.Canvas.DrawString(phoneNo, this.font10B, black, new PointF(370f, y));
+                    page.Canvas.DrawString(address, this.font8B, black, new PointF(450f, y));
                 }
                 y += 20f;
-                page.Canvas.DrawLine(pen, (float)10, y, (float)590, y);
+                page.Canvas.DrawLine(pen, 10, y, 590, y);
                 s = "           Total : " + this.grdInvoice.SelectedItems.Count.ToString() + " Invoices\n ";
                 y += 15f;
-                page.Canvas.DrawString(s, (PdfFontBase)this.font12B, black, new PointF(300f, y));
+                page.Canvas.DrawString(s, this.font12B, black, new PointF(300f, y));
                 // This path is built the same way as strFileName, which btnPrintPDF_Click reads
                 // back; the two must stay equal.
                 string filename = Environment.CurrentDirectory + @"\Delivery.pdf";
