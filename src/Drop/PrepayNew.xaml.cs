@@ -783,7 +783,7 @@ namespace MainModule.Drop
                     // amount then becomes 103.00.
                     if (Options.ZeroPayRate != "" && Options.ZeroPayRate != "0")
                     {
-                        decimal dz = Convert.ToDecimal(Options.ZeroPayRate) * (decimal).01;
+                        decimal dz = Convert.ToDecimal(Options.ZeroPayRate) * 0.01M;
                         if (dz > 0)
                         {
                             decZeropay = Math.Round((decCreditcard * dz), 2, MidpointRounding.AwayFromZero);
