@@ -945,20 +945,17 @@ namespace MainModule.Drop
         /// </summary>
         private int getCarrierID()
         {
-            int x = Convert.ToInt16(cboxCarrier.SelectedValue);
-            return x;
+            return Convert.ToInt16(cboxCarrier.SelectedValue);
         }
 
         private int getBillingGroupID()
         {
-            int x = Convert.ToInt16(cboxGroupName.SelectedValue);
-            return x;
+            return Convert.ToInt16(cboxGroupName.SelectedValue);
         }
 
         private int getDeliveryRouteGroup()
         {
-            int x = Convert.ToInt16(cboxRoute.SelectedValue);
-            return x;
+            return Convert.ToInt16(cboxRoute.SelectedValue);
         }
 
         private int getNewCustomerID()
