@@ -315,9 +315,9 @@ namespace MainModule.Drop
         }
 
         private void findPickupList_Display(int parkCustomerID) {
-            var checkBalance = default(decimal);
+            decimal checkBalance = 0;
 
-            var depositAmount = default(decimal);
+            decimal depositAmount = 0;
 
             int itemCount = 0;
 
