@@ -183,9 +183,9 @@ namespace MainModule.Royal.More
           else if (MainModule.Common.Options.TotalHowShow == 1)
             footer = " " + RawPrinterHelper.escBarcodeNo01 + this.lblTotalPcs.Content.ToString() + RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(this.lblTotalPcs.Content.ToString()) - this.Page_intShirtPcs).ToString() + ", S:" + this.Page_intShirtPcs.ToString() + ")" + RawPrinterHelper.escBigCharOff + RawPrinterHelper.escEmpOn + "Total Pcs";
           footer = footer + "\n" + RawPrinterHelper.escClear + "------------------------------------------------" + "\n" + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Subtotal :" + ("$" + this.slip.Subtotal.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
-          if (this.slip.Discount > new Decimal(0))
+          if (this.slip.Discount > 0M)
             footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Discount :" + ("-$" + this.slip.Discount.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
-          if (this.slip.Tax > new Decimal(0))
+          if (this.slip.Tax > 0M)
             footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "     Tax :" + ("$" + this.slip.Tax.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           // The surcharge and total lines appear only when Amount differs from Subtotal. The
           // surcharge is compared as text, so it is hidden only when it reads exactly "0.00".
@@ -213,7 +213,7 @@ namespace MainModule.Royal.More
             else if (MainModule.Common.SettingInfo.InvoiceType == 2)
               footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$ " + this.slip.Balance.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10);
             footer = footer + "\n";
-            if (this.slip.Balance == new Decimal(0))
+            if (this.slip.Balance == 0M)
               footer = footer + "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + "*** PREPAID ***\n";
           }
           if (MainModule.Common.SettingInfo.PrtAltCondition == "1")
@@ -249,7 +249,7 @@ namespace MainModule.Royal.More
             footer = footer + RawPrinterHelper.escBigCharOn + RawPrinterHelper.escCenter + this.customer.InvoiceNote + "\n";
           // Business hours go only on the customer copy. The credit line is added to both copies.
           string customerFooter = MainModule.Common.Options.PrintBusinessHours != 0 ? footer + "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + MainModule.Common.SettingInfo.businessHour1 + "\n" + MainModule.Common.SettingInfo.businessHour2 + "\n" + MainModule.Common.SettingInfo.businessHour3 + "\n" + MainModule.Common.SettingInfo.businessHour4 + "\n" : footer + "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter;
-          if (System.Convert.ToDecimal(this.customer.Credit) > new Decimal(0))
+          if (System.Convert.ToDecimal(this.customer.Credit) > 0M)
           {
             customerFooter = customerFooter + RawPrinterHelper.escCenter + RawPrinterHelper.escEmpOn + "You have credit $" + customer.Credit + ".\n";
             footer = footer + "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escEmpOn + "You have credit $" + customer.Credit + ".\n";

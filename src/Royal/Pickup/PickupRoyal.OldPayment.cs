@@ -53,7 +53,7 @@ namespace MainModule.Royal.Pickup
 
                 int pieces = 0;
                 
-                decimal itemPrice = new decimal();
+                decimal itemPrice = 0M;
 
                 decimal discount = Page_Discount;
 
@@ -373,7 +373,7 @@ namespace MainModule.Royal.Pickup
 
 
 
-                decimal itemPrice = new decimal();
+                decimal itemPrice = 0M;
 
                 decimal discount = Page_Discount;
                 string invInBill = "";

@@ -26,7 +26,7 @@ namespace MainModule.Royal.Pickup
             {
                 decimal num = Page_Credit;
                 decimal num2;
-                num2 = default(decimal);
+                num2 = 0M;
                 string empty = "";
                 foreach (GridItem selectedItem in grdDetails.SelectedItems)
                 {
@@ -70,7 +70,7 @@ namespace MainModule.Royal.Pickup
                                     i.InvoiceBalance = invoicePayment.Balance;
                                     i.InvoiceCredit = invoicePayment.Credit;
                                 });
-                            num2 = default(decimal);
+                            num2 = 0M;
                         }
                         else
                         {
@@ -88,8 +88,8 @@ namespace MainModule.Royal.Pickup
                                     i.InvoiceBalance = invoicePayment.Balance;
                                     i.InvoiceCredit = invoicePayment.Credit;
                                 });
-                            num2 = default(decimal);
-                            num = default(decimal);
+                            num2 = 0M;
+                            num = 0M;
                         }
                     }
                 }
@@ -231,12 +231,12 @@ namespace MainModule.Royal.Pickup
                 if (Page_Card > decimal.Zero)
                 {
                     Page_Card += Page_Cash;
-                    Page_Cash = default(decimal);
+                    Page_Cash = 0M;
                 }
                 else if (Page_Check > decimal.Zero)
                 {
                     Page_Check += Page_Cash;
-                    Page_Cash = default(decimal);
+                    Page_Cash = 0M;
                 }
             }
             if (Page_Card < decimal.Zero)
@@ -244,12 +244,12 @@ namespace MainModule.Royal.Pickup
                 if (Page_Cash > decimal.Zero)
                 {
                     Page_Cash += Page_Card;
-                    Page_Card = default(decimal);
+                    Page_Card = 0M;
                 }
                 else if (Page_Check > decimal.Zero)
                 {
                     Page_Check += Page_Card;
-                    Page_Card = default(decimal);
+                    Page_Card = 0M;
                 }
             }
             decimal num2 = Page_Cash + Page_Check + Page_Card + Page_Charge;
