@@ -111,7 +111,7 @@ namespace MainModule.Royal.More
           {
             return;
           }
-          header = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + MainModule.Common.BusinessInfo.BusinessName.ToUpper() + "\n" + RawPrinterHelper.escBigCharOff + MainModule.Common.BusinessInfo.PhoneNo + "\n" + RawPrinterHelper.escBigCharOff + MainModule.Common.BusinessInfo.Address + "\n" + MainModule.Common.BusinessInfo.City + " " + MainModule.Common.BusinessInfo.State + " " + MainModule.Common.BusinessInfo.Zipcode + "\n" + (MainModule.Common.Options.EditedDateOption != 1 || !isEdit ? string.Format("{0:ddd}", (object) DateTime.Now).ToUpper() + " " + string.Format("{0:d}", (object) DateTime.Now) + " " + string.Format("{0:T}", (object) DateTime.Now) : string.Format("{0:ddd}", (object) editedDate).ToUpper() + " " + string.Format("{0:d}", (object) editedDate) + " " + string.Format("{0:T}", (object) editedDate)) + "\n\n";
+          header = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + MainModule.Common.BusinessInfo.BusinessName.ToUpper() + "\n" + RawPrinterHelper.escBigCharOff + MainModule.Common.BusinessInfo.PhoneNo + "\n" + RawPrinterHelper.escBigCharOff + MainModule.Common.BusinessInfo.Address + "\n" + MainModule.Common.BusinessInfo.City + " " + MainModule.Common.BusinessInfo.State + " " + MainModule.Common.BusinessInfo.Zipcode + "\n" + (MainModule.Common.Options.EditedDateOption != 1 || !isEdit ? string.Format("{0:ddd}", DateTime.Now).ToUpper() + " " + string.Format("{0:d}", DateTime.Now) + " " + string.Format("{0:T}", DateTime.Now) : string.Format("{0:ddd}", editedDate).ToUpper() + " " + string.Format("{0:d}", editedDate) + " " + string.Format("{0:T}", editedDate)) + "\n\n";
           if (MainModule.Common.SettingInfo.InvoiceType == 0)
           {
             string pickupDateElite = this.getPickupDateElite();
@@ -182,23 +182,23 @@ namespace MainModule.Royal.More
           }
           else if (MainModule.Common.Options.TotalHowShow == 1)
             footer = " " + RawPrinterHelper.escBarcodeNo01 + this.lblTotalPcs.Content.ToString() + RawPrinterHelper.escBigCharOn + "(D:" + (System.Convert.ToInt16(this.lblTotalPcs.Content.ToString()) - this.Page_intShirtPcs).ToString() + ", S:" + this.Page_intShirtPcs.ToString() + ")" + RawPrinterHelper.escBigCharOff + RawPrinterHelper.escEmpOn + "Total Pcs";
-          footer = footer + "\n" + RawPrinterHelper.escClear + "------------------------------------------------" + "\n" + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Subtotal :" + ("$" + this.slip.Subtotal.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
+          footer = footer + "\n" + RawPrinterHelper.escClear + "------------------------------------------------" + "\n" + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Subtotal :" + ("$" + this.slip.Subtotal.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           if (this.slip.Discount > 0M)
-            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Discount :" + ("-$" + this.slip.Discount.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
+            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Discount :" + ("-$" + this.slip.Discount.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           if (this.slip.Tax > 0M)
-            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "     Tax :" + ("$" + this.slip.Tax.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
+            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "     Tax :" + ("$" + this.slip.Tax.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           // The surcharge and total lines appear only when Amount differs from Subtotal. The
           // surcharge is compared as text, so it is hidden only when it reads exactly "0.00".
           if (this.slip.Amount != this.slip.Subtotal)
           {
             if (sameDaySurcharge != "0.00")
               footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "Sameday Surcharge :" + ("$" + sameDaySurcharge).PadLeft(10) + "\n";
-            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "   Total :" + ("$" + this.slip.Amount.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
+            footer = footer + RawPrinterHelper.escEmpOn + RawPrinterHelper.escRight + "   Total :" + ("$" + this.slip.Amount.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           }
           // The deposit is the sum of the cash, credit and check deposits, printed even when it is
           // 0.00.
           Decimal deposit = this.slip.DepositCash + this.slip.DepositCredit + this.slip.DepositCheck;
-          footer = footer + " Deposit :" + ("$" + deposit.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
+          footer = footer + " Deposit :" + ("$" + deposit.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10) + "\n";
           // Status 1 or 2 prints LATER instead of an amount, and the PREPAID line is skipped.
           if (this.slip.InvoiceStatusCode == 2 || this.slip.InvoiceStatusCode == 1)
           {
@@ -207,11 +207,11 @@ namespace MainModule.Royal.More
           else
           {
             if (MainModule.Common.SettingInfo.InvoiceType == 0)
-              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$" + this.slip.Balance.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10);
+              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$" + this.slip.Balance.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
             else if (MainModule.Common.SettingInfo.InvoiceType == 1)
-              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$ " + this.slip.Balance.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10);
+              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$ " + this.slip.Balance.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
             else if (MainModule.Common.SettingInfo.InvoiceType == 2)
-              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$ " + this.slip.Balance.ToString("0.00", (IFormatProvider) CultureInfo.InvariantCulture)).PadLeft(10);
+              footer = footer + RawPrinterHelper.escDoubleHeight + " Balance :" + ("$ " + this.slip.Balance.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
             footer = footer + "\n";
             if (this.slip.Balance == 0M)
               footer = footer + "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + "*** PREPAID ***\n";
@@ -405,8 +405,8 @@ namespace MainModule.Royal.More
               tagLine = tagLine + dateParts[0] + "/" + dateParts[1] + ",";
               // The invariant culture keeps the day name and the date separator fixed regardless
               // of the machine's regional settings.
-              tagLine = tagLine + DateTime.Now.ToString("ddd", (IFormatProvider) CultureInfo.InvariantCulture) + " ";
-              tagLine = tagLine + DateTime.Now.ToString("MM/dd", (IFormatProvider) CultureInfo.InvariantCulture) + ",";
+              tagLine = tagLine + DateTime.Now.ToString("ddd", CultureInfo.InvariantCulture) + " ";
+              tagLine = tagLine + DateTime.Now.ToString("MM/dd", CultureInfo.InvariantCulture) + ",";
               // The list is rebuilt from scratch on each run, because the writers below append.
               // File.Delete does nothing when the file does not exist.
               File.Delete(path);
