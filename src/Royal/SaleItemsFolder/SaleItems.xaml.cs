@@ -166,7 +166,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate1 = new CategoryButton();
 
-            btnCat1.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat1.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate1.ButtonControl = btnCat1;
             btnCate1.Description = CategoryName1;
@@ -179,7 +179,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate2 = new CategoryButton();
 
-            btnCat2.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat2.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate2.ButtonControl = btnCat2;
             btnCate2.Description = CategoryName2;
@@ -190,7 +190,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate3 = new CategoryButton();
 
-            btnCat3.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat3.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate3.ButtonControl = btnCat3;
             btnCate3.Description = CategoryName3;
@@ -201,7 +201,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate4 = new CategoryButton();
 
-            btnCat4.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat4.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate4.ButtonControl = btnCat4;
             btnCate4.Description = CategoryName4;
@@ -212,7 +212,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate5 = new CategoryButton();
 
-            btnCat5.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat5.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate5.ButtonControl = btnCat5;
             btnCate5.Description = CategoryName5;
@@ -223,7 +223,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate6 = new CategoryButton();
 
-            btnCat6.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat6.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate6.ButtonControl = btnCat6;
             btnCate6.Description = CategoryName6;
@@ -234,7 +234,7 @@ namespace MainModule.Royal.SaleItemsFolder
 
             CategoryButton btnCate7 = new CategoryButton();
 
-            btnCat7.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb((byte)255, (byte)239, (byte)239, (byte)239));
+            btnCat7.Background = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 239, 239, 239));
 
             btnCate7.ButtonControl = btnCat7;
             btnCate7.Description = CategoryName7;
@@ -1318,7 +1318,7 @@ namespace MainModule.Royal.SaleItemsFolder
                 if (Page_NumberPadForWHAT == 1)
                 {
                     slipItems[dgInvoice.SelectedIndex].Quantity = numberOFPcs;
-                    slipItems[dgInvoice.SelectedIndex].TotalAmount = (slipItems[dgInvoice.SelectedIndex].UnitPrice * (decimal)numberOFPcs);
+                    slipItems[dgInvoice.SelectedIndex].TotalAmount = (slipItems[dgInvoice.SelectedIndex].UnitPrice * numberOFPcs);
                     string strTax = Strings.FormatNumber((slipItems[dgInvoice.SelectedIndex].TotalAmount * slipItems[dgInvoice.SelectedIndex].TaxRate), 2);
                     slipItems[dgInvoice.SelectedIndex].Tax = System.Convert.ToDecimal(strTax);
                 }
