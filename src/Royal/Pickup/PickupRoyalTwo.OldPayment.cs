@@ -120,16 +120,16 @@ namespace MainModule.Royal.Pickup
                         {
                             
                             // discount //
-                            if (oldDiscount >= (decimal)iPrice)
+                            if (oldDiscount >= iPrice)
                             {
                                 // The discount is at least the price, so the row is free. The
                                 // leftover discount moves on to the next row.
                                 oldDiscount = oldDiscount - iPrice;
-                                si.Discount = (decimal)iPrice;
-                                si.FinalPrice = (decimal)0;
-                                newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)iPrice;
-                                newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)iPrice;
-                                newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)iPrice;
+                                si.Discount = iPrice;
+                                si.FinalPrice = 0;
+                                newInvoicePayment.Discount = newInvoicePayment.Discount + iPrice;
+                                newInvoicePayment.Amount = newInvoicePayment.Amount - iPrice;
+                                newInvoicePayment.Balance = newInvoicePayment.Balance - iPrice;
                                 iPrice = 0;
 
                             }
@@ -137,12 +137,12 @@ namespace MainModule.Royal.Pickup
                             {
                                 // The discount is smaller than the price, so it is used up here
                                 // and later rows get none.
-                                iPrice = iPrice - (decimal)oldDiscount;
-                                si.Discount = (decimal)oldDiscount;
+                                iPrice = iPrice - oldDiscount;
+                                si.Discount = oldDiscount;
                                 si.FinalPrice = iPrice;
-                                newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)oldDiscount;
-                                newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)oldDiscount;
-                                newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)oldDiscount;
+                                newInvoicePayment.Discount = newInvoicePayment.Discount + oldDiscount;
+                                newInvoicePayment.Amount = newInvoicePayment.Amount - oldDiscount;
+                                newInvoicePayment.Balance = newInvoicePayment.Balance - oldDiscount;
                                 oldDiscount = 0;
                             }
 
@@ -158,12 +158,12 @@ namespace MainModule.Royal.Pickup
                             // The payment falls short. Whatever is left of it goes to this row,
                             // and the gap is taken from store credit. Any gap the credit can't
                             // cover stays on the balance.
-                            iPrice = iPrice - (decimal)oldDiscount;
-                            si.Discount = (decimal)oldDiscount;
+                            iPrice = iPrice - oldDiscount;
+                            si.Discount = oldDiscount;
                             si.FinalPrice = iPrice;
-                            newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)oldDiscount;
-                            newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)oldDiscount;
-                            newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)oldDiscount;
+                            newInvoicePayment.Discount = newInvoicePayment.Discount + oldDiscount;
+                            newInvoicePayment.Amount = newInvoicePayment.Amount - oldDiscount;
+                            newInvoicePayment.Balance = newInvoicePayment.Balance - oldDiscount;
                             oldDiscount = 0;
 
                             newInvoicePayment.Payment = newInvoicePayment.Payment + parPayment;
@@ -454,24 +454,24 @@ namespace MainModule.Royal.Pickup
                         if (parPayment >= (iPrice - oldDiscount))
                         {
                             // discount //
-                            if (oldDiscount >= (decimal)iPrice)
+                            if (oldDiscount >= iPrice)
                             {
                                 oldDiscount = oldDiscount - iPrice;
-                                si.Discount = (decimal)iPrice;
-                                si.FinalPrice = (decimal)0;
-                                newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)iPrice;
-                                newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)iPrice;
-                                newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)iPrice;
+                                si.Discount = iPrice;
+                                si.FinalPrice = 0;
+                                newInvoicePayment.Discount = newInvoicePayment.Discount + iPrice;
+                                newInvoicePayment.Amount = newInvoicePayment.Amount - iPrice;
+                                newInvoicePayment.Balance = newInvoicePayment.Balance - iPrice;
                                 iPrice = 0;
                             }
                             else
                             {
-                                iPrice = iPrice - (decimal)oldDiscount;
-                                si.Discount = (decimal)oldDiscount;
+                                iPrice = iPrice - oldDiscount;
+                                si.Discount = oldDiscount;
                                 si.FinalPrice = iPrice;
-                                newInvoicePayment.Discount = newInvoicePayment.Discount + (decimal)oldDiscount;
-                                newInvoicePayment.Amount = newInvoicePayment.Amount - (decimal)oldDiscount;
-                                newInvoicePayment.Balance = newInvoicePayment.Balance - (decimal)oldDiscount;
+                                newInvoicePayment.Discount = newInvoicePayment.Discount + oldDiscount;
+                                newInvoicePayment.Amount = newInvoicePayment.Amount - oldDiscount;
+                                newInvoicePayment.Balance = newInvoicePayment.Balance - oldDiscount;
                                 oldDiscount = 0;
                             }
 
