@@ -24,10 +24,10 @@ namespace MainModule.Royal.Pickup
         {
             try
             {
-                decimal num = Page_Credit;
-                decimal num2;
-                num2 = 0M;
-                string empty = "";
+                decimal creditLeft = Page_Credit;
+                decimal rowPrice;
+                rowPrice = 0M;
+                string invoiceNos = "";
                 foreach (GridItem selectedItem in grdDetails.SelectedItems)
                 {
                     InvoicePayment invoicePayment = invoicePayments.Find((InvoicePayment x) => x.InvoiceNo == selectedItem.InvoiceNo);
@@ -48,21 +48,21 @@ namespace MainModule.Royal.Pickup
                     // Price may hold several lines; only the first line is read as the amount. A
                     // non-numeric first line throws and falls to the outer catch before anything
                     // is written.
-                    num2 = Convert.ToDecimal(selectedItem.Price.Split('\n')[0].Trim());
+                    rowPrice = Convert.ToDecimal(selectedItem.Price.Split('\n')[0].Trim());
                     SlipItem slipItem = slipItems.Find((SlipItem x) => x.ID == selectedItem.ItemID);
-                    if (slipItem != null && num > decimal.Zero)
+                    if (slipItem != null && creditLeft > decimal.Zero)
                     {
                         slipItem.Updated = true;
                         // Whole row covered: the item's upcharge becomes the negated price, so the
                         // row nets to zero and the price cell shows 0.00.
-                        if (num >= num2)
+                        if (creditLeft >= rowPrice)
                         {
-                            num -= num2;
-                            slipItem.Upcharge = num2 * decimal.MinusOne;
-                            slipItem.Payment = num2;
+                            creditLeft -= rowPrice;
+                            slipItem.Upcharge = rowPrice * decimal.MinusOne;
+                            slipItem.Payment = rowPrice;
                             selectedItem.Price = decimal.Zero.ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8);
-                            invoicePayment.Credit += num2;
-                            invoicePayment.Balance -= num2;
+                            invoicePayment.Credit += rowPrice;
+                            invoicePayment.Balance -= rowPrice;
                             (from x in gridItems
                                 where x.InvoiceNo == invoicePayment.InvoiceNo
                                 select x).ToList().ForEach(delegate (GridItem i)
@@ -70,17 +70,17 @@ namespace MainModule.Royal.Pickup
                                     i.InvoiceBalance = invoicePayment.Balance;
                                     i.InvoiceCredit = invoicePayment.Credit;
                                 });
-                            num2 = 0M;
+                            rowPrice = 0M;
                         }
                         else
                         {
-                            slipItem.Upcharge = num * decimal.MinusOne;
-                            slipItem.Payment = num;
+                            slipItem.Upcharge = creditLeft * decimal.MinusOne;
+                            slipItem.Payment = creditLeft;
                             // The shown price is FinalPrice less the payment just applied.
                             // Example: 7.00 with 3.00 applied shows 4.00, padded to 8 characters.
                             selectedItem.Price = (slipItem.FinalPrice - slipItem.Payment).ToString("0.00", CultureInfo.InvariantCulture).PadLeft(8);
-                            invoicePayment.Credit += num;
-                            invoicePayment.Balance -= num;
+                            invoicePayment.Credit += creditLeft;
+                            invoicePayment.Balance -= creditLeft;
                             (from x in gridItems
                                 where x.InvoiceNo == invoicePayment.InvoiceNo
                                 select x).ToList().ForEach(delegate (GridItem i)
@@ -88,20 +88,20 @@ namespace MainModule.Royal.Pickup
                                     i.InvoiceBalance = invoicePayment.Balance;
                                     i.InvoiceCredit = invoicePayment.Credit;
                                 });
-                            num2 = 0M;
-                            num = 0M;
+                            rowPrice = 0M;
+                            creditLeft = 0M;
                         }
                     }
                 }
-                empty = "";
-                var enumerable = from item in slipItems
+                invoiceNos = "";
+                var updatedItems = from item in slipItems
                     orderby item.SerialNo
                     where item.Updated
                     select item;
                 // Database writes happen only when at least one selected row matched a slip item.
                 // With no match, the item and invoice updates are skipped, but the Credit log
                 // below still runs.
-                if (enumerable.Count() > 0)
+                if (updatedItems.Count() > 0)
                 {
                     SqlConnection sqlConnection = new SqlConnection(connectionString);
                     sqlConnection.Open();
@@ -112,7 +112,7 @@ namespace MainModule.Royal.Pickup
                     sqlCommand.Parameters.Add("@Upcharge", SqlDbType.Money);
                     sqlCommand.Parameters.Add("@Payment", SqlDbType.Money);
                     sqlCommand.Parameters.Add("@ID", SqlDbType.UniqueIdentifier);
-                    foreach (SlipItem item in enumerable)
+                    foreach (SlipItem item in updatedItems)
                     {
                         sqlCommand.Parameters["@Upcharge"].Value = item.Upcharge;
                         sqlCommand.Parameters["@ID"].Value = item.ID;
@@ -125,7 +125,7 @@ namespace MainModule.Royal.Pickup
                         {
                             // Invoice numbers are joined with no separator. The result goes into
                             // StrCom1, which is VarChar(40).
-                            empty += invoicePayment2.InvoiceNo;
+                            invoiceNos += invoicePayment2.InvoiceNo;
                             SqlCommand sqlCommand2 = sqlConnection.CreateCommand();
                             sqlCommand2.CommandText = "update Invoice SET Credit=@Credit, Balance=@Balance WHERE ID = @ID;";
                             sqlCommand2.Parameters.Add("@Balance", SqlDbType.Money);
@@ -145,13 +145,13 @@ namespace MainModule.Royal.Pickup
                 {
                     // Limits the text to the 40-character StrCom1 parameter. Any string longer
                     // than 40 is cut to 39 characters.
-                    if (empty.Length > 40)
+                    if (invoiceNos.Length > 40)
                     {
-                        empty = empty.Substring(0, 39);
+                        invoiceNos = invoiceNos.Substring(0, 39);
                     }
                     // The amount used is read from the displayed label with "$" stripped, not from
-                    // num, so the log matches what the screen showed.
-                    decimal num3 = Convert.ToDecimal(lblCredit.Text.Replace("$", ""));
+                    // creditLeft, so the log matches what the screen showed.
+                    decimal creditUsed = Convert.ToDecimal(lblCredit.Text.Replace("$", ""));
                     SqlConnection sqlConnection2 = new SqlConnection(connectionString);
                     sqlConnection2.Open();
                     SqlCommand sqlCommand3 = sqlConnection2.CreateCommand();
@@ -169,20 +169,20 @@ namespace MainModule.Royal.Pickup
                     sqlCommand3.Parameters.Add("@StrCom1", SqlDbType.VarChar, 40);
                     sqlCommand3.Parameters["@CustomerID"].Value = CustomerID;
                     sqlCommand3.Parameters["@Amount"].Value = Convert.ToDecimal(customer.Credit);
-                    sqlCommand3.Parameters["@Used"].Value = num3;
-                    sqlCommand3.Parameters["@Balance"].Value = Convert.ToDecimal(customer.Credit) - num3;
+                    sqlCommand3.Parameters["@Used"].Value = creditUsed;
+                    sqlCommand3.Parameters["@Balance"].Value = Convert.ToDecimal(customer.Credit) - creditUsed;
                     sqlCommand3.Parameters["@Reason"].Value = "Used in pickup";
                     sqlCommand3.Parameters["@CreatedDate"].Value = DateTime.Now;
                     sqlCommand3.Parameters["@EmpID"].Value = SettingInfo.EmployeeID;
                     sqlCommand3.Parameters["@Type"].Value = 11;
-                    sqlCommand3.Parameters["@StrCom1"].Value = empty;
+                    sqlCommand3.Parameters["@StrCom1"].Value = invoiceNos;
                     sqlCommand3.ExecuteNonQuery();
                     // The same command object is reused, so parameters from the insert stay
                     // attached next to @Credit and @CustID.
                     sqlCommand3.CommandText = "Update Customer set Credit=@Credit Where ID = @CustID ";
                     sqlCommand3.Parameters.Add("@Credit", SqlDbType.Money);
                     sqlCommand3.Parameters.Add("@CustID", SqlDbType.Int);
-                    sqlCommand3.Parameters["@Credit"].Value = Convert.ToDecimal(customer.Credit) - num3;
+                    sqlCommand3.Parameters["@Credit"].Value = Convert.ToDecimal(customer.Credit) - creditUsed;
                     sqlCommand3.Parameters["@CustID"].Value = CustomerID;
                     sqlCommand3.ExecuteNonQuery();
                     sqlConnection2.Close();
@@ -252,7 +252,7 @@ namespace MainModule.Royal.Pickup
                     Page_Card = 0M;
                 }
             }
-            decimal num2 = Page_Cash + Page_Check + Page_Card + Page_Charge;
+            decimal payment = Page_Cash + Page_Check + Page_Card + Page_Charge;
             // The terminal runs only when integration is on and card is positive. Cancelling the
             // terminal dialog stops the whole payment with nothing posted.
             if (Page_Card > decimal.Zero && SettingInfo.CCIntegration == "1")
@@ -310,20 +310,20 @@ namespace MainModule.Royal.Pickup
                 {
                     if (Page_Cash + Page_Card + Page_Check >= Page_AmountDue - Page_Discount)
                     {
-                        PaymentProcess(Page_AmountDue, num2, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
+                        PaymentProcess(Page_AmountDue, payment, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
                     }
                     else if (Page_Cash + Page_Card + Page_Check < Page_AmountDue)
                     {
-                        PaymentProcess(Page_AmountDue, num2, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
+                        PaymentProcess(Page_AmountDue, payment, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
                     }
                 }
                 else if (Page_Cash + Page_Card + Page_Check >= Page_AmountDue)
                 {
-                    PaymentProcess(Page_AmountDue, num2, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
+                    PaymentProcess(Page_AmountDue, payment, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
                 }
                 else if (Page_Cash + Page_Card + Page_Check < Page_AmountDue)
                 {
-                    PaymentProcess(Page_AmountDue, num2, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
+                    PaymentProcess(Page_AmountDue, payment, getPayType(), Page_Cash, Page_Card, Page_Check, Page_Credit);
                 }
                 if (Options.WebCamera == 1 && cameraExist())
                 {
@@ -331,15 +331,15 @@ namespace MainModule.Royal.Pickup
                 }
                 if (Page_AmountDue > decimal.Zero)
                 {
-                    string text = "";
-                    text += RawPrinterHelper.escDrawer;
+                    string drawerCommand = "";
+                    drawerCommand += RawPrinterHelper.escDrawer;
                     if (Options.REmployeeCashdrawer == 1 && SettingInfo.checkPassword)
                     {
-                        RawPrinterHelper.SendStringToPrinter(SettingInfo.EmployeeCashdrawer, text);
+                        RawPrinterHelper.SendStringToPrinter(SettingInfo.EmployeeCashdrawer, drawerCommand);
                     }
                     else
                     {
-                        RawPrinterHelper.SendStringToPrinter(PrinterName, text);
+                        RawPrinterHelper.SendStringToPrinter(PrinterName, drawerCommand);
                     }
                 }
                 // Change is cash less what is left after card, check, credit and discount.
@@ -376,18 +376,18 @@ namespace MainModule.Royal.Pickup
 
         private void printReceipt()
         {
-            string text = "     ";
-            string text2 = "     ";
-            string text3 = "";
-            text3 = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + BusinessInfo.BusinessName.ToUpper() + "\n";
-            text3 = text3 + RawPrinterHelper.escBigCharOff + BusinessInfo.PhoneNo + "\n";
-            text3 = text3 + RawPrinterHelper.escBigCharOff + BusinessInfo.Address + "\n" + BusinessInfo.City + " " + BusinessInfo.State + " " + BusinessInfo.Zipcode + "\n\n";
+            string indent = "     ";
+            string timePadding = "     ";
+            string receipt = "";
+            receipt = RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escBigCharOn + BusinessInfo.BusinessName.ToUpper() + "\n";
+            receipt = receipt + RawPrinterHelper.escBigCharOff + BusinessInfo.PhoneNo + "\n";
+            receipt = receipt + RawPrinterHelper.escBigCharOff + BusinessInfo.Address + "\n" + BusinessInfo.City + " " + BusinessInfo.State + " " + BusinessInfo.Zipcode + "\n\n";
             // Amount Recvd excludes charge and credit.
-            text3 = string.Concat(text3 + RawPrinterHelper.escClear + RawPrinterHelper.escRight + $"{DateTime.Now:d}" + " " + $"{DateTime.Now:T}" + text2 + "\n\n" + RawPrinterHelper.escLeft + text + "Name         : " + lblName.Content.ToString() + "\n" + RawPrinterHelper.escLeft + text + "Invoice No   : " + strInvoiceNos.TrimStart() + "\n" + RawPrinterHelper.escLeft + text + "Amount Recvd : $" + (Page_Cash + Page_Card + Page_Check).ToString("0.00", CultureInfo.InvariantCulture) + "\n" + "\n" + RawPrinterHelper.escCenter + "Thank you for your business.\n");
-            text3 += "\n\n\n\n";
-            text3 += RawPrinterHelper.escCutPaperAfterFeed;
-            text3 += "\n\n\n";
-            RawPrinterHelper.PrintString(PrinterName, text3);
+            receipt = string.Concat(receipt + RawPrinterHelper.escClear + RawPrinterHelper.escRight + $"{DateTime.Now:d}" + " " + $"{DateTime.Now:T}" + timePadding + "\n\n" + RawPrinterHelper.escLeft + indent + "Name         : " + lblName.Content.ToString() + "\n" + RawPrinterHelper.escLeft + indent + "Invoice No   : " + strInvoiceNos.TrimStart() + "\n" + RawPrinterHelper.escLeft + indent + "Amount Recvd : $" + (Page_Cash + Page_Card + Page_Check).ToString("0.00", CultureInfo.InvariantCulture) + "\n" + "\n" + RawPrinterHelper.escCenter + "Thank you for your business.\n");
+            receipt += "\n\n\n\n";
+            receipt += RawPrinterHelper.escCutPaperAfterFeed;
+            receipt += "\n\n\n";
+            RawPrinterHelper.PrintString(PrinterName, receipt);
         }
 
         /// <summary>
@@ -414,10 +414,10 @@ namespace MainModule.Royal.Pickup
                     dlgPickupReturnRoyal.TotalAmount = Page_AmountDue.ToString("0.00", CultureInfo.InvariantCulture);
                     // Same change formula as in the pay flow. It can be negative when the amount
                     // is underpaid.
-                    decimal num = Page_Cash - (Page_AmountDue - Page_Card - Page_Check - Page_Credit - Page_Discount);
-                    dlgPickupReturnRoyal.DisplayChange = num.ToString("0.00", CultureInfo.InvariantCulture);
+                    decimal change = Page_Cash - (Page_AmountDue - Page_Card - Page_Check - Page_Credit - Page_Discount);
+                    dlgPickupReturnRoyal.DisplayChange = change.ToString("0.00", CultureInfo.InvariantCulture);
                     dlgPickupReturnRoyal.ShowDialog();
-                    GlobalModules.writeHistoryToFile(20, "@@@Pickup  - Total : " + lblAmount.Text.PadLeft(8) + " => Cash Paid :" + lblCash.Text.PadLeft(8) + " / Cash Change :" + num.ToString("0.00", CultureInfo.InvariantCulture) + " Invoice# : " + strInvoiceNos);
+                    GlobalModules.writeHistoryToFile(20, "@@@Pickup  - Total : " + lblAmount.Text.PadLeft(8) + " => Cash Paid :" + lblCash.Text.PadLeft(8) + " / Cash Change :" + change.ToString("0.00", CultureInfo.InvariantCulture) + " Invoice# : " + strInvoiceNos);
                     if (dlgPickupReturnRoyal.DialogResult == System.Windows.Forms.DialogResult.OK)
                     {
                         if (dlgPickupReturnRoyal.ButtonChoice == 0)
@@ -521,14 +521,14 @@ namespace MainModule.Royal.Pickup
         /// </summary>
         private string getInvoiceNos()
         {
-            string text = "";
+            string invoiceNos = "";
             for (int i = 0; i < grdInventory.SelectedItems.Count; i++)
             {
-                string[] array = ((GridPickupInvoice)grdInventory.SelectedItems[i]).InvoiceNoStatus.Split('\n');
-                text = text + " " + array[0];
+                string[] lines = ((GridPickupInvoice)grdInventory.SelectedItems[i]).InvoiceNoStatus.Split('\n');
+                invoiceNos = invoiceNos + " " + lines[0];
             }
-            text = text.TrimStart();
-            return text;
+            invoiceNos = invoiceNos.TrimStart();
+            return invoiceNos;
         }
     }
 }
