@@ -297,7 +297,7 @@ namespace MainModule.Royal.More
             }
             if (this.Page_intShirtPcs > 0)
             {
-              for (int index2 = 0; index2 < MainModule.Common.Options.NoOfShirtCopies; ++index2)
+              for (int copy = 0; copy < MainModule.Common.Options.NoOfShirtCopies; ++copy)
               {
                 if (MainModule.Common.SettingInfo.InvoiceType == 1)
                 {
@@ -326,13 +326,13 @@ namespace MainModule.Royal.More
                 else
                   shirtFooter += "\n";
                 shirtFooter = shirtFooter + RawPrinterHelper.escCutPaperAfterFeed + "\n";
-                string Text2 = header + "\n" + shirtBody + "\n" + shirtFooter + "\n";
-                RawPrinterHelper.PrintString(this.PrinterName, Text2);
+                string shirtTicket = header + "\n" + shirtBody + "\n" + shirtFooter + "\n";
+                RawPrinterHelper.PrintString(this.PrinterName, shirtTicket);
               }
             }
             if (this.Page_intHHPcs > 0)
             {
-              for (int index2 = 0; index2 < MainModule.Common.Options.NoOfHHCopies; ++index2)
+              for (int copy = 0; copy < MainModule.Common.Options.NoOfHHCopies; ++copy)
               {
                 string houseHoldBody = RawPrinterHelper.escEmpOn + RawPrinterHelper.escDoubleHeight + this.getHouseHoldBodyString() + "------------------------------------------------";
                 string houseHoldFooter = RawPrinterHelper.escBarcodeNo01 + " " + this.Page_intHHPcs.ToString() + RawPrinterHelper.escBigCharOff + " Pcs" + "\n" + RawPrinterHelper.escClear + "------------------------------------------------" + "\n\n" + RawPrinterHelper.escCenter + RawPrinterHelper.escBarcodeNo02 + "HOUSEHOLD" + "\n\n";
@@ -341,8 +341,8 @@ namespace MainModule.Royal.More
                 else
                   houseHoldFooter += "\n";
                 houseHoldFooter = houseHoldFooter + RawPrinterHelper.escCutPaperAfterFeed + "\n";
-                string Text2 = header + "\n" + houseHoldBody + "\n" + houseHoldFooter + "\n";
-                RawPrinterHelper.PrintString(this.PrinterName, Text2);
+                string houseHoldTicket = header + "\n" + houseHoldBody + "\n" + houseHoldFooter + "\n";
+                RawPrinterHelper.PrintString(this.PrinterName, houseHoldTicket);
               }
             }
           }

@@ -423,7 +423,7 @@ namespace MainModule.Royal.More
                 {
                     // Shirt copies print only when the ticket has shirts, NoOfShirtCopies times,
                     // regardless of totCopy.
-                    for (int i0 = 0; i0 < Options.NoOfShirtCopies; i0++)
+                    for (int copy = 0; copy < Options.NoOfShirtCopies; copy++)
                     {
                         RawPrinterHelper.PrintString(PrinterName, strComments);
 
