@@ -383,7 +383,7 @@ namespace MainModule.Royal.Pickup
             receipt = receipt + RawPrinterHelper.escBigCharOff + BusinessInfo.PhoneNo + "\n";
             receipt = receipt + RawPrinterHelper.escBigCharOff + BusinessInfo.Address + "\n" + BusinessInfo.City + " " + BusinessInfo.State + " " + BusinessInfo.Zipcode + "\n\n";
             // Amount Recvd excludes charge and credit.
-            receipt = string.Concat(receipt + RawPrinterHelper.escClear + RawPrinterHelper.escRight + $"{DateTime.Now:d}" + " " + $"{DateTime.Now:T}" + timePadding + "\n\n" + RawPrinterHelper.escLeft + indent + "Name         : " + lblName.Content.ToString() + "\n" + RawPrinterHelper.escLeft + indent + "Invoice No   : " + strInvoiceNos.TrimStart() + "\n" + RawPrinterHelper.escLeft + indent + "Amount Recvd : $" + (Page_Cash + Page_Card + Page_Check).ToString("0.00", CultureInfo.InvariantCulture) + "\n" + "\n" + RawPrinterHelper.escCenter + "Thank you for your business.\n");
+            receipt = receipt + RawPrinterHelper.escClear + RawPrinterHelper.escRight + $"{DateTime.Now:d}" + " " + $"{DateTime.Now:T}" + timePadding + "\n\n" + RawPrinterHelper.escLeft + indent + "Name         : " + lblName.Content.ToString() + "\n" + RawPrinterHelper.escLeft + indent + "Invoice No   : " + strInvoiceNos.TrimStart() + "\n" + RawPrinterHelper.escLeft + indent + "Amount Recvd : $" + (Page_Cash + Page_Card + Page_Check).ToString("0.00", CultureInfo.InvariantCulture) + "\n" + "\n" + RawPrinterHelper.escCenter + "Thank you for your business.\n";
             receipt += "\n\n\n\n";
             receipt += RawPrinterHelper.escCutPaperAfterFeed;
             receipt += "\n\n\n";
