@@ -325,7 +325,7 @@ namespace MainModule.Royal.More
         /// Rebuilds the invoice list for one customer. It uses the drop-date range and the All,
         /// Drop or Pickup filter, and fills the grand total and zero-pay labels.
         /// </summary>
-        private void findPickupList_Display(int parkCustomerID)
+        private void findPickupList_Display(int parCustomerID)
         {
             decimal totalBalanceAmount = 0;
             decimal totalAmount = 0;
@@ -361,7 +361,7 @@ namespace MainModule.Royal.More
                 // keeping this order.
                 SqlCommand selectCommand = new SqlCommand("Select * From Invoice where ( Invoice.CustomerID = @CustomerID )  and ( Invoice.Voided = 'False'  and Invoice.FinalVersion = 'True' ) and  ( Invoice.DropDate Between @DropFrom and @DropTo) " + condition + " order by Invoice.InvoiceNo;", myConn);
                 selectCommand.CommandType = CommandType.Text;
-                selectCommand.Parameters.AddWithValue("@CustomerID", parkCustomerID);
+                selectCommand.Parameters.AddWithValue("@CustomerID", parCustomerID);
                 selectCommand.Parameters.AddWithValue("@DropFrom", dpFrom.SelectedDate.Value);
                 // Between is inclusive, so one day is added to make the whole To day count.
                 // Picking 03/15 gives an upper bound of 03/16 00:00, so an order dropped on 03/15
