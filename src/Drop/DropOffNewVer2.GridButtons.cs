@@ -46,9 +46,9 @@ namespace MainModule.Drop
                     // and the remaining tax is added back on below.
                     slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
                     // The item's button index is 1-based, so itemButtons is read at intButtonIndex
-                    // - 1. Multiplying by new Decimal(1, 0, 0, false, 2), which is 0.01, turns a
+                    // - 1. Multiplying by 0.01 turns a
                     // percent into a fraction. For example, a TaxRate of 8.875 becomes 0.08875.
-                    this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, (byte)2);
+                    this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
                     // This is the tax that was charged on one discounted unit. It comes off Tax,
                     // and the remaining Tax is added to FinalPrice.
                     decimal num3 = (slipItems[Page_intCurrentGridIndex].UnitPrice - num2) * this.Page_currentItemTaxRate;
@@ -84,7 +84,7 @@ namespace MainModule.Drop
                     }
                     else
                         this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL = this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL - unitPrice;
-                    decimal num1 = (isAlteration ? (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2) : this.getDicsountRate()) * unitPrice;
+                    decimal num1 = (isAlteration ? (decimal)this.customer.DiscountAL * 0.01M : this.getDicsountRate()) * unitPrice;
                     // The discount for one unit of the upcharge is cut to two places the same way,
                     // by formatting and parsing back, so it matches what was added when the
                     // upcharge went on.
@@ -97,7 +97,7 @@ namespace MainModule.Drop
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = this.slipItems[this.Page_intCurrentGridIndex].Subtotal - this.slipItems[this.Page_intCurrentGridIndex].Discount;
                     // The tax rate is the item button's percent times 0.01, read at intButtonIndex
                     // - 1 because that index is 1-based. For example, 6 becomes 0.06.
-                    this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[this.slipItems[this.Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * new Decimal(1, 0, 0, false, (byte)2);
+                    this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[this.slipItems[this.Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
                     this.slipItems[this.Page_intCurrentGridIndex].Tax = this.slipItems[this.Page_intCurrentGridIndex].Tax - (unitPrice - num2) * (isAlteration ? this.getTaxRateForAlter(this.slipItems[this.Page_intCurrentGridIndex].ItemDescription) : this.Page_currentItemTaxRate);
                     this.slipItems[this.Page_intCurrentGridIndex].Tax = Math.Round(this.slipItems[this.Page_intCurrentGridIndex].Tax, 2);
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = this.slipItems[this.Page_intCurrentGridIndex].FinalPrice + this.slipItems[this.Page_intCurrentGridIndex].Tax;
@@ -327,7 +327,7 @@ namespace MainModule.Drop
 
         private decimal getAlterationDiscount(decimal amount)
         {
-            decimal num = Convert.ToDecimal(Strings.FormatNumber((decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2) * amount, 2));
+            decimal num = Convert.ToDecimal(Strings.FormatNumber((decimal)this.customer.DiscountAL * 0.01M * amount, 2));
             if (Options.Rounding == 1)
                 num = this.treatRounding(num);
             return num;
@@ -400,7 +400,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             // DiscountAL is a percent and is scaled by 0.01. For example, 10
                             // becomes 0.10, so a 20.00 alteration gets a discount of 2.00.
-                            decimal d1 = (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2);
+                            decimal d1 = (decimal)this.customer.DiscountAL * 0.01M;
                             decimal num1 = d1 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -437,7 +437,7 @@ namespace MainModule.Drop
                         // The subtotal restarts from the non-alteration part, and the alteration
                         // part restarts from zero, before the new alterations are added back.
                         slipItem.Subtotal = slipItem.SubtotalButAL;
-                        slipItem.SubtotalAL = new Decimal();
+                        slipItem.SubtotalAL = 0M;
                         foreach (AlterationOption alterationOption in dlgAlteration.GridAlterationOptions)
                         {
                             SlipItemOption slipItemOption = new SlipItemOption();
@@ -468,7 +468,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2);
+                            decimal d2 = (decimal)this.customer.DiscountAL * 0.01M;
                             decimal num1 = d2 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -565,7 +565,7 @@ namespace MainModule.Drop
                             slipItem.Subtotal = slipItem.Subtotal + slipItemOption.Subtotal;
                             slipItem.SubtotalButAL = slipItem.SubtotalButAL;
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
-                            decimal d1 = (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2);
+                            decimal d1 = (decimal)this.customer.DiscountAL * 0.01M;
                             decimal num1 = d1 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -597,7 +597,7 @@ namespace MainModule.Drop
                             }
                         }
                         slipItem.Subtotal = slipItem.SubtotalButAL;
-                        slipItem.SubtotalAL = new Decimal();
+                        slipItem.SubtotalAL = 0M;
                         foreach (AlterationOption alterationOption in dlgAlteration.GridAlterationOptions)
                         {
                             SlipItemOption slipItemOption = new SlipItemOption();
@@ -631,7 +631,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = (decimal)this.customer.DiscountAL * new decimal(1, 0, 0, false, (byte)2);
+                            decimal d2 = (decimal)this.customer.DiscountAL * 0.01M;
                             decimal num1 = d2 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -690,11 +690,11 @@ namespace MainModule.Drop
                 // storage, text and upcharge fields are still reset to zero or false after that.
                 if (this.Page_boEditMode)
                     this.getInvoiceInfoFromDB(this.Page_intInvoicePID);
-                this.slip.Balance = new Decimal();
+                this.slip.Balance = 0M;
                 this.slip.IsStorage = false;
-                this.slip.AccountBalance = new Decimal();
+                this.slip.AccountBalance = 0M;
                 this.slip.IsTextService = false;
-                this.slip.Upcharge = new Decimal();
+                this.slip.Upcharge = 0M;
                 // The item lists are cleared last, after the totals labels and the slip have been
                 // reset.
                 this.slipItems.Clear();

@@ -343,9 +343,9 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        // TaxRate is a percentage. The decimal constructed here is 0.01, so 8.25
+                        // TaxRate is a percentage. The factor here is 0.01, so 8.25
                         // becomes 0.0825.
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem.intButtonIndex - 1].TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem.intButtonIndex - 1].TaxRate) * 0.01M;
                     }
                     if (Page_currentItemTaxRate != decimal.Zero)
                     {
@@ -360,7 +360,7 @@ namespace MainModule.Drop
                         // With no item-level rate, the category whose CategoryID equals
                         // Page_intCurrentGroup × 10 (as text) supplies the rate. First throws if
                         // no such category exists, and the catch block reports it.
-                        decimal d2 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        decimal d2 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
                         slipItem.Tax += (num5 - d) * d2;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
@@ -409,7 +409,7 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem2.intButtonIndex - 1].TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem2.intButtonIndex - 1].TaxRate) * 0.01M;
                     }
                     if (Page_currentItemTaxRate != decimal.Zero)
                     {
@@ -418,7 +418,7 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        decimal d4 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * new decimal(1, 0, 0, isNegative: false, 2);
+                        decimal d4 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
                         slipItem2.Tax += (num7 - d3) * d4;
                         slipItem2.Tax = Math.Round(slipItem2.Tax, 2);
                     }
