@@ -84,7 +84,7 @@ namespace MainModule.Drop
                     }
                     else
                         this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL = this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL - unitPrice;
-                    decimal num1 = (isAlteration ? (decimal)this.customer.DiscountAL * 0.01M : this.getDicsountRate()) * unitPrice;
+                    decimal num1 = (isAlteration ? this.customer.DiscountAL * 0.01M : this.getDicsountRate()) * unitPrice;
                     // The discount for one unit of the upcharge is cut to two places the same way,
                     // by formatting and parsing back, so it matches what was added when the
                     // upcharge went on.
@@ -231,7 +231,7 @@ namespace MainModule.Drop
                     gridItemOption.Description = slipItemOption.Description;
                     // Subtotal is turned into a string before formatting, so the "0.00" pattern
                     // has no effect and the decimal's own text is shown.
-                    gridItemOption.Price = string.Format("{0:0.00}", (object)slipItemOption.Subtotal.ToString());
+                    gridItemOption.Price = string.Format("{0:0.00}", slipItemOption.Subtotal.ToString());
                     this.gridItemOptions.Add(gridItemOption);
                 }
             }
@@ -254,12 +254,12 @@ namespace MainModule.Drop
                 if (Convert.ToInt16(this.gridItemOptions[this.dgUpcharge.SelectedIndex].Quantity) > 1)
                 {
                     this.btnMinus.IsEnabled = true;
-                    this.btnMinus.Foreground = (Brush)new BrushConverter().ConvertFrom((object)"#FFFF0000");
+                    this.btnMinus.Foreground = (Brush)new BrushConverter().ConvertFrom("#FFFF0000");
                 }
                 else
                 {
                     this.btnMinus.IsEnabled = false;
-                    this.btnMinus.Foreground = (Brush)new BrushConverter().ConvertFrom((object)"#FFB8B0B0");
+                    this.btnMinus.Foreground = (Brush)new BrushConverter().ConvertFrom("#FFB8B0B0");
                 }
             }
             catch (Exception ex)
@@ -280,7 +280,7 @@ namespace MainModule.Drop
         {
             // This puts the count back to its default of 1, and makes the next keypad press start
             // a new number.
-            this.lblCount.Content = (object)"1";
+            this.lblCount.Content = "1";
             this.Page_keyPadClickStarted = false;
             this.Page_OneCopyFlag = false;
             if (this.grdWF.Visibility != Visibility.Visible)
@@ -300,11 +300,11 @@ namespace MainModule.Drop
                 // digits.
                 if (this.Page_keyPadClickStarted)
                 {
-                    this.lblCount.Content = (object)(this.lblCount.Content?.ToString() + str);
+                    this.lblCount.Content = this.lblCount.Content?.ToString() + str;
                 }
                 else
                 {
-                    this.lblCount.Content = (object)str;
+                    this.lblCount.Content = str;
                     this.Page_keyPadClickStarted = true;
                 }
                 // When the weight panel is visible, the keyed count goes to the pound box instead
@@ -327,7 +327,7 @@ namespace MainModule.Drop
 
         private decimal getAlterationDiscount(decimal amount)
         {
-            decimal num = Convert.ToDecimal(Strings.FormatNumber((decimal)this.customer.DiscountAL * 0.01M * amount, 2));
+            decimal num = Convert.ToDecimal(Strings.FormatNumber(this.customer.DiscountAL * 0.01M * amount, 2));
             if (Options.Rounding == 1)
                 num = this.treatRounding(num);
             return num;
@@ -352,7 +352,7 @@ namespace MainModule.Drop
                 };
                 // The item must be found in items. If it is not, obj1 is null and reading
                 // ImagePath throws into the catch below.
-                Model.Item obj1 = this.items.Find((Predicate<Model.Item>)(x => x.ItemID == dlgAlteration.ItemID));
+                Model.Item obj1 = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
                 dlgAlteration.ItemImagePath = obj1.ImagePath;
                 dlgAlteration.BoDcTogether = true;
                 dlgAlteration.StrDcPrice = slipItem.Subtotal.ToString();
@@ -400,7 +400,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             // DiscountAL is a percent and is scaled by 0.01. For example, 10
                             // becomes 0.10, so a 20.00 alteration gets a discount of 2.00.
-                            decimal d1 = (decimal)this.customer.DiscountAL * 0.01M;
+                            decimal d1 = this.customer.DiscountAL * 0.01M;
                             decimal num1 = d1 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -468,7 +468,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = (decimal)this.customer.DiscountAL * 0.01M;
+                            decimal d2 = this.customer.DiscountAL * 0.01M;
                             decimal num1 = d2 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -509,7 +509,7 @@ namespace MainModule.Drop
                 dlgAlteration.ItemID = slipItem.ItemID;
                 dlgAlteration.ConnectionString = this.connectionString;
                 dlgAlteration.ItemName = slipItem.ItemDescription;
-                Model.Item obj1 = this.items.Find((Predicate<Model.Item>)(x => x.ItemID == dlgAlteration.ItemID));
+                Model.Item obj1 = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
                 dlgAlteration.ItemImagePath = obj1.ImagePath;
                 dlgAlteration.BoDcTogether = true;
                 dlgAlteration.StrDcPrice = slipItem.Subtotal.ToString();
@@ -565,7 +565,7 @@ namespace MainModule.Drop
                             slipItem.Subtotal = slipItem.Subtotal + slipItemOption.Subtotal;
                             slipItem.SubtotalButAL = slipItem.SubtotalButAL;
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
-                            decimal d1 = (decimal)this.customer.DiscountAL * 0.01M;
+                            decimal d1 = this.customer.DiscountAL * 0.01M;
                             decimal num1 = d1 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)
@@ -631,7 +631,7 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = (decimal)this.customer.DiscountAL * 0.01M;
+                            decimal d2 = this.customer.DiscountAL * 0.01M;
                             decimal num1 = d2 * slipItemOption.Subtotal;
                             decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
                             if (Options.Rounding == 1)

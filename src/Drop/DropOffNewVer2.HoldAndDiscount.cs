@@ -391,7 +391,7 @@ namespace MainModule.Drop
                                     // Convert.ToInt16 rounds the total percent to a whole number.
                                     // 12.5 becomes 12, because .NET rounds to even. For a subtotal
                                     // of 40.00 at 15 percent, discountAmt is 6.00.
-                                    decimal discountAmt = (subtotal * (decimal)Convert.ToInt16(totalAmt) * 0.01M);
+                                    decimal discountAmt = (subtotal * Convert.ToInt16(totalAmt) * 0.01M);
                                     if (this.slip.ALAmt > 0)
                                     {
                                         this.customer.DiscountAL = Convert.ToInt16(totalAmt);

@@ -60,7 +60,7 @@ namespace MainModule.Drop
                         // Percentage of the non-alteration subtotal. Example: SubtotalButAL 20.00
                         // at DiscountDC 15 gives 3.00. With a 8 percent rate, tax is (20.00 -
                         // 3.00) * 0.08 = 1.36, and FinalPrice = SubtotalAL + 17.00 + 1.36.
-                        decimal discountDC = item.SubtotalButAL * (decimal)customer.DiscountDC * 0.01m;
+                        decimal discountDC = item.SubtotalButAL * customer.DiscountDC * 0.01m;
                         // Rounds to two decimals by formatting to text and parsing it back under
                         // the current culture.
                         discountDC = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discountDC, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
@@ -78,7 +78,7 @@ namespace MainModule.Drop
                     }
                     else if (item.ItemCode.Contains("L") && customer.DiscountLD > 0)
                     {
-                        decimal discountLD = item.SubtotalButAL * (decimal)customer.DiscountLD * 0.01m;
+                        decimal discountLD = item.SubtotalButAL * customer.DiscountLD * 0.01m;
                         discountLD = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discountLD, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
                         if (Common.Options.Rounding == 1)
                             discountLD = treatRounding(discountLD);
@@ -94,7 +94,7 @@ namespace MainModule.Drop
                     }
                     else if (item.ItemCode.Contains("P") && customer.DiscountPO > 0)
                     {
-                        decimal discountPO = item.SubtotalButAL * (decimal)customer.DiscountPO * 0.01m;
+                        decimal discountPO = item.SubtotalButAL * customer.DiscountPO * 0.01m;
                         discountPO = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discountPO, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
                         if (Common.Options.Rounding == 1)
                             discountPO = treatRounding(discountPO);
@@ -110,7 +110,7 @@ namespace MainModule.Drop
                     }
                     else if (item.ItemCode.Contains("O") && customer.DiscountOT > 0)
                     {
-                        decimal discountOT = item.SubtotalButAL * (decimal)customer.DiscountOT * 0.01m;
+                        decimal discountOT = item.SubtotalButAL * customer.DiscountOT * 0.01m;
                         discountOT = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discountOT, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
                         if (Common.Options.Rounding == 1)
                             discountOT = treatRounding(discountOT);
@@ -130,7 +130,7 @@ namespace MainModule.Drop
                     // alteration amounts are added onto what was set above in the same pass.
                     if (item.ItemCode.Contains("A"))
                     {
-                        decimal discountAL = item.SubtotalAL * (decimal)customer.DiscountAL * 0.01m;
+                        decimal discountAL = item.SubtotalAL * customer.DiscountAL * 0.01m;
                         discountAL = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discountAL, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault));
 
                         if (Common.Options.Rounding == 1)

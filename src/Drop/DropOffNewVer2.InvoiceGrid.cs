@@ -326,7 +326,7 @@ namespace MainModule.Drop
                             slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
                         }
                         bool boAlteration = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration;
-                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? (decimal)customer.DiscountAL * 0.01M : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
+                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? customer.DiscountAL * 0.01M : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
                         if (Options.Rounding == 1)
                         {
                             discountPrice = treatRounding(discountPrice);
@@ -639,7 +639,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + dcUnitPrice;
                         }
 
-                        decimal discountPrice = (boAlteration ? (decimal)customer.DiscountAL * 0.01M : getDicsountRate()) * dcUnitPrice;
+                        decimal discountPrice = (boAlteration ? customer.DiscountAL * 0.01M : getDicsountRate()) * dcUnitPrice;
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
 
                         if (Options.Rounding == 1)

@@ -547,7 +547,7 @@ namespace MainModule.Drop
                                 // Starch added on merge uses the stored unit price and the
                                 // lblCount quantity. It goes into Subtotal and into
                                 // ItemStarchCost, so the discount and tax below include it.
-                                decimal CostOfStarch = (decimal)(newItemOptionStarch.UnitPrice * intTempQty);
+                                decimal CostOfStarch = newItemOptionStarch.UnitPrice * intTempQty;
                                 newItemOptionStarch.Quantity = newItemOptionStarch.Quantity + intTempQty;
                                 newItemOptionStarch.Subtotal = newItemOptionStarch.Subtotal + CostOfStarch;
                                 item.Subtotal = item.Subtotal + CostOfStarch;

@@ -194,28 +194,28 @@ namespace MainModule.Drop
                 switch (Page_intCurrentGroup)
                 {
                     case 1:     //DRY CLEANING 
-                        rate = (decimal)customer.DiscountDC;
+                        rate = customer.DiscountDC;
                         break;
                     case 2:     //LAUNDRY
                         // In the laundry group, any item whose description contains SHIRT, in any
                         // case, takes the shirt discount instead of the laundry one.
                         if (Page_currentItemDescription.ToUpper().Contains("SHIRT") == true)
                         {
-                            rate = (decimal)customer.DiscountShirt;
+                            rate = customer.DiscountShirt;
                         }
                         else
                         {
-                            rate = (decimal)customer.DiscountLD;
+                            rate = customer.DiscountLD;
                         }
                         break;
                     case 3:     //ALTERATION
-                        rate = (decimal)customer.DiscountAL;
+                        rate = customer.DiscountAL;
                         break;
                     case 4:     //PRESSED ONLY
-                        rate = (decimal)customer.DiscountPO;
+                        rate = customer.DiscountPO;
                         break;
                     case 5:     //OTHERS
-                        rate = (decimal)customer.DiscountOT;
+                        rate = customer.DiscountOT;
                         break;
                 }
             }
