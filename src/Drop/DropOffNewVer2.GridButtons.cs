@@ -173,13 +173,13 @@ namespace MainModule.Drop
             // last item, for example after the last item was deleted.
             if (this.Page_intCurrentGridIndex < 0 || this.Page_intCurrentGridIndex >= this.slipItems.Count)
             {
-                this.btnEditDetail.IsChecked = new bool?(false);
+                this.btnEditDetail.IsChecked = false;
                 return;
             }
             SlipItem slipItem = this.slipItems[this.Page_intCurrentGridIndex];
             if (slipItem.listSlipItemOptions == null)
             {
-                this.btnEditDetail.IsChecked = new bool?(false);
+                this.btnEditDetail.IsChecked = false;
             }
             else
             {
@@ -188,7 +188,7 @@ namespace MainModule.Drop
                 if (this.Page_boEditDetailMode)
                 {
                     this.Page_boEditDetailMode = false;
-                    this.btnEditDetail.IsChecked = new bool?(false);
+                    this.btnEditDetail.IsChecked = false;
                     this.dgInvoice.Visibility = Visibility.Visible;
                     this.dgUpcharge.Margin = new Thickness(1.0, 830.0, 0.0, -691.0);
                 }
@@ -198,7 +198,7 @@ namespace MainModule.Drop
                     // row is chosen.
                     this.gridItemOptions.Clear();
                     this.Page_boEditDetailMode = true;
-                    this.btnEditDetail.IsChecked = new bool?(true);
+                    this.btnEditDetail.IsChecked = true;
                     this.Page_intCurrentUpchargeGridIndex = -1;
                     try
                     {
@@ -669,7 +669,7 @@ namespace MainModule.Drop
                 this.btnDC.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent));
                 this.reorganizeToggleButton(1);
                 this.Page_intMergeOrSeperate = 0;
-                this.btnMerge.IsChecked = new bool?(true);
+                this.btnMerge.IsChecked = true;
                 this.Page_intCurrentGridIndex = -1;
                 this.btnAlterationWithService.IsEnabled = false;
                 this.Page_intLaundryPcs = 0;
