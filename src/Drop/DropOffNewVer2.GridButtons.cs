@@ -34,14 +34,14 @@ namespace MainModule.Drop
                     slipItems[Page_intCurrentGridIndex].Subtotal -= slipItems[Page_intCurrentGridIndex].UnitPrice;
                     slipItems[Page_intCurrentGridIndex].SubtotalButAL -= slipItems[Page_intCurrentGridIndex].UnitPrice;
                     slipItems[Page_intCurrentGridIndex].Pieces -= slipItems[Page_intCurrentGridIndex].UnitPieces;
-                    decimal num1 = this.getDicsountRate() * slipItems[Page_intCurrentGridIndex].UnitPrice;
+                    decimal rawUnitDiscount = this.getDicsountRate() * slipItems[Page_intCurrentGridIndex].UnitPrice;
                     // The discount for one unit is rounded to two places by formatting it with
                     // Strings.FormatNumber and parsing the text back. A rate of 0.1 on a 12.35
                     // unit price gives 1.235, which becomes a two-place value near 1.24.
-                    decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                    decimal unitDiscount = Convert.ToDecimal(Strings.FormatNumber(rawUnitDiscount, 2));
                     if (Options.Rounding == 1)
-                        num2 = this.treatRounding(num2);
-                    slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - num2;
+                        unitDiscount = this.treatRounding(unitDiscount);
+                    slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - unitDiscount;
                     // The final price is rebuilt from the item's subtotal less its whole discount,
                     // and the remaining tax is added back on below.
                     slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
@@ -51,8 +51,8 @@ namespace MainModule.Drop
                     this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
                     // This is the tax that was charged on one discounted unit. It comes off Tax,
                     // and the remaining Tax is added to FinalPrice.
-                    decimal num3 = (slipItems[Page_intCurrentGridIndex].UnitPrice - num2) * this.Page_currentItemTaxRate;
-                    this.slipItems[Page_intCurrentGridIndex].Tax = this.slipItems[Page_intCurrentGridIndex].Tax - num3;
+                    decimal unitTax = (slipItems[Page_intCurrentGridIndex].UnitPrice - unitDiscount) * this.Page_currentItemTaxRate;
+                    this.slipItems[Page_intCurrentGridIndex].Tax = this.slipItems[Page_intCurrentGridIndex].Tax - unitTax;
                     this.slipItems[Page_intCurrentGridIndex].Tax = Math.Round(this.slipItems[Page_intCurrentGridIndex].Tax, 2);
                     this.slipItems[Page_intCurrentGridIndex].FinalPrice = this.slipItems[Page_intCurrentGridIndex].FinalPrice + this.slipItems[Page_intCurrentGridIndex].Tax;
                     this.slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(this.slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
@@ -84,21 +84,21 @@ namespace MainModule.Drop
                     }
                     else
                         this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL = this.slipItems[this.Page_intCurrentGridIndex].SubtotalButAL - unitPrice;
-                    decimal num1 = (isAlteration ? this.customer.DiscountAL * 0.01M : this.getDicsountRate()) * unitPrice;
+                    decimal rawUnitDiscount = (isAlteration ? this.customer.DiscountAL * 0.01M : this.getDicsountRate()) * unitPrice;
                     // The discount for one unit of the upcharge is cut to two places the same way,
                     // by formatting and parsing back, so it matches what was added when the
                     // upcharge went on.
-                    decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                    decimal unitDiscount = Convert.ToDecimal(Strings.FormatNumber(rawUnitDiscount, 2));
                     if (Options.Rounding == 1)
-                        num2 = this.treatRounding(num2);
-                    this.slipItems[this.Page_intCurrentGridIndex].Discount = this.slipItems[this.Page_intCurrentGridIndex].Discount - num2;
+                        unitDiscount = this.treatRounding(unitDiscount);
+                    this.slipItems[this.Page_intCurrentGridIndex].Discount = this.slipItems[this.Page_intCurrentGridIndex].Discount - unitDiscount;
                     // The final price is rebuilt from the item's whole subtotal and discount, and
                     // the rounded tax is then added back on.
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = this.slipItems[this.Page_intCurrentGridIndex].Subtotal - this.slipItems[this.Page_intCurrentGridIndex].Discount;
                     // The tax rate is the item button's percent times 0.01, read at intButtonIndex
                     // - 1 because that index is 1-based. For example, 6 becomes 0.06.
                     this.Page_currentItemTaxRate = Convert.ToDecimal(this.itemButtons[this.slipItems[this.Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01M;
-                    this.slipItems[this.Page_intCurrentGridIndex].Tax = this.slipItems[this.Page_intCurrentGridIndex].Tax - (unitPrice - num2) * (isAlteration ? this.getTaxRateForAlter(this.slipItems[this.Page_intCurrentGridIndex].ItemDescription) : this.Page_currentItemTaxRate);
+                    this.slipItems[this.Page_intCurrentGridIndex].Tax = this.slipItems[this.Page_intCurrentGridIndex].Tax - (unitPrice - unitDiscount) * (isAlteration ? this.getTaxRateForAlter(this.slipItems[this.Page_intCurrentGridIndex].ItemDescription) : this.Page_currentItemTaxRate);
                     this.slipItems[this.Page_intCurrentGridIndex].Tax = Math.Round(this.slipItems[this.Page_intCurrentGridIndex].Tax, 2);
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = this.slipItems[this.Page_intCurrentGridIndex].FinalPrice + this.slipItems[this.Page_intCurrentGridIndex].Tax;
                     this.slipItems[this.Page_intCurrentGridIndex].FinalPrice = Math.Round(this.slipItems[this.Page_intCurrentGridIndex].FinalPrice, 2);
@@ -295,23 +295,23 @@ namespace MainModule.Drop
             {
                 // The digit is the part of the button name after its first three characters. For
                 // example, a button named "btn7" gives "7".
-                string str = (sender as Button).Name.ToString().Substring(3);
+                string digit = (sender as Button).Name.ToString().Substring(3);
                 // The first press replaces the default "1" in the count, and later presses append
                 // digits.
                 if (this.Page_keyPadClickStarted)
                 {
-                    this.lblCount.Content = this.lblCount.Content?.ToString() + str;
+                    this.lblCount.Content = this.lblCount.Content?.ToString() + digit;
                 }
                 else
                 {
-                    this.lblCount.Content = str;
+                    this.lblCount.Content = digit;
                     this.Page_keyPadClickStarted = true;
                 }
                 // When the weight panel is visible, the keyed count goes to the pound box instead
                 // of counting as a copy choice.
                 if (this.grdWF.Visibility == Visibility.Visible)
                     this.txtByPound.Text = this.lblCount.Content.ToString();
-                else if (str == "1" && Options.PrintOneOption == 1)
+                else if (digit == "1" && Options.PrintOneOption == 1)
                     this.Page_OneCopyFlag = true;
             }
             catch (Exception ex)
@@ -327,10 +327,10 @@ namespace MainModule.Drop
 
         private decimal getAlterationDiscount(decimal amount)
         {
-            decimal num = Convert.ToDecimal(Strings.FormatNumber(this.customer.DiscountAL * 0.01M * amount, 2));
+            decimal discount = Convert.ToDecimal(Strings.FormatNumber(this.customer.DiscountAL * 0.01M * amount, 2));
             if (Options.Rounding == 1)
-                num = this.treatRounding(num);
-            return num;
+                discount = this.treatRounding(discount);
+            return discount;
         }
 
         private void btnAlterationWithService_Click_New(object sender, RoutedEventArgs e)
@@ -350,10 +350,10 @@ namespace MainModule.Drop
                     ConnectionString = this.connectionString,
                     ItemName = slipItem.ItemDescription
                 };
-                // The item must be found in items. If it is not, obj1 is null and reading
+                // The item must be found in items. If it is not, matchingItem is null and reading
                 // ImagePath throws into the catch below.
-                Model.Item obj1 = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
-                dlgAlteration.ItemImagePath = obj1.ImagePath;
+                Model.Item matchingItem = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
+                dlgAlteration.ItemImagePath = matchingItem.ImagePath;
                 dlgAlteration.BoDcTogether = true;
                 dlgAlteration.StrDcPrice = slipItem.Subtotal.ToString();
                 dlgAlteration.totalPieces = slipItem.Quantity;
@@ -400,12 +400,12 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             // DiscountAL is a percent and is scaled by 0.01. For example, 10
                             // becomes 0.10, so a 20.00 alteration gets a discount of 2.00.
-                            decimal d1 = this.customer.DiscountAL * 0.01M;
-                            decimal num1 = d1 * slipItemOption.Subtotal;
-                            decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                            decimal alterationDiscountRate = this.customer.DiscountAL * 0.01M;
+                            decimal rawOptionDiscount = alterationDiscountRate * slipItemOption.Subtotal;
+                            decimal optionDiscount = Convert.ToDecimal(Strings.FormatNumber(rawOptionDiscount, 2));
                             if (Options.Rounding == 1)
-                                num2 = this.treatRounding(num2);
-                            slipItem.Discount = slipItem.Discount + num2;
+                                optionDiscount = this.treatRounding(optionDiscount);
+                            slipItem.Discount = slipItem.Discount + optionDiscount;
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             // The tax is computed from the whole SubtotalAL so far, not added per
                             // option.
@@ -417,12 +417,12 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
                             // ALAmount is the alteration subtotal less the unrounded discount on
                             // the option just added.
-                            slipItem.ALAmount = slipItem.SubtotalAL - d1 * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - alterationDiscountRate * slipItemOption.Subtotal;
                         }
                     }
                     else
                     {
-                        int num = 0;
+                        int insertIndex = 0;
                         // After a RemoveAt the index is stepped back, so the element that shifts
                         // into that slot is checked too.
                         for (int index = 0; index < slipItem.listSlipItemOptions.Count; ++index)
@@ -459,8 +459,8 @@ namespace MainModule.Drop
                             // Alterations are inserted from position 0 in dialog order. This keeps
                             // the indexes of listSlipItemOptions aligned with
                             // listAlterationItemOptions for btnMinus.
-                            slipItem.listSlipItemOptions.Insert(num, slipItemOption);
-                            ++num;
+                            slipItem.listSlipItemOptions.Insert(insertIndex, slipItemOption);
+                            ++insertIndex;
                             if (slipItem.ItemCode.Length <= 1)
                                 slipItem.ItemCode = "A" + slipItem.ItemCode;
                             slipItem.Subtotal = slipItem.Subtotal + slipItemOption.Subtotal;
@@ -468,12 +468,12 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = this.customer.DiscountAL * 0.01M;
-                            decimal num1 = d2 * slipItemOption.Subtotal;
-                            decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                            decimal alterationDiscountRate = this.customer.DiscountAL * 0.01M;
+                            decimal rawOptionDiscount = alterationDiscountRate * slipItemOption.Subtotal;
+                            decimal optionDiscount = Convert.ToDecimal(Strings.FormatNumber(rawOptionDiscount, 2));
                             if (Options.Rounding == 1)
-                                num2 = this.treatRounding(num2);
-                            slipItem.Discount = slipItem.Discount + num2;
+                                optionDiscount = this.treatRounding(optionDiscount);
+                            slipItem.Discount = slipItem.Discount + optionDiscount;
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             slipItem.Tax = slipItem.SubtotalAL * taxRateForAlter;
                             slipItem.Tax = Math.Round(slipItem.Tax, 2);
@@ -481,7 +481,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
-                            slipItem.ALAmount = slipItem.SubtotalAL - d2 * slipItemOption.Subtotal;
+                            slipItem.ALAmount = slipItem.SubtotalAL - alterationDiscountRate * slipItemOption.Subtotal;
                         }
                     }
                 }
@@ -509,8 +509,8 @@ namespace MainModule.Drop
                 dlgAlteration.ItemID = slipItem.ItemID;
                 dlgAlteration.ConnectionString = this.connectionString;
                 dlgAlteration.ItemName = slipItem.ItemDescription;
-                Model.Item obj1 = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
-                dlgAlteration.ItemImagePath = obj1.ImagePath;
+                Model.Item matchingItem = this.items.Find(x => x.ItemID == dlgAlteration.ItemID);
+                dlgAlteration.ItemImagePath = matchingItem.ImagePath;
                 dlgAlteration.BoDcTogether = true;
                 dlgAlteration.StrDcPrice = slipItem.Subtotal.ToString();
                 dlgAlteration.totalPieces = slipItem.Quantity;
@@ -565,12 +565,12 @@ namespace MainModule.Drop
                             slipItem.Subtotal = slipItem.Subtotal + slipItemOption.Subtotal;
                             slipItem.SubtotalButAL = slipItem.SubtotalButAL;
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
-                            decimal d1 = this.customer.DiscountAL * 0.01M;
-                            decimal num1 = d1 * slipItemOption.Subtotal;
-                            decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                            decimal alterationDiscountRate = this.customer.DiscountAL * 0.01M;
+                            decimal rawOptionDiscount = alterationDiscountRate * slipItemOption.Subtotal;
+                            decimal optionDiscount = Convert.ToDecimal(Strings.FormatNumber(rawOptionDiscount, 2));
                             if (Options.Rounding == 1)
-                                num2 = this.treatRounding(num2);
-                            slipItem.Discount = slipItem.Discount + num2;
+                                optionDiscount = this.treatRounding(optionDiscount);
+                            slipItem.Discount = slipItem.Discount + optionDiscount;
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             // Here the tax is added to the existing Tax each time through the
                             // loop.
@@ -580,12 +580,12 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
-                            slipItem.ALAmount = slipItem.SubtotalAL - d1 * slipItem.SubtotalAL;
+                            slipItem.ALAmount = slipItem.SubtotalAL - alterationDiscountRate * slipItem.SubtotalAL;
                         }
                     }
                     else
                     {
-                        int num = 0;
+                        int insertIndex = 0;
                         for (int index = 0; index < slipItem.listSlipItemOptions.Count; ++index)
                         {
                             if (slipItem.listSlipItemOptions[index].IsAlteration)
@@ -616,8 +616,8 @@ namespace MainModule.Drop
                             slipItemOption.isFuturePrice = alterationOption.IsFuturePrice;
                             slipItemOption.Pieces = 0;
                             slipItemOption.Subtotal = alterationOption.Price;
-                            slipItem.listSlipItemOptions.Insert(num, slipItemOption);
-                            ++num;
+                            slipItem.listSlipItemOptions.Insert(insertIndex, slipItemOption);
+                            ++insertIndex;
                             // The "A" prefix is added to a code of at most one letter. If the code
                             // becomes "AA", it is cut back to a single "A".
                             if (slipItem.ItemCode.Length <= 1)
@@ -631,12 +631,12 @@ namespace MainModule.Drop
                             slipItem.SubtotalAL = slipItem.SubtotalAL + slipItemOption.Subtotal;
                             slipItem.listAlterationItemOptions = new List<AlterationOption>();
                             slipItem.listAlterationItemOptions = dlgAlteration.GridAlterationOptions;
-                            decimal d2 = this.customer.DiscountAL * 0.01M;
-                            decimal num1 = d2 * slipItemOption.Subtotal;
-                            decimal num2 = Convert.ToDecimal(Strings.FormatNumber(num1, 2));
+                            decimal alterationDiscountRate = this.customer.DiscountAL * 0.01M;
+                            decimal rawOptionDiscount = alterationDiscountRate * slipItemOption.Subtotal;
+                            decimal optionDiscount = Convert.ToDecimal(Strings.FormatNumber(rawOptionDiscount, 2));
                             if (Options.Rounding == 1)
-                                num2 = this.treatRounding(num2);
-                            slipItem.Discount = slipItem.Discount + num2;
+                                optionDiscount = this.treatRounding(optionDiscount);
+                            slipItem.Discount = slipItem.Discount + optionDiscount;
                             decimal taxRateForAlter = this.getTaxRateForAlter(slipItem.ItemDescription);
                             // The tax is added to the existing tax on each pass of the loop.
                             slipItem.Tax = slipItem.Tax + slipItemOption.Subtotal * taxRateForAlter;
@@ -645,7 +645,7 @@ namespace MainModule.Drop
                             slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                             slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
                             slipItem.FinalPrice = Math.Round(slipItem.FinalPrice, 2);
-                            slipItem.ALAmount = slipItem.SubtotalAL - d2 * slipItem.SubtotalAL;
+                            slipItem.ALAmount = slipItem.SubtotalAL - alterationDiscountRate * slipItem.SubtotalAL;
                         }
                     }
                 }

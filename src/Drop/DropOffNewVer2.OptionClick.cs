@@ -49,13 +49,13 @@ namespace MainModule.Drop
             try
             {
                 int intButtonIndex;
-                string value = (sender as Button).Name.ToString();
-                string text = value.Substring(0, 12);
+                string buttonName = (sender as Button).Name.ToString();
+                string buttonPrefix = buttonName.Substring(0, 12);
                 string upchargeGroupCode = "";
                 int intItemOptionID = 0;
                 string description = "";
                 decimal unitPrice = decimal.Zero;
-                decimal unitPrice2 = decimal.Zero;
+                decimal starchPriceDifference = decimal.Zero;
                 bool isStarch = false;
                 int unitPiece = 0;
                 bool isLeatherItem = false;
@@ -63,16 +63,16 @@ namespace MainModule.Drop
                 Page_OneCopyFlag = false;
                 selectedIndexOfInvoice = dgInvoice.SelectedIndex;
                 SlipItemOption slipItemOption = null;
-                switch (text)
+                switch (buttonPrefix)
                 {
                     case "btnBothItemU":
-                        if (value.Substring(19, 1) == "A")
+                        if (buttonName.Substring(19, 1) == "A")
                         {
-                            intButtonIndex = Convert.ToInt16(value.Substring(20));
+                            intButtonIndex = Convert.ToInt16(buttonName.Substring(20));
                         }
                         else
                         {
-                            intButtonIndex = Convert.ToInt16(value.Substring(19));
+                            intButtonIndex = Convert.ToInt16(buttonName.Substring(19));
                         }
                         intItemOptionID = itemBothItemUpchargeButtons[intButtonIndex - 1].UpchargeID;
                         // The button index is 1-based, so each lookup subtracts 1. The same
@@ -111,13 +111,13 @@ namespace MainModule.Drop
                         }
                         break;
                     case "btnBothItemC":
-                        if (value.Substring(16, 1) == "A")
+                        if (buttonName.Substring(16, 1) == "A")
                         {
-                            intButtonIndex = Convert.ToInt16(value.Substring(17));
+                            intButtonIndex = Convert.ToInt16(buttonName.Substring(17));
                         }
                         else
                         {
-                            intButtonIndex = Convert.ToInt16(value.Substring(16));
+                            intButtonIndex = Convert.ToInt16(buttonName.Substring(16));
                         }
                         slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemBothItemColorButtons[intButtonIndex - 1].UpchargeID);
                         upchargeGroupCode = "CO";
@@ -127,7 +127,7 @@ namespace MainModule.Drop
                         unitPiece = itemBothItemColorButtons[intButtonIndex - 1].ExtraPieces;
                         break;
                     case "btnItemUpcha":
-                        intButtonIndex = Convert.ToInt16(value.Substring(15));
+                        intButtonIndex = Convert.ToInt16(buttonName.Substring(15));
                         slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemUpchargeButtons[intButtonIndex - 1].UpchargeID);
                         upchargeGroupCode = "SU";
                         intItemOptionID = itemUpchargeButtons[intButtonIndex - 1].UpchargeID;
@@ -137,7 +137,7 @@ namespace MainModule.Drop
                         break;
                     case "btnItemStarc":
                         {
-                            intButtonIndex = Convert.ToInt16(value.Substring(13));
+                            intButtonIndex = Convert.ToInt16(buttonName.Substring(13));
                             if (itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text.ToUpper().Contains("STARCH"))
                             {
                                 // A starch choice replaces the starch option at index 0 of the
@@ -152,41 +152,41 @@ namespace MainModule.Drop
                                     // Quantity. After this line, Quantity + 1 is the original
                                     // count used to price the change.
                                     slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity--;
-                                    string text2 = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description;
-                                    string text3 = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
+                                    string starchDescription = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description;
+                                    string newStarchLevel = itemStarchPatternButtons[intButtonIndex - 1].LabelDescription.Text;
                                     // The price charged is only the difference between the new
                                     // level and the old one. The old level's price is read by
                                     // button position: 0 no, 1 light, 2 medium, 3 heavy, 4 extra
                                     // heavy. For example, going from light at 0.50 to heavy at
                                     // 1.00 gives 0.50 per piece.
-                                    if (text2.ToUpper().Contains("NO STARCH"))
+                                    if (starchDescription.ToUpper().Contains("NO STARCH"))
                                     {
                                         // ToUpper also upper-cases the rest of the description, so
                                         // the stored text comes back in capitals.
-                                        text2 = text2.ToUpper().Replace("NO STARCH", text3);
-                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[0].LabelPrice.Content);
+                                        starchDescription = starchDescription.ToUpper().Replace("NO STARCH", newStarchLevel);
+                                        starchPriceDifference = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[0].LabelPrice.Content);
                                     }
-                                    else if (text2.ToUpper().Contains("LIGHT STARCH"))
+                                    else if (starchDescription.ToUpper().Contains("LIGHT STARCH"))
                                     {
-                                        text2 = text2.ToUpper().Replace("LIGHT STARCH", text3);
-                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[1].LabelPrice.Content);
+                                        starchDescription = starchDescription.ToUpper().Replace("LIGHT STARCH", newStarchLevel);
+                                        starchPriceDifference = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[1].LabelPrice.Content);
                                     }
-                                    else if (text2.ToUpper().Contains("MEDIUM STARCH"))
+                                    else if (starchDescription.ToUpper().Contains("MEDIUM STARCH"))
                                     {
-                                        text2 = text2.ToUpper().Replace("MEDIUM STARCH", text3);
-                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[2].LabelPrice.Content);
+                                        starchDescription = starchDescription.ToUpper().Replace("MEDIUM STARCH", newStarchLevel);
+                                        starchPriceDifference = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[2].LabelPrice.Content);
                                     }
-                                    else if (text2.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                    else if (starchDescription.ToUpper().Contains("EXTRA HEAVY STARCH"))
                                     {
-                                        text2 = text2.ToUpper().Replace("EXTRA HEAVY STARCH", text3);
-                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[4].LabelPrice.Content);
+                                        starchDescription = starchDescription.ToUpper().Replace("EXTRA HEAVY STARCH", newStarchLevel);
+                                        starchPriceDifference = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[4].LabelPrice.Content);
                                     }
-                                    else if (text2.ToUpper().Contains("HEAVY STARCH"))
+                                    else if (starchDescription.ToUpper().Contains("HEAVY STARCH"))
                                     {
-                                        text2 = text2.ToUpper().Replace("HEAVY STARCH", text3);
-                                        unitPrice2 = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[3].LabelPrice.Content);
+                                        starchDescription = starchDescription.ToUpper().Replace("HEAVY STARCH", newStarchLevel);
+                                        starchPriceDifference = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content) - Convert.ToDecimal(itemStarchPatternButtons[3].LabelPrice.Content);
                                     }
-                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description = text2;
+                                    slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Description = starchDescription;
                                     slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].UnitPrice = Convert.ToDecimal(itemStarchPatternButtons[intButtonIndex - 1].LabelPrice.Content);
                                     // This subtotal uses the decremented Quantity. Line 253
                                     // recomputes it once lblCount has been added back.
@@ -222,14 +222,14 @@ namespace MainModule.Drop
                                 // The difference is applied to every piece the option already
                                 // covered. For example, 0.50 × (2 + 1) = 1.50 when three pieces
                                 // move from light to heavy. When no starch option exists,
-                                // unitPrice2 is still zero and nothing is charged.
-                                unitPrice = unitPrice2 * (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 ? slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1 : 1);
+                                // starchPriceDifference is still zero and nothing is charged.
+                                unitPrice = starchPriceDifference * (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count > 0 ? slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[0].Quantity + 1 : 1);
                                 unitPiece = itemStarchPatternButtons[intButtonIndex - 1].ExtraPieces;
                             }
                             break;
                         }
                     case "btnItemFabri":
-                        intButtonIndex = Convert.ToInt16(value.Substring(13));
+                        intButtonIndex = Convert.ToInt16(buttonName.Substring(13));
                         slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemFabricButtons[intButtonIndex - 1].UpchargeID);
                         upchargeGroupCode = "FB";
                         intItemOptionID = itemFabricButtons[intButtonIndex - 1].UpchargeID;
@@ -238,7 +238,7 @@ namespace MainModule.Drop
                         unitPiece = itemFabricButtons[intButtonIndex - 1].ExtraPieces;
                         break;
                     case "btnItemColor":
-                        intButtonIndex = Convert.ToInt16(value.Substring(12));
+                        intButtonIndex = Convert.ToInt16(buttonName.Substring(12));
                         slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemColorButtons[intButtonIndex - 1].UpchargeID);
                         upchargeGroupCode = "CO";
                         intItemOptionID = itemColorButtons[intButtonIndex - 1].UpchargeID;
@@ -247,7 +247,7 @@ namespace MainModule.Drop
                         unitPiece = itemColorButtons[intButtonIndex - 1].ExtraPieces;
                         break;
                     case "btnItemBrand":
-                        intButtonIndex = Convert.ToInt16(value.Substring(12));
+                        intButtonIndex = Convert.ToInt16(buttonName.Substring(12));
                         slipItemOption = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Find((SlipItemOption x) => x.ItemOptionID == itemBrandButtons[intButtonIndex - 1].UpchargeID);
                         upchargeGroupCode = "BR";
                         intItemOptionID = itemBrandButtons[intButtonIndex - 1].UpchargeID;
@@ -304,28 +304,28 @@ namespace MainModule.Drop
                     SlipItem slipItem = slipItems.LastOrDefault();
                     // Only the newly added amount is passed through discount and tax. The line's
                     // running totals are increased by it, not rebuilt.
-                    decimal num5 = Convert.ToDecimal(unitPrice * quantity);
-                    int num6 = unitPiece * quantity;
-                    slipItem.Subtotal += num5;
-                    slipItem.SubtotalButAL += num5;
-                    slipItem.Pieces += num6;
+                    decimal addedAmount = Convert.ToDecimal(unitPrice * quantity);
+                    int addedPieces = unitPiece * quantity;
+                    slipItem.Subtotal += addedAmount;
+                    slipItem.SubtotalButAL += addedAmount;
+                    slipItem.Pieces += addedPieces;
                     decimal dicsountRate = getDicsountRate();
                     if (isLeatherItem)
                     {
                         dicsountRate = 0m;
                     }
-                    decimal d = dicsountRate * num5;
+                    decimal addedDiscount = dicsountRate * addedAmount;
                     // FormatNumber rounds the discount to 2 decimals as a display string, which is
                     // then parsed back to decimal. With the default grouping, the string may
                     // contain separators.
-                    d = Convert.ToDecimal(Strings.FormatNumber(d, 2, TriState.UseDefault, TriState.UseDefault));
+                    addedDiscount = Convert.ToDecimal(Strings.FormatNumber(addedDiscount, 2, TriState.UseDefault, TriState.UseDefault));
                     if (Options.Rounding == 1)
                     {
-                        d = treatRounding(d);
+                        addedDiscount = treatRounding(addedDiscount);
                     }
                     if (!isLeatherItem)
                     {
-                        slipItem.Discount += d;
+                        slipItem.Discount += addedDiscount;
                         // FinalPrice is reset to Subtotal minus Discount before tax is added. The
                         // accumulated Tax can therefore be added once without double counting.
                         slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
@@ -352,7 +352,7 @@ namespace MainModule.Drop
                         // Tax is charged on the added amount after its discount. For example,
                         // (10.00 − 1.00) × 0.0825 = 0.7425, which is added to Tax before the total
                         // is rounded to 2 decimals.
-                        slipItem.Tax += (num5 - d) * Page_currentItemTaxRate;
+                        slipItem.Tax += (addedAmount - addedDiscount) * Page_currentItemTaxRate;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
                     else
@@ -360,8 +360,8 @@ namespace MainModule.Drop
                         // With no item-level rate, the category whose CategoryID equals
                         // Page_intCurrentGroup × 10 (as text) supplies the rate. First throws if
                         // no such category exists, and the catch block reports it.
-                        decimal d2 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
-                        slipItem.Tax += (num5 - d) * d2;
+                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
+                        slipItem.Tax += (addedAmount - addedDiscount) * categoryTaxRate;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
                     slipItem.FinalPrice += slipItem.Tax;
@@ -375,70 +375,70 @@ namespace MainModule.Drop
                         // If an option with the same ID is already on the line, its count and
                         // subtotal are overwritten with the merged values rather than added a
                         // second time.
-                        SlipItemOption slipItemOption2 = slipItem.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
-                        if (slipItemOption2 == null)
+                        SlipItemOption existingOption = slipItem.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
+                        if (existingOption == null)
                         {
                             slipItem.listSlipItemOptions.Add(slipItemOption);
                         }
                         else
                         {
-                            slipItemOption2.Quantity = slipItemOption.Quantity;
-                            slipItemOption2.Subtotal = slipItemOption.Subtotal;
+                            existingOption.Quantity = slipItemOption.Quantity;
+                            existingOption.Subtotal = slipItemOption.Subtotal;
                         }
                     }
                 }
                 else
                 {
-                    SlipItem slipItem2 = slipItems[dgInvoice.SelectedIndex];
-                    decimal num7 = Convert.ToDecimal(unitPrice * quantity);
-                    int num8 = unitPiece * quantity;
-                    slipItem2.Subtotal += num7;
-                    slipItem2.SubtotalButAL += num7;
-                    slipItem2.Pieces += num8;
-                    decimal d3 = (isLeatherItem ? 0m : getDicsountRate()) * num7;
-                    d3 = Convert.ToDecimal(Strings.FormatNumber(d3, 2, TriState.UseDefault, TriState.UseDefault));
+                    SlipItem selectedSlipItem = slipItems[dgInvoice.SelectedIndex];
+                    decimal addedAmount = Convert.ToDecimal(unitPrice * quantity);
+                    int addedPieces = unitPiece * quantity;
+                    selectedSlipItem.Subtotal += addedAmount;
+                    selectedSlipItem.SubtotalButAL += addedAmount;
+                    selectedSlipItem.Pieces += addedPieces;
+                    decimal addedDiscount = (isLeatherItem ? 0m : getDicsountRate()) * addedAmount;
+                    addedDiscount = Convert.ToDecimal(Strings.FormatNumber(addedDiscount, 2, TriState.UseDefault, TriState.UseDefault));
                     if (Options.Rounding == 1)
                     {
-                        d3 = treatRounding(d3);
+                        addedDiscount = treatRounding(addedDiscount);
                     }
-                    slipItem2.Discount = isLeatherItem ? 0m : slipItem2.Discount + d3;
-                    slipItem2.FinalPrice = slipItem2.Subtotal - slipItem2.Discount;
-                    if (slipItem2.intButtonIndex == 0)
+                    selectedSlipItem.Discount = isLeatherItem ? 0m : selectedSlipItem.Discount + addedDiscount;
+                    selectedSlipItem.FinalPrice = selectedSlipItem.Subtotal - selectedSlipItem.Discount;
+                    if (selectedSlipItem.intButtonIndex == 0)
                     {
                         Page_currentItemTaxRate = 0m;
                     }
                     else
                     {
-                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItem2.intButtonIndex - 1].TaxRate) * 0.01M;
+                        Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[selectedSlipItem.intButtonIndex - 1].TaxRate) * 0.01M;
                     }
                     if (Page_currentItemTaxRate != decimal.Zero)
                     {
-                        slipItem2.Tax += (num7 - d3) * Page_currentItemTaxRate;
-                        slipItem2.Tax = Math.Round(slipItem2.Tax, 2);
+                        selectedSlipItem.Tax += (addedAmount - addedDiscount) * Page_currentItemTaxRate;
+                        selectedSlipItem.Tax = Math.Round(selectedSlipItem.Tax, 2);
                     }
                     else
                     {
-                        decimal d4 = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
-                        slipItem2.Tax += (num7 - d3) * d4;
-                        slipItem2.Tax = Math.Round(slipItem2.Tax, 2);
+                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
+                        selectedSlipItem.Tax += (addedAmount - addedDiscount) * categoryTaxRate;
+                        selectedSlipItem.Tax = Math.Round(selectedSlipItem.Tax, 2);
                     }
-                    slipItem2.FinalPrice += slipItem2.Tax;
-                    slipItem2.FinalPrice = Math.Round(slipItem2.FinalPrice, 2);
-                    if (slipItem2.listSlipItemOptions.Count == 0)
+                    selectedSlipItem.FinalPrice += selectedSlipItem.Tax;
+                    selectedSlipItem.FinalPrice = Math.Round(selectedSlipItem.FinalPrice, 2);
+                    if (selectedSlipItem.listSlipItemOptions.Count == 0)
                     {
-                        slipItem2.listSlipItemOptions.Add(slipItemOption);
+                        selectedSlipItem.listSlipItemOptions.Add(slipItemOption);
                     }
                     else
                     {
-                        SlipItemOption slipItemOption3 = slipItem2.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
-                        if (slipItemOption3 == null)
+                        SlipItemOption existingOption = selectedSlipItem.listSlipItemOptions.Where((SlipItemOption x) => x.ItemOptionID == intItemOptionID).FirstOrDefault();
+                        if (existingOption == null)
                         {
-                            slipItem2.listSlipItemOptions.Add(slipItemOption);
+                            selectedSlipItem.listSlipItemOptions.Add(slipItemOption);
                         }
                         else
                         {
-                            slipItemOption3.Quantity = slipItemOption.Quantity;
-                            slipItemOption3.Subtotal = slipItemOption.Subtotal;
+                            existingOption.Quantity = slipItemOption.Quantity;
+                            existingOption.Subtotal = slipItemOption.Subtotal;
                         }
                     }
                 }
@@ -463,14 +463,14 @@ namespace MainModule.Drop
         {
             if (dgInvoice.SelectedIndex >= 0)
             {
-                int num = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
-                if (num > 0)
+                int optionCount = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
+                if (optionCount > 0)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < optionCount; i++)
                     {
                         if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.ToUpper().Contains("HANGER"))
                         {
-                            // The loop must stop after RemoveAt. The list shifts and num is stale,
+                            // The loop must stop after RemoveAt. The list shifts and optionCount is stale,
                             // so continuing could skip an entry or index past the end.
                             slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(i);
                             break;
@@ -488,10 +488,10 @@ namespace MainModule.Drop
         {
             if (dgInvoice.SelectedIndex >= 0)
             {
-                int num = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
-                if (num > 0)
+                int optionCount = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.Count;
+                if (optionCount > 0)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < optionCount; i++)
                     {
                         if (slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[i].Description.ToUpper().Contains("BOX"))
                         {
@@ -523,9 +523,9 @@ namespace MainModule.Drop
                                 slipItems[dgInvoice.SelectedIndex].listSlipItemOptions.RemoveAt(i);
                             }
                             // The deduction covers every box piece, i.e. unit price × quantity.
-                            decimal num3 = unitPrice * quantity;
-                            slipItems[dgInvoice.SelectedIndex].Subtotal -= num3;
-                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL -= num3;
+                            decimal boxAmount = unitPrice * quantity;
+                            slipItems[dgInvoice.SelectedIndex].Subtotal -= boxAmount;
+                            slipItems[dgInvoice.SelectedIndex].SubtotalButAL -= boxAmount;
                             break;
                         }
                     }
@@ -539,10 +539,10 @@ namespace MainModule.Drop
         /// </summary>
         public IEnumerable<DataGridRow> GetDataGridRows(DataGrid grid)
         {
-            IEnumerable enumerable = grid.ItemsSource;
-            if (enumerable != null)
+            IEnumerable itemsSource = grid.ItemsSource;
+            if (itemsSource != null)
             {
-                foreach (object dataItem in enumerable)
+                foreach (object dataItem in itemsSource)
                 {
                     DataGridRow item = grid.ItemContainerGenerator.ContainerFromItem(dataItem) as DataGridRow;
                     if (item != null)
