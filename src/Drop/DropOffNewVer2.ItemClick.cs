@@ -423,7 +423,7 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        decimal decTaxAmount = Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First<ItemCategory>().TaxRate);
+                        decimal decTaxAmount = Convert.ToDecimal(itemCategories.Where(itemCategory => itemCategory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First<ItemCategory>().TaxRate);
                         decTaxAmount *= 0.01M;
                         item.Tax = (item.SubtotalButAL - item.Discount) * decTaxAmount;
                         item.Tax = Math.Round(item.Tax, 2);
@@ -580,7 +580,7 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        decimal decTaxAmount = Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First<ItemCategory>().TaxRate);
+                        decimal decTaxAmount = Convert.ToDecimal(itemCategories.Where(itemCategory => itemCategory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First<ItemCategory>().TaxRate);
                         decTaxAmount *= 0.01M;
                         decTax = (ItemStarchCost - dblRetDiscount) * decTaxAmount;
                         item.Tax = item.Tax + decTax;

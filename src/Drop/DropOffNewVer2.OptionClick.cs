@@ -309,12 +309,12 @@ namespace MainModule.Drop
                     slipItem.Subtotal += addedAmount;
                     slipItem.SubtotalButAL += addedAmount;
                     slipItem.Pieces += addedPieces;
-                    decimal dicsountRate = getDicsountRate();
+                    decimal discountRate = getDicsountRate();
                     if (isLeatherItem)
                     {
-                        dicsountRate = 0m;
+                        discountRate = 0m;
                     }
-                    decimal addedDiscount = dicsountRate * addedAmount;
+                    decimal addedDiscount = discountRate * addedAmount;
                     // FormatNumber rounds the discount to 2 decimals as a display string, which is
                     // then parsed back to decimal. With the default grouping, the string may
                     // contain separators.
@@ -360,7 +360,7 @@ namespace MainModule.Drop
                         // With no item-level rate, the category whose CategoryID equals
                         // Page_intCurrentGroup × 10 (as text) supplies the rate. First throws if
                         // no such category exists, and the catch block reports it.
-                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
+                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCategory) => itemCategory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
                         slipItem.Tax += (addedAmount - addedDiscount) * categoryTaxRate;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
@@ -418,7 +418,7 @@ namespace MainModule.Drop
                     }
                     else
                     {
-                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
+                        decimal categoryTaxRate = Convert.ToDecimal(itemCategories.Where((ItemCategory itemCategory) => itemCategory.CategoryID == (Page_intCurrentGroup * 10).ToString()).ToList().First().TaxRate) * 0.01M;
                         selectedSlipItem.Tax += (addedAmount - addedDiscount) * categoryTaxRate;
                         selectedSlipItem.Tax = Math.Round(selectedSlipItem.Tax, 2);
                     }

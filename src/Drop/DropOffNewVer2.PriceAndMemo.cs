@@ -135,7 +135,7 @@ namespace MainModule.Drop
                                 // GroupID times ten supplies the rate, e.g. group 3 maps to "30";
                                 // First throws if no such category exists, and the catch reports
                                 // it.
-                                decimal taxRate = Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (slipItem.GroupID * 10).ToString()).ToList().First().TaxRate);
+                                decimal taxRate = Convert.ToDecimal(itemCategories.Where(itemCategory => itemCategory.CategoryID == (slipItem.GroupID * 10).ToString()).ToList().First().TaxRate);
                                 taxRate *= 0.01M;
 
                                 // In this path only SubtotalButAL carries the discounted category
