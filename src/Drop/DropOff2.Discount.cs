@@ -442,7 +442,7 @@ namespace MainModule.Drop
                     /////////////////////////////////////
                     if (item.listSlipItemOptions != null)
                     {
-                        int num = 0;
+                        int optionIndex = 0;
                         string appendString = "";
                         // Maximum number of characters will be shown on Dialog
                         int maxLength = 35;
@@ -472,7 +472,7 @@ namespace MainModule.Drop
                                 description = DO.Description + "[" + DO.Comment.Trim() + "]";
 
                             // First Record
-                            if (num == 0)
+                            if (optionIndex == 0)
                             {
                                 // A quantity of 0 hides the count prefix and shows only the
                                 // description.
@@ -500,7 +500,7 @@ namespace MainModule.Drop
                                         appendString += ", " + description;
                                 }
                             }
-                            num++;
+                            optionIndex++;
                         }
                         gridItem.Description += appendString;
                     }

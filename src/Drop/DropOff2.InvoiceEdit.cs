@@ -420,8 +420,8 @@ public partial class DropOff2
     private void btnTemporaryItem_Click(object sender, RoutedEventArgs e)
     {
         Page_boGridInvoiceTouched = false;
-        var address = "";
-        decimal address1 = 0;
+        var itemDescription = "";
+        decimal price = 0;
         var pcs = 1;
         var qty = 1;
         var group = 1;
@@ -432,8 +432,8 @@ public partial class DropOff2
             dlgForm.ShowDialog();
             if (dlgForm.DialogResult == System.Windows.Forms.DialogResult.OK)
             {
-                address = dlgForm.Description;
-                address1 = dlgForm.Price;
+                itemDescription = dlgForm.Description;
+                price = dlgForm.Price;
                 pcs = dlgForm.Pieces;
                 qty = dlgForm.Quantity;
                 group = dlgForm.Group;
@@ -450,7 +450,7 @@ public partial class DropOff2
                     // only while no earlier item has been removed.
                     newItem.SerialNo = slipItems.Count + 1;
                     newItem.ItemID = -1;
-                    newItem.ItemDescription = address;
+                    newItem.ItemDescription = itemDescription;
                     newItem.listSlipItemOptions = [];
                     newItem.Quantity = qty;
                     // Pieces are per-unit pieces times quantity. For example, 2 pieces each with
@@ -458,7 +458,7 @@ public partial class DropOff2
                     newItem.Pieces = pcs * qty;
                     newItem.UnitPieces = pcs;
 
-                    var subTotal1 = address1 * qty;
+                    var subTotal1 = price * qty;
                     newItem.Subtotal = subTotal1;
                     // Group 3 is the alteration group; only there does the subtotal count as
                     // alteration money. Every other group goes to the non-alteration subtotal.
@@ -586,18 +586,18 @@ public partial class DropOff2
                 currentItem = newItem;
                 reOrganizeInVoiceGrid();
 
-                var index2 = 0;
-                // Finds the new item by reference. If it were somehow absent, index2 would end up
+                var newItemIndex = 0;
+                // Finds the new item by reference. If it were somehow absent, newItemIndex would end up
                 // equal to slipItems.Count.
-                for (index2 = 0; index2 < slipItems.Count; index2++)
+                for (newItemIndex = 0; newItemIndex < slipItems.Count; newItemIndex++)
                 {
-                    if (currentItem == slipItems[index2])
+                    if (currentItem == slipItems[newItemIndex])
                     {
                         break;
                     }
                 }
 
-                dgInvoice.SelectedIndex = index2;
+                dgInvoice.SelectedIndex = newItemIndex;
 
                 if (dgInvoice.Items.Count > 0)
                 {

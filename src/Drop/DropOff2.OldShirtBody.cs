@@ -121,7 +121,7 @@ namespace MainModule.Drop {
                             }
 
                             if(slipItem2.listSlipItemOptions != null ){ //NOT NULL
-                                int n1 = 0;
+                                int optionIndex = 0;
                                 string tItemDetails = "";
                                 foreach (SlipItemOption slipItem3 in slipItem2.listSlipItemOptions){    
                                     if (slipItem3.Comment != ""){
@@ -141,7 +141,7 @@ namespace MainModule.Drop {
                                     int stringCount = lastString.Length / 33;
                                     int attachedStringCount = (lastString + ", "+slipItem3.Quantity.ToString()+slipItem3.Description).Length / 33;
 
-                                    if (n1 == 0){
+                                    if (optionIndex == 0){
                                         tItemDetails = "     " + slipItem3.Quantity.ToString() + " " + slipItem3.Description;
                                         // A single option on an item whose code starts with "A"
                                         // gets its alteration price on the first line. Otherwise
@@ -184,7 +184,7 @@ namespace MainModule.Drop {
                                         
                                         tItemDetails = tItemDetails + "     " + slipItem3.Quantity.ToString() + " " + slipItem3.Description;
                                         PrintFlag++;
-                                    }else if (PrintFlag == 1 && slipItem2.listSlipItemOptions.Count - 1 == n1){
+                                    }else if (PrintFlag == 1 && slipItem2.listSlipItemOptions.Count - 1 == optionIndex){
                                         tItemDetails = tItemDetails + ", "+slipItem3.Quantity.ToString()+" "+slipItem3.Description;
                                         if (slipItem2.ItemCode.Contains('A')){
                                             if (slipItem2.listSlipItemOptions.Where(mySlipItemOption => mySlipItemOption.isFuturePrice == true).Count() > 0){
@@ -197,7 +197,7 @@ namespace MainModule.Drop {
                                     }else{
                                         tItemDetails = tItemDetails + ", " + slipItem3.Quantity.ToString() + " " + slipItem3.Description; 
                                     }
-                                    n1++;     
+                                    optionIndex++;     
                                 }
 
                                 if (tItemDetails.Contains("Starch"))  {

@@ -244,19 +244,19 @@ namespace MainModule.Drop
                         // Credit is applied to items in order, each up to its final price.
                         // Example: credit 15 on items priced 10 and 10 makes the first paid 10 and
                         // adds 5 to the second.
-                        decimal tmp1 = slip.Credit;
+                        decimal remainingCredit = slip.Credit;
 
                         foreach (SlipItem p in slipItems)
                         {
-                            if (tmp1 > p.FinalPrice)
+                            if (remainingCredit > p.FinalPrice)
                             {
                                 p.Payment = p.FinalPrice;
-                                tmp1 = tmp1 - p.FinalPrice;
+                                remainingCredit = remainingCredit - p.FinalPrice;
                             }
                             else
                             {
-                                p.Payment = p.Payment + tmp1;
-                                tmp1 = 0;
+                                p.Payment = p.Payment + remainingCredit;
+                                remainingCredit = 0;
                             }
                         }
                     }

@@ -756,13 +756,13 @@ namespace MainModule.Drop
 
                     // For example, 2 drop copies plus 1 delivery copy for a delivery customer
                     // prints one receipt and two tags. With NoOfDropCopies 0, nothing prints here.
-                    int loop2 = Options.NoOfDropCopies;
+                    int targetCopyCount = Options.NoOfDropCopies;
                     if (Options.NoOfDeliveryCopies > 0 && customer.Delivery == "True")
                     {
-                        loop2 = Options.NoOfDropCopies + Options.NoOfDeliveryCopies;
+                        targetCopyCount = Options.NoOfDropCopies + Options.NoOfDeliveryCopies;
                     }
 
-                    while (loop < loop2)
+                    while (loop < targetCopyCount)
                     {
                         if (loop == 0)
                         {

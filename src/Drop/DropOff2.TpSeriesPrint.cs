@@ -285,7 +285,7 @@ namespace MainModule.Drop
                 // changed the amount, the subtotal already stands as the total.
                 if (slip.Amount != slip.Subtotal)
                 {
-                    string tststrTotal;
+                    string totalLine;
                     // Page_SameDayAmount is compared as text, so only the exact string "0.00"
                     // suppresses the surcharge line. It is printed as given, without reformatting.
                     if (Page_SameDayAmount != "0.00")
@@ -293,8 +293,8 @@ namespace MainModule.Drop
                         strSSurcharge = "Sameday Surcharge :" + ("$" + Page_SameDayAmount).PadLeft(10);
                         strReceiptStoreDetail += RawPrinterHelper.escEmpOn + strSSurcharge.PadLeft(48) + "\n";
                     }
-                    tststrTotal = "   Total :" + ("$" + slip.Amount.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
-                    strReceiptStoreDetail += RawPrinterHelper.escEmpOn + tststrTotal.PadLeft(48);
+                    totalLine = "   Total :" + ("$" + slip.Amount.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                    strReceiptStoreDetail += RawPrinterHelper.escEmpOn + totalLine.PadLeft(48);
                     strReceiptStoreDetail += "\n";
                 }
 
@@ -421,10 +421,10 @@ namespace MainModule.Drop
                 // Convert.ToDecimal throws if customer.Credit is not numeric. The printed figure
                 // is the customer's credit minus what this slip uses. For example, 20.00 - 7.50
                 // prints "You have credit $12.50.".
-                decimal tststrTotalCredit = Convert.ToDecimal(customer.Credit);
-                if (tststrTotalCredit > 0)
+                decimal customerCredit = Convert.ToDecimal(customer.Credit);
+                if (customerCredit > 0)
                 {
-                    string strTotalCredit = (tststrTotalCredit - slip.Credit).ToString("0.00", CultureInfo.InvariantCulture);
+                    string strTotalCredit = (customerCredit - slip.Credit).ToString("0.00", CultureInfo.InvariantCulture);
                     strPostLine += RawPrinterHelper.escCenter + RawPrinterHelper.escEmpOn + "You have credit $" + strTotalCredit + ".\n";
                     strReceiptStoreDetail += "\n" + RawPrinterHelper.escClear + RawPrinterHelper.escCenter + RawPrinterHelper.escEmpOn + "You have credit $" + strTotalCredit + ".\n";
                 }

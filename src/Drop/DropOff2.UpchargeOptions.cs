@@ -298,12 +298,12 @@ namespace MainModule.Drop
                     }
                     decimal currentItemDisc;
                     currentItemDisc = dctRate * currentItemSubTotal;
-                    object val;
+                    object formattedDiscount;
                     // The discount is cut to two decimals through a formatted string before any
                     // optional rounding. This string step depends on the current culture's number
                     // format.
-                    val = Microsoft.VisualBasic.Strings.FormatNumber(currentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
-                    currentItemDisc = Convert.ToDecimal(val);
+                    formattedDiscount = Microsoft.VisualBasic.Strings.FormatNumber(currentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
+                    currentItemDisc = Convert.ToDecimal(formattedDiscount);
                     if (Options.Rounding == 1)
                     {
                         currentItemDisc = treatRounding(currentItemDisc);
@@ -378,8 +378,8 @@ namespace MainModule.Drop
                     slipItem.SubtotalButAL += currentItemSubTotal;
                     slipItem.Pieces += currentItemPieces;
                     decimal decilentItemDisc = (isLeatherFlag ? 0m : this.getDicsountRate()) * currentItemSubTotal;
-                    object val2 = Microsoft.VisualBasic.Strings.FormatNumber(decilentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
-                    decilentItemDisc = Convert.ToDecimal(val2);
+                    object formattedDiscount = Microsoft.VisualBasic.Strings.FormatNumber(decilentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
+                    decilentItemDisc = Convert.ToDecimal(formattedDiscount);
                     if (Options.Rounding == 1)
                     {
                         decilentItemDisc = treatRounding(decilentItemDisc);

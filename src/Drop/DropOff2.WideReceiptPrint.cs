@@ -253,8 +253,8 @@ namespace MainModule.Drop
 
                 // Deposit sums the cash, credit and check deposits and is always printed, even
                 // when it is $0.00.
-                decimal db = slip.DepositCash + slip.DepositCredit + slip.DepositCheck;
-                strTotal = strTotal + " Deposit :" + ("$" + db.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
+                decimal depositTotal = slip.DepositCash + slip.DepositCredit + slip.DepositCheck;
+                strTotal = strTotal + " Deposit :" + ("$" + depositTotal.ToString("0.00", CultureInfo.InvariantCulture)).PadLeft(10);
                 strTotal += "\n";
 
                 //Added LATER +Balance on 8/4/2019 following cwChargeFrame_CWClicked
@@ -432,7 +432,7 @@ namespace MainModule.Drop
                 // The customer loop counts from 0 to less than the setting, and the store loop
                 // counts from 1 to the setting inclusive. Both add exactly the configured number
                 // of blank lines before the cut.
-                for (int index = 0, loopTo = Options.EndBlankLinesForCustomer; index < loopTo; index++)
+                for (int index = 0, customerBlankLines = Options.EndBlankLinesForCustomer; index < customerBlankLines; index++)
                 {
                     strPrinterForCust += "\n";
                 }
@@ -441,7 +441,7 @@ namespace MainModule.Drop
                 strPrinterForCust += RawPrinterHelper.escCutPaperAfterFeed;
                 strPrinterForCust += "\n";
 
-                for (int index = 1, loopTo1 = Options.EndBlankLinesForStore; index <= loopTo1; index++)
+                for (int index = 1, storeBlankLines = Options.EndBlankLinesForStore; index <= storeBlankLines; index++)
                 {
                     strTotal += "\n";
                 }
@@ -510,7 +510,7 @@ namespace MainModule.Drop
 
                     // Edited tickets print only store copies, as many as the dialog returned; none
                     // of them uses the customer-copy layout.
-                    for (int lc = 0, loopTo2 = EditCopies; lc < loopTo2; lc++)
+                    for (int lc = 0, editCopyCount = EditCopies; lc < editCopyCount; lc++)
                     {
                         RawPrinterHelper.PrintString(PrinterName, strSlipFormated);  //printing
                     }
@@ -519,14 +519,14 @@ namespace MainModule.Drop
                 {
                     updateOLDInvoice();
                     saveNEWInvoice();
-                    for (int lc = 0, loopTo3 = Options.NoOfDropCopies; lc < loopTo3; lc++)
+                    for (int lc = 0, holdCopyCount = Options.NoOfDropCopies; lc < holdCopyCount; lc++)
                     { RawPrinterHelper.PrintString(PrinterName, strSlipFormated); }
                 }
                 else if (Page_boQuickMode)
                 {
                     updateOLDInvoice();
                     saveNEWInvoice();
-                    for (int lc = 0, loopTo4 = Options.NoOfQuickEditCopies; lc < loopTo4; lc++)
+                    for (int lc = 0, quickCopyCount = Options.NoOfQuickEditCopies; lc < quickCopyCount; lc++)
                     {
                         RawPrinterHelper.PrintString(PrinterName, strSlipFormated);
                     }
@@ -578,7 +578,7 @@ namespace MainModule.Drop
                     {
                         // This block runs only when NoOfBoxCopies is exactly 1, so the loop prints
                         // one box tag. Larger values skip the box tag entirely.
-                        for (int index = 0, loopTo5 = Options.NoOfBoxCopies; index < loopTo5; index++)
+                        for (int index = 0, boxCopyCount = Options.NoOfBoxCopies; index < boxCopyCount; index++)
                         {
                             string strSlipBox = "";
                             string strItemsBodyBox = "";
@@ -667,7 +667,7 @@ namespace MainModule.Drop
 
                     // One shirt tag is printed per configured copy, even when the store copy
                     // already carries the SHIRT banner.
-                    for (int index = 0, loopTo6 = Options.NoOfShirtCopies; index < loopTo6; index++)
+                    for (int index = 0, shirtCopyCount = Options.NoOfShirtCopies; index < shirtCopyCount; index++)
                     {
                         string strSlipShirt = "";
                         string strItemsBodyShirt = "";
@@ -752,7 +752,7 @@ namespace MainModule.Drop
                 // store copy instead.
                 if ((Page_intHHPcs > 0 && Convert.ToInt16(lblTotalPcs.Content.ToString()) - Page_intHHPcs > 0))
                 {
-                    for (int index = 0, loopTo7 = Options.NoOfHHCopies; index < loopTo7; index++)
+                    for (int index = 0, householdCopyCount = Options.NoOfHHCopies; index < householdCopyCount; index++)
                     {
                         string strSlipHH = "";
                         string strItemsBodyHH = "";
