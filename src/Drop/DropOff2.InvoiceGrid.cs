@@ -316,7 +316,7 @@ namespace MainModule.Drop
                             slipItems[dgInvoice.SelectedIndex].SubtotalButAL = slipItems[dgInvoice.SelectedIndex].SubtotalButAL - slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal;
                         }
                         bool boAlteration = slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].IsAlteration;
-                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
+                        decimal discountPrice = Convert.ToDecimal(Strings.FormatNumber((boAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * slipItems[dgInvoice.SelectedIndex].listSlipItemOptions[dgUpcharge.SelectedIndex].Subtotal, 2));
                         if (MainModule.Common.Options.Rounding == 1)
                         {
                             discountPrice = treatRounding(discountPrice);
@@ -592,7 +592,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + temppRice;
                         }
 
-                        decimal discountPrice = (tempIsAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * temppRice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)
@@ -687,7 +687,7 @@ namespace MainModule.Drop
                             slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL - temppRice;
                         }
 
-                        decimal discountPrice = (tempIsAlteration ? ((decimal)customer.DiscountAL) * 0.01m : getDicsountRate()) * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * temppRice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)

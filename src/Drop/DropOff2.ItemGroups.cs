@@ -323,7 +323,7 @@ namespace MainModule.Drop
                 (sender as Button).Content.ToString();
                 // The comparison is on the string "0", so only that exact text selects the
                 // alternating mode.
-                if (Common.Options.DefaultUpchargePanel == (string)"0")
+                if (Common.Options.DefaultUpchargePanel == "0")
                 {
                     switch (Page_intCurrentUpchargePanel)
                     {

@@ -317,7 +317,7 @@ namespace MainModule.Drop
 
                             // DiscountAL is a percentage, so 10 becomes a rate of 0.10; on a 12.50
                             // alteration that gives a 1.25 discount.
-                            decimal disRate = ((decimal)customer.DiscountAL) * 0.01m;
+                            decimal disRate = customer.DiscountAL * 0.01m;
                             decimal discounttemp2;
                             discounttemp2 = disRate * sio.Subtotal;
                             // The discount is cut to two decimals before it is added, so 0.10 *
@@ -403,7 +403,7 @@ namespace MainModule.Drop
 
                             slipItem.listAlterationItemOptions = new List<Model.AlterationOption>();
                             slipItem.listAlterationItemOptions = dlg.GridAlterationOptions;
-                            decimal disRate = ((decimal)customer.DiscountAL) * 0.01m;
+                            decimal disRate = customer.DiscountAL * 0.01m;
                             decimal discounttemp2;
                             discounttemp2 = disRate * sio.Subtotal;
                             discounttemp2 = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discounttemp2, 2));
@@ -538,7 +538,7 @@ namespace MainModule.Drop
 
                             // DiscountAL is a percentage, so 10 becomes a rate of 0.10; on a 12.50
                             // alteration that gives a 1.25 discount.
-                            decimal disRate = ((decimal)customer.DiscountAL) * 0.01m;
+                            decimal disRate = customer.DiscountAL * 0.01m;
                             decimal discounttemp2;
                             discounttemp2 = disRate * sio.Subtotal;
                             // The discount is cut to two decimals before it is added, so 0.10 *
@@ -623,7 +623,7 @@ namespace MainModule.Drop
 
                             slipItem.listAlterationItemOptions = new List<Model.AlterationOption>();
                             slipItem.listAlterationItemOptions = dlg.GridAlterationOptions;
-                            decimal disRate = ((decimal)customer.DiscountAL) * 0.01m;
+                            decimal disRate = customer.DiscountAL * 0.01m;
                             decimal discounttemp2;
                             discounttemp2 = disRate * sio.Subtotal;
                             discounttemp2 = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(discounttemp2, 2));
@@ -880,7 +880,7 @@ namespace MainModule.Drop
 
         private decimal getRemovedAlterationDiscount(decimal subtotal)
         {
-            decimal discount = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(((decimal)customer.DiscountAL) * 0.01m * subtotal, 2));
+            decimal discount = Convert.ToDecimal(Microsoft.VisualBasic.Strings.FormatNumber(customer.DiscountAL * 0.01m * subtotal, 2));
             if (Common.Options.Rounding == 1)
                 discount = treatRounding(discount);
             return discount;

@@ -113,8 +113,8 @@ namespace MainModule.Drop
                     // replaced counts also decide below whether the utility is launched at all.
                     if (Page_boEditMode)
                     {
-                        noDCTag = (int)EditedNoDCTag;
-                        noLDTag = (int)EditedNoShirtTag;
+                        noDCTag = EditedNoDCTag;
+                        noLDTag = EditedNoShirtTag;
                     }
 
                     // TagOptions 2 skips the dry-clean tags and 1 skips the laundry tags. Any
