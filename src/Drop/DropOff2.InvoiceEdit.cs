@@ -458,8 +458,7 @@ public partial class DropOff2
                     newItem.Pieces = pcs * qty;
                     newItem.UnitPieces = pcs;
 
-                    var subTotal1 = price * qty;
-                    newItem.Subtotal = subTotal1;
+                    newItem.Subtotal = price * qty;
                     // Group 3 is the alteration group; only there does the subtotal count as
                     // alteration money. Every other group goes to the non-alteration subtotal.
                     if (group != 3)
