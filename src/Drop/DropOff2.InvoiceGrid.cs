@@ -95,7 +95,7 @@ namespace MainModule.Drop
                         // grouped into bands of 35 characters of the last row.
                         int MaxLength = 35;
 
-                        foreach (SlipItemOption temmpSlipItemOption in item.listSlipItemOptions)
+                        foreach (SlipItemOption itemOption in item.listSlipItemOptions)
                         {
                             // Only the last visual row is measured, so earlier wrapped rows don't
                             // affect where the next option goes.
@@ -105,21 +105,21 @@ namespace MainModule.Drop
                             // 10-character ", 2 Starch" makes 40, which is band 1, so the option
                             // starts a new row instead.
                             intCurrentLength = lastRowText.Length / MaxLength;
-                            if (temmpSlipItemOption.Comment == "")
+                            if (itemOption.Comment == "")
                             {
-                                intCurrentLength1 = (lastRowText + ", " + temmpSlipItemOption.Quantity.ToString() + " " + temmpSlipItemOption.Description).Length / MaxLength;
+                                intCurrentLength1 = (lastRowText + ", " + itemOption.Quantity.ToString() + " " + itemOption.Description).Length / MaxLength;
                             }
                             else
                             {
-                                intCurrentLength1 = (lastRowText + ", " + temmpSlipItemOption.Quantity.ToString() + " " + temmpSlipItemOption.Description + "[" + temmpSlipItemOption.Comment + "]").Length / MaxLength;
+                                intCurrentLength1 = (lastRowText + ", " + itemOption.Quantity.ToString() + " " + itemOption.Description + "[" + itemOption.Comment + "]").Length / MaxLength;
                             }
-                            if (temmpSlipItemOption.Comment == "")
+                            if (itemOption.Comment == "")
                             {
-                                comment2 = temmpSlipItemOption.Description;
+                                comment2 = itemOption.Description;
                             }
                             else
                             {
-                                comment2 = (temmpSlipItemOption.Description + "[" + temmpSlipItemOption.Comment.Trim() + "]");
+                                comment2 = (itemOption.Description + "[" + itemOption.Comment.Trim() + "]");
                             }
                             // The first option gets no leading comma. If its text is longer than
                             // 30 characters, it is split after character 29. For example, a
@@ -133,9 +133,9 @@ namespace MainModule.Drop
                                 }
                                 // A zero quantity omits the count prefix, so only the description
                                 // is shown.
-                                if (temmpSlipItemOption.Quantity != 0)
+                                if (itemOption.Quantity != 0)
                                 {
-                                    comment1 = temmpSlipItemOption.Quantity.ToString() + " " + comment2;
+                                    comment1 = itemOption.Quantity.ToString() + " " + comment2;
                                 }
                                 else
                                 {
@@ -144,9 +144,9 @@ namespace MainModule.Drop
                             }
                             else if (intCurrentLength1 >intCurrentLength)
 	                        {
-                                if (temmpSlipItemOption.Quantity != 0)
+                                if (itemOption.Quantity != 0)
                                 {
-                                    comment1 = comment1 + System.Environment.NewLine + temmpSlipItemOption.Quantity.ToString() + " " + comment2;
+                                    comment1 = comment1 + System.Environment.NewLine + itemOption.Quantity.ToString() + " " + comment2;
                                 }
                                 else
                                 {
@@ -155,9 +155,9 @@ namespace MainModule.Drop
 	                        }
                             else
                             {
-                                if (temmpSlipItemOption.Quantity != 0)
+                                if (itemOption.Quantity != 0)
                                 {
-                                    comment1 = comment1 + ", " + temmpSlipItemOption.Quantity.ToString() + " " + comment2;
+                                    comment1 = comment1 + ", " + itemOption.Quantity.ToString() + " " + comment2;
                                 }
                                 else
                                 {
@@ -573,26 +573,26 @@ namespace MainModule.Drop
                     if (Convert.ToInt16(gridItemOptions[Page_intCurrentUpchargeGridIndex].Quantity) > 0 && Page_intCurrentUpchargeGridIndex >= 0)
                     {
                         bool tempIsAlteration = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].IsAlteration;
-                        decimal temppRice = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPrice;
+                        decimal optionUnitPrice = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPrice;
                         int tempPiece = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPiece;
 
                         // Subtotal always moves by the unit price. Exactly one of SubtotalAL or
                         // SubtotalButAL moves with it, keeping Subtotal = SubtotalButAL +
                         // SubtotalAL.
-                        slipItems[Page_intCurrentGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].Subtotal + temppRice;
+                        slipItems[Page_intCurrentGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].Subtotal + optionUnitPrice;
                         slipItems[Page_intCurrentGridIndex].Pieces = slipItems[Page_intCurrentGridIndex].Pieces + tempPiece;
                         if (tempIsAlteration == true)
                         {
-                            slipItems[Page_intCurrentGridIndex].SubtotalAL = slipItems[Page_intCurrentGridIndex].SubtotalAL + temppRice;
+                            slipItems[Page_intCurrentGridIndex].SubtotalAL = slipItems[Page_intCurrentGridIndex].SubtotalAL + optionUnitPrice;
                             slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Quantity = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Quantity + 1;
-                            slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price + temppRice;
+                            slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price + optionUnitPrice;
                         }
                         else
                         {
-                            slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + temppRice;
+                            slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL + optionUnitPrice;
                         }
 
-                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * optionUnitPrice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)
@@ -604,7 +604,7 @@ namespace MainModule.Drop
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
                         // Tax for the added unit is (price − discount) × rate. For example, (5.00
                         // − 0.50) × 0.08 = 0.36.
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + ((temppRice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax + ((optionUnitPrice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
@@ -613,7 +613,7 @@ namespace MainModule.Drop
                         // The option's own quantity, subtotal and pieces are updated after the
                         // item totals, which read its unit values captured above.
                         slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Quantity = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Quantity + 1;
-                        slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal + temppRice;
+                        slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal + optionUnitPrice;
                         slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Pieces = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Pieces + tempPiece;
 
                         reOrganizeUpchargeGrid(slipItems[Page_intCurrentGridIndex]);
@@ -671,23 +671,23 @@ namespace MainModule.Drop
                     if (Convert.ToInt16(gridItemOptions[Page_intCurrentUpchargeGridIndex].Quantity) > 1 && Page_intCurrentUpchargeGridIndex >= 0)
                     {
                         bool tempIsAlteration = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].IsAlteration;
-                        decimal temppRice = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPrice;
+                        decimal optionUnitPrice = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPrice;
                         int tempPiece = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].UnitPiece;
 
-                        slipItems[Page_intCurrentGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].Subtotal - temppRice;
+                        slipItems[Page_intCurrentGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].Subtotal - optionUnitPrice;
                         slipItems[Page_intCurrentGridIndex].Pieces = slipItems[Page_intCurrentGridIndex].Pieces - tempPiece;
                         if (tempIsAlteration == true)
                         {
-                            slipItems[Page_intCurrentGridIndex].SubtotalAL = slipItems[Page_intCurrentGridIndex].SubtotalAL - temppRice;
+                            slipItems[Page_intCurrentGridIndex].SubtotalAL = slipItems[Page_intCurrentGridIndex].SubtotalAL - optionUnitPrice;
                             slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Quantity = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Quantity - 1;
-                            slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price - temppRice;
+                            slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price = slipItems[Page_intCurrentGridIndex].listAlterationItemOptions[Page_intCurrentUpchargeGridIndex].Price - optionUnitPrice;
                         }
                         else
                         {
-                            slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL - temppRice;
+                            slipItems[Page_intCurrentGridIndex].SubtotalButAL = slipItems[Page_intCurrentGridIndex].SubtotalButAL - optionUnitPrice;
                         }
 
-                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * temppRice;
+                        decimal discountPrice = (tempIsAlteration ? customer.DiscountAL * 0.01m : getDicsountRate()) * optionUnitPrice;
 
                         discountPrice = Convert.ToDecimal(Strings.FormatNumber(discountPrice, 2));
                         if (MainModule.Common.Options.Rounding == 1)
@@ -697,14 +697,14 @@ namespace MainModule.Drop
                         slipItems[Page_intCurrentGridIndex].Discount = slipItems[Page_intCurrentGridIndex].Discount - discountPrice;
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].Subtotal - slipItems[Page_intCurrentGridIndex].Discount;
                         Page_currentItemTaxRate = Convert.ToDecimal(itemButtons[slipItems[Page_intCurrentGridIndex].intButtonIndex - 1].TaxRate) * 0.01m;
-                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - ((temppRice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
+                        slipItems[Page_intCurrentGridIndex].Tax = slipItems[Page_intCurrentGridIndex].Tax - ((optionUnitPrice - discountPrice) * (tempIsAlteration ? getTaxRateForAlter(slipItems[Page_intCurrentGridIndex].ItemDescription) : Page_currentItemTaxRate));
                         slipItems[Page_intCurrentGridIndex].Tax = Math.Round(slipItems[Page_intCurrentGridIndex].Tax, 2);
                         slipItems[Page_intCurrentGridIndex].FinalPrice = slipItems[Page_intCurrentGridIndex].FinalPrice + slipItems[Page_intCurrentGridIndex].Tax;
 
                         slipItems[Page_intCurrentGridIndex].FinalPrice = Math.Round(slipItems[Page_intCurrentGridIndex].FinalPrice, 2);
 
                         slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Quantity = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Quantity - 1;
-                        slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal - temppRice;
+                        slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Subtotal - optionUnitPrice;
                         slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Pieces = slipItems[Page_intCurrentGridIndex].listSlipItemOptions[Page_intCurrentUpchargeGridIndex].Pieces - tempPiece;
 
                         reOrganizeUpchargeGrid(slipItems[Page_intCurrentGridIndex]);
