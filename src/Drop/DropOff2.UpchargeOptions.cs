@@ -377,14 +377,14 @@ namespace MainModule.Drop
                     slipItem.Subtotal += currentItemSubTotal;
                     slipItem.SubtotalButAL += currentItemSubTotal;
                     slipItem.Pieces += currentItemPieces;
-                    decimal decilentItemDisc = (isLeatherFlag ? 0m : this.getDicsountRate()) * currentItemSubTotal;
-                    object formattedDiscount = Microsoft.VisualBasic.Strings.FormatNumber(decilentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
-                    decilentItemDisc = Convert.ToDecimal(formattedDiscount);
+                    decimal currentItemDisc = (isLeatherFlag ? 0m : this.getDicsountRate()) * currentItemSubTotal;
+                    object formattedDiscount = Microsoft.VisualBasic.Strings.FormatNumber(currentItemDisc, 2, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault, Microsoft.VisualBasic.TriState.UseDefault);
+                    currentItemDisc = Convert.ToDecimal(formattedDiscount);
                     if (Options.Rounding == 1)
                     {
-                        decilentItemDisc = treatRounding(decilentItemDisc);
+                        currentItemDisc = treatRounding(currentItemDisc);
                     }
-                    slipItem.Discount = isLeatherFlag ? 0m : slipItem.Discount + decilentItemDisc;
+                    slipItem.Discount = isLeatherFlag ? 0m : slipItem.Discount + currentItemDisc;
                     slipItem.FinalPrice = slipItem.Subtotal - slipItem.Discount;
                     if (slipItem.intButtonIndex != 0)
                     {
@@ -396,14 +396,14 @@ namespace MainModule.Drop
                     }
                     if (Page_currentItemTaxRate != 0m)
                     {
-                        slipItem.Tax = slipItem.Tax + (currentItemSubTotal - decilentItemDisc) * this.Page_currentItemTaxRate;
+                        slipItem.Tax = slipItem.Tax + (currentItemSubTotal - currentItemDisc) * this.Page_currentItemTaxRate;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
                     else
                     {
                         decimal decCatTaxRate2 = Convert.ToDecimal(new List<ItemCategory>(this.itemCategories.Where((ItemCategory itemCatogory) => itemCatogory.CategoryID == (this.Page_intCurrentGroup * 10).ToString())).First().TaxRate);
                         decCatTaxRate2 *= 0.01m;
-                        slipItem.Tax = slipItem.Tax + (currentItemSubTotal - decilentItemDisc) * decCatTaxRate2;
+                        slipItem.Tax = slipItem.Tax + (currentItemSubTotal - currentItemDisc) * decCatTaxRate2;
                         slipItem.Tax = Math.Round(slipItem.Tax, 2);
                     }
                     slipItem.FinalPrice = slipItem.FinalPrice + slipItem.Tax;
