@@ -19,21 +19,21 @@ namespace MainModule.Royal.Drop
 		{
 			string result = "";
 			this.Page_ShirtBodyString = "";
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
-			int num7 = 0;
-			decimal num8 = 0m;
-			decimal num9 = 0m;
-			decimal num10 = 0m;
-			decimal num11 = 0m;
-			decimal num12 = 0m;
-			decimal num13 = 0m;
-			decimal num14 = 0m;
-			string text = "";
+			int dcPcs = 0;
+			int ldPcs = 0;
+			int prPcs = 0;
+			int alPcs = 0;
+			int otPcs = 0;
+			int shirtPcs = 0;
+			int wfPcs = 0;
+			decimal dcAmt = 0m;
+			decimal ldAmt = 0m;
+			decimal prAmt = 0m;
+			decimal alAmt = 0m;
+			decimal otAmt = 0m;
+			decimal shirtAmt = 0m;
+			decimal wfAmt = 0m;
+			string starchNote = "";
 			this.intNoStarch = 0;
 			this.intLgtStarch = 0;
 			this.intMedStarch = 0;
@@ -55,47 +55,47 @@ namespace MainModule.Royal.Drop
 					switch (item.ItemCode)
 					{
 					case "D":
-						num += item.Pieces;
-						num8 += item.SubtotalButAL;
+						dcPcs += item.Pieces;
+						dcAmt += item.SubtotalButAL;
 						item.DCPcs = item.Pieces;
 						item.DCAmount = item.SubtotalButAL;
 						break;
 					// Wash-and-fold counts one per line, not by pieces, and uses the full
 					// Subtotal.
 					case "W":
-						num7++;
-						num14 += item.Subtotal;
+						wfPcs++;
+						wfAmt += item.Subtotal;
 						item.WFPcs = 1;
 						item.WFAmount = item.Subtotal;
 						break;
 					case "L":
-						num2 += item.Pieces;
-						num9 += item.SubtotalButAL;
+						ldPcs += item.Pieces;
+						ldAmt += item.SubtotalButAL;
 						item.LDPcs = item.Pieces;
 						item.LDAmount = item.SubtotalButAL;
 						if (item.ItemDescription.Contains("Shirt") || item.ItemDescription.Contains("SHIRT"))
 						{
-							num6 += item.Pieces;
-							num13 += item.SubtotalButAL;
+							shirtPcs += item.Pieces;
+							shirtAmt += item.SubtotalButAL;
 							item.ShirtPcs = item.Pieces;
 							item.ShirtAmount = item.SubtotalButAL;
 						}
 						break;
 					case "A":
-						num4 += item.Pieces;
-						num11 += item.SubtotalAL;
+						alPcs += item.Pieces;
+						alAmt += item.SubtotalAL;
 						item.ALPcs = item.Pieces;
 						item.ALAmount = item.SubtotalAL;
 						break;
 					case "P":
-						num3 += item.Pieces;
-						num10 += item.SubtotalButAL;
+						prPcs += item.Pieces;
+						prAmt += item.SubtotalButAL;
 						item.POPcs = item.Pieces;
 						item.POAmount = item.SubtotalButAL;
 						break;
 					case "O":
-						num5 += item.Pieces;
-						num12 += item.SubtotalButAL;
+						otPcs += item.Pieces;
+						otAmt += item.SubtotalButAL;
 						item.OTPcs = item.Pieces;
 						item.OTAmount = item.SubtotalButAL;
 						break;
@@ -104,10 +104,10 @@ namespace MainModule.Royal.Drop
 					// while the piece count is doubled.
 					case "DA":
 					case "AD":
-						num += item.Pieces;
-						num4 += item.Pieces;
-						num8 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						dcPcs += item.Pieces;
+						alPcs += item.Pieces;
+						dcAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.DCPcs = item.Pieces;
 						item.DCAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -117,15 +117,15 @@ namespace MainModule.Royal.Drop
 					// the shirt totals but does not set ShirtPcs or ShirtAmount on the item.
 					case "LA":
 					case "AL":
-						num2 += item.Pieces;
-						num4 += item.Pieces;
+						ldPcs += item.Pieces;
+						alPcs += item.Pieces;
 						if (item.ItemDescription.Contains("Shirt") || item.ItemDescription.Contains("SHIRT"))
 						{
-							num6 += item.Pieces;
-							num13 += item.SubtotalButAL;
+							shirtPcs += item.Pieces;
+							shirtAmt += item.SubtotalButAL;
 						}
-						num9 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						ldAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.LDPcs = item.Pieces;
 						item.LDAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -133,10 +133,10 @@ namespace MainModule.Royal.Drop
 						break;
 					case "PA":
 					case "AP":
-						num3 += item.Pieces;
-						num4 += item.Pieces;
-						num10 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						prPcs += item.Pieces;
+						alPcs += item.Pieces;
+						prAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.POPcs = item.Pieces;
 						item.POAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -144,10 +144,10 @@ namespace MainModule.Royal.Drop
 						break;
 					case "OA":
 					case "AO":
-						num5 += item.Pieces;
-						num4 += item.Pieces;
-						num12 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						otPcs += item.Pieces;
+						alPcs += item.Pieces;
+						otAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.OTPcs = item.Pieces;
 						item.OTAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -156,7 +156,7 @@ namespace MainModule.Royal.Drop
 					}
 					if (item.listSlipItemOptions != null)
 					{
-						string text2 = "";
+						string optionText = "";
 						foreach (SlipItemOption listSlipItemOption in item.listSlipItemOptions)
 						{
 							if (listSlipItemOption.Comment != "" && listSlipItemOption.Comment != "PrintPrice" && listSlipItemOption.Comment != "NoPrintPrice")
@@ -165,11 +165,11 @@ namespace MainModule.Royal.Drop
 								// object itself, so calling this method twice on the same items
 								// adds the comment twice.
 								listSlipItemOption.Description += listSlipItemOption.Comment;
-								text2 = text2 + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + listSlipItemOption.Description;
 							}
 							else
 							{
-								text2 = text2 + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + listSlipItemOption.Description;
 							}
 							// Sets the delivery flag but never clears it here, so once set it
 							// stays true for later calls.
@@ -178,70 +178,70 @@ namespace MainModule.Royal.Drop
 								this.boDelivery = true;
 							}
 						}
-						text2 = text2.TrimStart();
-						if (text2.Contains("Starch") || text2.Contains("STARCH"))
+						optionText = optionText.TrimStart();
+						if (optionText.Contains("Starch") || optionText.Contains("STARCH"))
 						{
 							// Only the first matching level is counted per item, in this order,
 							// and each count adds Quantity, not Pieces.
-							if (text2.ToUpper().Contains("NO STARCH"))
+							if (optionText.ToUpper().Contains("NO STARCH"))
 							{
-								text = "NO STARCH";
+								starchNote = "NO STARCH";
 								this.intNoStarch += item.Quantity;
 							}
-							else if (text2.ToUpper().Contains("LIGHT STARCH"))
+							else if (optionText.ToUpper().Contains("LIGHT STARCH"))
 							{
-								text = "LGT STARCH";
+								starchNote = "LGT STARCH";
 								this.intLgtStarch += item.Quantity;
-								text2 = text2.Replace("LIGHT STARCH", "LGT STARCH");
+								optionText = optionText.Replace("LIGHT STARCH", "LGT STARCH");
 							}
-							else if (text2.ToUpper().Contains("MEDIUM STARCH"))
+							else if (optionText.ToUpper().Contains("MEDIUM STARCH"))
 							{
-								text = "MED STARCH";
+								starchNote = "MED STARCH";
 								this.intMedStarch += item.Quantity;
-								text2 = text2.Replace("MEDIUM STARCH", "MED STARCH");
+								optionText = optionText.Replace("MEDIUM STARCH", "MED STARCH");
 							}
-							else if (text2.ToUpper().Contains("EXT HEAVY STARCH"))
+							else if (optionText.ToUpper().Contains("EXT HEAVY STARCH"))
 							{
-								text = "EX-HVY STARCH";
+								starchNote = "EX-HVY STARCH";
 								this.intExtHvyStarch += item.Quantity;
 								// Only this branch upper-cases the option text before replacing;
 								// the other branches replace on the text as typed, so mixed-case
 								// input stays unabbreviated.
-								text2 = text2.ToUpper().Replace("EXT HEAVY STARCH", "X-HVY STARCH");
+								optionText = optionText.ToUpper().Replace("EXT HEAVY STARCH", "X-HVY STARCH");
 							}
-							else if (text2.ToUpper().Contains("HEAVY STARCH"))
+							else if (optionText.ToUpper().Contains("HEAVY STARCH"))
 							{
-								text = "HVY STARCH";
+								starchNote = "HVY STARCH";
 								this.intHvyStarch += item.Quantity;
-								text2 = text2.Replace("HEAVY STARCH", "HVY STARCH");
+								optionText = optionText.Replace("HEAVY STARCH", "HVY STARCH");
 							}
 							// The box flag is only looked for inside the starch check, so a box
 							// request on an item with no starch option is never noticed.
-							if (text2.Contains("Box") || text2.Contains("BOX"))
+							if (optionText.Contains("Box") || optionText.Contains("BOX"))
 							{
 								this.Page_boBox = true;
-								text += " - BOX";
+								starchNote += " - BOX";
 							}
 						}
 					}
 				}
 				foreach (GridItem gridItem in this.gridItems)
 				{
-					string text3 = "";
+					string lineText = "";
 					if (gridItem != null)
 					{
-						text3 = gridItem.Kinds;
+						lineText = gridItem.Kinds;
 						// Pads so that code plus quantity is four characters wide: "D" with 5
 						// gives "D  5", and "DA" with 12 gives "DA12".
-						if (text3.Length == 1)
+						if (lineText.Length == 1)
 						{
-							text3 += gridItem.Quantity.ToString().PadLeft(3);
+							lineText += gridItem.Quantity.ToString().PadLeft(3);
 						}
 						else
 						{
-							text3 += gridItem.Quantity.ToString().PadLeft(2);
+							lineText += gridItem.Quantity.ToString().PadLeft(2);
 						}
-						text3 += "  ";
+						lineText += "  ";
 						gridItem.Description = gridItem.Description.Replace("\n \n", "\n");
 						gridItem.Description = gridItem.Description.Replace("\n\n \n", "\n");
 						gridItem.Description = gridItem.Description.Replace("\n\n", "\n");
@@ -255,93 +255,93 @@ namespace MainModule.Royal.Drop
 						gridItem.Description = gridItem.Description.Replace("HEAVY STARCH", "HVY STARCH");
 						gridItem.Description = gridItem.Description.Replace("MEDIUM STARCH", "MED STARCH");
 						gridItem.Description = gridItem.Description.Replace("LIGHT STARCH", "LGT STARCH");
-						string[] array = gridItem.Description.Split('\n');
-						string[] array2 = gridItem.Price.Split('\n');
-						string[] array3 = gridItem.NoPriceOption.Split('\n');
-						int num15 = array.Count();
-						int num16 = array2.Count();
-						for (int i = 0; i < num15; i++)
+						string[] descriptionRows = gridItem.Description.Split('\n');
+						string[] priceRows = gridItem.Price.Split('\n');
+						string[] noPriceRows = gridItem.NoPriceOption.Split('\n');
+						int descriptionRowCount = descriptionRows.Count();
+						int priceRowCount = priceRows.Count();
+						for (int i = 0; i < descriptionRowCount; i++)
 						{
 							// Indexes NoPriceOption by the description row count, so a
 							// NoPriceOption with fewer lines than the description throws
 							// IndexOutOfRange, which the catch below reports.
-							if (array3[i] == "True")
+							if (noPriceRows[i] == "True")
 							{
 								// When an option row is flagged "True" in NoPriceOption, its price
 								// is folded into the first row's price, e.g. "$12.50" + "$2.00"
 								// makes row 0 read "$14.00". Each price must start with one symbol
 								// character, since Substring(1) drops it before parsing; an empty
 								// or unparsable price throws and ends the whole body.
-								decimal d = Convert.ToDecimal(array2[0].Trim().Substring(1)) + Convert.ToDecimal(array2[i].Trim().Substring(1));
-								array2[0] = "$" + d.ToString("0.00", CultureInfo.InvariantCulture);
+								decimal d = Convert.ToDecimal(priceRows[0].Trim().Substring(1)) + Convert.ToDecimal(priceRows[i].Trim().Substring(1));
+								priceRows[0] = "$" + d.ToString("0.00", CultureInfo.InvariantCulture);
 							}
 						}
-						for (int j = 0; j < num15; j++)
+						for (int j = 0; j < descriptionRowCount; j++)
 						{
 							if (j == 0)
 							{
 								// The first row is padded to 28 characters and later rows to 4 +
 								// 30, so an 8-wide price lines up in the same column.
-								text3 += array[j].PadRight(28);
+								lineText += descriptionRows[j].PadRight(28);
 							}
 							else
 							{
-								text3 = text3 + "    " + array[j].PadRight(30);
+								lineText = lineText + "    " + descriptionRows[j].PadRight(30);
 							}
-							if (j < num16)
+							if (j < priceRowCount)
 							{
-								if (array3[j] == "True")
+								if (noPriceRows[j] == "True")
 								{
-									text3 += "\n";
+									lineText += "\n";
 								}
-								else if (array2[j].Trim() == "$0.00")
+								else if (priceRows[j].Trim() == "$0.00")
 								{
-									text3 += "\n";
+									lineText += "\n";
 								}
 								else
 								{
-									text3 = text3 + array2[j].PadLeft(8) + "\n";
+									lineText = lineText + priceRows[j].PadLeft(8) + "\n";
 								}
 							}
 							else
 							{
-								text3 += "\n";
+								lineText += "\n";
 							}
 						}
 					}
-					result += text3;
+					result += lineText;
 					// Keeps only the text before the first '$' of laundry lines, so the shirt copy
 					// carries no prices.
-					if (num6 > 0 && gridItem != null && gridItem.Kinds.Contains("L"))
+					if (shirtPcs > 0 && gridItem != null && gridItem.Kinds.Contains("L"))
 					{
-						string[] array4 = text3.Split('$');
-						this.Page_ShirtBodyString = this.Page_ShirtBodyString + array4[0] + "\n";
+						string[] lineParts = lineText.Split('$');
+						this.Page_ShirtBodyString = this.Page_ShirtBodyString + lineParts[0] + "\n";
 					}
 				}
-				this.slip.DCPcs = num;
-				this.slip.LDPcs = num2;
-				this.slip.ALPcs = num4;
-				this.slip.POPcs = num3;
-				this.slip.OTPcs = num5;
-				this.slip.ShirtPcs = num6;
-				this.slip.WFPcs = num7;
-				this.slip.DCAmt = num8;
-				this.slip.LDAmt = num9;
-				this.slip.POAmt = num10;
-				this.slip.ALAmt = num11;
-				this.slip.OTAmt = num12;
-				this.slip.ShirtAmt = num13;
-				this.slip.WFAmt = num14;
-				this.Page_DryCleaningPcs = num;
-				this.Page_LaundryPcs = num2;
-				this.Page_ShirtPcs = num6;
-				this.Page_PressPcs = num3;
-				this.Page_AlterationPcs = num4;
+				this.slip.DCPcs = dcPcs;
+				this.slip.LDPcs = ldPcs;
+				this.slip.ALPcs = alPcs;
+				this.slip.POPcs = prPcs;
+				this.slip.OTPcs = otPcs;
+				this.slip.ShirtPcs = shirtPcs;
+				this.slip.WFPcs = wfPcs;
+				this.slip.DCAmt = dcAmt;
+				this.slip.LDAmt = ldAmt;
+				this.slip.POAmt = prAmt;
+				this.slip.ALAmt = alAmt;
+				this.slip.OTAmt = otAmt;
+				this.slip.ShirtAmt = shirtAmt;
+				this.slip.WFAmt = wfAmt;
+				this.Page_DryCleaningPcs = dcPcs;
+				this.Page_LaundryPcs = ldPcs;
+				this.Page_ShirtPcs = shirtPcs;
+				this.Page_PressPcs = prPcs;
+				this.Page_AlterationPcs = alPcs;
 				// HHPcs and HouseHoldPcs both take the "O" count, and that count is then added
 				// into dry-cleaning pieces as well.
-				this.Page_HHPcs = num5;
-				this.Page_HouseHoldPcs = num5;
-				this.Page_WashFoldPcs = num7;
+				this.Page_HHPcs = otPcs;
+				this.Page_HouseHoldPcs = otPcs;
+				this.Page_WashFoldPcs = wfPcs;
 				this.Page_DryCleaningPcs += this.Page_HHPcs;
 				this.Page_OthersPcs = 0;
 			}
@@ -362,21 +362,21 @@ namespace MainModule.Royal.Drop
 		{
 			string result = "";
 			this.Page_ShirtBodyString = "";
-			int num = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
-			int num7 = 0;
-			decimal num8 = 0m;
-			decimal num9 = 0m;
-			decimal num10 = 0m;
-			decimal num11 = 0m;
-			decimal num12 = 0m;
-			decimal num13 = 0m;
-			decimal num14 = 0m;
-			string text = "";
+			int dcPcs = 0;
+			int ldPcs = 0;
+			int prPcs = 0;
+			int alPcs = 0;
+			int otPcs = 0;
+			int shirtPcs = 0;
+			int wfPcs = 0;
+			decimal dcAmt = 0m;
+			decimal ldAmt = 0m;
+			decimal prAmt = 0m;
+			decimal alAmt = 0m;
+			decimal otAmt = 0m;
+			decimal shirtAmt = 0m;
+			decimal wfAmt = 0m;
+			string starchNote = "";
 			this.intNoStarch = 0;
 			this.intLgtStarch = 0;
 			this.intMedStarch = 0;
@@ -398,54 +398,54 @@ namespace MainModule.Royal.Drop
 					switch (item.ItemCode)
 					{
 					case "D":
-						num += item.Pieces;
-						num8 += item.SubtotalButAL;
+						dcPcs += item.Pieces;
+						dcAmt += item.SubtotalButAL;
 						item.DCPcs = item.Pieces;
 						item.DCAmount = item.SubtotalButAL;
 						break;
 					case "W":
-						num7++;
-						num14 += item.Subtotal;
+						wfPcs++;
+						wfAmt += item.Subtotal;
 						item.WFPcs = 1;
 						item.WFAmount = item.Subtotal;
 						break;
 					case "L":
-						num2 += item.Pieces;
-						num9 += item.SubtotalButAL;
+						ldPcs += item.Pieces;
+						ldAmt += item.SubtotalButAL;
 						item.LDPcs = item.Pieces;
 						item.LDAmount = item.SubtotalButAL;
 						if (item.ItemDescription.Contains("Shirt") || item.ItemDescription.Contains("SHIRT"))
 						{
-							num6 += item.Pieces;
-							num13 += item.SubtotalButAL;
+							shirtPcs += item.Pieces;
+							shirtAmt += item.SubtotalButAL;
 							item.ShirtPcs = item.Pieces;
 							item.ShirtAmount = item.SubtotalButAL;
 						}
 						break;
 					case "A":
-						num4 += item.Pieces;
-						num11 += item.SubtotalAL;
+						alPcs += item.Pieces;
+						alAmt += item.SubtotalAL;
 						item.ALPcs = item.Pieces;
 						item.ALAmount = item.SubtotalAL;
 						break;
 					case "P":
-						num3 += item.Pieces;
-						num10 += item.SubtotalButAL;
+						prPcs += item.Pieces;
+						prAmt += item.SubtotalButAL;
 						item.POPcs = item.Pieces;
 						item.POAmount = item.SubtotalButAL;
 						break;
 					case "O":
-						num5 += item.Pieces;
-						num12 += item.SubtotalButAL;
+						otPcs += item.Pieces;
+						otAmt += item.SubtotalButAL;
 						item.OTPcs = item.Pieces;
 						item.OTAmount = item.SubtotalButAL;
 						break;
 					case "DA":
 					case "AD":
-						num += item.Pieces;
-						num4 += item.Pieces;
-						num8 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						dcPcs += item.Pieces;
+						alPcs += item.Pieces;
+						dcAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.DCPcs = item.Pieces;
 						item.DCAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -453,15 +453,15 @@ namespace MainModule.Royal.Drop
 						break;
 					case "LA":
 					case "AL":
-						num2 += item.Pieces;
-						num4 += item.Pieces;
+						ldPcs += item.Pieces;
+						alPcs += item.Pieces;
 						if (item.ItemDescription.Contains("Shirt") || item.ItemDescription.Contains("SHIRT"))
 						{
-							num6 += item.Pieces;
-							num13 += item.SubtotalButAL;
+							shirtPcs += item.Pieces;
+							shirtAmt += item.SubtotalButAL;
 						}
-						num9 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						ldAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.LDPcs = item.Pieces;
 						item.LDAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -469,10 +469,10 @@ namespace MainModule.Royal.Drop
 						break;
 					case "PA":
 					case "AP":
-						num3 += item.Pieces;
-						num4 += item.Pieces;
-						num10 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						prPcs += item.Pieces;
+						alPcs += item.Pieces;
+						prAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.POPcs = item.Pieces;
 						item.POAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -480,10 +480,10 @@ namespace MainModule.Royal.Drop
 						break;
 					case "OA":
 					case "AO":
-						num5 += item.Pieces;
-						num4 += item.Pieces;
-						num12 += item.SubtotalButAL;
-						num11 += item.SubtotalAL;
+						otPcs += item.Pieces;
+						alPcs += item.Pieces;
+						otAmt += item.SubtotalButAL;
+						alAmt += item.SubtotalAL;
 						item.OTPcs = item.Pieces;
 						item.OTAmount = item.SubtotalButAL;
 						item.ALPcs = item.Pieces;
@@ -492,70 +492,70 @@ namespace MainModule.Royal.Drop
 					}
 					if (item.listSlipItemOptions != null)
 					{
-						string text2 = "";
+						string optionText = "";
 						foreach (SlipItemOption listSlipItemOption in item.listSlipItemOptions)
 						{
 							if (listSlipItemOption.Comment != "" && listSlipItemOption.Comment != "PrintPrice" && listSlipItemOption.Comment != "NoPrintPrice")
 							{
 								listSlipItemOption.Description += listSlipItemOption.Comment;
-								text2 = text2 + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + listSlipItemOption.Description;
 							}
 							else
 							{
-								text2 = text2 + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + listSlipItemOption.Description;
 							}
 						}
-						text2 = text2.TrimStart();
-						if (text2.Contains("Starch") || text2.Contains("STARCH"))
+						optionText = optionText.TrimStart();
+						if (optionText.Contains("Starch") || optionText.Contains("STARCH"))
 						{
-							if (text2.ToUpper().Contains("NO STARCH"))
+							if (optionText.ToUpper().Contains("NO STARCH"))
 							{
-								text = "NO STARCH";
+								starchNote = "NO STARCH";
 								this.intNoStarch += item.Quantity;
 							}
-							else if (text2.ToUpper().Contains("LIGHT STARCH"))
+							else if (optionText.ToUpper().Contains("LIGHT STARCH"))
 							{
-								text = "LGT STARCH";
+								starchNote = "LGT STARCH";
 								this.intLgtStarch += item.Quantity;
 							}
-							else if (text2.ToUpper().Contains("MEDIUM STARCH"))
+							else if (optionText.ToUpper().Contains("MEDIUM STARCH"))
 							{
-								text = "MED STARCH";
+								starchNote = "MED STARCH";
 								this.intMedStarch += item.Quantity;
 							}
-							else if (text2.ToUpper().Contains("EXTRA HEAVY STARCH"))
+							else if (optionText.ToUpper().Contains("EXTRA HEAVY STARCH"))
 							{
-								text = "EXT HVY STARCH";
+								starchNote = "EXT HVY STARCH";
 								this.intExtHvyStarch += item.Quantity;
 							}
-							else if (text2.ToUpper().Contains("HEAVY STARCH"))
+							else if (optionText.ToUpper().Contains("HEAVY STARCH"))
 							{
-								text = "HVY STARCH";
+								starchNote = "HVY STARCH";
 								this.intHvyStarch += item.Quantity;
 							}
-							if (text2.Contains("Box") || text2.Contains("BOX"))
+							if (optionText.Contains("Box") || optionText.Contains("BOX"))
 							{
 								this.Page_boBox = true;
-								text += " - BOX";
+								starchNote += " - BOX";
 							}
 						}
 					}
 				}
 				foreach (GridItem gridItem in this.gridItems)
 				{
-					string text3 = "";
+					string lineText = "";
 					if (gridItem != null)
 					{
-						text3 = gridItem.Kinds;
-						if (text3.Length == 1)
+						lineText = gridItem.Kinds;
+						if (lineText.Length == 1)
 						{
-							text3 += gridItem.Quantity.ToString().PadLeft(3);
+							lineText += gridItem.Quantity.ToString().PadLeft(3);
 						}
 						else
 						{
-							text3 += gridItem.Quantity.ToString().PadLeft(2);
+							lineText += gridItem.Quantity.ToString().PadLeft(2);
 						}
-						text3 += "  ";
+						lineText += "  ";
 						if (!gridItem.Kinds.Contains("A"))
 						{
 							gridItem.Description = gridItem.Description.Replace('\n', ' ');
@@ -568,148 +568,148 @@ namespace MainModule.Royal.Drop
 							// after it. If the name is not found, the first word is treated as the
 							// name.
 							gridItem.Description = gridItem.Description.ToUpper().Replace(gridItem.ItemDescription.ToUpper().TrimEnd(new char[0]), "item ");
-							string[] array = gridItem.Description.Split(' ');
-							string text4 = "";
-							string text5 = "";
-							if (array.Length == 1 || (array.Length == 2 && array[1] == ""))
+							string[] descriptionWords = gridItem.Description.Split(' ');
+							string wrappedDescription = "";
+							string currentLine = "";
+							if (descriptionWords.Length == 1 || (descriptionWords.Length == 2 && descriptionWords[1] == ""))
 							{
-								text4 = gridItem.ItemDescription;
+								wrappedDescription = gridItem.ItemDescription;
 							}
 							else
 							{
-								text4 = gridItem.ItemDescription + "\n";
+								wrappedDescription = gridItem.ItemDescription + "\n";
 							}
-							for (int i = 1; i < array.Length; i++)
+							for (int i = 1; i < descriptionWords.Length; i++)
 							{
 								// Joins words from here up to the next word containing '*' into
 								// one token, so that text ending at a '*' marker stays on one
 								// line. Without a later '*', the tokens are left as they are.
-								if (i >= 2 && array[i] != "" && !array[i].Contains("*"))
+								if (i >= 2 && descriptionWords[i] != "" && !descriptionWords[i].Contains("*"))
 								{
-									string text6 = "";
-									for (int j = i; j < array.Length; j++)
+									string joinedWords = "";
+									for (int j = i; j < descriptionWords.Length; j++)
 									{
-										text6 = text6 + " " + array[j];
-										if (text6.Contains("*"))
+										joinedWords = joinedWords + " " + descriptionWords[j];
+										if (joinedWords.Contains("*"))
 										{
 											i = j;
-											array[i] = text6.TrimStart();
+											descriptionWords[i] = joinedWords.TrimStart();
 											break;
 										}
 									}
 								}
-								if ((text5 + array[i]).Length > 30)
+								if ((currentLine + descriptionWords[i]).Length > 30)
 								{
-									text4 = text4 + text5.TrimEnd() + "\n";
+									wrappedDescription = wrappedDescription + currentLine.TrimEnd() + "\n";
 									// On overflow the previous word is carried onto the new line
 									// together with the current one.
-									text5 = array[i - 1] + " " + array[i];
+									currentLine = descriptionWords[i - 1] + " " + descriptionWords[i];
 								}
 								else
 								{
-									text5 = text5 + " " + array[i];
-									if (text5.Length > 1 && text5.Substring(0, 1) == " ")
+									currentLine = currentLine + " " + descriptionWords[i];
+									if (currentLine.Length > 1 && currentLine.Substring(0, 1) == " ")
 									{
-										text5 = text5.Substring(1);
+										currentLine = currentLine.Substring(1);
 									}
 								}
 							}
-							if (text5.Length > 0)
+							if (currentLine.Length > 0)
 							{
-								text4 += text5;
-								text5 = "";
+								wrappedDescription += currentLine;
+								currentLine = "";
 							}
-							gridItem.Description = text4;
+							gridItem.Description = wrappedDescription;
 						}
-						string[] array2 = gridItem.Description.Split('\n');
-						string[] array3 = gridItem.Price.Split('\n');
-						string[] array4 = gridItem.NoPriceOption.Split('\n');
-						int num15 = array2.Count();
-						int num16 = array3.Count();
-						string text8 = "";
+						string[] descriptionRows = gridItem.Description.Split('\n');
+						string[] priceRows = gridItem.Price.Split('\n');
+						string[] noPriceRows = gridItem.NoPriceOption.Split('\n');
+						int descriptionRowCount = descriptionRows.Count();
+						int priceRowCount = priceRows.Count();
+						string lastOptionRow = "";
 						// Here the loop runs over the NoPriceOption rows, so a Price with fewer
 						// lines than NoPriceOption throws.
-						for (int i2 = 0; i2 < array4.Count(); i2++)
+						for (int i2 = 0; i2 < noPriceRows.Count(); i2++)
 						{
-							if (array4[i2] == "True")
+							if (noPriceRows[i2] == "True")
 							{
-								decimal d = Convert.ToDecimal(array3[0].Trim().Substring(1)) + Convert.ToDecimal(array3[i2].Trim().Substring(1));
-								array3[0] = "$" + d.ToString("0.00", CultureInfo.InvariantCulture);
+								decimal d = Convert.ToDecimal(priceRows[0].Trim().Substring(1)) + Convert.ToDecimal(priceRows[i2].Trim().Substring(1));
+								priceRows[0] = "$" + d.ToString("0.00", CultureInfo.InvariantCulture);
 							}
 						}
-						for (int k = 0; k < num15; k++)
+						for (int k = 0; k < descriptionRowCount; k++)
 						{
 							if (k == 0)
 							{
-								text3 += array2[k].PadRight(32);
+								lineText += descriptionRows[k].PadRight(32);
 							}
 							else
 							{
-								text3 = text3 + "      ->" + array2[k].PadRight(31);
-								text8 = "      ->" + array2[k].PadRight(31);
+								lineText = lineText + "      ->" + descriptionRows[k].PadRight(31);
+								lastOptionRow = "      ->" + descriptionRows[k].PadRight(31);
 							}
-							if (k < num16)
+							if (k < priceRowCount)
 							{
-								if (array4[k] == "True")
+								if (noPriceRows[k] == "True")
 								{
-									text3 += "\n";
+									lineText += "\n";
 								}
-								else if (array3[k].Trim() == "$0.00")
+								else if (priceRows[k].Trim() == "$0.00")
 								{
-									text3 += "\n";
+									lineText += "\n";
 								}
 								else if (k == 0)
 								{
-									text3 = text3 + array3[k].PadLeft(10) + "\n";
+									lineText = lineText + priceRows[k].PadLeft(10) + "\n";
 								}
 								else
 								{
 									// Pads so that the price ends at column 48 after the
 									// 39-character "->" row.
-									text3 = text3 + array3[k].PadLeft(48 - text8.Length) + "\n";
+									lineText = lineText + priceRows[k].PadLeft(48 - lastOptionRow.Length) + "\n";
 								}
 							}
 							else
 							{
-								text3 += "\n";
+								lineText += "\n";
 							}
 						}
 					}
 					// Squeezes the spaces after "->" once the padded rows are built. Any padding
 					// lost this way is not put back.
-					text3 = text3.Replace("->   ", "-> ");
-					text3 = text3.Replace("->  ", "-> ");
-					result += text3;
+					lineText = lineText.Replace("->   ", "-> ");
+					lineText = lineText.Replace("->  ", "-> ");
+					result += lineText;
 					// Unlike getBodyString42, every line is copied to the shirt text whenever any
 					// shirt exists, not only laundry lines.
-					if (num6 > 0)
+					if (shirtPcs > 0)
 					{
-						string[] array5 = text3.Split('$');
-						this.Page_ShirtBodyString = this.Page_ShirtBodyString + array5[0] + "\n";
+						string[] lineParts = lineText.Split('$');
+						this.Page_ShirtBodyString = this.Page_ShirtBodyString + lineParts[0] + "\n";
 					}
 				}
-				this.slip.DCPcs = num;
-				this.slip.LDPcs = num2;
-				this.slip.ALPcs = num4;
-				this.slip.POPcs = num3;
-				this.slip.OTPcs = num5;
-				this.slip.ShirtPcs = num6;
-				this.slip.WFPcs = num7;
-				this.slip.DCAmt = num8;
-				this.slip.LDAmt = num9;
-				this.slip.POAmt = num10;
-				this.slip.ALAmt = num11;
-				this.slip.OTAmt = num12;
-				this.slip.ShirtAmt = num13;
-				this.slip.WFAmt = num14;
-				this.Page_DryCleaningPcs = num;
-				this.Page_LaundryPcs = num2;
-				this.Page_ShirtPcs = num6;
-				this.Page_PressPcs = num3;
-				this.Page_AlterationPcs = num4;
-				this.Page_HHPcs = num5;
-				this.Page_HouseHoldPcs = num5;
-				this.Page_WashFoldPcs = num7;
+				this.slip.DCPcs = dcPcs;
+				this.slip.LDPcs = ldPcs;
+				this.slip.ALPcs = alPcs;
+				this.slip.POPcs = prPcs;
+				this.slip.OTPcs = otPcs;
+				this.slip.ShirtPcs = shirtPcs;
+				this.slip.WFPcs = wfPcs;
+				this.slip.DCAmt = dcAmt;
+				this.slip.LDAmt = ldAmt;
+				this.slip.POAmt = prAmt;
+				this.slip.ALAmt = alAmt;
+				this.slip.OTAmt = otAmt;
+				this.slip.ShirtAmt = shirtAmt;
+				this.slip.WFAmt = wfAmt;
+				this.Page_DryCleaningPcs = dcPcs;
+				this.Page_LaundryPcs = ldPcs;
+				this.Page_ShirtPcs = shirtPcs;
+				this.Page_PressPcs = prPcs;
+				this.Page_AlterationPcs = alPcs;
+				this.Page_HHPcs = otPcs;
+				this.Page_HouseHoldPcs = otPcs;
+				this.Page_WashFoldPcs = wfPcs;
 				this.Page_DryCleaningPcs += this.Page_HHPcs;
 				this.Page_OthersPcs = 0;
 			}
