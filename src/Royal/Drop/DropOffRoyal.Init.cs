@@ -294,8 +294,7 @@ namespace MainModule.Royal.Drop
 				this.getDiscountOptions();
 				// If no customer matches the phone number (ID below 1), the screen sends the user
 				// back to the drop-off search.
-				bool flag = this.customer.ID < 1;
-				if (flag)
+				if (this.customer.ID < 1)
 				{
 					GlobalModules.JumpToWindow(this, new DropSearch());
 				}
@@ -331,8 +330,7 @@ namespace MainModule.Royal.Drop
 				this.Page_OneCopyFlag = false;
 				// Kind 1 restores the ticket from Slip.xml and Items.xml, kind 2 from Slipz.xml
 				// and Itemsz.xml; any other kind loads no file and keeps the field's default slip.
-				bool flag = parKinds == 1;
-				if (flag)
+				if (parKinds == 1)
 				{
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(Slip));
 					FileStream fileStream = new FileStream("Slip.xml", FileMode.Open);
@@ -396,8 +394,7 @@ namespace MainModule.Royal.Drop
 				this.initializeMoreUpchargeButton();
 				this.setDueDateNTimeAtButton();
 				this.getDiscountOptions();
-				bool flag3 = this.customer.ID < 1;
-				if (!flag3)
+				if (this.customer.ID >= 1)
 				{
 					// The invoice grid is rebuilt from the restored items only when a valid
 					// customer is present.
@@ -531,8 +528,7 @@ namespace MainModule.Royal.Drop
 				}
 				// Edit and quick modes load the saved invoice from the database into a fresh slip
 				// under a new GUID; hold mode loads nothing here and keeps the default slip.
-				bool page_boEditMode = this.Page_boEditMode;
-				if (page_boEditMode)
+				if (this.Page_boEditMode)
 				{
 					this.Page_intInvoicePID = invoiceID;
 					this.slip = new Slip();
@@ -543,8 +539,7 @@ namespace MainModule.Royal.Drop
 				}
 				else
 				{
-					bool flag = EditOrHoldOrQuickMode == 3;
-					if (flag)
+					if (EditOrHoldOrQuickMode == 3)
 					{
 						this.Page_intInvoicePID = invoiceID;
 						this.slip = new Slip();
@@ -577,8 +572,7 @@ namespace MainModule.Royal.Drop
 				this.initializeMoreUpchargeButton();
 				this.setDueDateNTimeAtButton();
 				this.getDiscountOptions();
-				bool flag2 = this.customer.ID < 1;
-				if (!flag2)
+				if (this.customer.ID >= 1)
 				{
 					this.reOrganizeInVoiceGrid();
 				}
@@ -616,8 +610,7 @@ namespace MainModule.Royal.Drop
 				this.PrinterName = SettingInfo.InvoicePrinterName;
 				GlobalValue.G_CustomerID = this.customer.ID;
 				this.hideEveryGrid();
-				bool boWashAndFold = Options.boWashAndFold;
-				if (boWashAndFold)
+				if (Options.boWashAndFold)
 				{
 					// Raising the Click event runs the same handler as a staff press, so
 					// wash-and-fold stores open directly on the by-pound entry.
@@ -626,8 +619,7 @@ namespace MainModule.Royal.Drop
 				}
 				// In wash-and-fold-only stores, hold, discount, copy, upcharge "more" pages and
 				// every garment button are disabled, so only by-pound work can be entered.
-				bool flag = Options.onlyWashNFold > 0;
-				if (flag)
+				if (Options.onlyWashNFold > 0)
 				{
 					this.btnHold.IsEnabled = false;
 					this.btnFabricMore.IsEnabled = false;
@@ -675,8 +667,7 @@ namespace MainModule.Royal.Drop
 				this.tokenNo = this.getTokenNo();
 				// A reprint skips the customer note popup and instead raises the print click
 				// further down, so the screen prints without further input.
-				bool flag2 = !this.Page_boReprint;
-				if (flag2)
+				if (!this.Page_boReprint)
 				{
 					this.PopupNote();
 					GlobalModules.writeCustomerID(this.customer.ID.ToString(), 1);
@@ -685,43 +676,37 @@ namespace MainModule.Royal.Drop
 				this.Page_CustomerCredit = Convert.ToDecimal(this.customer.Credit);
 				this.lblOrderNote.Content = "";
 				this.conNew.Close();
-				bool page_boReprint = this.Page_boReprint;
-				if (page_boReprint)
+				if (this.Page_boReprint)
 				{
 					this.btnPrint.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent));
 				}
 				// An empty business name means the business info was not loaded, so it is read
 				// again here and the event is logged.
-				bool flag4 = BusinessInfo.BusinessName == "";
-				if (flag4)
+				if (BusinessInfo.BusinessName == "")
 				{
 					GlobalModules.getBusinessInfo();
 					GlobalModules.writeMessageToFile("Drop Off-DropOffUI_Loaded() : Drop off : Business Info reading error");
 				}
-				bool flag5 = Options.ScaleEntryDisable == 1;
-				if (flag5)
+				if (Options.ScaleEntryDisable == 1)
 				{
 					this.txtByPound.IsEnabled = false;
 				}
 				// Stores whose business name contains this text show the summed unpaid balance for
 				// non-account customers; account customers (Account == "1") always go to the
 				// account-balance branch.
-				bool flag6 = BusinessInfo.BusinessName.ToUpper().Contains("TELLARO") && this.customer.Account != "1";
-				if (flag6)
+				if (BusinessInfo.BusinessName.ToUpper().Contains("TELLARO") && this.customer.Account != "1")
 				{
 					this.getUnpaidBalance();
 				}
 				else
 				{
-					bool flag7 = this.customer.Account == "1";
-					if (flag7)
+					if (this.customer.Account == "1")
 					{
 						this.Page_AccountBalance = StoredProcedures.GetAccountBalance(this.customer.ID);
 						// -9999999 is the value this code checks for as the failure result from
 						// GetAccountBalance; in that case the error text is shown and the balance
 						// label is not updated.
-						bool flag8 = this.Page_AccountBalance == -9999999m;
-						if (flag8)
+						if (this.Page_AccountBalance == -9999999m)
 						{
 							MessageBox.Show(StoredProcedures.ErrorMessage);
 						}
@@ -752,8 +737,7 @@ namespace MainModule.Royal.Drop
 		{
 			// A zero pay rate given in any of these four spellings counts as "not in use", and the
 			// zero-pay controls are hidden.
-			bool flag = Options.ZeroPayRate == "" || Options.ZeroPayRate == "0" || Options.ZeroPayRate == "0.00" || Options.ZeroPayRate == "$0.00";
-			if (flag)
+			if (Options.ZeroPayRate == "" || Options.ZeroPayRate == "0" || Options.ZeroPayRate == "0.00" || Options.ZeroPayRate == "$0.00")
 			{
 				this.btnCancelZeropay.Visibility = Visibility.Hidden;
 				this.lblZeropay.Visibility = Visibility.Hidden;
@@ -797,36 +781,31 @@ namespace MainModule.Royal.Drop
 			{
 				// The checks are not exclusive, so if a label holds several keywords the last
 				// match (Print) wins the image.
-				bool flag = this.itemOtherButtons[i].LabelDescription.Text.Contains("Plaid");
-				if (flag)
+				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Plaid"))
 				{
 					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Plaid.PNG"));
 					list[i].Source = source;
 					list[i].Height = 35.0;
 				}
-				bool flag2 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Polka");
-				if (flag2)
+				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Polka"))
 				{
 					BitmapImage source2 = new BitmapImage(new Uri("pack://Application:,,,/icons/PolkaDot.PNG"));
 					list[i].Source = source2;
 					list[i].Height = 35.0;
 				}
-				bool flag3 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Check");
-				if (flag3)
+				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Check"))
 				{
 					BitmapImage source3 = new BitmapImage(new Uri("pack://Application:,,,/icons/Check.PNG"));
 					list[i].Source = source3;
 					list[i].Height = 35.0;
 				}
-				bool flag4 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Flower");
-				if (flag4)
+				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Flower"))
 				{
 					BitmapImage source4 = new BitmapImage(new Uri("pack://Application:,,,/icons/Flower.PNG"));
 					list[i].Source = source4;
 					list[i].Height = 35.0;
 				}
-				bool flag5 = this.itemOtherButtons[i].LabelDescription.Text.Contains("Print");
-				if (flag5)
+				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Print"))
 				{
 					BitmapImage source5 = new BitmapImage(new Uri("pack://Application:,,,/icons/Print.PNG"));
 					list[i].Source = source5;
@@ -850,13 +829,11 @@ namespace MainModule.Royal.Drop
 			sqlDataAdapter.Fill(dataSet);
 			// When the row count is zero the label is left as it was; only the NULL and non-NULL
 			// sums change it.
-			bool flag = dataSet.Tables[0].Rows.Count > 0;
-			if (flag)
+			if (dataSet.Tables[0].Rows.Count > 0)
 			{
 				// SUM over no matching rows returns one row holding NULL, not zero rows, so the
 				// NULL case is what shows "$0.00" for a customer with nothing owing.
-				bool flag2 = dataSet.Tables[0].Rows[0]["UnpaidBalance"] != DBNull.Value;
-				if (flag2)
+				if (dataSet.Tables[0].Rows[0]["UnpaidBalance"] != DBNull.Value)
 				{
 					this.lblBalance1.Content = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["UnpaidBalance"]).ToString("C", GlobalValue.minusFormat);
 				}
@@ -872,7 +849,6 @@ namespace MainModule.Royal.Drop
 		{
 			string text = "0.00";
 			decimal num = 0m;
-			string result;
 			try
 			{
 				SqlConnection sqlConnection = new SqlConnection(this.connectionString);
@@ -885,18 +861,15 @@ namespace MainModule.Royal.Drop
 				SqlDataAdapter sqlDataAdapter = new SqlDataAdapter(sqlCommand);
 				DataSet dataSet = new DataSet();
 				sqlDataAdapter.Fill(dataSet);
-				bool flag = dataSet.Tables[0].Rows.Count > 0;
-				if (flag)
+				if (dataSet.Tables[0].Rows.Count > 0)
 				{
-					bool flag2 = dataSet.Tables[0].Rows[0]["AmountDue"] != DBNull.Value;
-					if (flag2)
+					if (dataSet.Tables[0].Rows[0]["AmountDue"] != DBNull.Value)
 					{
 						num = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["AmountDue"]);
 					}
 					else
 					{
-						bool flag3 = this.checkNoAccountHistory(parCustomerID);
-						if (flag3)
+						if (this.checkNoAccountHistory(parCustomerID))
 						{
 							// With no account invoices at all but a customer known to have no
 							// account history, the balance becomes the payment total negated, so
@@ -913,8 +886,7 @@ namespace MainModule.Royal.Drop
 				sqlConnection.Close();
 				// A negative sum is replaced by the Balance of the newest active invoice up to
 				// now, ordered by ID descending, rather than by the aggregated total.
-				bool flag4 = num < 0m;
-				if (flag4)
+				if (num < 0m)
 				{
 					SqlConnection sqlConnection2 = new SqlConnection(this.connectionString);
 					SqlCommand sqlCommand2 = new SqlCommand("Select * From AccountInvoice where Active = 'True' and CustomerID = @CustomerID  and CreateDate <= @Now order by ID desc", sqlConnection2)
@@ -926,8 +898,7 @@ namespace MainModule.Royal.Drop
 					SqlDataAdapter sqlDataAdapter2 = new SqlDataAdapter(sqlCommand2);
 					DataSet dataSet2 = new DataSet();
 					sqlDataAdapter2.Fill(dataSet2);
-					bool flag5 = dataSet2.Tables[0].Rows.Count > 0;
-					if (flag5)
+					if (dataSet2.Tables[0].Rows.Count > 0)
 					{
 						num = Convert.ToDecimal(dataSet2.Tables[0].Rows[0]["Balance"]);
 					}
@@ -943,8 +914,7 @@ namespace MainModule.Royal.Drop
 				// "$", because text keeps its initial value.
 				MessageBox.Show(" DropMain - getCustomerBalance : " + ex.Message.ToString());
 			}
-			result = text;
-			return result;
+			return text;
 		}
 	}
 }
