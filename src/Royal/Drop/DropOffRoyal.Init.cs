@@ -332,17 +332,17 @@ namespace MainModule.Royal.Drop
 				// and Itemsz.xml; any other kind loads no file and keeps the field's default slip.
 				if (parKinds == 1)
 				{
-					XmlSerializer xmlSerializer = new XmlSerializer(typeof(Slip));
+					XmlSerializer slipSerializer = new XmlSerializer(typeof(Slip));
 					FileStream fileStream = new FileStream("Slip.xml", FileMode.Open);
 					XmlReader reader = XmlReader.Create(fileStream);
 					this.slip = new Slip();
-					this.slip = (Slip)xmlSerializer.Deserialize(reader);
+					this.slip = (Slip)slipSerializer.Deserialize(reader);
 					fileStream.Close();
 					this.slipItems = new List<SlipItem>();
-					XmlSerializer xmlSerializer2 = new XmlSerializer(typeof(List<SlipItem>));
+					XmlSerializer itemsSerializer = new XmlSerializer(typeof(List<SlipItem>));
 					using (Stream stream = File.Open("Items.xml", FileMode.Open))
 					{
-						foreach (SlipItem item in (List<SlipItem>)xmlSerializer2.Deserialize(stream))
+						foreach (SlipItem item in (List<SlipItem>)itemsSerializer.Deserialize(stream))
 						{
 							this.slipItems.Add(item);
 						}
@@ -350,19 +350,19 @@ namespace MainModule.Royal.Drop
 				}
 				else if (parKinds == 2)
 				{
-					XmlSerializer xmlSerializer3 = new XmlSerializer(typeof(Slip));
-					FileStream fileStream2 = new FileStream("Slipz.xml", FileMode.Open);
-					XmlReader reader2 = XmlReader.Create(fileStream2);
+					XmlSerializer slipSerializer = new XmlSerializer(typeof(Slip));
+					FileStream fileStream = new FileStream("Slipz.xml", FileMode.Open);
+					XmlReader reader = XmlReader.Create(fileStream);
 					this.slip = new Slip();
-					this.slip = (Slip)xmlSerializer3.Deserialize(reader2);
-					fileStream2.Close();
+					this.slip = (Slip)slipSerializer.Deserialize(reader);
+					fileStream.Close();
 					this.slipItems = new List<SlipItem>();
-					XmlSerializer xmlSerializer4 = new XmlSerializer(typeof(List<SlipItem>));
-					using (Stream stream2 = File.Open("Itemsz.xml", FileMode.Open))
+					XmlSerializer itemsSerializer = new XmlSerializer(typeof(List<SlipItem>));
+					using (Stream stream = File.Open("Itemsz.xml", FileMode.Open))
 					{
-						foreach (SlipItem item2 in (List<SlipItem>)xmlSerializer4.Deserialize(stream2))
+						foreach (SlipItem item in (List<SlipItem>)itemsSerializer.Deserialize(stream))
 						{
-							this.slipItems.Add(item2);
+							this.slipItems.Add(item);
 						}
 					}
 				}
@@ -430,19 +430,19 @@ namespace MainModule.Royal.Drop
 				this.Page_HouseHoldPcs = 0;
 				this.Page_OthersPcs = 0;
 				this.Page_OneCopyFlag = false;
-				XmlSerializer xmlSerializer = new XmlSerializer(typeof(Slip));
+				XmlSerializer slipSerializer = new XmlSerializer(typeof(Slip));
 				FileStream fileStream = new FileStream(parFilePath, FileMode.Open);
 				XmlReader reader = XmlReader.Create(fileStream);
 				this.slip = new Slip();
-				this.slip = (Slip)xmlSerializer.Deserialize(reader);
+				this.slip = (Slip)slipSerializer.Deserialize(reader);
 				fileStream.Close();
 				this.slipItems = new List<SlipItem>();
-				XmlSerializer xmlSerializer2 = new XmlSerializer(typeof(List<SlipItem>));
+				XmlSerializer itemsSerializer = new XmlSerializer(typeof(List<SlipItem>));
 				// The items file name is formed from the invoice number, e.g. invoice "1052" reads
 				// "i1052.xml" from the working directory.
 				using (Stream stream = File.Open("i" + parInvoiceNo + ".xml", FileMode.Open))
 				{
-					foreach (SlipItem item in (List<SlipItem>)xmlSerializer2.Deserialize(stream))
+					foreach (SlipItem item in (List<SlipItem>)itemsSerializer.Deserialize(stream))
 					{
 						this.slipItems.Add(item);
 					}
@@ -847,8 +847,8 @@ namespace MainModule.Royal.Drop
 		// Token: 0x0600002A RID: 42 RVA: 0x00004FF0 File Offset: 0x000031F0
 		private string getCustomerBalance(int parCustomerID)
 		{
-			string text = "0.00";
-			decimal num = 0m;
+			string balanceText = "0.00";
+			decimal balance = 0m;
 			try
 			{
 				SqlConnection sqlConnection = new SqlConnection(this.connectionString);
@@ -865,7 +865,7 @@ namespace MainModule.Royal.Drop
 				{
 					if (dataSet.Tables[0].Rows[0]["AmountDue"] != DBNull.Value)
 					{
-						num = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["AmountDue"]);
+						balance = Convert.ToDecimal(dataSet.Tables[0].Rows[0]["AmountDue"]);
 					}
 					else
 					{
@@ -875,18 +875,18 @@ namespace MainModule.Royal.Drop
 							// account history, the balance becomes the payment total negated, so
 							// prior payments show as a credit. Example: payments of 40.00 give
 							// -40.00.
-							num = this.getCustomerPaymentTotal(parCustomerID) * decimal.MinusOne;
+							balance = this.getCustomerPaymentTotal(parCustomerID) * decimal.MinusOne;
 						}
 						else
 						{
-							num = 0m;
+							balance = 0m;
 						}
 					}
 				}
 				sqlConnection.Close();
 				// A negative sum is replaced by the Balance of the newest active invoice up to
 				// now, ordered by ID descending, rather than by the aggregated total.
-				if (num < 0m)
+				if (balance < 0m)
 				{
 					SqlConnection sqlConnection2 = new SqlConnection(this.connectionString);
 					SqlCommand sqlCommand2 = new SqlCommand("Select * From AccountInvoice where Active = 'True' and CustomerID = @CustomerID  and CreateDate <= @Now order by ID desc", sqlConnection2)
@@ -900,21 +900,21 @@ namespace MainModule.Royal.Drop
 					sqlDataAdapter2.Fill(dataSet2);
 					if (dataSet2.Tables[0].Rows.Count > 0)
 					{
-						num = Convert.ToDecimal(dataSet2.Tables[0].Rows[0]["Balance"]);
+						balance = Convert.ToDecimal(dataSet2.Tables[0].Rows[0]["Balance"]);
 					}
 					sqlConnection2.Close();
 				}
 				// Invariant culture keeps the decimal point as "." whatever the machine's regional
 				// settings are. Example: -12.5 becomes "$-12.50".
-				text = "$" + num.ToString("0.00", CultureInfo.InvariantCulture);
+				balanceText = "$" + balance.ToString("0.00", CultureInfo.InvariantCulture);
 			}
 			catch (Exception ex)
 			{
 				// On failure the message is shown and the method still returns "0.00" without the
-				// "$", because text keeps its initial value.
+				// "$", because balanceText keeps its initial value.
 				MessageBox.Show(" DropMain - getCustomerBalance : " + ex.Message.ToString());
 			}
-			return text;
+			return balanceText;
 		}
 	}
 }

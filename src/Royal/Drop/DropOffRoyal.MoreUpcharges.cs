@@ -28,15 +28,15 @@ namespace MainModule.Royal.Drop
                 // Each entry is copied into a new object, so the per-item price overrides applied
                 // later change only these copies and not the shared itemUpchargesTemplate.
                 tempAlterUpchargesByItem = queryAltertUpchargeByItem.ToList();
-                for (int num = 0; num < tempAlterUpchargesByItem.Count; num++)
+                for (int i = 0; i < tempAlterUpchargesByItem.Count; i++)
                 {
                     ItemUpchargeTemplate alterUpchargeEntry = new ItemUpchargeTemplate();
-                    alterUpchargeEntry.ID = tempAlterUpchargesByItem[num].ID;
-                    alterUpchargeEntry.Description = tempAlterUpchargesByItem[num].Description;
-                    alterUpchargeEntry.Price = tempAlterUpchargesByItem[num].Price;
-                    alterUpchargeEntry.ExtraPieces = tempAlterUpchargesByItem[num].ExtraPieces;
-                    alterUpchargeEntry.DisplayOrder = tempAlterUpchargesByItem[num].DisplayOrder;
-                    alterUpchargeEntry.DropItemID = tempAlterUpchargesByItem[num].DropItemID;
+                    alterUpchargeEntry.ID = tempAlterUpchargesByItem[i].ID;
+                    alterUpchargeEntry.Description = tempAlterUpchargesByItem[i].Description;
+                    alterUpchargeEntry.Price = tempAlterUpchargesByItem[i].Price;
+                    alterUpchargeEntry.ExtraPieces = tempAlterUpchargesByItem[i].ExtraPieces;
+                    alterUpchargeEntry.DisplayOrder = tempAlterUpchargesByItem[i].DisplayOrder;
+                    alterUpchargeEntry.DropItemID = tempAlterUpchargesByItem[i].DropItemID;
 
                     alterUpchargesByItem.Add(alterUpchargeEntry);
                 }
@@ -141,15 +141,15 @@ namespace MainModule.Royal.Drop
                 // Entries are copied one by one, so later price overrides do not alter
                 // itemUpchargesTemplate.
                 tempBrandUpchargesByItem = queryBrandUpchargeByItem.ToList();
-                for (int num = 0; num < tempBrandUpchargesByItem.Count; num++)
+                for (int i = 0; i < tempBrandUpchargesByItem.Count; i++)
                 {
                     ItemUpchargeTemplate brandUpchargeEntry = new ItemUpchargeTemplate();
-                    brandUpchargeEntry.ID = tempBrandUpchargesByItem[num].ID;
-                    brandUpchargeEntry.Description = tempBrandUpchargesByItem[num].Description;
-                    brandUpchargeEntry.Price = tempBrandUpchargesByItem[num].Price;
-                    brandUpchargeEntry.ExtraPieces = tempBrandUpchargesByItem[num].ExtraPieces;
-                    brandUpchargeEntry.DisplayOrder = tempBrandUpchargesByItem[num].DisplayOrder;
-                    brandUpchargeEntry.DropItemID = tempBrandUpchargesByItem[num].DropItemID;
+                    brandUpchargeEntry.ID = tempBrandUpchargesByItem[i].ID;
+                    brandUpchargeEntry.Description = tempBrandUpchargesByItem[i].Description;
+                    brandUpchargeEntry.Price = tempBrandUpchargesByItem[i].Price;
+                    brandUpchargeEntry.ExtraPieces = tempBrandUpchargesByItem[i].ExtraPieces;
+                    brandUpchargeEntry.DisplayOrder = tempBrandUpchargesByItem[i].DisplayOrder;
+                    brandUpchargeEntry.DropItemID = tempBrandUpchargesByItem[i].DropItemID;
 
                     brandUpchargesByItem.Add(brandUpchargeEntry);
                 }
