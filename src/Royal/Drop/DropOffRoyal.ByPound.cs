@@ -441,7 +441,7 @@ namespace MainModule.Royal.Drop
                 // before calculatePrice, so the price uses the rounded weight.
                 if (Options.ScalingWay == 9){
                     this.txtByPound.Text = ((int)Math.Floor(
-                        (Convert.ToDecimal(this.txtByPound.Text) + new decimal(5, 0, 0, false, (byte)1)))).ToString();
+                        (Convert.ToDecimal(this.txtByPound.Text) + 0.5M))).ToString();
                 }
                 calculatePrice();
                 Page_NumberPadForWHAT = 0;
