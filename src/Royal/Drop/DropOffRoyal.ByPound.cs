@@ -506,7 +506,7 @@ namespace MainModule.Royal.Drop
                     {
                         newSlipItem.Payment = slipItems[dgInvoice.SelectedIndex].Payment;
 
-                        slipItems[(int)dgInvoice.SelectedIndex] = newSlipItem;
+                        slipItems[dgInvoice.SelectedIndex] = newSlipItem;
                     }
                     boWashFoldSelectedInGrid = false;
                 }

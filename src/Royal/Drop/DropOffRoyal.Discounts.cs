@@ -449,7 +449,7 @@ namespace MainModule.Royal.Drop
                     dcOption.IsAlteration = false;
 
                     dcOption.UnitPiece = 1;
-                    dcOption.UnitPrice = (decimal)dc;
+                    dcOption.UnitPrice = dc;
                     dcOption.CreateDate = System.DateTime.Now;
                     dcOption.CreateEmpID = Common.SettingInfo.EmployeeID;
                     dcOption.isFuturePrice = false;
@@ -531,7 +531,7 @@ namespace MainModule.Royal.Drop
 
                 // The percent applies to SubtotalButAL, the non-alteration part only. For example,
                 // 10% of 25.00 gives a realDC of 2.50 and a new base of 22.50.
-                decimal realDC = (decimal)dcPercent * 0.01M * originSubTotal;
+                decimal realDC = dcPercent * 0.01M * originSubTotal;
 
                 if (dcOption == null)
                 {
@@ -545,7 +545,7 @@ namespace MainModule.Royal.Drop
                     dcOption.IsAlteration = false;
 
                     dcOption.UnitPiece = 1;
-                    dcOption.UnitPrice = (decimal)realDC;
+                    dcOption.UnitPrice = realDC;
                     dcOption.CreateDate = System.DateTime.Now;
                     dcOption.CreateEmpID = Common.SettingInfo.EmployeeID;
                     dcOption.isFuturePrice = false;

@@ -232,7 +232,7 @@ namespace MainModule.Royal.Drop
                     string descriptionTemp = "";
                     // ToString() on a DBNull gives an empty string, so a null HolidayDate ends up
                     // as an empty entry, and the conversion below throws for it.
-                    descriptionTemp = dataSet.Tables[0].Rows[i]["HolidayDate"].ToString() == null ? "" : (string)dataSet.Tables[0].Rows[i]["HolidayDate"].ToString();
+                    descriptionTemp = dataSet.Tables[0].Rows[i]["HolidayDate"].ToString() == null ? "" : dataSet.Tables[0].Rows[i]["HolidayDate"].ToString();
                     holidaysStringList.Add(descriptionTemp);
                 }
 

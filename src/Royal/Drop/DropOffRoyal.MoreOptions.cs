@@ -846,29 +846,29 @@ namespace MainModule.Royal.Drop
                 {
                     case (int)EnumItemOptionGroup.DC:
 
-                        ldoubleRate = ((decimal)customer.DiscountDC);
+                        ldoubleRate = customer.DiscountDC;
                         break;
                     case (int)EnumItemOptionGroup.LD:
                         // In the LD group, descriptions that contain "SHIRT" use the shirt rate
                         // instead of the LD rate.
                         if (parDescription.ToUpper().Contains("SHIRT"))
                         {
-                            ldoubleRate = ((decimal)customer.DiscountShirt);
+                            ldoubleRate = customer.DiscountShirt;
                         }
                         else
                         {
-                            ldoubleRate = ((decimal)customer.DiscountLD);
+                            ldoubleRate = customer.DiscountLD;
                         }
 
                         break;
                     case (int)EnumItemOptionGroup.ALTERATION:
-                        ldoubleRate = ((decimal)customer.DiscountAL);
+                        ldoubleRate = customer.DiscountAL;
                         break;
                     case (int)EnumItemOptionGroup.POWASHING:
-                        ldoubleRate = ((decimal)customer.DiscountPO);
+                        ldoubleRate = customer.DiscountPO;
                         break;
                     case (int)EnumItemOptionGroup.OTHERS:
-                        ldoubleRate = ((decimal)customer.DiscountOT);
+                        ldoubleRate = customer.DiscountOT;
                         break;
                 }
 

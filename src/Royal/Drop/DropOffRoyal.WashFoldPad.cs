@@ -113,7 +113,7 @@ namespace MainModule.Royal.Drop
                     {
                         // Example: SubtotalButAL 40.00 at 10% gives 4.00. Tax at 13% on 36.00
                         // gives 4.68, and FinalPrice is SubtotalAL + 36.00 + 4.68 + Env.
-                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountDC * (decimal)0.01;
+                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountDC * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         slipItem.Discount = maxDiscount;
 
@@ -132,7 +132,7 @@ namespace MainModule.Royal.Drop
                     }
                     else if (slipItem.ItemCode.Contains('L') && customer.DiscountLD > 0)
                     {
-                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountLD * (decimal)0.01;
+                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountLD * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         slipItem.Discount = maxDiscount;
 
@@ -148,7 +148,7 @@ namespace MainModule.Royal.Drop
                     }
                     else if (slipItem.ItemCode.Contains('P') && customer.DiscountPO > 0)
                     {
-                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountPO * (decimal)0.01;
+                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountPO * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         slipItem.Discount = maxDiscount;
 
@@ -164,7 +164,7 @@ namespace MainModule.Royal.Drop
                     }
                     else if (slipItem.ItemCode.Contains('O') && customer.DiscountOT > 0)
                     {
-                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountOT * (decimal)0.01;
+                        decimal maxDiscount = slipItem.SubtotalButAL * customer.DiscountOT * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         slipItem.Discount = maxDiscount;
 
@@ -182,7 +182,7 @@ namespace MainModule.Royal.Drop
                     {
                         // For wash-and-fold the discount and tax are taken on the full Subtotal,
                         // and FinalPrice does not add SubtotalAL.
-                        decimal maxDiscount = slipItem.Subtotal * customer.DiscountWF * (decimal)0.01;
+                        decimal maxDiscount = slipItem.Subtotal * customer.DiscountWF * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         slipItem.Discount = maxDiscount;
 
@@ -205,7 +205,7 @@ namespace MainModule.Royal.Drop
                     {
                         // Only SubtotalAL is discounted here. Example: SubtotalAL 20.00 at 15%
                         // gives 3.00, and tax at 13% on 17.00 gives 2.21.
-                        decimal maxDiscount = slipItem.SubtotalAL * (decimal)customer.DiscountAL * 0.01M;
+                        decimal maxDiscount = slipItem.SubtotalAL * customer.DiscountAL * 0.01M;
                         maxDiscount = Math.Round(maxDiscount, 2);
                         // An item with no other category letter starts from its non-alteration part
                         // alone, priced as reCalculateDiscountTaxEnv prices it (no discount,

@@ -166,7 +166,7 @@ namespace MainModule.Royal.Drop
 
                 // If Customers is empty, endIndex becomes 0 and nothing is drawn. If it is null,
                 // the catch reports the error.
-                int endIndex = customers.Count - (int)startIndex ;
+                int endIndex = customers.Count - startIndex ;
                 if (endIndex > 13)
                 {
                     // This works out to startIndex + 13 only because
@@ -179,7 +179,7 @@ namespace MainModule.Royal.Drop
                 {
                     // Converts the remaining count back to an absolute end index. For example,
                     // start 26 with 30 customers gives 4 + 26 = 30.
-                    endIndex += (int)startIndex;
+                    endIndex += startIndex;
                 }
 
                 int j = 0;
