@@ -59,7 +59,7 @@ namespace MainModule.Royal.Drop
                             serial.Open();
                             // The handler is attached after Open succeeds, so a failed Open leaves
                             // no handler behind.
-                            serial.DataReceived += new SerialDataReceivedEventHandler(Recieve);
+                            serial.DataReceived += new SerialDataReceivedEventHandler(Receive);
                         }
                         else
                         {
@@ -85,7 +85,7 @@ namespace MainModule.Royal.Drop
                             serial.ReadTimeout = 200;
                             serial.WriteTimeout = 50;
                             serial.Open();
-                            serial.DataReceived += new SerialDataReceivedEventHandler(Recieve);
+                            serial.DataReceived += new SerialDataReceivedEventHandler(Receive);
                         }
                         else
                         {
@@ -113,7 +113,7 @@ namespace MainModule.Royal.Drop
                             serial.Open();
                             // CAS and CAS2 frames are parsed by their own handlers. Here a missing
                             // port only disables the button and shows no message.
-                            serial.DataReceived += new SerialDataReceivedEventHandler(Recieve_CAS);
+                            serial.DataReceived += new SerialDataReceivedEventHandler(Receive_CAS);
                         }
                         else
                         {
@@ -138,7 +138,7 @@ namespace MainModule.Royal.Drop
                             serial.ReadTimeout = 200;
                             serial.WriteTimeout = 50;
                             serial.Open();
-                            serial.DataReceived += new SerialDataReceivedEventHandler(Recieve_CAS2);
+                            serial.DataReceived += new SerialDataReceivedEventHandler(Receive_CAS2);
                         }
                         else
                         {

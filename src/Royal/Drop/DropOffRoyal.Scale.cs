@@ -415,10 +415,10 @@ namespace MainModule.Royal.Drop
                             serial.ReadTimeout = 200;
                             serial.WriteTimeout = 500;
                             // The handler is removed before it is added so that opening the port
-                            // more than once never leaves two Recieve_AND handlers, each of which
+                            // more than once never leaves two Receive_AND handlers, each of which
                             // would handle the same data.
-                            serial.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(Recieve_AND);
-                            serial.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(Recieve_AND);
+                            serial.DataReceived -= new System.IO.Ports.SerialDataReceivedEventHandler(Receive_AND);
+                            serial.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(Receive_AND);
                             // Open is called only after the port is configured and the handler is
                             // attached, so no data arrives before the handler is in place.
                             serial.Open();
@@ -436,7 +436,7 @@ namespace MainModule.Royal.Drop
         /// DataReceived runs on a serial-port worker thread, not the UI thread. The text read is
         /// passed to WriteData through the Dispatcher so the UI is updated on its own thread.
         /// </summary>
-        private void Recieve(object sender, SerialDataReceivedEventArgs e)
+        private void Receive(object sender, SerialDataReceivedEventArgs e)
         {
             if (serial.IsOpen)
             {
@@ -448,7 +448,7 @@ namespace MainModule.Royal.Drop
                 this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), recieved_data);
             }
         }
-        private void Recieve_CAS(object sender, SerialDataReceivedEventArgs e)
+        private void Receive_CAS(object sender, SerialDataReceivedEventArgs e)
         {
             if (serial.IsOpen)
             {
@@ -459,7 +459,7 @@ namespace MainModule.Royal.Drop
             }
         }
 
-        private void Recieve_CAS2(object sender, SerialDataReceivedEventArgs e)
+        private void Receive_CAS2(object sender, SerialDataReceivedEventArgs e)
         {
             if (serial.IsOpen)
             {

@@ -464,7 +464,7 @@ namespace MainModule.Royal.Drop
         /// Runs on the serial port's worker thread, not the UI thread, so the reading is handed to
         /// the dispatcher before any control is touched.
         /// </summary>
-        private void Recieve_AND(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
+        private void Receive_AND(object sender, System.IO.Ports.SerialDataReceivedEventArgs e)
         {
             try
             {
