@@ -555,8 +555,8 @@ namespace MainModule.Royal.Drop
 
                         strOptionGroupCode = "WF";
 
-                        int currentUpchargID = Convert.ToInt32(foundSelectedAlterationItemInGrid.Id);
-                        decimal currentUpchargPrice = Convert.ToDecimal(foundSelectedAlterationItemInGrid.Price);
+                        int currentUpchargeID = Convert.ToInt32(foundSelectedAlterationItemInGrid.Id);
+                        decimal currentUpchargePrice = Convert.ToDecimal(foundSelectedAlterationItemInGrid.Price);
 
                         if (foundAlterationItemInBill == null)
                         {
@@ -574,7 +574,7 @@ namespace MainModule.Royal.Drop
                             // price goes to SubtotalAL and not to SubtotalButAL.
                             foundAlterationItemInBill.IsAlteration = true;
                             foundAlterationItemInBill.UnitPiece = 1;
-                            foundAlterationItemInBill.UnitPrice = currentUpchargPrice;
+                            foundAlterationItemInBill.UnitPrice = currentUpchargePrice;
 
                             if (foundSelectedAlterationItemInGrid.ExtraPieces == "-99")
                             {
@@ -613,7 +613,7 @@ namespace MainModule.Royal.Drop
                         {
                             MainModule.Model.SlipItem selectedBill = slipItems.LastOrDefault();
 
-                            decimal additionalPrice = (currentUpchargPrice);
+                            decimal additionalPrice = (currentUpchargePrice);
 
                             if (foundAlterationItemInBill.IsAlteration == false)
                             {
@@ -657,7 +657,7 @@ namespace MainModule.Royal.Drop
                         {
                             MainModule.Model.SlipItem selectedBill = slipItems[selectedRecordIndex];
 
-                            decimal additionalPrice = (currentUpchargPrice);
+                            decimal additionalPrice = (currentUpchargePrice);
 
                             int _increasingPieces = 1;
 

@@ -240,10 +240,10 @@ namespace MainModule.Royal.Drop
                 {
                     // Stored holidays hold only month and day. The due date's year is appended and
                     // the result is parsed with the current culture.
-                    DateTime dtHolidayInSting = Convert.ToDateTime(item + "/" + parDueDate.Year.ToString());
+                    DateTime dtHolidayInString = Convert.ToDateTime(item + "/" + parDueDate.Year.ToString());
                     DateTime dtDueDate = parDueDate.Date;
                     DateTime dtNow = DateTime.Now.Date;
-                    DateTime dtHoliday = dtHolidayInSting.Date;
+                    DateTime dtHoliday = dtHolidayInString.Date;
 
                     // A holiday on a Sunday is skipped because Sundays are already left out of the
                     // due-day count.
@@ -767,40 +767,40 @@ namespace MainModule.Royal.Drop
         /// </summary>
         private string getStarchBoxDesc(string parStarchInfo)
         {
-            string tempStarchDescrpition = "";
+            string tempStarchDescription = "";
             try
             {
                 switch (parStarchInfo)
                 {
                     case "00":
-                        tempStarchDescrpition = "No Starch";
+                        tempStarchDescription = "No Starch";
                         break;
                     case "01":
-                        tempStarchDescrpition = "Light Starch";
+                        tempStarchDescription = "Light Starch";
                         break;
                     case "02":
-                        tempStarchDescrpition = "Medium Starch";
+                        tempStarchDescription = "Medium Starch";
                         break;
                     case "03":
-                        tempStarchDescrpition = "Heavy Starch";
+                        tempStarchDescription = "Heavy Starch";
                         break;
                     case "04":
-                        tempStarchDescrpition = "Ext Heavy Starch";
+                        tempStarchDescription = "Ext Heavy Starch";
                         break;
                     case "10":
-                        tempStarchDescrpition = "No Starch, BOX";
+                        tempStarchDescription = "No Starch, BOX";
                         break;
                     case "11":
-                        tempStarchDescrpition = "Light Starch, BOX";
+                        tempStarchDescription = "Light Starch, BOX";
                         break;
                     case "12":
-                        tempStarchDescrpition = "Medium Starch, BOX";
+                        tempStarchDescription = "Medium Starch, BOX";
                         break;
                     case "13":
-                        tempStarchDescrpition = "Heavy Starch, BOX";
+                        tempStarchDescription = "Heavy Starch, BOX";
                         break;
                     case "14":
-                        tempStarchDescrpition = "Ext Heavy Starch, BOX";
+                        tempStarchDescription = "Ext Heavy Starch, BOX";
                         break;
                 }
             }
@@ -809,7 +809,7 @@ namespace MainModule.Royal.Drop
                 GlobalModules.writeMessageToFile("Drop Off - getStarchDesc : " + ex.Message.ToString());
                 MessageBox.Show("Drop Off - getStarchDesc : " + ex.Message.ToString());
             }
-            return tempStarchDescrpition;
+            return tempStarchDescription;
         }
 
         #endregion

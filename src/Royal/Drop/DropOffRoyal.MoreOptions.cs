@@ -1109,11 +1109,11 @@ namespace MainModule.Royal.Drop
 
 
                 decimal TotalSubTotal;
-                decimal TotalAlterationSubtoal;
+                decimal TotalAlterationSubtotal;
                 int TotalPieces;
 
                 TotalSubTotal = 0;
-                TotalAlterationSubtoal = 0;
+                TotalAlterationSubtotal = 0;
                 TotalPieces = 0;
 
                 // After a quantity change, the line totals are rebuilt from scratch: base price
@@ -1123,7 +1123,7 @@ namespace MainModule.Royal.Drop
                 {
                     if (lucDetail.IsAlteration)
                     {
-                        TotalAlterationSubtoal += lucDetail.Subtotal;
+                        TotalAlterationSubtotal += lucDetail.Subtotal;
                     }
                     else
                     {
@@ -1137,7 +1137,7 @@ namespace MainModule.Royal.Drop
                 // of 6 here, then 7 once the option pieces are added after the recalculation.
                 lslipItems.Pieces = lslipItems.Quantity * lslipItems.UnitPieces;
                 lslipItems.SubtotalButAL = (lslipItems.Quantity * lslipItems.UnitPrice) + TotalSubTotal;
-                lslipItems.SubtotalAL = TotalAlterationSubtoal;
+                lslipItems.SubtotalAL = TotalAlterationSubtotal;
                 lslipItems.Subtotal = lslipItems.SubtotalButAL + lslipItems.SubtotalAL;
 
                 // Discount, tax and Env are recalculated from the rebuilt subtotal before

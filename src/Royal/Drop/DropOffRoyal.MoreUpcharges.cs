@@ -20,14 +20,14 @@ namespace MainModule.Royal.Drop
             alterUpchargesByItem = new List<ItemUpchargeTemplate>();
             try
             {
-                var queryAltertUpchargeByItem = from itemUpchargeTemplate in itemUpchargesTemplate
+                var queryAlterUpchargeByItem = from itemUpchargeTemplate in itemUpchargesTemplate
                                                 where itemUpchargeTemplate.ItemUpchargeGroup == "Alteration"
                                                 orderby itemUpchargeTemplate.DisplayOrder
                                                 select itemUpchargeTemplate;
                 List<ItemUpchargeTemplate> tempAlterUpchargesByItem = new List<ItemUpchargeTemplate>();
                 // Each entry is copied into a new object, so the per-item price overrides applied
                 // later change only these copies and not the shared itemUpchargesTemplate.
-                tempAlterUpchargesByItem = queryAltertUpchargeByItem.ToList();
+                tempAlterUpchargesByItem = queryAlterUpchargeByItem.ToList();
                 for (int i = 0; i < tempAlterUpchargesByItem.Count; i++)
                 {
                     ItemUpchargeTemplate alterUpchargeEntry = new ItemUpchargeTemplate();

@@ -346,7 +346,7 @@ namespace MainModule.Royal.Drop
 
                         int stringArray_Count = stringArray.Count();
                         int stringArray2_Count = stringArray2.Count();
-                        string SimpleMCLabelPrintting_9 = "";
+                        string continuationLine = "";
 
 
                         // A "True" entry in NoPriceOption folds that line's price into the first
@@ -376,7 +376,7 @@ namespace MainModule.Royal.Drop
                                 tmpSlipItemString = tmpSlipItemString + "      ->" + (stringArray[i].PadRight(25));
                                 // Keeps the current continuation text so the price below can be
                                 // padded against its length.
-                                SimpleMCLabelPrintting_9 = "      ->" + (stringArray[i].PadRight(25));
+                                continuationLine = "      ->" + (stringArray[i].PadRight(25));
                             }
 
                             if (i < stringArray2_Count)
@@ -399,7 +399,7 @@ namespace MainModule.Royal.Drop
                                     // A continuation line is 8 for "      ->" plus 25, which is
                                     // 33. The price is padded to 42 - 33 = 9, so it also ends at
                                     // column 42.
-                                    tmpSlipItemString = tmpSlipItemString + (stringArray2[i].PadLeft((42 - SimpleMCLabelPrintting_9.Length))) + "\n";
+                                    tmpSlipItemString = tmpSlipItemString + (stringArray2[i].PadLeft((42 - continuationLine.Length))) + "\n";
                                 }
                             }
                             else

@@ -440,22 +440,22 @@ namespace MainModule.Royal.Drop
         {
             if (serial.IsOpen)
             {
-                recieved_data = serial.ReadExisting();
+                received_data = serial.ReadExisting();
                 // The worker thread waits 500 ms before passing the text on, and Invoke then
                 // blocks until WriteData has finished.
                 Thread.Sleep(500);
 
-                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), recieved_data);
+                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), received_data);
             }
         }
         private void Receive_CAS(object sender, SerialDataReceivedEventArgs e)
         {
             if (serial.IsOpen)
             {
-                recieved_data = serial.ReadExisting();
+                received_data = serial.ReadExisting();
                 Thread.Sleep(500);
 
-                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), recieved_data);
+                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), received_data);
             }
         }
 
@@ -463,10 +463,10 @@ namespace MainModule.Royal.Drop
         {
             if (serial.IsOpen)
             {
-                recieved_data = serial.ReadExisting();
+                received_data = serial.ReadExisting();
                 Thread.Sleep(500);
 
-                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), recieved_data);
+                this.Dispatcher.Invoke(DispatcherPriority.Send, new UpdateUiTextDelegate(WriteData), received_data);
             }
         }
     }

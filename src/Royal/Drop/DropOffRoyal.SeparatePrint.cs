@@ -188,14 +188,14 @@ namespace MainModule.Royal.Drop
                             strHeader = Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + "\n" + "***** DELIVERY *****" + "\n" + "\n";
                     }
 
-                    string strBusNnme = "";
+                    string strBusName = "";
 
                     // Names are printed in large characters, so long names are split onto two
                     // lines. A few exact names have fixed line breaks.
                     if (MainModule.Common.BusinessInfo.BusinessName == "418 MAPLE LEAF GARMENT CARE")
                     {
-                        strBusNnme = "418 MAPLE LEAF\nGARMENT CARE";
-                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusNnme.ToUpper() + "\n";
+                        strBusName = "418 MAPLE LEAF\nGARMENT CARE";
+                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusName.ToUpper() + "\n";
                     }
                     else if (MainModule.Common.BusinessInfo.BusinessName.Length > 24)
                     {
@@ -205,11 +205,11 @@ namespace MainModule.Royal.Drop
 
                         if (strLongNames.Length == 3)
                         {
-                            strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim();
+                            strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim();
                         }
                         else if (strLongNames.Length == 4)
                         {
-                            strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim() + " " + strLongNames[3].Trim();
+                            strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim() + " " + strLongNames[3].Trim();
                         }
                         else if (strLongNames.Length == 5)
                         {
@@ -219,51 +219,51 @@ namespace MainModule.Royal.Drop
                             // comes after word 4.
                             if (strLongNames[0].Count() + strLongNames[1].Count() + strLongNames[2].Count() + strLongNames[3].Count() > 21)
                             {
-                                strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + "\n" + strLongNames[3].Trim() + " " + strLongNames[4].Trim();
+                                strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + "\n" + strLongNames[3].Trim() + " " + strLongNames[4].Trim();
                             }
                             else
                             {
-                                strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + " " + strLongNames[3].Trim() + "\n" + strLongNames[4].Trim();
+                                strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + " " + strLongNames[3].Trim() + "\n" + strLongNames[4].Trim();
                             }
                         }
                         else if (strLongNames.Length == 6)
                         {
-                            strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + "\n" + strLongNames[3].Trim() + " " + strLongNames[4].Trim() + " " + strLongNames[5].Trim();
+                            strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + " " + strLongNames[2].Trim() + "\n" + strLongNames[3].Trim() + " " + strLongNames[4].Trim() + " " + strLongNames[5].Trim();
                         }
                         else
                         {
-                            strBusNnme = MainModule.Common.BusinessInfo.BusinessName;
+                            strBusName = MainModule.Common.BusinessInfo.BusinessName;
                         }
                         // This override indexes words 0 to 4, so the name must have at least five
                         // space-separated words or an IndexOutOfRangeException reaches the catch
                         // at the end.
                         if (MainModule.Common.BusinessInfo.BusinessName.ToUpper().Contains("ALDEN PRESSWORKS"))
                         {
-                            strBusNnme = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim() + " " + strLongNames[3].Trim() + " " + strLongNames[4].Trim();
+                            strBusName = strLongNames[0].Trim() + " " + strLongNames[1].Trim() + "\n" + strLongNames[2].Trim() + " " + strLongNames[3].Trim() + " " + strLongNames[4].Trim();
                         }
-                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusNnme.ToUpper() + "\n";
+                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusName.ToUpper() + "\n";
                     }
                     else if ((MainModule.Common.BusinessInfo.BusinessName.Length > 24) && (MainModule.Common.SettingInfo.InvoiceType == 20))
                     {
-                        strBusNnme = MainModule.Common.BusinessInfo.BusinessName;
+                        strBusName = MainModule.Common.BusinessInfo.BusinessName;
 
-                        if (strBusNnme == "5170 7TH ST WASHERY")
-                            strBusNnme = "5170 7TH St\nWASHERY";
+                        if (strBusName == "5170 7TH ST WASHERY")
+                            strBusName = "5170 7TH St\nWASHERY";
 
-                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusNnme.ToUpper() + "\n";
+                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusName.ToUpper() + "\n";
                     }
                     else if (MainModule.Common.BusinessInfo.BusinessName.ToUpper().Contains("QX HARBORSIDE WASHHOUSE"))
                     {
-                        strBusNnme = "QX HARBORSIDE\nWASHHOUSE";
-                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusNnme.ToUpper() + "\n";
+                        strBusName = "QX HARBORSIDE\nWASHHOUSE";
+                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusName.ToUpper() + "\n";
                     }
                     else
                     {
-                        strBusNnme = MainModule.Common.BusinessInfo.BusinessName;
-                        if (strBusNnme == "5170 7TH ST WASHERY")
-                            strBusNnme = "5170 7TH St\nWASHERY";
+                        strBusName = MainModule.Common.BusinessInfo.BusinessName;
+                        if (strBusName == "5170 7TH ST WASHERY")
+                            strBusName = "5170 7TH St\nWASHERY";
 
-                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusNnme.ToUpper() + "\n";
+                        strHeader += Common.RawPrinterHelper.escClear + Common.RawPrinterHelper.escCenter + Common.RawPrinterHelper.escBigCharOn + strBusName.ToUpper() + "\n";
                     }
 
                     // The logo string is put in front of the name block, or replaces it entirely

@@ -269,7 +269,7 @@ namespace MainModule.Royal.Drop
         private int intTempPrepaidType;
 
         //For Serial Port
-        string recieved_data;
+        string received_data;
         bool boGet;
 
         public DropOffRoyal()
