@@ -165,7 +165,7 @@ namespace MainModule.Royal.Drop
                     DateTime dtTemporaryDueDate = DateTime.Now.AddDays(dueDays);
 
                     // A due date that still lands on Sunday is moved to Monday.
-                    if ((int)dtTemporaryDueDate.DayOfWeek == 0)
+                    if (dtTemporaryDueDate.DayOfWeek == DayOfWeek.Sunday)
                         dtTemporaryDueDate = dtTemporaryDueDate.AddDays(1);
 
                     // Page_DueDateTime, the day name and the Saturday test below all use the
