@@ -29,18 +29,14 @@ using POSLink;
 
 namespace MainModule.Royal.Drop
 {
-	// Token: 0x020000FB RID: 251
 	public partial class DropOffRoyal : UserControl, IComponentConnector
 	{
-		// Token: 0x06001079 RID: 4217 RVA: 0x002BA808 File Offset: 0x002B8A08
 		private void threadTrans()
 		{
 		}
 
-		// Token: 0x04002369 RID: 9065
 		public int WashFoldCount { get; set; }
 
-		// Token: 0x0400236A RID: 9066
 		public int FromScreen { get; set; }
 
 		public ObservableCollection<GridItem> GridItems
@@ -69,148 +65,100 @@ namespace MainModule.Royal.Drop
 
 		public DateTime dtTest { get; set; }
 
-		// Token: 0x06001457 RID: 5207
 		readonly WaitForm waitform_sample1 = new WaitForm();
 
-		// Token: 0x0400236B RID: 9067
 		readonly PosLink pg = new PosLink();
 
-		// Token: 0x0400236C RID: 9068
 		ProcessTransResult result = new ProcessTransResult();
 
-		// Token: 0x0400236D RID: 9069
 		private string strCreditCardResultCode = "-1";
 
-		// Token: 0x0400236E RID: 9070
 		private string strCreditCardResultText = "";
 
-		// Token: 0x0400236F RID: 9071
 		readonly System.Timers.Timer timer = new System.Timers.Timer();
 
-		// Token: 0x04002372 RID: 9074
 		private string connectionString = "";
 
-		// Token: 0x04002381 RID: 9089
 		private string PRINTERNAME = "";
 
-		// Token: 0x0400238C RID: 9100
 		private int Page_intCurrentGridIndex = -1;
 
-		// Token: 0x0400238D RID: 9101
 		private int Page_intCurrentUpchargeGridIndex = -1;
 
-		// Token: 0x0400238E RID: 9102
 		private string Page_InvoiceComment = "";
 
-		// Token: 0x04002397 RID: 9111
 		private List<ItemCategory> itemCategories = new List<ItemCategory>();
 
-		// Token: 0x04002398 RID: 9112
 		private List<Item> items = new List<Item>();
 
-		// Token: 0x04002399 RID: 9113
 		private List<ItemButton> itemButtons = new List<ItemButton>();
 
-		// Token: 0x0400239A RID: 9114
 		private List<ItemButton> itemButtonNs = new List<ItemButton>();
 
-		// Token: 0x0400239B RID: 9115
 		private List<UpchargeButton> itemFabricButtons = new List<UpchargeButton>();
 
-		// Token: 0x0400239C RID: 9116
 		private List<UpchargeButton> itemMisceButtons = new List<UpchargeButton>();
 
-		// Token: 0x0400239D RID: 9117
 		private List<UpchargeButton> itemColorButtons = new List<UpchargeButton>();
 
-		// Token: 0x0400239E RID: 9118
 		private List<UpchargeButton> itemAlterButtons = new List<UpchargeButton>();
 
-		// Token: 0x0400239F RID: 9119
 		private List<UpchargeButton> itemOtherButtons = new List<UpchargeButton>();
 
-		// Token: 0x040023A0 RID: 9120
 		private List<UpchargeButton> itemMoreButtons = new List<UpchargeButton>();
 
-		// Token: 0x040023A3 RID: 9123
 		private ObservableCollection<GridItem> gridItems = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023A4 RID: 9124
 		private int Page_CurrentGridIndex = -1;
 
-		// Token: 0x040023B3 RID: 9139
 		private System.Drawing.Point pointForStarch = new System.Drawing.Point(Convert.ToInt32(Application.Current.MainWindow.Left) + 350, Convert.ToInt32(Application.Current.MainWindow.Top) + 120);
 
-		// Token: 0x040023B5 RID: 9141
 		private string PrinterName = "";
 
-		// Token: 0x040023B6 RID: 9142
 		private ObservableCollection<GridItem> gridItemLDs = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023B7 RID: 9143
 		private ObservableCollection<GridItem> gridItemHHs = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023B8 RID: 9144
 		private ObservableCollection<GridItem> gridItemALs = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023B9 RID: 9145
 		private ObservableCollection<GridItem> gridItemWFs = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023BA RID: 9146
 		private ObservableCollection<GridItem> gridItemMains = new ObservableCollection<GridItem>();
 
-		// Token: 0x040023BB RID: 9147
 		private Slip slipLDs = new Slip();
 
-		// Token: 0x040023BC RID: 9148
 		private Slip slipHHs = new Slip();
 
-		// Token: 0x040023BD RID: 9149
 		private Slip slipALs = new Slip();
 
-		// Token: 0x040023BE RID: 9150
 		private Slip slipWFs = new Slip();
 
-		// Token: 0x040023BF RID: 9151
 		private Slip slipMains = new Slip();
 
-		// Token: 0x040023C0 RID: 9152
 		private List<SlipItem> slipItemsLDs = new List<SlipItem>();
 
-		// Token: 0x040023C1 RID: 9153
 		private List<SlipItem> slipItemsHHs = new List<SlipItem>();
 
-		// Token: 0x040023C2 RID: 9154
 		private List<SlipItem> slipItemsALs = new List<SlipItem>();
 
-		// Token: 0x040023C3 RID: 9155
 		private List<SlipItem> slipItemsWFs = new List<SlipItem>();
 
-		// Token: 0x040023C4 RID: 9156
 		private List<SlipItem> slipItemsMains = new List<SlipItem>();
 
-		// Token: 0x040023C5 RID: 9157
 		private string Page_ShirtBodyString = "";
 
-		// Token: 0x040023CC RID: 9164
 		private List<ByPound> byPounds = new List<ByPound>();
 
-		// Token: 0x040023CD RID: 9165
 		private List<ItemUpcharge> byPoundsUpcharges = new List<ItemUpcharge>();
 
-		// Token: 0x040023CE RID: 9166
 		private int Page_CurrentByPoundID = -1;
 
-		// Token: 0x040024B1 RID: 9393
 		private List<ByPoundItem> byPoundItems = new List<ByPoundItem>();
 
-		// Token: 0x040024B2 RID: 9394
 		private int Page_WFColorPageNo = 1;
 
-		// Token: 0x040024D7 RID: 9431
 		private SerialPort serial = new SerialPort();
 
-		// Token: 0x0400212B RID: 8491
 		public DropOffRoyal(int intCustomerID)
 		{
 			try
@@ -228,7 +176,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x0600001A RID: 26 RVA: 0x0000358C File Offset: 0x0000178C
 		private void InitDropOff(int intCustomerID)
 		{
 			this.Page_CreditFromEdit = 0m;
@@ -261,7 +208,6 @@ namespace MainModule.Royal.Drop
 			this.getDiscountOptions();
 		}
 
-		// Token: 0x0600001B RID: 27 RVA: 0x0000373C File Offset: 0x0000193C
 		public DropOffRoyal(string parPhoneArea, string parPhoneMid, string parPhoneLast)
 		{
 			try
@@ -306,7 +252,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x0600001C RID: 28 RVA: 0x000038D0 File Offset: 0x00001AD0
 		public DropOffRoyal(int intCustomerID, int parKinds)
 		{
 			try
@@ -408,7 +353,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x0600001D RID: 29 RVA: 0x00003C68 File Offset: 0x00001E68
 		public DropOffRoyal(string parFilePath, string parInvoiceNo, int parKinds)
 		{
 			try
@@ -485,7 +429,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x0600001E RID: 30 RVA: 0x00003F68 File Offset: 0x00002168
 		public DropOffRoyal(int intCustomerID, int invoiceID, int EditOrHoldOrQuickMode)
 		{
 			try
@@ -584,7 +527,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x06000025 RID: 37 RVA: 0x0000458C File Offset: 0x0000278C
 		private void DropOffRoyalUI_Loaded(object sender, RoutedEventArgs e)
 		{
 			try
@@ -732,7 +674,6 @@ namespace MainModule.Royal.Drop
 			this.drawOtherImage();
 		}
 
-		// Token: 0x06000026 RID: 38 RVA: 0x00004BB8 File Offset: 0x00002DB8
 		private void organazeStoreOptions()
 		{
 			// A zero pay rate given in any of these four spellings counts as "not in use", and the
@@ -745,7 +686,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x06000027 RID: 39 RVA: 0x00004C3C File Offset: 0x00002E3C
 		private void resetOtherImage()
 		{
 			// The new bitmap is discarded at once; every image is cleared to null and collapsed to
@@ -764,7 +704,6 @@ namespace MainModule.Royal.Drop
 			this.lOther5.Height = 0.0;
 		}
 
-		// Token: 0x06000028 RID: 40 RVA: 0x00004D0C File Offset: 0x00002F0C
 		private void drawOtherImage()
 		{
 			List<Image> list = new List<Image>
@@ -814,7 +753,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x06000029 RID: 41 RVA: 0x00004F4C File Offset: 0x0000314C
 		private void getUnpaidBalance()
 		{
 			// Only fully picked-up, non-voided, final invoices that still owe money and are not
@@ -844,7 +782,6 @@ namespace MainModule.Royal.Drop
 			}
 		}
 
-		// Token: 0x0600002A RID: 42 RVA: 0x00004FF0 File Offset: 0x000031F0
 		private string getCustomerBalance(int parCustomerID)
 		{
 			string balanceText = "0.00";
