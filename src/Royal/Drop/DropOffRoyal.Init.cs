@@ -531,19 +531,7 @@ namespace MainModule.Royal.Drop
 		{
 			try
 			{
-				GlobalModules.writeHistoryToFile(1000,  string.Concat(new string[]
-				{
-					this.customer.PhoneArea,
-					"-",
-					this.customer.PhoneMid,
-					"-",
-					this.customer.PhoneLast,
-					" : ",
-					this.customer.LastName,
-					", ",
-					this.customer.FirstName,
-					" => 000 : _LOADED"
-				}));
+				GlobalModules.writeHistoryToFile(1000, this.customer.PhoneArea + "-" + this.customer.PhoneMid + "-" + this.customer.PhoneLast + " : " + this.customer.LastName + ", " + this.customer.FirstName + " => 000 : _LOADED");
 
 				this.organazeStoreOptions();
 				// The grid's container status event is hooked here, after load, so generated rows
