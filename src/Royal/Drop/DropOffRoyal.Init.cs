@@ -694,7 +694,7 @@ namespace MainModule.Royal.Drop
 
 		private void drawOtherImage()
 		{
-			List<Image> list = new List<Image>
+			List<Image> otherImages = new List<Image>
 			{
 				this.lOther1,
 				this.lOther2,
@@ -711,32 +711,32 @@ namespace MainModule.Royal.Drop
 				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Plaid"))
 				{
 					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Plaid.PNG"));
-					list[i].Source = source;
-					list[i].Height = 35.0;
+					otherImages[i].Source = source;
+					otherImages[i].Height = 35.0;
 				}
 				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Polka"))
 				{
-					BitmapImage source2 = new BitmapImage(new Uri("pack://Application:,,,/icons/PolkaDot.PNG"));
-					list[i].Source = source2;
-					list[i].Height = 35.0;
+					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/PolkaDot.PNG"));
+					otherImages[i].Source = source;
+					otherImages[i].Height = 35.0;
 				}
 				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Check"))
 				{
-					BitmapImage source3 = new BitmapImage(new Uri("pack://Application:,,,/icons/Check.PNG"));
-					list[i].Source = source3;
-					list[i].Height = 35.0;
+					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Check.PNG"));
+					otherImages[i].Source = source;
+					otherImages[i].Height = 35.0;
 				}
 				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Flower"))
 				{
-					BitmapImage source4 = new BitmapImage(new Uri("pack://Application:,,,/icons/Flower.PNG"));
-					list[i].Source = source4;
-					list[i].Height = 35.0;
+					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Flower.PNG"));
+					otherImages[i].Source = source;
+					otherImages[i].Height = 35.0;
 				}
 				if (this.itemOtherButtons[i].LabelDescription.Text.Contains("Print"))
 				{
-					BitmapImage source5 = new BitmapImage(new Uri("pack://Application:,,,/icons/Print.PNG"));
-					list[i].Source = source5;
-					list[i].Height = 35.0;
+					BitmapImage source = new BitmapImage(new Uri("pack://Application:,,,/icons/Print.PNG"));
+					otherImages[i].Source = source;
+					otherImages[i].Height = 35.0;
 				}
 			}
 		}
