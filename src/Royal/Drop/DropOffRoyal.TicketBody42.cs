@@ -157,23 +157,23 @@ namespace MainModule.Royal.Drop
 					if (item.listSlipItemOptions != null)
 					{
 						string optionText = "";
-						foreach (SlipItemOption listSlipItemOption in item.listSlipItemOptions)
+						foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
 						{
-							if (listSlipItemOption.Comment != "" && listSlipItemOption.Comment != "PrintPrice" && listSlipItemOption.Comment != "NoPrintPrice")
+							if (slipItemOption.Comment != "" && slipItemOption.Comment != "PrintPrice" && slipItemOption.Comment != "NoPrintPrice")
 							{
 								// Appends the comment to the option's Description on the shared
 								// object itself, so calling this method twice on the same items
 								// adds the comment twice.
-								listSlipItemOption.Description += listSlipItemOption.Comment;
-								optionText = optionText + " " + listSlipItemOption.Description;
+								slipItemOption.Description += slipItemOption.Comment;
+								optionText = optionText + " " + slipItemOption.Description;
 							}
 							else
 							{
-								optionText = optionText + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + slipItemOption.Description;
 							}
 							// Sets the delivery flag but never clears it here, so once set it
 							// stays true for later calls.
-							if (listSlipItemOption.Description.ToUpper().Contains("PICKUP/DEL") || listSlipItemOption.Description.ToUpper().Contains("PICK/DEL") || listSlipItemOption.Description.ToUpper().Contains("DELIVERY"))
+							if (slipItemOption.Description.ToUpper().Contains("PICKUP/DEL") || slipItemOption.Description.ToUpper().Contains("PICK/DEL") || slipItemOption.Description.ToUpper().Contains("DELIVERY"))
 							{
 								this.boDelivery = true;
 							}
@@ -493,16 +493,16 @@ namespace MainModule.Royal.Drop
 					if (item.listSlipItemOptions != null)
 					{
 						string optionText = "";
-						foreach (SlipItemOption listSlipItemOption in item.listSlipItemOptions)
+						foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
 						{
-							if (listSlipItemOption.Comment != "" && listSlipItemOption.Comment != "PrintPrice" && listSlipItemOption.Comment != "NoPrintPrice")
+							if (slipItemOption.Comment != "" && slipItemOption.Comment != "PrintPrice" && slipItemOption.Comment != "NoPrintPrice")
 							{
-								listSlipItemOption.Description += listSlipItemOption.Comment;
-								optionText = optionText + " " + listSlipItemOption.Description;
+								slipItemOption.Description += slipItemOption.Comment;
+								optionText = optionText + " " + slipItemOption.Description;
 							}
 							else
 							{
-								optionText = optionText + " " + listSlipItemOption.Description;
+								optionText = optionText + " " + slipItemOption.Description;
 							}
 						}
 						optionText = optionText.TrimStart();
