@@ -504,7 +504,7 @@ namespace MainModule.Drop
 
                               //refine the string when the Box is in the middle
                               if (intBoxInd > 2)
-                                  oString = oString.Substring(0, intBoxInd - 2) + oString.Substring(intBoxInd + 3);
+                                  oString = oString.Substring(0, intBoxInd - 2) + oString.Substring(intBoxInd);
                               else if (oString.Length >= (4) && (intBoxInd == 1))
                                   oString = oString.Substring(4);
                               

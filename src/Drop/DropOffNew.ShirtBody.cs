@@ -310,14 +310,16 @@ namespace MainModule.Drop
                             int intStarchCount = 0;
                             // This scans back at most ten characters from two before "STARCH" and
                             // stops at the second space. That captures the quantity and level,
-                            // e.g. " 2 LIGHT STARCH" out of "     2 LIGHT STARCH".
-                            for (int i = (intStarchStart - 2); i > intStarchStart - 12; i--)
+                            // e.g. " 2 LIGHT STARCH" out of "     2 LIGHT STARCH". A two-word level
+                            // ("EXT HEAVY", "EXTRA HEAVY") takes a third space and five more characters.
+                            int intStarchSpaces = Regex.IsMatch(strBlankSpace.Substring(0, intStarchStart).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = (intStarchStart - 2); i > intStarchStart - 2 - 5 * intStarchSpaces; i--)
                             {
                                 if (strBlankSpace[i] == ' ')
                                 {
                                     intStarchIndexStart = i;
                                     intStarchCount++;
-                                    if (intStarchCount == 2)
+                                    if (intStarchCount == intStarchSpaces)
                                         break;
                                 }
                             }
@@ -444,6 +446,7 @@ namespace MainModule.Drop
                                     strStarch = "HVY STARCH";
                                     intHvyStarch += mySlipItem.listSlipItemOptions[0].Quantity;
                                     break;
+                                case "EXTRA":
                                 case "EXT":
                                     strStarch = "EXT HVY STARCH";
                                     intExtHvyStarch += mySlipItem.listSlipItemOptions[0].Quantity;
@@ -466,7 +469,7 @@ namespace MainModule.Drop
                                 if (intTemp > 2)
                                 {
                                     strBox = strBlankSpace.Substring(0, intTemp - 2);
-                                    strBlankSpace = strBox + strBlankSpace.Substring(intTemp + 3);
+                                    strBlankSpace = strBox + strBlankSpace.Substring(intTemp);
                                 }
                                 else if (strBlankSpace.Length >= 4 && intTemp == 1)
                                 {

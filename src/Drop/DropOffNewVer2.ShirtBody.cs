@@ -508,7 +508,7 @@ namespace MainModule.Drop
                                 sOptionsBody = sOptionsBody.Remove(intBoxStart, 3);
                                 if (intBoxStart > 2)
                                 {
-                                    sOptionsBody = sOptionsBody.Substring(0, intBoxStart - 2) + sOptionsBody.Substring(intBoxStart + 3);
+                                    sOptionsBody = sOptionsBody.Substring(0, intBoxStart - 2) + sOptionsBody.Substring(intBoxStart);
                                 }
                                 else if (sOptionsBody.Length >= 4 && intBoxStart == 1)
                                 {
