@@ -372,7 +372,7 @@ namespace MainModule.Drop
                             string temp = "";
                             foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
                             {
-                                if (slipItemOption.Comment != "")
+                                if (slipItemOption.Comment != "" && !slipItemOption.Description.EndsWith(slipItemOption.Comment ?? "", StringComparison.Ordinal))
                                 {
                                     slipItemOption.Description = slipItemOption.Description + slipItemOption.Comment;
                                 }
@@ -453,6 +453,10 @@ namespace MainModule.Drop
                                     temp += ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
                                 }
                                 c++;
+                            }
+                            if (temp != "")
+                            {
+                                str += temp + "\n";
                             }
                         }
                         strInvoiceBody += str;
