@@ -153,6 +153,17 @@ namespace MainModule.Drop {
 							slipItem.FinalPrice = slipItem.SubtotalButAL + (slipItem.SubtotalAL - slipItem.Discount) + tempTax;
 						}
 					}
+					// An item no branch above took, e.g. one whose category's discount flag is off, is
+					// still taxed on its full amount at the same category rates (D 0, L 1, A 2, P 3, O 4).
+					if (slipItem.Discount == 0 && slipItem.Tax == 0)
+					{
+						char serviceCode = "DLPO".FirstOrDefault(code => slipItem.ItemCode.Contains(code));
+						if (serviceCode != '\0')
+							slipItem.Tax = Math.Round(slipItem.SubtotalButAL * Convert.ToDecimal(itemCategories["DLAPO".IndexOf(serviceCode)].TaxRate * 0.01), 2);
+						if (slipItem.ItemCode.Contains('A'))
+							slipItem.Tax += Math.Round(slipItem.SubtotalAL * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01), 2);
+						slipItem.FinalPrice += slipItem.Tax;
+					}
 					if (slipItem.ItemCode.Contains('A'))
 					{
 						// Any option marked as future price shows the alteration as "A: LATER" and
