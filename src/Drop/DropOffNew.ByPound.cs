@@ -43,12 +43,12 @@ namespace MainModule.Drop
                 if (si.ItemCode == "P")
                 { return; }
 
+                Item it = items.Find(x => x.ItemID == si.ItemID);
+                if (it == null) { return; }
+
                 si.ItemCode = "P";
                 si.GroupID = 4;
                 si.ItemDescription += " * P/O *";
-
-                Item it = items.Find(x => x.ItemID == si.ItemID);
-                if (it == null) { return; }
 
                 // The non-alteration part is repriced at the PO price group; the alteration part
                 // (SubtotalAL) keeps its existing amount.
