@@ -29,10 +29,10 @@ namespace MainModule.Drop
                 return "Color";
             }
 
-            // This check reads itemUpchargesTemplate rather than itemUpcharges, and any row for
-            // the item counts, whatever its group.
+            // This check, like the Special, Irregular and Repair checks, reads
+            // itemUpchargesTemplate rather than itemUpcharges.
             var query2 = from itemUpcharge in itemUpchargesTemplate
-                         where itemUpcharge.DropItemID == intItemID.ToString()
+                         where itemUpcharge.DropItemID == intItemID.ToString() && itemUpcharge.ItemUpchargeGroup == "Size"
                          select itemUpcharge;
 
             if (query2.Any())
@@ -51,7 +51,7 @@ namespace MainModule.Drop
             }
 
             var query4 = from itemUpcharge in itemUpchargesTemplate
-                         where itemUpcharge.DropItemID == intItemID.ToString()
+                         where itemUpcharge.DropItemID == intItemID.ToString() && itemUpcharge.ItemUpchargeGroup == "Special"
                          select itemUpcharge;
 
             if (query4.Any())
@@ -69,7 +69,7 @@ namespace MainModule.Drop
             }
 
             var query6 = from itemUpcharge in itemUpchargesTemplate
-                         where itemUpcharge.DropItemID == intItemID.ToString()
+                         where itemUpcharge.DropItemID == intItemID.ToString() && itemUpcharge.ItemUpchargeGroup == "Irregular"
                          select itemUpcharge;
 
             if (query6.Any())
@@ -88,7 +88,7 @@ namespace MainModule.Drop
             }
 
             var query8 = from itemUpcharge in itemUpchargesTemplate
-                         where itemUpcharge.DropItemID == intItemID.ToString()
+                         where itemUpcharge.DropItemID == intItemID.ToString() && itemUpcharge.ItemUpchargeGroup == "Repair"
                          select itemUpcharge;
 
             if (query8.Any())
