@@ -546,8 +546,8 @@ namespace MainModule.Drop
                 {
                     if (decCurrentDiscountAmt > 0)
                     {
-                        lblDiscount2.Content = lblDiscount.Content = (Discount + decCurrentDiscountAmt).ToString("0.00", CultureInfo.InvariantCulture);
-                        lblTotalAmt2.Content = lblTotalAmt.Content = "$" + (Subtotal + Upcharge - Discount - decCurrentDiscountAmt + Tax).ToString("0.00", CultureInfo.InvariantCulture);
+                        lblDiscount2.Content = lblDiscount.Content = Discount.ToString("0.00", CultureInfo.InvariantCulture);
+                        lblTotalAmt2.Content = lblTotalAmt.Content = "$" + (Subtotal + Upcharge - Discount + Tax).ToString("0.00", CultureInfo.InvariantCulture);
                     }
                 }
 
