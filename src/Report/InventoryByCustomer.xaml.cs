@@ -148,10 +148,10 @@ namespace MainModule.Report
         }
 
         /// <summary>
-        /// Rebuilds the list of finished, unvoided orders with no pickup date, sorted by invoice
-        /// number. The Rack join is outer, so an order without a rack still appears with an empty
-        /// rack number. On any failure the error is logged and shown, and the list keeps whatever
-        /// state it had reached.
+        /// Rebuilds the list of finished, unvoided orders with no pickup date, dropped within the
+        /// chosen range, sorted by invoice number. The Rack join is outer, so an order without a
+        /// rack still appears with an empty rack number. On any failure the error is logged and
+        /// shown, and the list keeps whatever state it had reached.
         /// </summary>
         private void getInventoryByCustomerDataFromDB()
         {
@@ -169,10 +169,15 @@ namespace MainModule.Report
 
                                                                                                     " left outer join Rack on Rack.InvoiceNo = Invoice.InvoiceNo " +
 
+                                                                                                    " Where Invoice.DropDate Between @From and @To " +
+
                                                                                                     " Order by Invoice.InvoiceNo "
 
                                                                                                     , conn);
                     command.CommandType = System.Data.CommandType.Text;
+                    // The pickers give midnight, so the upper bound is the day after To.
+                    command.Parameters.AddWithValue("@From", dtFrom);
+                    command.Parameters.AddWithValue("@To", dtTo.AddDays(1));
 
                     System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter(command);
                     System.Data.DataSet dSet = new System.Data.DataSet();

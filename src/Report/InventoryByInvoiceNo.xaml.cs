@@ -142,7 +142,8 @@ namespace MainModule.Report
         }
 
         /// <summary>
-        /// Loads finished, unvoided orders that have not been picked up, ordered by invoice number.
+        /// Loads finished, unvoided orders that have not been picked up, dropped within the chosen
+        /// range, ordered by invoice number.
         /// Orders with no rack row still appear, with an empty rack number. Errors are logged to
         /// file and shown in a message box.
         /// </summary>
@@ -162,10 +163,15 @@ namespace MainModule.Report
 
                                                                                                     " left outer join Rack on Rack.InvoiceNo = Invoice.InvoiceNo " +
 
+                                                                                                    " Where Invoice.DropDate Between @From and @To " +
+
                                                                                                     " Order by Invoice.InvoiceNo "
 
                                                                                                     , conn);
                     command.CommandType = System.Data.CommandType.Text;
+                    // The pickers give midnight, so the upper bound is the day after To.
+                    command.Parameters.AddWithValue("@From", dtFrom);
+                    command.Parameters.AddWithValue("@To", dtTo.AddDays(1));
 
                     System.Data.SqlClient.SqlDataAdapter adapter = new System.Data.SqlClient.SqlDataAdapter(command);
                     System.Data.DataSet dSet = new System.Data.DataSet();

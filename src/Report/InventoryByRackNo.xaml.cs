@@ -148,10 +148,14 @@ namespace MainModule.Report
                 strQuery += " inner join Customer on ( invoice.CustomerID = Customer.ID and Invoice.pickupDate is NULL and Invoice.FinalVersion = 'True' and Invoice.Voided='False' ) ";
                 strQuery += " inner join Employee on Invoice.DropEmpID = Employee.ID ";
                 strQuery += " left outer join Rack on Rack.InvoiceNo = Invoice.InvoiceNo ";
+                strQuery += " Where Invoice.DropDate Between @From and @To ";
                 strQuery += " Order by Invoice.InvoiceNo ";
 
                 SqlCommand cmd = new SqlCommand(strQuery, con);
                 cmd.CommandType = CommandType.Text;
+                // The pickers give midnight, so the upper bound is the day after To.
+                cmd.Parameters.AddWithValue("@From", dtFrom);
+                cmd.Parameters.AddWithValue("@To", dtTo.AddDays(1));
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 DataSet ds = new DataSet();
