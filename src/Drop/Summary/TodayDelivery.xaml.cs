@@ -177,6 +177,7 @@ namespace MainModule.Drop.Summary
                                 accountCommand.Parameters["@GroupID"].Value = -1;
                                 accountCommand.Parameters["@Active"].Value = true;
                                 accountCommand.ExecuteNonQuery();
+                                connection.Close();
                             }
                         }
                         new WindowOK { StrInformation = "Done." }.ShowDialog();
@@ -906,6 +907,7 @@ namespace MainModule.Drop.Summary
                     itemCommand.Parameters["@PickupEmpID"].Value = SettingInfo.EmployeeID;
                     itemCommand.Parameters["@InvoiceID"].Value = item.GUID_ID;
                     itemCommand.ExecuteNonQuery();
+                    connection.Close();
                     return true;
                 }
                 return false;
