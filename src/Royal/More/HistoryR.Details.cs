@@ -579,14 +579,11 @@ namespace MainModule.Royal.More
                         CheckEmployee checkEmployee = new CheckEmployee();
                         checkEmployee.checkEmpLevel = tmpLevel;
                         checkEmployee.ShowDialog();
-                        // Whether or not the check passes, voiding goes on only when the second
-                        // character of EmployeeAuthCodes is "1".
+                        // A failed or cancelled check stops the void; after a passed check,
+                        // voiding goes on only when the second character of EmployeeAuthCodes is "1".
                         if (checkEmployee.DialogResult != "OK")
                         {
-                            if (SettingInfo.EmployeeAuthCodes.Substring(1,1) != "1")
-                            {
-                                return;
-                            }
+                            return;
                         }
                         else if (SettingInfo.EmployeeAuthCodes.Substring(1, 1) != "1")
                         {
