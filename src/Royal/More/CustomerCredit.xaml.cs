@@ -119,6 +119,7 @@ namespace MainModule.Royal.More
             txtAdditionalCredit.Text = "";
             txtSearch.Text = "";
             this.rbCredit.IsChecked = true;
+            this.paymentType = 0;
         }
 
         private void setCalendarAsToday()
@@ -692,9 +693,11 @@ namespace MainModule.Royal.More
             if (this.txtAdditionalCredit.Text == "" || this.txtNewCredit.Text == "") return;
 
             saveCredit();
-            // Reloads the history after saving so the new row appears, then scrolls to it at the
-            // bottom.
-            getCreditDataFromDB();
+            // Reloads the saved balance into Current Credit, clears the amount boxes and reloads
+            // the history so the new row appears, then scrolls to it at the bottom. New Credit is
+            // emptied last, as clearing the amount refilled it from the old balance.
+            getCustomerInfoWithID();
+            this.txtNewCredit.Text = "";
             scrollToBottom();
         }
 
