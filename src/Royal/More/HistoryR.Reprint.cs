@@ -527,7 +527,9 @@ namespace MainModule.Royal.More
 
                         gd = gd + "  ";
 
-                        string[] arrPos = gi.Description.Split('\n');
+                        // The blank line left when a wrapped option follows an alteration is
+                        // dropped, as the other ticket bodies do, so the lines match NoPriceOption.
+                        string[] arrPos = gi.Description.Replace("\n \n", "\n").Split('\n');
                         string[] arrPrice = gi.Price.Split('\n');
 
                         string[] strStarch1 = null;
