@@ -252,11 +252,11 @@ namespace MainModule.Setup
                 {
 
 
-                    // Numeric input is matched against fixed positions in PhoneNo. Substring(10)
-                    // is the last four characters, Substring(6, 3) the three before them, and
-                    // Substring(0, 4) the first four. Only inputs of length 4, 7 or 10 are
-                    // compared. For example, 7 digits are matched against Substring(6, 3) +
-                    // Substring(10). Any other length finds nothing.
+                    // Numeric input is matched against fixed positions in PhoneNo, which reads
+                    // "(AAA) MMM-LLLL". Substring(10) is the last four digits, Substring(6, 3) the
+                    // middle three, and Substring(1, 3) the area code. Only inputs of length 4, 7
+                    // or 10 are compared. For example, 7 digits are matched against
+                    // Substring(6, 3) + Substring(10). Any other length finds nothing.
                     if (GlobalModules.isNumeric(txtSearch.Text, NumberStyles.Number))
                     {
 
@@ -284,7 +284,7 @@ namespace MainModule.Setup
                             }
                             else if (txtSearch.Text.Length == 10)
                             {
-                                if ((accountCustomers[i].PhoneNo).Substring(0, 4) + (accountCustomers[i].PhoneNo).Substring(6, 3) + (accountCustomers[i].PhoneNo).Substring(10) == txtSearch.Text)
+                                if ((accountCustomers[i].PhoneNo).Substring(1, 3) + (accountCustomers[i].PhoneNo).Substring(6, 3) + (accountCustomers[i].PhoneNo).Substring(10) == txtSearch.Text)
                                 {
                                     selectedRow = i;
                                     break;
@@ -377,7 +377,7 @@ namespace MainModule.Setup
                         }
                         else if (txtSearch.Text.Length == 10)
                         {
-                            if ((accountCustomers[i].PhoneNo).Substring(0, 4) + (accountCustomers[i].PhoneNo).Substring(6, 3) + (accountCustomers[i].PhoneNo).Substring(10) == txtSearch.Text)
+                            if ((accountCustomers[i].PhoneNo).Substring(1, 3) + (accountCustomers[i].PhoneNo).Substring(6, 3) + (accountCustomers[i].PhoneNo).Substring(10) == txtSearch.Text)
                             {
                                 selectedRow = i;
                                 break;
