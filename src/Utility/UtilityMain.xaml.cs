@@ -19,9 +19,8 @@ namespace MainModule.Utility
     public partial class UtilityMain : System.Windows.Controls.UserControl
     {
         /// <summary>
-        /// Built once in the constructor from DBConnectionInfo. Several handlers later append more
-        /// key/value pairs to this same string, so its content depends on which buttons were
-        /// pressed earlier in the session.
+        /// Built once in the constructor from DBConnectionInfo. Handlers that need other keys
+        /// append them to a local copy, so this string does not change afterwards.
         /// </summary>
         string connectionString = "";
         bool booAccountPayment, booHolidays;
@@ -36,7 +35,7 @@ namespace MainModule.Utility
         /// <summary>
         /// Appends to connectionString rather than assigning it, so calling this a second time
         /// would duplicate every key. When keys repeat in a SqlClient connection string the last
-        /// value wins, which is why later appends in other handlers take effect.
+        /// value wins, which is why the local copies other handlers append to take effect.
         /// </summary>
         private void setDBConnetionInfoString()
         {
@@ -1936,17 +1935,17 @@ namespace MainModule.Utility
             {
                 int temp = 0;
                 int cnt = 0;
-                // Appending to connectionString makes these keys override the earlier ones because
-                // the last duplicate wins. The field keeps the new values, so every later action
-                // in this session uses them.
-                connectionString += "Password=YOUR_DB_PASSWORD;";
-                connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local),18033";
+                // These keys override the earlier ones because the last duplicate wins. They go
+                // into a local copy so the field, and every later action, keeps its own server.
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=YOUR_DB_PASSWORD;";
+                localConnectionString += "User Id=YOUR_DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local),18033";
                 SqlConnection connection;
                 SqlCommand cmd = new SqlCommand();
 
-                connection = new SqlConnection(connectionString);
+                connection = new SqlConnection(localConnectionString);
                 connection.Open();
                 cmd = connection.CreateCommand();
                 cmd.CommandText = "update customer  Set Delivery = 'True' ,  Address = @Address Where  LastName = @LastName AND  MemberID = @MemberID";
@@ -1999,12 +1998,13 @@ namespace MainModule.Utility
         {
             try
             {
-                // These appends override the connection keys for this call and stay in
-                // connectionString for the rest of the session.
-                connectionString += "Password=YOUR_DB_PASSWORD;";
-                connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local),18033";
+                // These appends override the connection keys for this call only; the field keeps
+                // its own server for the rest of the session.
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=YOUR_DB_PASSWORD;";
+                localConnectionString += "User Id=YOUR_DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local),18033";
 
                 // The order only matters if foreign keys exist between these tables. With foreign
                 // keys, a child table that comes after its parent, such as invoiceItem after
@@ -2024,7 +2024,7 @@ namespace MainModule.Utility
                                                       +"delete from SearchHistory;"
                                                       +"delete from TagAssign;"
                                                       +"delete from WashFoldTr;"
-                                                      + "delete from TimecardHistory;", new SqlConnection(connectionString)))
+                                                      + "delete from TimecardHistory;", new SqlConnection(localConnectionString)))
 
                 {
                     cmd.Connection.Open();
@@ -2049,13 +2049,14 @@ namespace MainModule.Utility
             try
             {
 
-                connectionString += "Password=YOUR_DB_PASSWORD;";
-                connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local),18033";
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=YOUR_DB_PASSWORD;";
+                localConnectionString += "User Id=YOUR_DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local),18033";
 
 
-                SqlConnection connectionSalesItem = new SqlConnection(connectionString);
+                SqlConnection connectionSalesItem = new SqlConnection(localConnectionString);
                 connectionSalesItem.Open();
                 SqlDataAdapter adapterSalesItem = new SqlDataAdapter();
                 adapterSalesItem.SelectCommand = new SqlCommand("Select * From SalesItem ", connectionSalesItem);
@@ -2081,12 +2082,12 @@ namespace MainModule.Utility
 
                 // The keys are appended a second time. The values repeat, and the last duplicate
                 // still decides each key.
-                connectionString += "Password=YOUR_DB_PASSWORD;";
-                connectionString += "User Id=YOUR_DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local),18033";
+                localConnectionString += ";Password=YOUR_DB_PASSWORD;";
+                localConnectionString += "User Id=YOUR_DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local),18033";
 
-                SqlConnection connectionData = new SqlConnection(connectionString);
+                SqlConnection connectionData = new SqlConnection(localConnectionString);
                 connectionData.Open();
 
                 SqlDataAdapter adapter = new SqlDataAdapter();

@@ -2075,15 +2075,16 @@ namespace MainModule.Utility
                 int NoOfCustomers = 0;
                 int mokmok = 0;
 
-                connectionString += "Password=DB_PASSWORD;";
-                connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local)" + ",18033";
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=DB_PASSWORD;";
+                localConnectionString += "User Id=DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local)" + ",18033";
 
                 SqlConnection conn2;
                 SqlCommand cmd = new SqlCommand();
 
-                conn2 = new SqlConnection(connectionString);
+                conn2 = new SqlConnection(localConnectionString);
                 conn2.Open();
                 cmd = conn2.CreateCommand();
 
@@ -2129,16 +2130,17 @@ namespace MainModule.Utility
         {
             try
             {
-                connectionString += "Password=DB_PASSWORD;";
-                connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local)" + ",18033";
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=DB_PASSWORD;";
+                localConnectionString += "User Id=DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local)" + ",18033";
 
                 // Deletes transaction, customer and work data from all the listed tables in one
                 // batch. Employees with emplevel 0 are kept. The first failing delete stops the
                 // rest.
                 using (SqlCommand cmd = new SqlCommand("delete from income;delete from invoice; delete from invoiceItem;delete from invoiceItemDetails;delete from CCToken;delete from CCTransactions;delete from Customer;delete from Employee where emplevel <> 0;delete from Names;delete from Rack;delete from SalesInvoice;delete from SalesInvoiceItem;delete from SearchHistory;delete from TagAssign;delete from WashFoldTr;delete from TimecardHistory;",
-                                 new SqlConnection(connectionString)))
+                                 new SqlConnection(localConnectionString)))
                 {
                     cmd.Connection.Open();
                     cmd.ExecuteNonQuery();
@@ -2157,12 +2159,13 @@ namespace MainModule.Utility
         {
             try
             {
-                connectionString += "Password=DB_PASSWORD;";
-                connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local)" + ",18033";
+                string localConnectionString = connectionString + ";";
+                localConnectionString += "Password=DB_PASSWORD;";
+                localConnectionString += "User Id=DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local)" + ",18033";
 
-                SqlConnection connCentral11 = new SqlConnection(connectionString);
+                SqlConnection connCentral11 = new SqlConnection(localConnectionString);
                 connCentral11.Open();
                 SqlDataAdapter dataAdapter11 = new SqlDataAdapter(new SqlCommand("Select * From SalesItem ", connCentral11) { CommandType = CommandType.Text });
 
@@ -2182,12 +2185,12 @@ namespace MainModule.Utility
                 connCentral11.Close();
 
 
-                connectionString += "Password=DB_PASSWORD;";
-                connectionString += "User Id=DB_USER;";
-                connectionString += "Initial Catalog=TalneNo;";
-                connectionString += "Data Source=(local)" + ",18033";
+                localConnectionString += ";Password=DB_PASSWORD;";
+                localConnectionString += "User Id=DB_USER;";
+                localConnectionString += "Initial Catalog=TalneNo;";
+                localConnectionString += "Data Source=(local)" + ",18033";
 
-                SqlConnection connCentral2 = new SqlConnection(connectionString);
+                SqlConnection connCentral2 = new SqlConnection(localConnectionString);
                 connCentral2.Open();
                 // Only receipts in this fixed number range are processed, in ascending order.
                 SqlDataAdapter dataAdapter2 = new SqlDataAdapter(new SqlCommand("Select * From SalesInvoice  where ReceiptNo >= 56181 and ReceiptNo <= 68634 order by receiptno asc", connCentral2) { CommandType = CommandType.Text });
