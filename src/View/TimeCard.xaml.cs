@@ -129,10 +129,10 @@ namespace MainModule.View
                         btnSummary.IsEnabled = false;
                     }
                     btnViewButton.IsEnabled = true;
+
+                    getInOutHistoryForToday();
                 }
                 Conn.Close();
-
-                getInOutHistoryForToday();
 
             }
             catch (Exception ex)

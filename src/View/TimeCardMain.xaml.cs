@@ -457,9 +457,8 @@ namespace MainModule.View
         {
             try
             {
-                // Only 21 panels exist. A 22nd employee raises an out-of-range exception, which is
-                // caught below after the first 21 panels are already filled.
-                for (int i = 0; i < employees.Count; i++)
+                // Only 21 panels exist, so employees beyond the 21st get no panel.
+                for (int i = 0; i < employees.Count && i < employeePanels.Count; i++)
                 {
                     employeePanels[i].EmpName.Text = employees[i].Name;
                     employeePanels[i].EmpID = employees[i].ID;
