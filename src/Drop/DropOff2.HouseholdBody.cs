@@ -635,17 +635,20 @@ namespace MainModule.Drop
 
                             // The loop scans backward from two characters before "STARCH", at most
                             // 10 characters, to the second blank. That blank lies before the
-                            // quantity, so the cut takes in "<qty> <level> STARCH". If fewer than
-                            // two blanks are found, intSpacePosition keeps the last one found or
-                            // stays 0. An option near the start of the string can make i negative
-                            // and throw an index error, which ends up in the catch below.
-                            for (int i = intStarchPosition - 2; i > (intStarchPosition - 12); i--)
+                            // quantity, so the cut takes in "<qty> <level> STARCH". A two-word
+                            // level ("Ext Heavy", "Extra Heavy") takes a third blank and five more
+                            // characters. If fewer blanks are found, intSpacePosition keeps the
+                            // last one found or stays 0. An option near the start of the string
+                            // can make i negative and throw an index error, which ends up in the
+                            // catch below.
+                            int intStarchSpaces = Regex.IsMatch(strSlipItemOptions.Substring(0, intStarchPosition).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = intStarchPosition - 2; i > (intStarchPosition - 2 - 5 * intStarchSpaces); i--)
                             {
                                 if (strSlipItemOptions[i] == ' ')
                                 {
                                     intSpacePosition = i;
                                     intSpaceCount++;
-                                    if (intSpaceCount == 2)
+                                    if (intSpaceCount == intStarchSpaces)
                                     {
                                         break;
                                     }
@@ -796,6 +799,7 @@ namespace MainModule.Drop
                                     strStarchDesc = "HVY STARCH";
                                     intHvyStarch += item.listSlipItemOptions[0].Quantity;
                                     break;
+                                case "EXTRA":
                                 case "EXT":
                                     strStarchDesc = "EXT HVY STARCH";
                                     intExtHvyStarch += item.listSlipItemOptions[0].Quantity;

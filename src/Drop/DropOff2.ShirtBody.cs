@@ -336,15 +336,17 @@ namespace MainModule.Drop
                           // Scans back at most ten characters, starting two before "STARCH" to
                           // skip its own leading space, and stops at the second space found. For "
                           // 2 Light Starch" this lands on the space before "2", so rt becomes " 2
-                          // Light Starch".
-                          for (int i = intStarchInd - 2; i > intStarchInd - 12; i--)
+                          // Light Starch". A two-word level ("Ext Heavy", "Extra Heavy") takes a
+                          // third space and five more characters.
+                          int intStarchSpaces = Regex.IsMatch(oString.Substring(0, intStarchInd).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                          for (int i = intStarchInd - 2; i > intStarchInd - 2 - 5 * intStarchSpaces; i--)
                           {
                               if (oString[i] == 32)
                               {
                                   intQtyInd = i;
                                   intSpcCount++;
 
-                                  if (intSpcCount == 2)   //two spaces plus $ = 3, intSpcCount = 2
+                                  if (intSpcCount == intStarchSpaces)
                                       break;
                               }
                           }
@@ -456,9 +458,8 @@ namespace MainModule.Drop
                           }
 
                           // Digits are removed so that the first word of rt selects the starch
-                          // level. "2 Extra Heavy Starch" gives "Extra", which matches none of the
-                          // cases and keeps its text as is; "EXT" matches only a description that
-                          // begins with that word.
+                          // level. "2 Extra Heavy Starch" gives "Extra" and "2 Ext Heavy Starch"
+                          // gives "Ext", both printed as extra heavy.
                           rt = Regex.Replace(rt, @"[0-9]", "");
                           rt = rt.TrimStart();
                           string[] Starchs = rt.Split(' ');
@@ -482,6 +483,7 @@ namespace MainModule.Drop
                                   rt = "HVY STARCH";
                                   intHvyStarch += si.listSlipItemOptions[0].Quantity;
                                   break;
+                              case "EXTRA":
                               case "EXT":
                                   rt = "EXT HVY STARCH";
                                   intExtHvyStarch += si.listSlipItemOptions[0].Quantity;

@@ -268,18 +268,21 @@ namespace MainModule.Drop
 								// for up to two spaces. For "     1 Light Starch", STARCH is at
 								// 13, the spaces found are at 6 and then 4, so cutIndex = 4.
 								// starchText is then Substring(4, 15), which is " 1 Light Starch".
+								// A two-word level ("Ext Heavy", "Extra Heavy") takes a third
+								// space and five more positions.
 								// If no space is found, cutIndex stays 0. A position below 0
 								// throws, and the exception ends up in the catch below.
 								int starchIndex = optionText.ToUpper().IndexOf("STARCH");
 								int cutIndex = 0;
 								int spaceCount = 0;
-								for (int pos = starchIndex - 2; pos > starchIndex - 12; pos--)
+								int starchSpaces = Regex.IsMatch(optionText.Substring(0, starchIndex).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+								for (int pos = starchIndex - 2; pos > starchIndex - 2 - 5 * starchSpaces; pos--)
 								{
 									if (optionText[pos] == ' ')
 									{
 										cutIndex = pos;
 										spaceCount++;
-										if (spaceCount == 2)
+										if (spaceCount == starchSpaces)
 											break;
 									}
 								}
@@ -309,6 +312,7 @@ namespace MainModule.Drop
 										starchText = "HVY STARCH";
 										break;
 									case "Extra":
+									case "Ext":
 										starchText = "EXT HVY STARCH";
 										break;
 								}

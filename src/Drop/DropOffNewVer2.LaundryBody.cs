@@ -266,10 +266,11 @@ namespace MainModule.Drop
                                     // 10 positions, and stops at the second space. That space sits
                                     // just before the option's quantity. Example: in "     1 Light
                                     // Starch", STARCH is at 13. Spaces are found at 6 and then 4,
-                                    // so the start is 4. For "Extra Heavy Starch" the walk starts
-                                    // from "Heavy" instead, so "Extra" is taken in too.
+                                    // so the start is 4. For "Extra Heavy Starch" or "Ext Heavy
+                                    // Starch" the walk starts from "Heavy" instead, so "Extra" or
+                                    // "Ext" is taken in too.
                                     int starchTermSearchPosition = starchTenPosition;
-                                    if (mySlipOptionBody.ToUpper().Substring(0, starchTenPosition).EndsWith("EXTRA HEAVY "))
+                                    if (Regex.IsMatch(mySlipOptionBody.ToUpper().Substring(0, starchTenPosition), "EXT(RA)? HEAVY $"))
                                     {
                                         starchTermSearchPosition = starchTenPosition - "HEAVY ".Length;
                                     }
@@ -322,6 +323,7 @@ namespace MainModule.Drop
                                             myStarchWord = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             myStarchWord = "EXT HVY STARCH";
                                             break;
                                         default:
@@ -673,7 +675,7 @@ namespace MainModule.Drop
                                     int starchTermStartPosition = 0;
                                     int starchTermNumberFoundPosition = 0;
                                     int starchTermSearchPosition = starchTenPosition;
-                                    if (mySlipOptionBody.ToUpper().Substring(0, starchTenPosition).EndsWith("EXTRA HEAVY "))
+                                    if (Regex.IsMatch(mySlipOptionBody.ToUpper().Substring(0, starchTenPosition), "EXT(RA)? HEAVY $"))
                                     {
                                         starchTermSearchPosition = starchTenPosition - "HEAVY ".Length;
                                     }
@@ -717,6 +719,7 @@ namespace MainModule.Drop
                                             myStarchWord = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             myStarchWord = "EXT HVY STARCH";
                                             break;
                                         default:

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -338,17 +339,19 @@ namespace MainModule.Drop
                             // Walks back from two characters before "STARCH" for at most ten
                             // characters, stopping at the second space. For "     2 Light Starch"
                             // that space is the one before the quantity, so the cut keeps the
-                            // count and the starch words. If no space is found,
-                            // intStarchTitleIndex stays 0 and the cut starts at the beginning of
-                            // the options text.
-                            for (int i = intStarchIndex - 2; i > (intStarchIndex - 12); i--)
+                            // count and the starch words. A two-word grade ("Ext Heavy", "Extra
+                            // Heavy") takes a third space and five more characters. If no space
+                            // is found, intStarchTitleIndex stays 0 and the cut starts at the
+                            // beginning of the options text.
+                            int intStarchSpaces = Regex.IsMatch(sOptionsBody.Substring(0, intStarchIndex).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = intStarchIndex - 2; i > (intStarchIndex - 2 - 5 * intStarchSpaces); i--)
                             {
                                 if (sOptionsBody[i] == ' ')
                                 {
                                     intStarchTitleIndex = i;
                                     intStarchStopIndex++;
 
-                                    if (intStarchStopIndex == 2)
+                                    if (intStarchStopIndex == intStarchSpaces)
                                     {
                                         break;
                                     }
@@ -491,6 +494,7 @@ namespace MainModule.Drop
                                     sStarch = "HVY STARCH";
                                     intHvyStarch += item.listSlipItemOptions[0].Quantity;
                                     break;
+                                case "EXTRA":
                                 case "EXT":
                                     sStarch = "EXT HVY STARCH";
                                     intExtHvyStarch += item.listSlipItemOptions[0].Quantity;

@@ -287,14 +287,16 @@ namespace MainModule.Drop
                             // finds the space before "Light", then the space before "1". If fewer
                             // than two spaces are found, innerIndex holds the last one found, or 0
                             // if none. If "Starch" sits near the start of the text, the scan can
-                            // reach a negative index and throw.
-                            for (int a = (starchTarget - 2); a > (starchTarget - 12); a--)
+                            // reach a negative index and throw. A two-word level ("Ext Heavy",
+                            // "Extra Heavy") takes a third space and five more characters.
+                            int starchSpaces = Regex.IsMatch(itemOption.Substring(0, starchTarget).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int a = (starchTarget - 2); a > (starchTarget - 2 - 5 * starchSpaces); a--)
                             {
                                 if (itemOption[a] == ' ')
                                 {
                                     innerIndex = a;
                                     spacesFound++;
-                                    if (spacesFound == 2)
+                                    if (spacesFound == starchSpaces)
                                     {
                                         break;
                                     }
@@ -330,6 +332,7 @@ namespace MainModule.Drop
                                 case "Heavy":
                                     starch = "HVY STARCH"; break;
                                 case "Extra":
+                                case "Ext":
                                     starch = "EXT HVY STARCH"; break;
                             }
                             // A box request sets the page box flag and adds " - BOX" to the starch
@@ -628,13 +631,14 @@ namespace MainModule.Drop
                                     int starchTarget = itemOption.IndexOf("Starch");
                                     int innerIndex = 0;
                                     int spacesFound = 0;
-                                    for (int a = (starchTarget - 2); a > (starchTarget - 12); a--)
+                                    int starchSpaces = Regex.IsMatch(itemOption.Substring(0, starchTarget).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                                    for (int a = (starchTarget - 2); a > (starchTarget - 2 - 5 * starchSpaces); a--)
                                     {
                                         if (itemOption[a] == ' ')
                                         {
                                             innerIndex = a;
                                             spacesFound++;
-                                            if (spacesFound == 2)
+                                            if (spacesFound == starchSpaces)
                                             {
                                                 break;
                                             }
@@ -660,6 +664,7 @@ namespace MainModule.Drop
                                         case "Heavy":
                                             starch = "HVY STARCH"; break;
                                         case "Extra":
+                                        case "Ext":
                                             starch = "EXT HVY STARCH"; break;
                                     }
                                     if (itemOption.Contains("Box") || itemOption.Contains("BOX"))
@@ -856,16 +861,15 @@ namespace MainModule.Drop
                                 break;
                         }
 
-                        // The option loop runs for its side effect: a future-priced alteration
-                        // still sets the invoice status code to 2, even though the option text is
-                        // not added to the ticket.
+                        // The option text is built below the item line. A future-priced
+                        // alteration also sets the invoice status code to 2.
                         if (slipItem.listSlipItemOptions != null)
                         {
                             int count = 0;
                             string itemOption = "";
                             foreach (SlipItemOption mySlipItemOption in slipItem.listSlipItemOptions)
                             {
-                                if (mySlipItemOption.Comment != "")
+                                if (mySlipItemOption.Comment != "" && !mySlipItemOption.Description.EndsWith(mySlipItemOption.Comment ?? "", StringComparison.Ordinal))
                                 {
                                     mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
                                 }
@@ -944,9 +948,12 @@ namespace MainModule.Drop
                                 }
                                 count++;
                             }
-
+                            if (itemOption != "")
+                            {
+                                line += itemOption + "\n";
+                            }
                         }
-                        // Only the item's header line is appended to the ticket.
+                        // The item line, with its option lines, is appended to the ticket.
                         Invoice = Invoice + line;
 
                     }

@@ -285,21 +285,24 @@ namespace MainModule.Drop
                                     // over at most ten positions, and stops at the second space.
                                     // For "     1 Light Starch", the first space found is the one
                                     // before "Light" and the second is the one before "1". The
-                                    // removed text is therefore "1 Light Starch". If fewer than
+                                    // removed text is therefore "1 Light Starch". A two-word
+                                    // level ("Ext Heavy", "Extra Heavy") takes a third space and
+                                    // five more positions. If fewer than
                                     // two spaces are found, the last space seen is used, or
                                     // position 0 when there is none.
                                     int s = strComments.ToUpper().IndexOf("STARCH");
                                     int startSpace = 0;
                                     int spacesFound = 0; ;
 
-                                    for (int j = s - 2; j > s - 12; j--)
+                                    int starchSpaces = Regex.IsMatch(strComments.Substring(0, s).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                                    for (int j = s - 2; j > s - 2 - 5 * starchSpaces; j--)
                                     {
                                         if (strComments[j] == ' ')
                                         {
                                             startSpace = j;
                                             spacesFound++;
 
-                                            if (spacesFound == 2)
+                                            if (spacesFound == starchSpaces)
                                                 break;
                                         }
                                     }
@@ -336,6 +339,7 @@ namespace MainModule.Drop
                                             tmpGetStarch = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             tmpGetStarch = "EXT HVY STARCH";
                                             break;
                                     }

@@ -476,15 +476,18 @@ namespace MainModule.Drop
                             int intBlank = 0;
                             // Scans back up to 10 characters from just before the word and stops
                             // at the second space. For "…, 2 Medium Starch" this is the space
-                            // before "2", so strStarch becomes " 2 Medium Starch".
-                            for (int i = index - 2; i > (index - 12); i--)
+                            // before "2", so strStarch becomes " 2 Medium Starch". A two-word
+                            // level ("Ext Heavy", "Extra Heavy") takes a third space and five more
+                            // characters.
+                            int intStarchSpaces = Regex.IsMatch(optionLine.Substring(0, index).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = index - 2; i > (index - 2 - 5 * intStarchSpaces); i--)
                             {
                                 if (optionLine[i] == ' ')
                                 {
                                     intStarsh = i;
                                     intBlank++;
 
-                                    if (intBlank == 2)
+                                    if (intBlank == intStarchSpaces)
                                     {
                                         break;
                                     }
@@ -624,6 +627,7 @@ namespace MainModule.Drop
                                     intHvyStarch += drOrderedService.listSlipItemOptions[0].Quantity;
                                     break;
                                 case "EXTRA":
+                                case "EXT":
                                     strStarch = "EXT HVY STARCH";
                                     intExtHvyStarch += drOrderedService.listSlipItemOptions[0].Quantity;
                                     break;

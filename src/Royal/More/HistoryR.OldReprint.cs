@@ -478,12 +478,14 @@ namespace MainModule.Royal.More {
                             int count = 0;
                             // Scans back up to 10 characters from before "STARCH" for the second
                             // space. That space marks the start of the quantity and level, for
-                            // example "2 Medium Starch".
-                            for (int i = intIndexOfStarch - 2 ; i > intIndexOfStarch - 12 ; i--) {
+                            // example "2 Medium Starch". A two-word level ("EXT HEAVY", "EXTRA
+                            // HEAVY") takes a third space and five more characters.
+                            int starchSpaces = System.Text.RegularExpressions.Regex.IsMatch(strOption.Substring(0, intIndexOfStarch).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = intIndexOfStarch - 2 ; i > intIndexOfStarch - 2 - 5 * starchSpaces ; i--) {
                                 if (strOption[i] == ' ') {
                                     phraseIndexEnd = i;
                                     count += 1;
-                                    if (count == 2) {
+                                    if (count == starchSpaces) {
                                         break;
                                     }
                                 }
@@ -583,6 +585,7 @@ namespace MainModule.Royal.More {
                                     intHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
                                     break;
                                 case "EXTRA":
+                                case "EXT":
                                     starchType = "EXT HVY STARCH";
                                     intExtHvyStarch += slipItem.listSlipItemOptions[0].Quantity;
                                     break;

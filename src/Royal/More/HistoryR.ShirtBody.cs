@@ -304,16 +304,19 @@ namespace MainModule.Royal.More
                                     // the quantity and the level word, as in "1 Light". If only
                                     // one space is found, minus stays at that space. If none is
                                     // found, minus stays 0 and the cut starts at the beginning of
-                                    // the text. If "Starch" sits fewer than two characters from
-                                    // the start, pl goes below zero, the indexer throws, and the
-                                    // catch below handles it.
-                                    for (int pl = ind1 - 2; pl > ind1 - 12; pl--)
+                                    // the text. A two-word level ("Ext Heavy", "Extra Heavy")
+                                    // takes a third space and five more positions. If "Starch"
+                                    // sits fewer than two characters from the start, pl goes
+                                    // below zero, the indexer throws, and the catch below
+                                    // handles it.
+                                    int iStarchSpaces = Regex.IsMatch(someSTR.Substring(0, ind1).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                                    for (int pl = ind1 - 2; pl > ind1 - 2 - 5 * iStarchSpaces; pl--)
                                     {
                                         if (someSTR[pl] == ' ')
                                         {
                                             minus = pl;
                                             spretners++;
-                                            if (spretners == 2)
+                                            if (spretners == iStarchSpaces)
                                             {
                                                 break;
                                             }
@@ -357,6 +360,7 @@ namespace MainModule.Royal.More
                                             temp = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             // "Extra" is mapped to the extra-heavy label no matter
                                             // what word follows it.
                                             temp = "EXT HVY STARCH";
@@ -947,13 +951,14 @@ namespace MainModule.Royal.More
                                     // comes from the upper-cased text, and because ToUpper keeps
                                     // the length, the index still points at the same place in
                                     // someSTR.
-                                    for (int pl = ind1 - 2; pl > ind1 - 12; pl--)
+                                    int iStarchSpaces = Regex.IsMatch(someSTR.Substring(0, ind1).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                                    for (int pl = ind1 - 2; pl > ind1 - 2 - 5 * iStarchSpaces; pl--)
                                     {
                                         if (someSTR[pl] == ' ')
                                         {
                                             minus = pl;
                                             spretners++;
-                                            if (spretners == 2)
+                                            if (spretners == iStarchSpaces)
                                             {
                                                 break;
                                             }
@@ -985,6 +990,7 @@ namespace MainModule.Royal.More
                                             temp = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             temp = "EXT HVY STARCH";
                                             break;
                                     }

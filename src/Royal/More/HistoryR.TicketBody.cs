@@ -716,18 +716,21 @@ namespace MainModule.Royal.More
                             // The starch phrase is cut out of the option text and moved onto the
                             // item line as a sub-comment. The loop steps back over at most 10
                             // characters before "Starch" to find the start of the phrase two
-                            // spaces back. The 6 used below is the length of "Starch".
+                            // spaces back, or three spaces and five more characters back for a
+                            // two-word level ("Ext Heavy", "Extra Heavy"). The 6 used below is the
+                            // length of "Starch".
                             int itemLength = strSlipItemOptions.IndexOf("Starch");
                             int iTempLength = 0;
                             int iFoundCount = 0;
-                            for (int i = itemLength - 2; i > itemLength - 12; i--)
+                            int iStarchSpaces = Regex.IsMatch(strSlipItemOptions.Substring(0, itemLength).ToUpper(), "EXT(RA)? HEAVY *$") ? 3 : 2;
+                            for (int i = itemLength - 2; i > itemLength - 2 - 5 * iStarchSpaces; i--)
                             {
                                 if (strSlipItemOptions[i] == ' ')
                                 {
                                     iTempLength = i;
 
                                     iFoundCount++;
-                                    if (iFoundCount == 2) break;
+                                    if (iFoundCount == iStarchSpaces) break;
                                 }
                             }
 
@@ -758,6 +761,7 @@ namespace MainModule.Royal.More
                                     subComment = "HVY STARCH";
                                     break;
                                 case "Extra":
+                                case "Ext":
                                     subComment = "EXT HVY STARCH";
                                     break;
                             }
