@@ -185,7 +185,7 @@ namespace MainModule.Report
                     // When IncludingDropEmp is 0, this filter matches the employee only in Emp02,
                     // Emp03 or Emp04. Any other value also matches on DropEmp, in the branch
                     // below.
-                    if (Options.IncludingDropEmp == 0)          // 0: Include drop employee  1: Do not include drop employee in report.
+                    if (Options.IncludingDropEmp == 0)          // 0: Do not include drop employee  1: Include drop employee in report.
                     {
                         sql = " SELECT a.*, c.* FROM WashFoldTr a " +
                             " INNER JOIN " +

@@ -141,9 +141,7 @@ namespace MainModule.Drop.Summary
                         
                         invoices.Add(TempInvoice);
 
-                        // TotalNoInv sums pieces, not invoices; the txtNoInvoice box shows the
-                        // piece count.
-                        TotalNoInv += TempInvoice.Pieces;
+                        TotalNoInv++;
                         TotalDiscount = TotalDiscount + Convert.ToDecimal(item["Discount"]);
                         TotalTax = TotalTax + Convert.ToDecimal(item["Tax"]);
                         decimal tempPrepaid = Convert.ToDecimal(item["DepositCash"]) + Convert.ToDecimal(item["DepositCheck"]) + Convert.ToDecimal(item["DepositCredit"]);

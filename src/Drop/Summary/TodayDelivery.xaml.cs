@@ -74,7 +74,11 @@ namespace MainModule.Drop.Summary
                             {
                                 SqlConnection connection = new SqlConnection(DBConnectionInfo.dbConnectionString);
                                 connection.Open();
+                                SqlTransaction tran = connection.BeginTransaction();
+                                try
+                                {
                                 SqlCommand command = connection.CreateCommand();
+                                command.Transaction = tran;
                                 command.CommandText = "update Invoice SET PaymentType=@PaymentType, RemainPieces=@RemainPieces, IsCharged=@IsCharged, " +
                                                         " PickupDate=@PickupDate, PickupEmpID=@PickupEmpID, " +
                                                         " IntCom3=@IntCom3 " +
@@ -112,6 +116,7 @@ namespace MainModule.Drop.Summary
                                 command.Parameters["@ID"].Value = item.GUID_ID;
                                 command.ExecuteNonQuery();
                                 SqlCommand itemCommand = connection.CreateCommand();
+                                itemCommand.Transaction = tran;
                                 itemCommand.CommandText = "update InvoiceItem SET PickupDate=@PickupDate, PickupEmpID=@PickupEmpID," +
                                                         " RemainPieces=0 " +
                                                         " WHERE InvoiceID = @InvoiceID;";
@@ -123,11 +128,12 @@ namespace MainModule.Drop.Summary
                                 itemCommand.Parameters["@InvoiceID"].Value = item.GUID_ID;
                                 itemCommand.ExecuteNonQuery();
                                 SqlCommand accountCommand = connection.CreateCommand();
+                                accountCommand.Transaction = tran;
                                 // Each delivered invoice adds an AccountInvoice row for its full
                                 // remaining balance with nothing paid. The three statements for an
-                                // invoice run without a transaction, so a failure partway leaves
-                                // that invoice partly updated, and the rows already posted for
-                                // earlier invoices stay.
+                                // invoice run in one transaction, so a failure partway rolls that
+                                // invoice back, while the rows already posted for earlier invoices
+                                // stay.
                                 accountCommand.CommandText = "insert into AccountInvoice " +
                                                         " ( " +
                                                         "   CustomerID, InvoiceNo, TotalAmount, Paid, Balance, DropDate, CreateDate, CreateEmp, Comment1, Comment2, Comment3, GroupID, " +
@@ -177,6 +183,14 @@ namespace MainModule.Drop.Summary
                                 accountCommand.Parameters["@GroupID"].Value = -1;
                                 accountCommand.Parameters["@Active"].Value = true;
                                 accountCommand.ExecuteNonQuery();
+                                tran.Commit();
+                                }
+                                catch
+                                {
+                                    tran.Rollback();
+                                    connection.Close();
+                                    throw;
+                                }
                                 connection.Close();
                             }
                         }
@@ -580,12 +594,10 @@ namespace MainModule.Drop.Summary
                     List<RackWithCustomerInFo> list = this.rackList.FindAll(x => x.InvoiceNo == this.invoices[i].InvoiceNum);
                     if ((list != null) && (list.Count > 0))
                     {
+                        this.invoices[i].RackNo = "";
                         for (int j = 0; j < list.Count; j++)
                         {
                             Invoice invoice = this.invoices[i];
-                            // This appends to whatever RackNo already holds, so the method builds
-                            // the correct result only on freshly loaded invoices; running it again
-                            // without reloading repeats the rack numbers.
                             invoice.RackNo = invoice.RackNo + " " + list[j].RackNo;
                         }
                         this.invoices[i].RackNo = this.invoices[i].RackNo.Trim();
@@ -870,7 +882,11 @@ namespace MainModule.Drop.Summary
                 {
                     SqlConnection connection = new SqlConnection(DBConnectionInfo.dbConnectionString);
                     connection.Open();
+                    SqlTransaction tran = connection.BeginTransaction();
+                    try
+                    {
                     SqlCommand command = connection.CreateCommand();
+                    command.Transaction = tran;
                     command.CommandText = "update Invoice SET PaymentType=@PaymentType, PaymentCredit = @PaymentCredit, Balance = @Balance, RemainPieces=@RemainPieces, IsCharged=@IsCharged, " +
                                             " PickupDate=@PickupDate, PickupEmpID=@PickupEmpID, " +
                                             " IntCom3=@IntCom3 " +
@@ -895,6 +911,7 @@ namespace MainModule.Drop.Summary
                     command.Parameters["@ID"].Value = item.GUID_ID;
                     command.ExecuteNonQuery();
                     SqlCommand itemCommand = connection.CreateCommand();
+                    itemCommand.Transaction = tran;
                     // Item payments are set to each item's FinalPrice, so the invoice is treated
                     // as settled in full.
                     itemCommand.CommandText = "update InvoiceItem SET PickupDate=@PickupDate, PickupEmpID=@PickupEmpID, Payment=FinalPrice," +
@@ -907,6 +924,14 @@ namespace MainModule.Drop.Summary
                     itemCommand.Parameters["@PickupEmpID"].Value = SettingInfo.EmployeeID;
                     itemCommand.Parameters["@InvoiceID"].Value = item.GUID_ID;
                     itemCommand.ExecuteNonQuery();
+                    tran.Commit();
+                    }
+                    catch
+                    {
+                        tran.Rollback();
+                        connection.Close();
+                        throw;
+                    }
                     connection.Close();
                     return true;
                 }
