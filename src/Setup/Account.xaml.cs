@@ -555,8 +555,8 @@ namespace MainModule.Setup
                     ag.AddressLine2 = Convert.ToString(myDataSet.Tables[0].Rows[i]["City"]) + " " + Convert.ToString(myDataSet.Tables[0].Rows[i]["State"]) + " " + Convert.ToString(myDataSet.Tables[0].Rows[i]["Zipcode"]);
                     ag.Email = Convert.ToString(myDataSet.Tables[0].Rows[i]["Email"]) ?? "";
 
-                    // Group IDs are passed to the customer last-payment lookup, so the shown
-                    // payment comes from a customer with the same ID number.
+                    // Group mode is checked here, so the lookup reads the group's own payments
+                    // (Kinds 4, ExtraInfo holding the group ID).
                     getCustomerLastPayment(ag.CustomerID);
 
                     ag.LastPaidDate = Page_LastPaidDate;

@@ -405,9 +405,8 @@ namespace MainModule.Setup
                     accountGroup.AddressLine2 = Convert.ToString(dsReport.Tables[0].Rows[i]["City"]) + " " + Convert.ToString(dsReport.Tables[0].Rows[i]["State"]) + " " + Convert.ToString(dsReport.Tables[0].Rows[i]["Zipcode"]);
                     accountGroup.Email = Convert.ToString(dsReport.Tables[0].Rows[i]["Email"]) == null ? "" : Convert.ToString(dsReport.Tables[0].Rows[i]["Email"]);
                     accountGroup.Balance = getGroupAccountBalance(accountGroup.CustomerID);
-                    // The group's ID is passed as a customer ID here, so the last-payment lookup
-                    // matches Income rows whose ExtraInfo equals that number.
-                    getCustomerLastPayment(accountGroup.CustomerID);
+                    // Group payments are kept as Kinds 4 with the group's ID in ExtraInfo.
+                    getGroupAccountLastPayment(accountGroup.CustomerID);
                     accountGroup.LastPaidDate = Page_LastPaidDate;
                     accountGroup.LastPayment = Page_LastPayment;
                     if (accountGroup.GroupName.ToUpper() != "NONE")

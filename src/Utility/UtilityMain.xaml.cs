@@ -496,10 +496,10 @@ namespace MainModule.Utility
         /// </summary>
         private void insertSettingValues(string parID, string parOrderNo, string parGroupCode, string parDescription, string parValue, string parComment)
         {
+            SqlConnection connectionData = new SqlConnection(connectionString);
             try
             {
 
-                SqlConnection connectionData = new SqlConnection(connectionString);
                 connectionData.Open();
                 SqlCommand cmdData = connectionData.CreateCommand();
                 cmdData.CommandText = "insert into zSetting ( ID, OrderNo, GroupCode, Description, Value, Comment )  values (@ID, @OrderNo, @GroupCode, @Description, @Value, @Comment ) ";
@@ -523,14 +523,12 @@ namespace MainModule.Utility
                 cmdData.Parameters["@Comment"].Value = parComment;
                 cmdData.ExecuteNonQuery();
 
-                // Close is skipped when ExecuteNonQuery throws, leaving the connection for the
-                // pool finalizer.
                 connectionData.Close();
 
             }
             catch (Exception err)
             {
-
+                connectionData.Close();
             }
         }
 

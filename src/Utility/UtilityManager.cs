@@ -441,9 +441,9 @@ namespace MainModule.Utility
         /// </summary>
         private void insertSettingValues(string parID, string parOrderNo, string parGroupCode, string parDescription, string parValue, string parComment)
         {
+            SqlConnection conn = new SqlConnection(connectionString);
             try
             {
-                SqlConnection conn = new SqlConnection(connectionString);
                 conn.Open();
                 SqlCommand cmd = conn.CreateCommand();
 
@@ -473,6 +473,7 @@ namespace MainModule.Utility
             }
             catch (Exception)
             {
+                conn.Close();
             }
         }
 

@@ -270,10 +270,10 @@ namespace MainModule.Royal.Pickup
                             pickupRT.GroupAccountID = customers[0].GroupAccountID;
                             // StrCustomerInfo is a flag string. The first character is the
                             // delivery flag and the second is the account code. For example,
-                            // Delivery "1" and Account "1" give "11", and anything else in both
+                            // Delivery "True" and Account "1" give "11", and anything else in both
                             // gives "00". In this branch the account digit is only ever 1 or 0.
                             string str = "";
-                            if (customers[0].Delivery == "1")
+                            if (customers[0].Delivery == "True")
                                 str = "1";
                             else
                                 str = "0";
@@ -336,12 +336,12 @@ namespace MainModule.Royal.Pickup
                                 pickupR.CustomerName = customers[0].LastName + "," + customers[0].FirstName;
                                 pickupR.GroupAccountID = customers[0].GroupAccountID;
                                 string str = "";
-                                if (customers[0].Delivery == "1")
+                                if (customers[0].Delivery == "True")
                                     str = "1";
                                 else
                                     str = "0";
                                 // Here the account digit can be 0, 1 or 2. For example, Delivery
-                                // "1" and Account "2" give "12".
+                                // "True" and Account "2" give "12".
                                 if (customers[0].Account == "1")
                                     str += "1";
                                 else if (customers[0].Account == "2")
@@ -426,7 +426,7 @@ namespace MainModule.Royal.Pickup
                             pickupRT.CustomerName = customers[0].LastName + "," + customers[0].FirstName;
                             pickupRT.GroupAccountID = customers[0].GroupAccountID;
                             string str = "";
-                            if (customers[0].Delivery == "1")
+                            if (customers[0].Delivery == "True")
                                 str = "1";
                             else
                                 str = "0";
@@ -484,7 +484,7 @@ namespace MainModule.Royal.Pickup
                                 pickupR.CustomerName = customers[0].LastName + "," + customers[0].FirstName;
                                 pickupR.GroupAccountID = customers[0].GroupAccountID;
                                 string str = "";
-                                if (customers[0].Delivery == "1")
+                                if (customers[0].Delivery == "True")
                                     str = "1";
                                 else
                                     str = "0";
