@@ -132,16 +132,16 @@ namespace MainModule.Drop
                                     break;
 
                                 case "AP":
-                                    iCntDC = iCntDC + (slipItem.UnitPieces * slipItem.Quantity);
+                                    iCntPO = iCntPO + (slipItem.UnitPieces * slipItem.Quantity);
                                     iCntAL = iCntAL + (slipItem.UnitPieces * slipItem.Quantity);
-                                    lDCAmount = lDCAmount + slipItem.POAmount;
+                                    lPOAmount = lPOAmount + slipItem.POAmount;
                                     lALAmount = lALAmount + slipItem.ALAmount;
                                     break;
 
                                 case "AO":
-                                    iCntDC = iCntDC + (slipItem.UnitPieces * slipItem.Quantity);
+                                    iCntOT = iCntOT + (slipItem.UnitPieces * slipItem.Quantity);
                                     iCntAL = iCntAL + (slipItem.UnitPieces * slipItem.Quantity);
-                                    lDCAmount = lDCAmount + slipItem.OTAmount;
+                                    lOTAmount = lOTAmount + slipItem.OTAmount;
                                     lALAmount = lALAmount + slipItem.ALAmount;
                                     break;
                             }
@@ -568,16 +568,16 @@ namespace MainModule.Drop
                                     break;
 
                                 case "AP":
-                                    iCntDC = iCntDC + (slipItem.UnitPieces * slipItem.Quantity);
+                                    iCntPO = iCntPO + (slipItem.UnitPieces * slipItem.Quantity);
                                     iCntAL = iCntAL + (slipItem.UnitPieces * slipItem.Quantity);
-                                    lDCAmount = lDCAmount + slipItem.POAmount;
+                                    lPOAmount = lPOAmount + slipItem.POAmount;
                                     lALAmount = lALAmount + slipItem.ALAmount;
                                     break;
 
                                 case "AO":
-                                    iCntDC = iCntDC + (slipItem.UnitPieces * slipItem.Quantity);
+                                    iCntOT = iCntOT + (slipItem.UnitPieces * slipItem.Quantity);
                                     iCntAL = iCntAL + (slipItem.UnitPieces * slipItem.Quantity);
-                                    lDCAmount = lDCAmount + slipItem.OTAmount;
+                                    lOTAmount = lOTAmount + slipItem.OTAmount;
                                     lALAmount = lALAmount + slipItem.ALAmount;
                                     break;
                             }

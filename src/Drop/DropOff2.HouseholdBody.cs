@@ -135,15 +135,15 @@ namespace MainModule.Drop
                                 ALAmt = ALAmt + item.ALAmount;
                                 break;
                             case "AP":
-                                DCPcs = DCPcs + (item.UnitPieces * item.Quantity);
+                                POPcs = POPcs + (item.UnitPieces * item.Quantity);
                                 ALPcs = ALPcs + (item.UnitPieces * item.Quantity);
-                                DCAmt = DCAmt + item.POAmount;
+                                POAmt = POAmt + item.POAmount;
                                 ALAmt = ALAmt + item.ALAmount;
                                 break;
                             case "AO":
-                                DCPcs = DCPcs + (item.UnitPieces * item.Quantity);
+                                OTPcs = OTPcs + (item.UnitPieces * item.Quantity);
                                 ALPcs = ALPcs + (item.UnitPieces * item.Quantity);
-                                DCAmt = DCAmt + item.OTAmount;
+                                OTAmt = OTAmt + item.OTAmount;
                                 ALAmt = ALAmt + item.ALAmount;
                                 break;
                         }
@@ -472,15 +472,15 @@ namespace MainModule.Drop
 
                             break;
                         case "AP":
-                            DCPcs = DCPcs + (item.UnitPieces * item.Quantity);
+                            POPcs = POPcs + (item.UnitPieces * item.Quantity);
                             ALPcs = ALPcs + (item.UnitPieces * item.Quantity);
-                            DCAmt = DCAmt + item.SubtotalButAL;
+                            POAmt = POAmt + item.SubtotalButAL;
                             ALAmt = ALAmt + item.SubtotalAL;
                             break;
                         case "AO":
-                            DCPcs = DCPcs + (item.UnitPieces * item.Quantity);
+                            OTPcs = OTPcs + (item.UnitPieces * item.Quantity);
                             ALPcs = ALPcs + (item.UnitPieces * item.Quantity);
-                            DCAmt = DCAmt + item.SubtotalButAL;
+                            OTAmt = OTAmt + item.SubtotalButAL;
                             ALAmt = ALAmt + item.SubtotalAL;
                             Page_intHHPcs = Page_intHHPcs + (item.UnitPieces * item.Quantity);
                             break;
@@ -522,12 +522,12 @@ namespace MainModule.Drop
                                 {
                                     if (slipItemOpt.isFuturePrice == true)
                                     {
-                                        strSlipItemOptions = strSlipItemOptions.PadRight(38) + "A: LATER".PadLeft(10);
+                                        strSlipItemOptions = strSlipItemOptions.PadRight(32) + "A: LATER".PadLeft(10);
                                         slip.InvoiceStatusCode = Convert.ToInt32(InvoiceStatusCode.PriceLater);
                                     }
                                     else
                                     {
-                                        strSlipItemOptions = strSlipItemOptions.PadRight(38) + ("A: $" + item.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
+                                        strSlipItemOptions = strSlipItemOptions.PadRight(32) + ("A: $" + item.SubtotalAL.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)).PadLeft(10);
                                     }
 
                                 }

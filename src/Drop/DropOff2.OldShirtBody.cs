@@ -110,12 +110,12 @@ namespace MainModule.Drop {
                                     shirtAmtLD += slipItem2.LDAmount; shirtAmtAL += slipItem2.ALAmount;
                                     break;
                                 case "AP":
-                                    shirtPcsDC += slipItem2.UnitPieces * slipItem2.Quantity; shirtPcsAL += slipItem2.UnitPieces * slipItem2.Quantity;
-                                    shirtAmtDC += slipItem2.POAmount; shirtAmtAL += slipItem2.ALAmount;
+                                    shirtPcsPO += slipItem2.UnitPieces * slipItem2.Quantity; shirtPcsAL += slipItem2.UnitPieces * slipItem2.Quantity;
+                                    shirtAmtPO += slipItem2.POAmount; shirtAmtAL += slipItem2.ALAmount;
                                     break;
                                 case "AO":
-                                    shirtPcsDC += slipItem2.UnitPieces * slipItem2.Quantity; shirtPcsAL += slipItem2.UnitPieces * slipItem2.Quantity;
-                                    shirtAmtDC += slipItem2.OTAmount; shirtAmtAL += slipItem2.ALAmount;
+                                    shirtPcsOT += slipItem2.UnitPieces * slipItem2.Quantity; shirtPcsAL += slipItem2.UnitPieces * slipItem2.Quantity;
+                                    shirtAmtOT += slipItem2.OTAmount; shirtAmtAL += slipItem2.ALAmount;
                                     break;
                                 default: break; //etc : no counting and no summing
                             }

@@ -1096,9 +1096,11 @@ namespace MainModule.Drop
             }
             catch (Exception ex)
             {
-                // Any failure shows the full exception. Saves and prints already done before the
-                // failure are not undone.
+                // Any failure shows the full exception and is passed on, so the print button
+                // does not carry on as if the ticket was saved and printed. Saves and prints
+                // already done before the failure are not undone.
                 MessageBox.Show(ex.ToString());
+                throw;
             }
         }
 

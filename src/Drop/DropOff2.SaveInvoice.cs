@@ -23,8 +23,7 @@ namespace MainModule.Drop
         {
             // Writes one drop-off ticket: the Invoice row first, then one InvoiceItem row per slip
             // item, then one InvoiceItemDetails row per option of that item. Any exception is
-            // logged and shown, and the method returns without rethrowing, so the caller sees no
-            // failure.
+            // logged and shown, and then rethrown so the caller does not go on as if saved.
             SqlConnection con = null;
             try
             {
@@ -383,7 +382,7 @@ namespace MainModule.Drop
                 // prefix so the two can be matched.
                 GlobalModules.writeMessageToFile("Drop-Off : saveInvoice " + e.Message.ToString());
                 MessageBox.Show("Drop-Off : saveInvoice " + e.Message.ToString());
-                return;
+                throw;
             }
             finally
             {

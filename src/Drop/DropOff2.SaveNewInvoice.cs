@@ -343,10 +343,11 @@ namespace MainModule.Drop
             }
             catch (Exception ex)
             {
-                // Errors are logged and shown but not rethrown. The caller carries on as though
-                // the save finished.
+                // Errors are logged and shown, then rethrown so the caller does not carry on as
+                // though the save finished.
                 GlobalModules.writeMessageToFile("Drop-Off : saveNewInvoice " + ex.Message.ToString());
                 System.Windows.MessageBox.Show("Drop-Off : saveNewInvoice " + ex.Message.ToString());
+                throw;
             }
             finally
             {

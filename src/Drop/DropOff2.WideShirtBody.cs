@@ -136,19 +136,17 @@ namespace MainModule.Drop
 								}
 							case "AP":
 								{
-									dcPcs += slipItem.UnitPieces * slipItem.Quantity;
+									poPcs += slipItem.UnitPieces * slipItem.Quantity;
 									alPcs += slipItem.UnitPieces * slipItem.Quantity;
-									// AP and AO items count toward the dry-clean totals, using
-									// their POAmount and OTAmount.
-									dcAmt += slipItem.POAmount;
+									poAmt += slipItem.POAmount;
 									alAmt += slipItem.ALAmount;
 									break;
 								}
 							case "AO":
 								{
-									dcPcs += slipItem.UnitPieces * slipItem.Quantity;
+									otPcs += slipItem.UnitPieces * slipItem.Quantity;
 									alPcs += slipItem.UnitPieces * slipItem.Quantity;
-									dcAmt += slipItem.OTAmount;
+									otAmt += slipItem.OTAmount;
 									alAmt += slipItem.ALAmount;
 									break;
 								}
@@ -516,17 +514,17 @@ namespace MainModule.Drop
 							}
 						case "AP":
 							{
-								dcPcs += slipItem.UnitPieces * slipItem.Quantity;
+								poPcs += slipItem.UnitPieces * slipItem.Quantity;
 								alPcs += slipItem.UnitPieces * slipItem.Quantity;
-								dcAmt += slipItem.POAmount;
+								poAmt += slipItem.POAmount;
 								alAmt += slipItem.ALAmount;
 								break;
 							}
 						case "AO":
 							{
-								dcPcs += slipItem.UnitPieces * slipItem.Quantity;
+								otPcs += slipItem.UnitPieces * slipItem.Quantity;
 								alPcs += slipItem.UnitPieces * slipItem.Quantity;
-								dcAmt += slipItem.OTAmount;
+								otAmt += slipItem.OTAmount;
 								alAmt += slipItem.ALAmount;
 								break;
 							}
