@@ -107,17 +107,15 @@ namespace MainModule.Drop
                                 decALAmt += item.ALAmount;
                                 break;
                             case "AP":
-                                intDryPcs += item.UnitPieces * item.Quantity;
+                                intPOPcs += item.UnitPieces * item.Quantity;
                                 intALPcs += (item.UnitPieces * item.Quantity);
-                                // An "AP" item is added to the dry-clean totals using its
-                                // POAmount. Only the "P" case adds to the pressing total.
-                                decDryAmt += item.POAmount;
+                                decPOAmt += item.POAmount;
                                 decALAmt += item.ALAmount;
                                 break;
                             case "AO":
-                                intDryPcs += item.UnitPieces * item.Quantity;
+                                intOTPcs += item.UnitPieces * item.Quantity;
                                 intALPcs += (item.UnitPieces * item.Quantity);
-                                decDryAmt += item.OTAmount;
+                                decOTAmt += item.OTAmount;
                                 decALAmt += item.ALAmount;
                                 break;
                         }
@@ -129,13 +127,9 @@ namespace MainModule.Drop
                             string temp = "";
                             foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
                             {
-                                if (slipItemOption.Comment != "" && !slipItemOption.Description.EndsWith(slipItemOption.Comment ?? "", StringComparison.Ordinal))
-                                {
-                                    // This changes the option object in the shared list. A
-                                    // description that already ends with the comment is left as
-                                    // it is, so a later call does not append it again.
-                                    slipItemOption.Description = slipItemOption.Description + slipItemOption.Comment;
-                                }
+                                // The comment is added to a local copy, so the option in the
+                                // shared list keeps its own description.
+                                string strDescription = slipItemOption.Description + slipItemOption.Comment;
 
                                 // Only the text after the last '\n' decides wrapping.
                                 // Environment.NewLine on Windows ends in '\n', so earlier wrapped
@@ -151,12 +145,12 @@ namespace MainModule.Drop
                                 // The probe omits the space that is actually written between
                                 // quantity and description, so the real appended text is one
                                 // character longer than the length measured here.
-                                int intTempLength = (lastLine + ", " + slipItemOption.Quantity.ToString() + slipItemOption.Description).Length / 33;
+                                int intTempLength = (lastLine + ", " + slipItemOption.Quantity.ToString() + strDescription).Length / 33;
 
 
                                 if (c == 0)
                                 {
-                                    temp = "     " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp = "     " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     // A single option on an alteration item ends the line at once.
                                     // The price is placed after column 38, so an option text
@@ -214,13 +208,13 @@ namespace MainModule.Drop
                                     {
                                         temp += Environment.NewLine;
                                     }
-                                    temp += "     " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += "     " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     row++;
                                 }
                                 else if (row == 1 && item.listSlipItemOptions.Count - 1 == c)
                                 {
-                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     if (item.ItemCode.Contains('A'))
                                     {
@@ -236,7 +230,7 @@ namespace MainModule.Drop
                                 }
                                 else
                                 {
-                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + strDescription;
                                 }
                                 c++;
                             }
@@ -352,15 +346,15 @@ namespace MainModule.Drop
                                 decALAmt += item.ALAmount;
                                 break;
                             case "AP":
-                                intDryPcs += item.UnitPieces * item.Quantity;
+                                intPOPcs += item.UnitPieces * item.Quantity;
                                 intALPcs += (item.UnitPieces * item.Quantity);
-                                decDryAmt += item.POAmount;
+                                decPOAmt += item.POAmount;
                                 decALAmt += item.ALAmount;
                                 break;
                             case "AO":
-                                intDryPcs += item.UnitPieces * item.Quantity;
+                                intOTPcs += item.UnitPieces * item.Quantity;
                                 intALPcs += (item.UnitPieces * item.Quantity);
-                                decDryAmt += item.OTAmount;
+                                decOTAmt += item.OTAmount;
                                 decALAmt += item.ALAmount;
                                 break;
                         }
@@ -372,19 +366,16 @@ namespace MainModule.Drop
                             string temp = "";
                             foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
                             {
-                                if (slipItemOption.Comment != "" && !slipItemOption.Description.EndsWith(slipItemOption.Comment ?? "", StringComparison.Ordinal))
-                                {
-                                    slipItemOption.Description = slipItemOption.Description + slipItemOption.Comment;
-                                }
+                                string strDescription = slipItemOption.Description + slipItemOption.Comment;
 
                                 string lastLine = temp.Split('\n').LastOrDefault();
 
                                 int intCurrentLineLength = lastLine.Length / 33;
-                                int intTempLength = (lastLine + ", " + slipItemOption.Quantity.ToString() + slipItemOption.Description).Length / 33;
+                                int intTempLength = (lastLine + ", " + slipItemOption.Quantity.ToString() + strDescription).Length / 33;
 
                                 if (c == 0)
                                 {
-                                    temp = "     " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp = "     " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     if (item.listSlipItemOptions.Count == 1 && item.ItemCode.Substring(0, 1) == "A")
                                     {
@@ -428,13 +419,13 @@ namespace MainModule.Drop
                                     {
                                         temp += Environment.NewLine;
                                     }
-                                    temp += "     " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += "     " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     row++;
                                 }
                                 else if (row == 1 && item.listSlipItemOptions.Count - 1 == c)
                                 {
-                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + strDescription;
 
                                     if (item.ItemCode.Contains('A'))
                                     {
@@ -450,7 +441,7 @@ namespace MainModule.Drop
                                 }
                                 else
                                 {
-                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + slipItemOption.Description;
+                                    temp += ", " + slipItemOption.Quantity.ToString() + " " + strDescription;
                                 }
                                 c++;
                             }
@@ -611,8 +602,6 @@ namespace MainModule.Drop
                             decALAmt += item.SubtotalAL;
                             break;
                         case "AP":
-                            // Unlike the household methods, "AP" and "AO" add to the pressing and
-                            // other totals here, not to the dry-clean total.
                             intPOPcs += item.UnitPieces * item.Quantity;
                             intALPcs += item.UnitPieces * item.Quantity;
                             decPOAmt += item.SubtotalButAL;
@@ -627,20 +616,19 @@ namespace MainModule.Drop
                             break;
                     }
 
+                    // The option strings are reset for each item, so an item without options
+                    // prints none of the previous item's boxing, starch and alteration text.
+                    strBoxing = "";
+                    strStarch = "";
+                    strAlter = "";
+                    strOther = "";
+                    strOtherLines = "";
+
+                    intAlertCount = 0;
+
                     // Slip option is not empty
                     if (item.listSlipItemOptions != null)
                     {
-                        // These strings are reset only when options exist. An item with a null
-                        // option list would otherwise print the previous item's boxing, starch and
-                        // alteration text, so they are also cleared to "" before the first item.
-                        strBoxing = "";
-                        strStarch = "";
-                        strAlter = "";
-                        strOther = "";
-                        strOtherLines = "";
-
-                        intAlertCount = 0;
-
                         foreach (SlipItemOption slipItemOption in item.listSlipItemOptions)
                         {
                             // Each option falls into one of these branches, checked in order. A

@@ -538,10 +538,9 @@ namespace MainModule.Drop
 
                         if (invoiceItem.SubtotalAL > 0)
                         {
-                            // Alteration tax uses itemCategories[2] by position, and its rate is
-                            // not multiplied by .01 like the others, so the stored value must
-                            // already be a fraction. This only runs on the category-rate path.
-                            invoiceItem.Tax += invoiceItem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                            // Alteration tax uses itemCategories[2] by position; its rate is a
+                            // percent like the others. This only runs on the category-rate path.
+                            invoiceItem.Tax += invoiceItem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate) * (decimal).01;
                             invoiceItem.Tax = Math.Round(invoiceItem.Tax, 2);
                         }
                     }
@@ -716,10 +715,9 @@ namespace MainModule.Drop
                                 invoiceitem.Discount = percent;
                                 invoiceitem.FinalPrice = invoiceitem.Subtotal - invoiceitem.Discount;
 
-                                // Inside this loop, every line is taxed with the clicked button's
-                                // rate and the current group's category, not with its own. Lines
-                                // from other groups get those rates too.
-                                Page_currentItemTaxRate = System.Convert.ToDecimal(itemButtons[ButtonRealIndex - 1].TaxRate) * (decimal).01;
+                                // Each line is taxed with its own item's rate and, when that is
+                                // zero, with its own group's category rate.
+                                Page_currentItemTaxRate = System.Convert.ToDecimal(items.FindLast(x => x.ItemID == invoiceitem.ItemID)?.TaxRate ?? 0) * (decimal).01;
 
                                 if (Page_currentItemTaxRate != 0)
                                 {
@@ -730,7 +728,7 @@ namespace MainModule.Drop
                                 else
                                 {
                                     decimal taxrate = 0;
-                                    taxrate = System.Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (Page_intCurrentGroup * (10)).ToString()).ToList().First().TaxRate);
+                                    taxrate = System.Convert.ToDecimal(itemCategories.Where(itemCatogory => itemCatogory.CategoryID == (invoiceitem.GroupID * (10)).ToString()).ToList().First().TaxRate);
                                     taxrate *= (decimal).01;
                                     if (Page_NoTax == true)
                                     {
@@ -742,7 +740,7 @@ namespace MainModule.Drop
 
                                     if (invoiceitem.SubtotalAL > 0)
                                     {
-                                        invoiceitem.Tax += invoiceitem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                                        invoiceitem.Tax += invoiceitem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate) * (decimal).01;
                                         invoiceitem.Tax = Math.Round(invoiceitem.Tax, 2);
                                     }
                                 }
@@ -787,7 +785,7 @@ namespace MainModule.Drop
 
                         if (invoiceItem.SubtotalAL > 0)
                         {
-                            invoiceItem.Tax += invoiceItem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                            invoiceItem.Tax += invoiceItem.SubtotalAL * System.Convert.ToDecimal(itemCategories[2].TaxRate) * (decimal).01;
                             invoiceItem.Tax = Math.Round(invoiceItem.Tax, 2);
                         }
                     }

@@ -120,17 +120,15 @@ namespace MainModule.Drop
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                                 case "AP":
-                                    TotalDryClean += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                    TotalPR += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     TotalAL += (mySlipItem.UnitPieces * mySlipItem.Quantity);
-                                    // AP and AO add their press and other amounts into the
-                                    // dry-clean sum, not into separate sums.
-                                    TotalDryCleanSum += mySlipItem.POAmount;
+                                    TotalPRSum += mySlipItem.POAmount;
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                                 case "AO":
-                                    TotalDryClean += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                    TotalOT += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     TotalAL += (mySlipItem.UnitPieces * mySlipItem.Quantity);
-                                    TotalDryCleanSum += mySlipItem.OTAmount;
+                                    TotalOTSum += mySlipItem.OTAmount;
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                             }
@@ -142,13 +140,9 @@ namespace MainModule.Drop
                                 string OptionsRowsString = "";
                                 foreach (SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                                 {
-                                    if (mySlipItemOption.Comment != "")
-                                    {
-                                        // This appends to the option's own Description, so the
-                                        // change outlasts this method and shows up in any later
-                                        // reader of the same option.
-                                        mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
-                                    }
+                                    // The comment is added to a local copy, so the option's own
+                                    // Description is left as it is for any later reader.
+                                    string OptionDescription = mySlipItemOption.Description + mySlipItemOption.Comment;
                                     // Only the text after the last "\n" is measured, so wrapping
                                     // looks at the row being filled and not the whole block.
                                     string CurrentRow = OptionsRowsString.Split('\n').LastOrDefault();
@@ -160,12 +154,12 @@ namespace MainModule.Drop
                                     // and 38/33 = 1 > 0, so it wraps. The measured text has no
                                     // space after the quantity, so it is one character shorter
                                     // than what is actually appended.
-                                    int NewLength = (CurrentRow + ", " + mySlipItemOption.Quantity.ToString() + mySlipItemOption.Description).Length / 33;
+                                    int NewLength = (CurrentRow + ", " + mySlipItemOption.Quantity.ToString() + OptionDescription).Length / 33;
                                     // The first option always opens the first row with a
                                     // five-space indent, whatever its length.
                                     if (OptionsIndex == 0)
                                     {
-                                        OptionsRowsString = "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = "     " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         // A single option on an item whose code starts with "A"
                                         // gets its price on the same row, since no later option
                                         // will close that row.
@@ -230,12 +224,12 @@ namespace MainModule.Drop
                                             // in the code, just break with no price.
                                             OptionsRowsString += Environment.NewLine;
                                         }
-                                        OptionsRowsString += "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString += "     " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         OptionsRows += 1;
                                     }
                                     else if (OptionsRows == 1 && (mySlipItem.listSlipItemOptions.Count - 1) == OptionsIndex)
                                     {
-                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         if ((mySlipItem.ItemCode).Contains('A'))
                                         {
                                             if (mySlipItem.listSlipItemOptions.Where(futureOption => futureOption.isFuturePrice == true).Count() > 0)
@@ -251,7 +245,7 @@ namespace MainModule.Drop
                                     }
                                     else
                                     {
-                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                     }
                                     OptionsIndex += 1;
                                 }
@@ -521,15 +515,15 @@ namespace MainModule.Drop
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                                 case "AP":
-                                    TotalDryClean += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                    TotalPR += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     TotalAL += (mySlipItem.UnitPieces * mySlipItem.Quantity);
-                                    TotalDryCleanSum += mySlipItem.POAmount;
+                                    TotalPRSum += mySlipItem.POAmount;
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                                 case "AO":
-                                    TotalDryClean += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                    TotalOT += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     TotalAL += (mySlipItem.UnitPieces * mySlipItem.Quantity);
-                                    TotalDryCleanSum += mySlipItem.OTAmount;
+                                    TotalOTSum += mySlipItem.OTAmount;
                                     TotalALSum += mySlipItem.ALAmount;
                                     break;
                             }
@@ -540,16 +534,13 @@ namespace MainModule.Drop
                                 string OptionsRowsString = "";
                                 foreach (SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                                 {
-                                    if (mySlipItemOption.Comment != "")
-                                    {
-                                        mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
-                                    }
+                                    string OptionDescription = mySlipItemOption.Description + mySlipItemOption.Comment;
                                     string CurrentRow = OptionsRowsString.Split('\n').LastOrDefault();
                                     int CurrentLength = CurrentRow.Length / 33;
-                                    int NewLength = (CurrentRow + ", " + mySlipItemOption.Quantity.ToString() + mySlipItemOption.Description).Length / 33;
+                                    int NewLength = (CurrentRow + ", " + mySlipItemOption.Quantity.ToString() + OptionDescription).Length / 33;
                                     if (OptionsIndex == 0)
                                     {
-                                        OptionsRowsString = "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = "     " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         if (mySlipItem.listSlipItemOptions.Count == 1 && (mySlipItem.ItemCode).Substring(0, 1) == "A")
                                         {
                                             if (mySlipItemOption.isFuturePrice == true)
@@ -596,12 +587,12 @@ namespace MainModule.Drop
                                         {
                                             OptionsRowsString += Environment.NewLine;
                                         }
-                                        OptionsRowsString += "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString += "     " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         OptionsRows += 1;
                                     }
                                     else if (OptionsRows == 1 && (mySlipItem.listSlipItemOptions.Count - 1) == OptionsIndex)
                                     {
-                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                         if ((mySlipItem.ItemCode).Contains('A'))
                                         {
                                             if (mySlipItem.listSlipItemOptions.Where(futureOption => futureOption.isFuturePrice == true).Count() > 0)
@@ -617,7 +608,7 @@ namespace MainModule.Drop
                                     }
                                     else
                                     {
-                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                        OptionsRowsString = OptionsRowsString + ", " + mySlipItemOption.Quantity.ToString() + " " + OptionDescription;
                                     }
                                     OptionsIndex += 1;
                                 }

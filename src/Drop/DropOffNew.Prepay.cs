@@ -393,7 +393,7 @@ namespace MainModule.Drop
         /// <summary>
         /// Settles each listed earlier invoice in full with the given pay type. Each entry has the
         /// form "guid@price@invoiceNo". Part 0 must parse as a Guid, part 1 as a decimal and part 2
-        /// as an int, or the exception stops the remaining entries.
+        /// as an int, or the exception stops the remaining entries and is passed to the caller.
         /// </summary>
         private void makePrepayWithPickup(int payType)
         {
@@ -495,12 +495,12 @@ namespace MainModule.Drop
                     saveDepositToIncomTB(Convert.ToDecimal(invoicePrice), Convert.ToInt32(arrInvoice[2]), payType, decCash, decCredit, decCheck, decZeropay, 2);
                 }
             }
-            catch (Exception ex)
+            finally
             {
-                MessageBox.Show(ex.ToString());
+                // An error still reaches the caller, whose catch then skips marking the deposit
+                // paid and recording the income.
+                connection.Close();
             }
-            // Reached after an exception as well, because the catch does not rethrow.
-            connection.Close();
         }
 
         /// <summary>

@@ -167,18 +167,17 @@ namespace MainModule.Drop
                             decLDSubTotalAL += mySlipItem.SubtotalButAL;
                             decALSubTotalAL += mySlipItem.SubtotalAL;
                             break;
-                        // AP and AO are added to the dry-clean totals, not to press-only or
-                        // others. AO also adds to the household piece count.
+                        // AO also adds to the household piece count.
                         case "AP":
-                            intCount += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            intCount6 += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             intcount2 += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                            decDCSubTotalAL += mySlipItem.SubtotalButAL;
+                            decPOSubTotalAL += mySlipItem.SubtotalButAL;
                             decALSubTotalAL += mySlipItem.SubtotalAL;
                             break;
                         case "AO":
-                            intCount += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            intCount9 += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             intcount2 += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                            decDCSubTotalAL += mySlipItem.SubtotalButAL;
+                            decOTSubTotalAL += mySlipItem.SubtotalButAL;
                             decALSubTotalAL += mySlipItem.SubtotalAL;
                             Page_intHHPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             break;
@@ -194,10 +193,9 @@ namespace MainModule.Drop
                         string strBlankSpace = this.strBlankSpace ?? "";
                         foreach (Model.SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                         {
-                            // The comment is appended to the option's Description in the model
-                            // itself. A second call on the same items appends it again.
-                            if (mySlipItemOption.Comment != "")
-                                mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
+                            // The comment is added to a local copy, so the option in the model
+                            // keeps its own description.
+                            string strDescription = mySlipItemOption.Description + mySlipItemOption.Comment;
 
                             int intLastLength, intCurrentLength;
 
@@ -207,11 +205,11 @@ namespace MainModule.Drop
                             // makes 37 characters, which is band 1, so the option starts a new
                             // line.
                             intLastLength = strLast.Length / 33;
-                            intCurrentLength = (strLast + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description).Length / 33;
+                            intCurrentLength = (strLast + ", " + mySlipItemOption.Quantity.ToString() + " " + strDescription).Length / 33;
 
                             if (intOptionIndex == 0)
                             {
-                                strBlankSpace = "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                strBlankSpace = "     " + mySlipItemOption.Quantity.ToString() + " " + strDescription;
                                 // A lone option on an item whose code starts with 'A' gets the
                                 // price straight away. The text is padded to 38 and the price
                                 // right-aligned in 10 more, so the line is 48 wide.
@@ -267,12 +265,12 @@ namespace MainModule.Drop
                                     {
                                         strBlankSpace += Environment.NewLine;
                                     }
-                                    strBlankSpace = strBlankSpace + "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                    strBlankSpace = strBlankSpace + "     " + mySlipItemOption.Quantity.ToString() + " " + strDescription;
                                     intCountDescription++;
                                 }
                                 else if ((intCountDescription == 1) && ((mySlipItem.listSlipItemOptions.Count - 1) == intOptionIndex))
                                 {
-                                    strBlankSpace = strBlankSpace + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                    strBlankSpace = strBlankSpace + ", " + mySlipItemOption.Quantity.ToString() + " " + strDescription;
                                     if (mySlipItem.ItemCode.Contains('A'))
                                     {
                                         if (mySlipItem.listSlipItemOptions.Where(option => option.isFuturePrice == true).Count() > 0)
@@ -286,7 +284,7 @@ namespace MainModule.Drop
                                 }
                                 else
                                 {
-                                    strBlankSpace = strBlankSpace + ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+                                    strBlankSpace = strBlankSpace + ", " + mySlipItemOption.Quantity.ToString() + " " + strDescription;
                                 }
                             }
                             intOptionIndex++;

@@ -131,18 +131,16 @@ namespace MainModule.Drop
                                     LDAmt += s.LDAmount;
                                     ALAmt += s.ALAmount;
                                     break;
-                                // Pressed-only and other amounts for combined codes are added to
-                                // the dry-cleaning amount, not to their own totals.
                                 case "AP":
-                                    DCQty += s.UnitPieces * s.Quantity;
+                                    POQty += s.UnitPieces * s.Quantity;
                                     ALQty += s.UnitPieces * s.Quantity;
-                                    DCAmt += s.POAmount;
+                                    POAmt += s.POAmount;
                                     ALAmt += s.ALAmount;
                                     break;
                                 case "AO":
-                                    DCQty += s.UnitPieces * s.Quantity;
+                                    OTQty += s.UnitPieces * s.Quantity;
                                     ALQty += s.UnitPieces * s.Quantity;
-                                    DCAmt += s.OTAmount;
+                                    OTAmt += s.OTAmount;
                                     ALAmt += s.ALAmount;
                                     break;
                             }
@@ -154,18 +152,14 @@ namespace MainModule.Drop
 
                                 foreach (SlipItemOption o in s.listSlipItemOptions)
                                 {
-                                    // Appending the comment changes the option object itself, so
-                                    // rebuilding the ticket appends the same comment again on each
-                                    // call.
-                                    if (o.Comment != "")
-                                    {
-                                        o.Description += o.Comment;
-                                    }
+                                    // The comment is added to a local copy, so the option object
+                                    // itself is left unchanged when the ticket is rebuilt.
+                                    var optionDescription = o.Description + o.Comment;
 
                                     // Slip option
                                     if (i == 0)
                                     {
-                                        allOption = "     " + o.Quantity.ToString() + " " + o.Description;
+                                        allOption = "     " + o.Quantity.ToString() + " " + optionDescription;
 
                                         // A single option on an alteration item gets its price
                                         // column right away, padded so the price starts at column
@@ -197,7 +191,7 @@ namespace MainModule.Drop
                                         // line of 30 characters plus ", 1 Box" (37) crosses from
                                         // block 0 into block 1 and wraps.
                                         var firstPartNextLine = currentLastLine.Length / 33;
-                                        var nextLineTotalChar = (currentLastLine + ", " + o.Quantity.ToString() + o.Description).Length;
+                                        var nextLineTotalChar = (currentLastLine + ", " + o.Quantity.ToString() + optionDescription).Length;
                                         var totalLineNeedToPrint = nextLineTotalChar / 33;
 
                                         if (totalLineNeedToPrint > firstPartNextLine)
@@ -246,13 +240,13 @@ namespace MainModule.Drop
                                                 allOption += Environment.NewLine;
                                             }
 
-                                            allOption += "     " + o.Quantity.ToString() + " " + o.Description;
+                                            allOption += "     " + o.Quantity.ToString() + " " + optionDescription;
 
                                             pagecount++;
                                         }
                                         else if (pagecount == 1 && s.listSlipItemOptions.Count - 1 == i)
                                         {
-                                            allOption += ", " + o.Quantity.ToString() + " " + o.Description;
+                                            allOption += ", " + o.Quantity.ToString() + " " + optionDescription;
 
                                             if (s.ItemCode.Contains('A'))
                                             {
@@ -270,7 +264,7 @@ namespace MainModule.Drop
                                         }
                                         else
                                         {
-                                            allOption += ", " + o.Quantity.ToString() + " " + o.Description;
+                                            allOption += ", " + o.Quantity.ToString() + " " + optionDescription;
                                         }
                                     }
                                     i++;

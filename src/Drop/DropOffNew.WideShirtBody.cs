@@ -134,20 +134,16 @@ namespace MainModule.Drop
 									decAL += mySlipItem.ALAmount;
 									break;
 								case "AP":
-									intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+									intPOPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
 									intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
 
-									// For "AP" the press amount is added to the dry-clean total,
-									// not to decPO.
-									decDC += mySlipItem.POAmount;
+									decPO += mySlipItem.POAmount;
 									decAL += mySlipItem.ALAmount;
 									break;
 								case "AO":
-									intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+									intOTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
 									intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-									// For "AO" the other-service amount is likewise added to the
-									// dry-clean total.
-									decDC += mySlipItem.OTAmount;
+									decOT += mySlipItem.OTAmount;
 									decAL += mySlipItem.ALAmount;
 									break;
 
@@ -160,12 +156,9 @@ namespace MainModule.Drop
 
 								foreach (SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
 								{
-									if (mySlipItemOption.Comment != "")
-									{
-										// This writes the comment into the option object itself,
-										// not into a copy made for printing.
-										mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
-									}
+									// The comment goes into a copy made for printing, not into
+									// the option object itself.
+									string strOptionDescription = mySlipItemOption.Description + mySlipItemOption.Comment;
 
 									// Wrapping is judged on the last printed line only. Integer
 									// division by 27 counts how many full 27-character widths it
@@ -174,13 +167,13 @@ namespace MainModule.Drop
 									// so the option starts a new line.
 									String strLastWordToDisplay = strTempItemOptions.Split('\n').LastOrDefault();
 									int intDescCountBeforeAdding = strLastWordToDisplay.Length / 27;
-									int intDescCountIfAdding = (strLastWordToDisplay + ", " + mySlipItemOption.Quantity.ToString() + mySlipItemOption.Description).Length / 27;
+									int intDescCountIfAdding = (strLastWordToDisplay + ", " + mySlipItemOption.Quantity.ToString() + strOptionDescription).Length / 27;
 									// IF Over 1 Line
 									if (intIndex == 0)
 									{
 										// The first option always starts a new line indented five
 										// spaces, so the wrap test above does not apply to it.
-										strTempItemOptions = "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+										strTempItemOptions = "     " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 
 										// if 1 Option only
 										if (mySlipItem.listSlipItemOptions.Count == 1 && mySlipItem.ItemCode.Substring(0, 1) == "A")
@@ -245,12 +238,12 @@ namespace MainModule.Drop
 											strTempItemOptions += Environment.NewLine; // Add \n For Lines
 										}
 
-										strTempItemOptions += "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+										strTempItemOptions += "     " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 										intStarchLineCount++;
 									}
 									else if (intStarchLineCount == 1 && mySlipItem.listSlipItemOptions.Count - 1 == intIndex)
 									{
-										strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+										strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 
 										if (mySlipItem.ItemCode.Contains('A'))
 										{
@@ -268,7 +261,7 @@ namespace MainModule.Drop
 									}
 									else
 									{
-										strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+										strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 									}
 
 									
@@ -571,16 +564,16 @@ namespace MainModule.Drop
                             decAL += mySlipItem.ALAmount;
                             break;
                         case "AP":
-                            intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            intPOPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                               
-                            decDC += mySlipItem.POAmount;
+                            decPO += mySlipItem.POAmount;
                             decAL += mySlipItem.ALAmount;
                             break;
                         case "AO":
-                            intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            intOTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                            decDC += mySlipItem.OTAmount;
+                            decOT += mySlipItem.OTAmount;
                             decAL += mySlipItem.ALAmount;
                             break;
 
@@ -593,20 +586,17 @@ namespace MainModule.Drop
 
 						foreach (SlipItemOption mySlipItemOption in mySlipItem.listSlipItemOptions)
                         {
-							if (mySlipItemOption.Comment != "")
-							{
-								mySlipItemOption.Description = mySlipItemOption.Description + mySlipItemOption.Comment;
-							}
+							string strOptionDescription = mySlipItemOption.Description + mySlipItemOption.Comment;
 
 							String strLastWordToDisplay = strTempItemOptions.Split('\n').LastOrDefault();
 							// The same wrap test as in the 42-column layout, using a 33-character
 							// width.
 							int intDescCountBeforeAdding = strLastWordToDisplay.Length / 33;
-							int intDescCountIfAdding = (strLastWordToDisplay + ", " + mySlipItemOption.Quantity.ToString() + mySlipItemOption.Description).Length / 33;
+							int intDescCountIfAdding = (strLastWordToDisplay + ", " + mySlipItemOption.Quantity.ToString() + strOptionDescription).Length / 33;
 							// IF Over 1 Line
 							if (intIndex == 0)
 							{
-								strTempItemOptions = "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+								strTempItemOptions = "     " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 
 
 								// if 1 Option only
@@ -659,12 +649,12 @@ namespace MainModule.Drop
 									strTempItemOptions += Environment.NewLine; // Add \n For Lines
 								}
 
-								strTempItemOptions += "     " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+								strTempItemOptions += "     " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 								intStarchLineCount++;
 							}
 							else if (intStarchLineCount == 1 && mySlipItem.listSlipItemOptions.Count - 1 == intIndex)
 							{
-								strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+								strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 
 								if (mySlipItem.ItemCode.Contains('A'))
 								{
@@ -681,7 +671,7 @@ namespace MainModule.Drop
 							}
 							else
 							{
-								strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + mySlipItemOption.Description;
+								strTempItemOptions += ", " + mySlipItemOption.Quantity.ToString() + " " + strOptionDescription;
 							}
 
 							intIndex++;
