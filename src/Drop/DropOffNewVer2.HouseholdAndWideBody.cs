@@ -86,15 +86,15 @@ namespace MainModule.Drop
                                     newLdAmt += mySlipItem.LDAmount;   newAlAmt += mySlipItem.ALAmount;
                                 }
                                 break;
-                            case "AP": newDcPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                            case "AP": newPoPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                 {
-                                    newDcAmt += mySlipItem.POAmount;
+                                    newPoAmt += mySlipItem.POAmount;
                                     newAlAmt += mySlipItem.ALAmount;
                                 }
                                 break;
-                            case "AO": newDcPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                            case "AO": newOtPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                 {
-                                    newDcAmt += mySlipItem.OTAmount;
+                                    newOtAmt += mySlipItem.OTAmount;
                                     newAlAmt += mySlipItem.ALAmount;
                                 }
                                 break;
@@ -591,15 +591,15 @@ namespace MainModule.Drop
                                         newLdAmt += mySlipItem.LDAmount; newAlAmt += mySlipItem.ALAmount;
                                     }
                                     break;
-                                case "AP": newDcPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                case "AP": newPoPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     {
-                                        newDcAmt += mySlipItem.POAmount;
+                                        newPoAmt += mySlipItem.POAmount;
                                         newAlAmt += mySlipItem.ALAmount;
                                     }
                                     break;
-                                case "AO": newDcPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
+                                case "AO": newOtPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity); newAlPcs += (mySlipItem.UnitPieces * mySlipItem.Quantity);
                                     {
-                                        newDcAmt += mySlipItem.OTAmount;
+                                        newOtAmt += mySlipItem.OTAmount;
                                         newAlAmt += mySlipItem.ALAmount;
                                     }
                                     break;

@@ -112,15 +112,15 @@ namespace MainModule.Drop
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 case "AP":
-                                    myNumOfDry = myNumOfDry + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
+                                    myNumOfPremium = myNumOfPremium + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
                                     myNumOfAlter = myNumOfAlter + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
-                                    myDryAmt = myDryAmt + mySlipItem.POAmount;
+                                    myPrAmt = myPrAmt + mySlipItem.POAmount;
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 case "AO":
-                                    myNumOfDry = myNumOfDry + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
+                                    myNumOfOther = myNumOfOther + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
                                     myNumOfAlter = myNumOfAlter + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
-                                    myDryAmt = myDryAmt + mySlipItem.OTAmount;
+                                    myOtAmt = myOtAmt + mySlipItem.OTAmount;
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 default:
@@ -555,15 +555,15 @@ namespace MainModule.Drop
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 case "AP":
-                                    myNumOfDry = myNumOfDry + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
+                                    myNumOfPremium = myNumOfPremium + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
                                     myNumOfAlter = myNumOfAlter + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
-                                    myDryAmt = myDryAmt + mySlipItem.POAmount;
+                                    myPrAmt = myPrAmt + mySlipItem.POAmount;
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 case "AO":
-                                    myNumOfDry = myNumOfDry + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
+                                    myNumOfOther = myNumOfOther + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
                                     myNumOfAlter = myNumOfAlter + (mySlipItem.UnitPieces * mySlipItem.Quantity); ;
-                                    myDryAmt = myDryAmt + mySlipItem.OTAmount;
+                                    myOtAmt = myOtAmt + mySlipItem.OTAmount;
                                     myAlAmt = myAlAmt + mySlipItem.ALAmount;
                                     break;
                                 default:

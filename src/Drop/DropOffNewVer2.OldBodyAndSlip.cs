@@ -109,19 +109,17 @@ namespace MainModule.Drop
                             Page_alterationAmt += sli.ALAmount;
                             break;
                         case "AP":
-                            Page_wetCleanPcs += sli.UnitPieces * sli.Quantity;
+                            Page_pressingPcs += sli.UnitPieces * sli.Quantity;
                             Page_alterationPcs += sli.UnitPieces * sli.Quantity;
 
-                            // For "AP" and "AO" the pressing and other amounts go into the
-                            // dry-clean total, not the pressing or other totals.
-                            Page_dryCleanAmt += sli.POAmount;
+                            Page_pressingAmt += sli.POAmount;
                             Page_alterationAmt += sli.ALAmount;
                             break;
                         case "AO":
-                            Page_wetCleanPcs += sli.UnitPieces * sli.Quantity;
+                            Page_otherPcs += sli.UnitPieces * sli.Quantity;
                             Page_alterationPcs += sli.UnitPieces * sli.Quantity;
 
-                            Page_dryCleanAmt += sli.OTAmount;
+                            Page_otherAmt += sli.OTAmount;
                             Page_alterationAmt += sli.ALAmount;
                             break;
                     }
@@ -497,17 +495,17 @@ namespace MainModule.Drop
                                     Page_alterationAmt += sli.ALAmount;
                                     break;
                                 case "AP":
-                                    Page_wetCleanPcs += sli.UnitPieces * sli.Quantity;
+                                    Page_pressingPcs += sli.UnitPieces * sli.Quantity;
                                     Page_alterationPcs += sli.UnitPieces * sli.Quantity;
 
-                                    Page_dryCleanAmt += sli.POAmount;
+                                    Page_pressingAmt += sli.POAmount;
                                     Page_alterationAmt += sli.ALAmount;
                                     break;
                                 case "AO":
-                                    Page_wetCleanPcs += sli.UnitPieces * sli.Quantity;
+                                    Page_otherPcs += sli.UnitPieces * sli.Quantity;
                                     Page_alterationPcs += sli.UnitPieces * sli.Quantity;
 
-                                    Page_dryCleanAmt += sli.OTAmount;
+                                    Page_otherAmt += sli.OTAmount;
                                     Page_alterationAmt += sli.ALAmount;
                                     break;
                             }

@@ -151,9 +151,9 @@ namespace MainModule.Drop
                                             intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                         else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -184,9 +184,9 @@ namespace MainModule.Drop
                                                 intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                             else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                         }
                                     }
@@ -240,9 +240,9 @@ namespace MainModule.Drop
                                             intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                         else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -270,9 +270,9 @@ namespace MainModule.Drop
                                                 intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                             else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                         }
                                     }

@@ -80,9 +80,8 @@ namespace MainModule.Drop
                                 ShirtAmt += item.ShirtAmount;
                                 Page_intShirtPcs += (item.UnitPieces * item.Quantity);
 
-                                // Box counts go by the first option's starch grade only. "HEAVY
-                                // STARCH" is tested before "EXTRA HEAVY STARCH", so extra-heavy
-                                // text lands in the heavy counter.
+                                // Box counts go by the first option's starch grade only. "EXT
+                                // HEAVY" and "EXTRA HEAVY" go to the extra-heavy counter.
                                 if (item.ItemDescription.ToUpper().Contains("BOX"))
                                 {
                                     Page_boBox = true;
@@ -104,11 +103,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += item.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += item.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += item.listSlipItemOptions[0].Quantity;
                                         }
@@ -133,11 +132,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += item.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH"))
+                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += item.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += item.listSlipItemOptions[0].Quantity;
                                         }
@@ -185,17 +184,15 @@ namespace MainModule.Drop
                             ALAmt += item.SubtotalAL;
                             break;
                         case "AP":   // "AP" is Alteration added Press only Code
-                            DCPcs += (item.UnitPieces * item.Quantity);
+                            POPcs += (item.UnitPieces * item.Quantity);
                             ALPcs += (item.UnitPieces * item.Quantity);
-                            DCAmt += item.SubtotalButAL;
+                            POAmt += item.SubtotalButAL;
                             ALAmt += item.SubtotalAL;
                             break;
-                        // Household plus alteration adds to the dry-clean totals, not OT, while
-                        // still counting household pieces.
                         case "AO":   // "AO" is Alteration added Household laundry Code
-                            DCPcs += (item.UnitPieces * item.Quantity);
+                            OTPcs += (item.UnitPieces * item.Quantity);
                             ALPcs += (item.UnitPieces * item.Quantity);
-                            DCAmt += item.SubtotalButAL;
+                            OTAmt += item.SubtotalButAL;
                             ALAmt += item.SubtotalAL;
                             Page_intHHPcs += (item.UnitPieces * item.Quantity);
                             break;

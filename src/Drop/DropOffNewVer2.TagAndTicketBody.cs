@@ -428,11 +428,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
@@ -470,11 +470,11 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intExtHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
@@ -537,11 +537,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                         }
@@ -576,11 +576,11 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (slipItems[i].listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (System.Text.RegularExpressions.Regex.IsMatch(slipItems[i].listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intExtHvyBox += slipItems[i].listSlipItemOptions[0].Quantity;
                                             }

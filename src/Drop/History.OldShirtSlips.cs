@@ -105,19 +105,15 @@ namespace MainModule.Drop
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                             case "AP":
-                                intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                intPOPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                 intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                // For "AP" the pressing amount is added to the dry-clean total,
-                                // and pieces count as dry-clean rather than pressing.
-                                decDCAmt += mySlipItem.POAmount;
+                                decPOAmt += mySlipItem.POAmount;
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                             case "AO":
-                                intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                intOTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                 intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                // For "AO" the other-service amount likewise goes to the dry-clean
-                                // total.
-                                decDCAmt += mySlipItem.OTAmount;
+                                decOTAmt += mySlipItem.OTAmount;
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                         }
@@ -488,15 +484,15 @@ namespace MainModule.Drop
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                             case "AP":
-                                intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                intPOPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                 intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                decDCAmt += mySlipItem.POAmount;
+                                decPOAmt += mySlipItem.POAmount;
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                             case "AO":
-                                intDCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                intOTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                 intALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                decDCAmt += mySlipItem.OTAmount;
+                                decOTAmt += mySlipItem.OTAmount;
                                 decALAmt += mySlipItem.ALAmount;
                                 break;
                         }

@@ -126,16 +126,12 @@ namespace MainModule.Drop
                             LDAmount = LDAmount + slipItem.LDAmount; ALAmount = ALAmount + slipItem.ALAmount;
                             break;
                         case "AP":       // Alteration - Press
-                            DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                            // The press amount of a press-plus-alteration item is added to the
-                            // dry-cleaning amount, not the press amount. The same happens below
-                            // with the other amount for "AO". POAmount and OTAmount therefore hold
-                            // only plain "P" and "O" items.
-                            DCAmount = DCAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                            POpcs = POpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                            POAmount = POAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
                             break;
                         case "AO":       // Alteration - Other
-                            DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                            DCAmount = DCAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                            OTpcs = OTpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                            OTAmount = OTAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
                             break;
                     }
 
@@ -521,12 +517,12 @@ namespace MainModule.Drop
                                     LDAmount = LDAmount + slipItem.LDAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                     break;
                                 case "AP":       // Alteration - Press
-                                    DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                                    DCAmount = DCAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                                    POpcs = POpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                                    POAmount = POAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                     break;
                                 case "AO":       // Alteration - Other
-                                    DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                                    DCAmount = DCAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                                    OTpcs = OTpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                                    OTAmount = OTAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                     break;
                             }
 
@@ -852,12 +848,12 @@ namespace MainModule.Drop
                                 LDAmount = LDAmount + slipItem.LDAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                 break;
                             case "AP":       // Alteration - Press
-                                DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                                DCAmount = DCAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                                POpcs = POpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                                POAmount = POAmount + slipItem.POAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                 break;
                             case "AO":       // Alteration - Other
-                                DCpcs = DCpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
-                                DCAmount = DCAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
+                                OTpcs = OTpcs + (slipItem.UnitPieces * slipItem.Quantity); ALpcs = ALpcs + (slipItem.UnitPieces * slipItem.Quantity);
+                                OTAmount = OTAmount + slipItem.OTAmount; ALAmount = ALAmount + slipItem.ALAmount;
                                 break;
                         }
 

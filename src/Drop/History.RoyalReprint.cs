@@ -945,10 +945,10 @@ namespace MainModule.Drop
                                 System.IO.File.Delete(path);
 
                                 //DC
-                                if (boEditMode)
+                                if (aa.EditMode)
                                 {
-                                    // In edit mode the tag counts come from the dialog instead of
-                                    // the slip's piece counts.
+                                    // The copies dialog asked for tag counts, so they are used
+                                    // instead of the slip's piece counts.
                                     count = NoDCTag;
                                     ldCount = NoShirtTag;
                                 }

@@ -117,20 +117,16 @@ namespace MainModule.Drop
                                     ldAmount += slipItem.LDAmount;
                                     alAmount += slipItem.ALAmount;
                                     break;
-                                // AP items count their pieces under dry clean, and their pressing
-                                // amount is added to the dry-clean total, not to poAmount.
                                 case "AP":
-                                    intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                                    intPOPcs += slipItem.UnitPieces * slipItem.Quantity;
                                     intALPcs += slipItem.UnitPieces * slipItem.Quantity;
-                                    dcAmount += slipItem.POAmount;
+                                    poAmount += slipItem.POAmount;
                                     alAmount += slipItem.ALAmount;
                                     break;
-                                // AO items count their pieces under dry clean, and their others
-                                // amount is added to the dry-clean total, not to otAmount.
                                 case "AO":
-                                    intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                                    intOTPcs += slipItem.UnitPieces * slipItem.Quantity;
                                     intALPcs += slipItem.UnitPieces * slipItem.Quantity;
-                                    dcAmount += slipItem.OTAmount;
+                                    otAmount += slipItem.OTAmount;
                                     alAmount += slipItem.ALAmount;
                                     break;
                             }
@@ -552,18 +548,16 @@ namespace MainModule.Drop
                             ldAmount += slipItem.LDAmount;
                             alAmount += slipItem.ALAmount;
                             break;
-                        // AP and AO count their pieces under dry clean and add their pressing or
-                        // others amount to the dry-clean total.
                         case "AP":
-                            intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            intPOPcs += slipItem.UnitPieces * slipItem.Quantity;
                             intALPcs += slipItem.UnitPieces * slipItem.Quantity;
-                            dcAmount += slipItem.POAmount;
+                            poAmount += slipItem.POAmount;
                             alAmount += slipItem.ALAmount;
                             break;
                         case "AO":
-                            intDCPcs += slipItem.UnitPieces * slipItem.Quantity;
+                            intOTPcs += slipItem.UnitPieces * slipItem.Quantity;
                             intALPcs += slipItem.UnitPieces * slipItem.Quantity;
-                            dcAmount += slipItem.OTAmount;
+                            otAmount += slipItem.OTAmount;
                             alAmount += slipItem.ALAmount;
                             break;
                     }

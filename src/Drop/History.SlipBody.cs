@@ -333,15 +333,15 @@ namespace MainModule.Drop
                             intALAmt += drOrderedService.ALAmount;
                             break;
                         case "AP":
-                            intDCPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
+                            intPOPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
                             intALPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
-                            intDCAmt += drOrderedService.POAmount;
+                            intPOAmt += drOrderedService.POAmount;
                             intALAmt += drOrderedService.ALAmount;
                             break;
                         case "AO":
-                            intDCPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
+                            intOTPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
                             intALPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
-                            intDCAmt += drOrderedService.OTAmount;
+                            intOTAmt += drOrderedService.OTAmount;
                             intALAmt += drOrderedService.ALAmount;
                             Page_intHHPcs += drOrderedService.UnitPieces * drOrderedService.Quantity;
                             break;

@@ -112,15 +112,15 @@ namespace MainModule.Drop
                             ALAmt += mySlipItem.ALAmount;
                             break;
                         case "AP":
-                            DCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            POPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             ALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                            DCAmt += mySlipItem.POAmount;
+                            POAmt += mySlipItem.POAmount;
                             ALAmt += mySlipItem.ALAmount;
                             break;
                         case "AO":
-                            DCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                            OTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                             ALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                            DCAmt += mySlipItem.OTAmount;
+                            OTAmt += mySlipItem.OTAmount;
                             ALAmt += mySlipItem.ALAmount;
                             break;
                     }
@@ -495,15 +495,15 @@ namespace MainModule.Drop
                                     ALAmt += mySlipItem.ALAmount;
                                     break;
                                 case "AP":
-                                    DCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                    POPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                     ALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                    DCAmt += mySlipItem.POAmount;
+                                    POAmt += mySlipItem.POAmount;
                                     ALAmt += mySlipItem.ALAmount;
                                     break;
                                 case "AO":
-                                    DCPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
+                                    OTPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
                                     ALPcs += mySlipItem.UnitPieces * mySlipItem.Quantity;
-                                    DCAmt += mySlipItem.OTAmount;
+                                    OTAmt += mySlipItem.OTAmount;
                                     ALAmt += mySlipItem.ALAmount;
                                     break;
                             }

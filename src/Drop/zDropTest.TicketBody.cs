@@ -631,15 +631,15 @@ namespace MainModule.Drop
                                     decimalA += itm.ALAmount;
                                     break;
                                 case "AP":
-                                    intD += itm.UnitPieces * itm.Quantity;
+                                    intP += itm.UnitPieces * itm.Quantity;
                                     intA += itm.UnitPieces * itm.Quantity;
-                                    decimalD += itm.POAmount;
+                                    decimalP += itm.POAmount;
                                     decimalA += itm.ALAmount;
                                     break;
                                 case "AO":
-                                    intD += itm.UnitPieces * itm.Quantity;
+                                    intO += itm.UnitPieces * itm.Quantity;
                                     intA += itm.UnitPieces * itm.Quantity;
-                                    decimalD += itm.OTAmount;
+                                    decimalO += itm.OTAmount;
                                     decimalA += itm.ALAmount;
                                     break;
                                 default:

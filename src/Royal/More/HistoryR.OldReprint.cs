@@ -359,17 +359,15 @@ namespace MainModule.Royal.More {
                             decALTotalAmount += slipItem.ALAmount;
                             break;
                         case "AP":
-                            intDCTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
+                            intPOTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
                             intALTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
-                            // Here the amounts for "AP" and "AO" are added to the DC total,
-                            // although their pieces also go to the DC count.
-                            decDCTotalAmount += slipItem.POAmount;
+                            decPOTotalAmount += slipItem.POAmount;
                             decALTotalAmount += slipItem.ALAmount;
                             break;
                         case "AO":
-                            intDCTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
+                            intOTTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
                             intALTotalPcs += (slipItem.UnitPieces * slipItem.Quantity);
-                            decDCTotalAmount += slipItem.OTAmount;
+                            decOTTotalAmount += slipItem.OTAmount;
                             decALTotalAmount += slipItem.ALAmount;
                             Page_intHHPcs += (slipItem.UnitPieces * slipItem.Quantity);
                             break;

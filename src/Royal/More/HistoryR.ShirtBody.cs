@@ -107,18 +107,15 @@ namespace MainModule.Royal.More
                                     ALAmt += value.ALAmount;
                                     break;
                                 case "AP":
-                                    DCPcs += value.UnitPieces * value.Quantity;
+                                    POPcs += value.UnitPieces * value.Quantity;
                                     ALPcs += value.UnitPieces * value.Quantity;
-                                    // "AP" and "AO" items add their pieces to the DC count, and
-                                    // their POAmount or OTAmount to the DC amount, not to the PO
-                                    // or OT totals.
-                                    DCAmt += value.POAmount;
+                                    POAmt += value.POAmount;
                                     ALAmt += value.ALAmount;
                                     break;
                                 case "AO":
-                                    DCPcs += value.UnitPieces * value.Quantity;
+                                    OTPcs += value.UnitPieces * value.Quantity;
                                     ALPcs += value.UnitPieces * value.Quantity;
-                                    DCAmt += value.OTAmount;
+                                    OTAmt += value.OTAmount;
                                     ALAmt += value.ALAmount;
                                     break;
                                 default:
@@ -593,15 +590,15 @@ namespace MainModule.Royal.More
                                 ALAmt += value.ALAmount;
                                 break;
                             case "AP":
-                                DCPcs += value.UnitPieces * value.Quantity;
+                                POPcs += value.UnitPieces * value.Quantity;
                                 ALPcs += value.UnitPieces * value.Quantity;
-                                DCAmt += value.POAmount;
+                                POAmt += value.POAmount;
                                 ALAmt += value.ALAmount;
                                 break;
                             case "AO":
-                                DCPcs += value.UnitPieces * value.Quantity;
+                                OTPcs += value.UnitPieces * value.Quantity;
                                 ALPcs += value.UnitPieces * value.Quantity;
-                                DCAmt += value.OTAmount;
+                                OTAmt += value.OTAmount;
                                 ALAmt += value.ALAmount;
                                 break;
                             default:
@@ -814,15 +811,15 @@ namespace MainModule.Royal.More
                                     ALAmt += value.ALAmount;
                                     break;
                                 case "AP":
-                                    DCPcs += value.UnitPieces * value.Quantity;
+                                    POPcs += value.UnitPieces * value.Quantity;
                                     ALPcs += value.UnitPieces * value.Quantity;
-                                    DCAmt += value.POAmount;
+                                    POAmt += value.POAmount;
                                     ALAmt += value.ALAmount;
                                     break;
                                 case "AO":
-                                    DCPcs += value.UnitPieces * value.Quantity;
+                                    OTPcs += value.UnitPieces * value.Quantity;
                                     ALPcs += value.UnitPieces * value.Quantity;
-                                    DCAmt += value.OTAmount;
+                                    OTAmt += value.OTAmount;
                                     ALAmt += value.ALAmount;
                                     break;
                                 default:

@@ -576,21 +576,19 @@ namespace MainModule.Royal.More
 
                         case "PA":
                         case "AP":
-                            // In this layout "AP" and "AO" items add their pieces and amounts to
-                            // the dry cleaning totals, not to press or others.
-                            intCountSlip_DC += (mySlipItem.UnitPieces * mySlipItem.Quantity); //PRESS PIECES 
+                            intCountSlip_PO += (mySlipItem.UnitPieces * mySlipItem.Quantity); //PRESS PIECES 
                             intCountSlip_AL += (mySlipItem.UnitPieces * mySlipItem.Quantity); //ALTERATION PIECES 
 
-                            intSumSubAmt_DC += mySlipItem.POAmount; //PRESS AMOUNT 
+                            intSumSubAmt_PO += mySlipItem.POAmount; //PRESS AMOUNT 
                             intSumSubAmt_AL += mySlipItem.ALAmount; //ALTERATION AMOUNT
                             break;
 
                         case "OA":
                         case "AO":
-                            intCountSlip_DC += (mySlipItem.UnitPieces * mySlipItem.Quantity); //OTHER PIECES 
+                            intCountSlip_OT += (mySlipItem.UnitPieces * mySlipItem.Quantity); //OTHER PIECES 
                             intCountSlip_AL += (mySlipItem.UnitPieces * mySlipItem.Quantity); //ALTERATION PIECES 
 
-                            intSumSubAmt_DC += mySlipItem.OTAmount; //OTHER AMOUNT 
+                            intSumSubAmt_OT += mySlipItem.OTAmount; //OTHER AMOUNT 
                             intSumSubAmt_AL += mySlipItem.ALAmount; //ALTERATION AMOUNT
                             break;
                     }

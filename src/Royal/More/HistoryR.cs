@@ -255,17 +255,15 @@ namespace MainModule.Royal.More {
               decALAmt = decALAmt + slipItem.ALAmount;
               break;
             case "AP":
-              intDCPcs = intDCPcs + (slipItem.UnitPieces * slipItem.Quantity);
+              intPOPcs = intPOPcs + (slipItem.UnitPieces * slipItem.Quantity);
               intALPcs = intALPcs + (slipItem.UnitPieces * slipItem.Quantity);
-              // Pressing and other-service alteration items add their own amount into the
-              // dry-clean total, while their pieces are also counted under dry clean.
-              decDCAmt = decDCAmt + slipItem.POAmount;
+              decPOAmt = decPOAmt + slipItem.POAmount;
               decALAmt = decALAmt + slipItem.ALAmount;
               break;
             case "AO":
-              intDCPcs = intDCPcs + (slipItem.UnitPieces * slipItem.Quantity);
+              intOTPcs = intOTPcs + (slipItem.UnitPieces * slipItem.Quantity);
               intALPcs = intALPcs + (slipItem.UnitPieces * slipItem.Quantity);
-              decDCAmt = decDCAmt + slipItem.OTAmount;
+              decOTAmt = decOTAmt + slipItem.OTAmount;
               decALAmt = decALAmt + slipItem.ALAmount;
               break;
           }
