@@ -308,28 +308,28 @@ namespace MainModule.Drop
 						slipItem.Upcharge += surcharge;
 						if (slipItem.ItemCode.Contains('D'))
 						{
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[0].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('L'))
 						{
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[1].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('P'))
 						{
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[3].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + itemTax;
 						}
 						else if (slipItem.ItemCode.Contains('O'))
 						{
-							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[4].TaxRate);
+							decimal itemTax = (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = itemTax;
 							slipItem.FinalPrice = slipItem.SubtotalAL + (slipItem.SubtotalButAL - slipItem.Discount + slipItem.Upcharge) + itemTax;
@@ -339,7 +339,7 @@ namespace MainModule.Drop
 						// zero tax.
 						if (slipItem.ItemCode.Contains('A'))
 						{
-							decimal itemTax = (slipItem.ItemCode.IndexOfAny(new char[] { 'D', 'L', 'P', 'O' }) >= 0 ? slipItem.SubtotalAL : slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate);
+							decimal itemTax = (slipItem.ItemCode.IndexOfAny(new char[] { 'D', 'L', 'P', 'O' }) >= 0 ? slipItem.SubtotalAL : slipItem.SubtotalAL - slipItem.Discount + slipItem.Upcharge) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
 							itemTax = Math.Round(itemTax, 2);
 							slipItem.Tax = ((slipItem.ItemCode.Contains('D') || slipItem.ItemCode.Contains('L') || slipItem.ItemCode.Contains('P') || slipItem.ItemCode.Contains('O')) ? slipItem.Tax : decimal.Zero) + itemTax;
 							// This FinalPrice covers both subtotals and the whole accumulated Tax,
@@ -432,8 +432,7 @@ namespace MainModule.Drop
 
 		/// <summary>
 		/// Sets every line's discount back to zero, works out tax again and redraws the totals. The
-		/// rates here are multiplied by 0.01, so TaxRate is taken as a percent, unlike the
-		/// surcharge method above.
+		/// rates here are multiplied by 0.01, so TaxRate is taken as a percent.
 		/// </summary>
 		private void resetDiscount()
 		{

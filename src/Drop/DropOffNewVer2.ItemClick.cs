@@ -428,11 +428,10 @@ namespace MainModule.Drop
                         item.Tax = (item.SubtotalButAL - item.Discount) * decTaxAmount;
                         item.Tax = Math.Round(item.Tax, 2);
                         // For lines built here SubtotalAL is always zero, so this branch does not
-                        // run. Note that itemCategories[2].TaxRate is not scaled by 0.01 as the
-                        // other rates are.
+                        // run. itemCategories[2].TaxRate is scaled by 0.01 like the other rates.
                         if (item.SubtotalAL > 0)
                         {
-                            item.Tax = item.Tax + item.SubtotalAL * Convert.ToDecimal(this.itemCategories[2].TaxRate);
+                            item.Tax = item.Tax + item.SubtotalAL * Convert.ToDecimal(this.itemCategories[2].TaxRate * 0.01);
                             item.Tax = Math.Round(item.Tax, 2);
                         }
                     }

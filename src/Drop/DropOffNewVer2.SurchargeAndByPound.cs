@@ -75,7 +75,7 @@ namespace MainModule.Drop
                         // The taxable base is the non-alteration subtotal less the discount plus
                         // the upcharge. SubtotalAL is added to FinalPrice untaxed here, because
                         // the alteration part gets its own tax below.
-                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[0].TaxRate);
+                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
                         decAfterUpcharge = Math.Round(decAfterUpcharge, 2);
                         item.Tax = decAfterUpcharge;
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount + item.Upcharge) + decAfterUpcharge;
@@ -83,7 +83,7 @@ namespace MainModule.Drop
 
                     else if (item.ItemCode.Contains('L'))
                     {
-                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[1].TaxRate);
+                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
                         decAfterUpcharge = Math.Round(decAfterUpcharge, 2);
                         item.Tax = decAfterUpcharge;
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount + item.Upcharge) + decAfterUpcharge;
@@ -91,7 +91,7 @@ namespace MainModule.Drop
 
                     else if (item.ItemCode.Contains('P'))
                     {
-                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[3].TaxRate);
+                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
                         decAfterUpcharge = Math.Round(decAfterUpcharge, 2);
                         item.Tax = decAfterUpcharge;
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount + item.Upcharge) + decAfterUpcharge;
@@ -99,7 +99,7 @@ namespace MainModule.Drop
 
                     else if (item.ItemCode.Contains('O'))
                     {
-                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[4].TaxRate);
+                        decimal decAfterUpcharge = (item.SubtotalButAL - item.Discount + item.Upcharge) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                         decAfterUpcharge = Math.Round(decAfterUpcharge, 2);
                         item.Tax = decAfterUpcharge;
                         item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount + item.Upcharge) + decAfterUpcharge;
@@ -113,7 +113,7 @@ namespace MainModule.Drop
                     {
                         // The alteration tax uses category index 2 on SubtotalAL. The discount and
                         // upcharge enter this base only when no service branch above has taxed them.
-                        decimal decAfterUpchargeForAlteration = (item.SubtotalAL + (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0 ? 0 : item.Upcharge - item.Discount)) * Convert.ToDecimal(itemCategories[2].TaxRate);
+                        decimal decAfterUpchargeForAlteration = (item.SubtotalAL + (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0 ? 0 : item.Upcharge - item.Discount)) * Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                         decAfterUpchargeForAlteration = Math.Round(decAfterUpchargeForAlteration, 2);
                         item.Tax = (item.ItemCode.IndexOfAny(new[] { 'D', 'L', 'P', 'O' }) >= 0 ? item.Tax : 0) + decAfterUpchargeForAlteration;
                         item.FinalPrice = item.SubtotalAL + item.SubtotalButAL - item.Discount + item.Upcharge + item.Tax;

@@ -414,7 +414,7 @@ namespace MainModule.Royal.Drop {
                         // match wins. Category indexes 0 to 4 follow that mapping, except that O
                         // and W both use index 4.
                         if (item.ItemCode.Contains('D') && (this.cbALDC.IsChecked == true || this.cbDCDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[0].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -425,7 +425,7 @@ namespace MainModule.Royal.Drop {
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - myDollar) + mytax + myenv;
                         }
                         else if (item.ItemCode.Contains('L') && (this.cbALDC.IsChecked == true || this.cbLDDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[1].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[1].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -434,7 +434,7 @@ namespace MainModule.Royal.Drop {
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - myDollar) + mytax + myenv;
                         }
                         else if (item.ItemCode.Contains('P') && (this.cbALDC.IsChecked == true || this.cbPODC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[3].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[3].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -443,7 +443,7 @@ namespace MainModule.Royal.Drop {
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - myDollar) + mytax + myenv;
                         }
                         else if (item.ItemCode.Contains('O') && (this.cbALDC.IsChecked == true || this.cbOTDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[4].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -452,7 +452,7 @@ namespace MainModule.Royal.Drop {
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - myDollar) + mytax + myenv;
                         }
                         else if (item.ItemCode.Contains('W') && (this.cbALDC.IsChecked == true || this.cbWFDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.Subtotal - myDollar) * System.Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal mytax = (item.Subtotal - myDollar) * System.Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalButAL - myDollar) * System.Convert.ToDecimal(itemCategories[4].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -463,7 +463,7 @@ namespace MainModule.Royal.Drop {
                             item.FinalPrice = item.Subtotal - myDollar + mytax + myenv;
                         }
                         else if (item.ItemCode.Contains('A') && (this.cbALDC.IsChecked == true || this.cbALDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                            decimal mytax = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             decimal myenv = (item.SubtotalAL - myDollar) * System.Convert.ToDecimal(itemCategories[2].EnvRate);
                             myenv = Math.Round(myenv, 2);
@@ -483,31 +483,31 @@ namespace MainModule.Royal.Drop {
                         item.FinalPrice = 0;
 
                         if (item.ItemCode.Contains('D') && (this.cbALDC.IsChecked == true || this.cbDCDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[0].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('L') && (this.cbALDC.IsChecked == true || this.cbLDDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[1].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('P') && (this.cbALDC.IsChecked == true || this.cbPODC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[3].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('O') && (this.cbALDC.IsChecked == true || this.cbOTDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[4].TaxRate);
+                            decimal mytax = (item.SubtotalButAL - item.Discount) * System.Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalAL + (item.SubtotalButAL - item.Discount) + mytax;
                         }
                         else if (item.ItemCode.Contains('A') && (this.cbALDC.IsChecked == true || this.cbALDC.IsChecked == true || this.cbAllDC.IsChecked == true)) {
-                            decimal mytax = (item.SubtotalAL - item.Discount) * System.Convert.ToDecimal(itemCategories[2].TaxRate);
+                            decimal mytax = (item.SubtotalAL - item.Discount) * System.Convert.ToDecimal(itemCategories[2].TaxRate * 0.01);
                             mytax = Math.Round(mytax, 2);
                             item.Tax = mytax;
                             item.FinalPrice = item.SubtotalButAL + (item.SubtotalAL - item.Discount) + mytax;
