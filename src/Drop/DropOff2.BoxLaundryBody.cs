@@ -339,6 +339,7 @@ namespace MainModule.Drop
                                             sSTARCHSetting = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             sSTARCHSetting = "EXT HVY STARCH";
                                             break;
                                     }
@@ -737,6 +738,7 @@ namespace MainModule.Drop
                                             sSTARCHSetting = "HVY STARCH";
                                             break;
                                         case "Extra":
+                                        case "Ext":
                                             sSTARCHSetting = "EXT HVY STARCH";
                                             break;
                                     }

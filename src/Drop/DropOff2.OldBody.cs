@@ -134,9 +134,9 @@ namespace MainModule.Drop
                                             intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                         else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -169,9 +169,9 @@ namespace MainModule.Drop
                                                 intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                             else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
 
                                         }
@@ -232,9 +232,9 @@ namespace MainModule.Drop
                                             intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                         else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                        else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -262,9 +262,9 @@ namespace MainModule.Drop
                                                 intLgtBox += slipItem.listSlipItemOptions[0].Quantity;
                                             else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += slipItem.listSlipItemOptions[0].Quantity;
-                                            else if (slipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(slipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += slipItem.listSlipItemOptions[0].Quantity;
 
                                         }
@@ -519,13 +519,13 @@ namespace MainModule.Drop
                             int count_space = 0;
                             string strRow_Other = "";
 
-                            // The scan walks back up to 10 characters (16 for "Extra Heavy") from
-                            // just before "STARCH" to find the second space (third for "Extra
-                            // Heavy"). That position is where the "qty level" phrase begins.
+                            // The scan walks back up to 10 characters (16 for "Ext Heavy" or "Extra Heavy")
+                            // from just before "STARCH" to find the second space (third for a two-word
+                            // level). That position is where the "qty level" phrase begins.
                             // Because it is bounded, a level word longer than that is not found
                             // cleanly, and if "STARCH" sits near the start the indexes go negative
                             // and throw.
-                            int spaces_needed = strRow.ToUpper().Substring(0, star_index).EndsWith("EXTRA HEAVY ") ? 3 : 2;
+                            int spaces_needed = Regex.IsMatch(strRow.ToUpper().Substring(0, star_index), "EXT(RA)? HEAVY $") ? 3 : 2;
                             for (int i = star_index - 2; i > star_index - (spaces_needed == 3 ? 18 : 12); i--)
                             {
                                 if (strRow[i] == ' ')

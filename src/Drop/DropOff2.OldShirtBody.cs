@@ -229,7 +229,7 @@ namespace MainModule.Drop {
                                         case "Light": Part1 = "LGT STARCH"; break;
                                         case "Medium": Part1 = "MED STARCH"; break;
                                         case "Heavy": Part1 = "HVY STARCH"; break;
-                                        case "Extra": Part1 = "EXT HVY STARCH"; break;
+                                        case "Extra": case "Ext": Part1 = "EXT HVY STARCH"; break;
                                         default: break;
                                     }
 

@@ -99,11 +99,11 @@ namespace MainModule.Drop
                                     {
                                         intMedBox += si.listSlipItemOptions[0].Quantity;
                                     }
-                                    else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                    else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                     {
                                         intHvyBox += si.listSlipItemOptions[0].Quantity;
                                     }
-                                    else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                    else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                     {
                                         intExtHvyBox += si.listSlipItemOptions[0].Quantity;
                                     }
@@ -131,11 +131,11 @@ namespace MainModule.Drop
                                           {
                                               intMedBox += si.listSlipItemOptions[0].Quantity;
                                           }
-                                          else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                          else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                           {
                                               intHvyBox += si.listSlipItemOptions[0].Quantity;
                                           }
-                                          else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                          else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                           {
                                               intExtHvyBox += si.listSlipItemOptions[0].Quantity;
                                           }

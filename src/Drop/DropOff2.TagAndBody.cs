@@ -310,9 +310,9 @@ namespace MainModule.Drop
                                             intLgtBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += si.listSlipItemOptions[0].Quantity;
                                     }
                                     
@@ -345,9 +345,9 @@ namespace MainModule.Drop
                                                 intLgtBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += si.listSlipItemOptions[0].Quantity;                                            
                                         }
                                     }
@@ -410,9 +410,9 @@ namespace MainModule.Drop
                                             intLgtBox += si.listSlipItemOptions[0].Quantity;
                                         else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox += si.listSlipItemOptions[0].Quantity;
-                                        else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox += si.listSlipItemOptions[0].Quantity;
                                     }
 
@@ -442,9 +442,9 @@ namespace MainModule.Drop
                                                 intLgtBox += si.listSlipItemOptions[0].Quantity;
                                             else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox += si.listSlipItemOptions[0].Quantity;
-                                            else if (si.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(si.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox += si.listSlipItemOptions[0].Quantity;
                                         }
                                     }
@@ -497,9 +497,9 @@ namespace MainModule.Drop
                                         intLgtStarch += slipItemOption.Quantity;
                                     else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("MED"))
                                         intMedStarch += slipItemOption.Quantity;
-                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXT"))
                                         intHvyStarch += slipItemOption.Quantity;
-                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXT"))
                                         intExtHvyStarch += slipItemOption.Quantity;
                                 }
                             }

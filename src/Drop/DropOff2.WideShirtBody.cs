@@ -657,6 +657,7 @@ namespace MainModule.Drop
 									starchText = "HVY STARCH";
 									break;
 								case "Extra":
+								case "Ext":
 									starchText = "EXT HVY STARCH";
 									break;
 							}

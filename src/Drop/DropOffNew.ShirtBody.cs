@@ -98,9 +98,9 @@ namespace MainModule.Drop
                                             intLgtBox += mySlipItem.listSlipItemOptions[0].Quantity;
                                         else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH")))
                                             intMedBox += mySlipItem.listSlipItemOptions[0].Quantity;
-                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH")) && !(mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH")))
+                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH")) && !(Regex.IsMatch(mySlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH")))
                                             intHvyBox += mySlipItem.listSlipItemOptions[0].Quantity;
-                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH")))
+                                        else if ((Regex.IsMatch(mySlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH")))
                                             intExtHvyBox += mySlipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -118,9 +118,9 @@ namespace MainModule.Drop
                                             intLgtBox += mySlipItem.listSlipItemOptions[0].Quantity;
                                         else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH")))
                                             intMedBox += mySlipItem.listSlipItemOptions[0].Quantity;
-                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH")) && !(mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH")))
+                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH")) && !(Regex.IsMatch(mySlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH")))
                                             intHvyBox += mySlipItem.listSlipItemOptions[0].Quantity;
-                                        else if ((mySlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH")))
+                                        else if ((Regex.IsMatch(mySlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH")))
                                             intExtHvyBox += mySlipItem.listSlipItemOptions[0].Quantity;
                                     }
                                 }

@@ -3,6 +3,7 @@ using MainModule.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -119,7 +120,7 @@ namespace MainModule.Drop
                                     if (tmpSlipItem.listSlipItemOptions != null && tmpSlipItem.listSlipItemOptions.Count > 0)
                                     {
                                         // Starch level comes only from the first option. "HEAVY"
-                                        // has to exclude "EXTRA HEAVY", because the shorter text
+                                        // has to exclude "EXT HEAVY" and "EXTRA HEAVY", because the shorter text
                                         // also matches the longer one.
                                         if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                         {
@@ -133,11 +134,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
@@ -179,11 +180,11 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intExtHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
@@ -254,11 +255,11 @@ namespace MainModule.Drop
                                         {
                                             intMedBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
-                                        else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                         {
                                             intExtHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                         }
@@ -295,11 +296,11 @@ namespace MainModule.Drop
                                             {
                                                 intMedBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
-                                            else if (tmpSlipItem.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(tmpSlipItem.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             {
                                                 intExtHvyBox += tmpSlipItem.listSlipItemOptions[0].Quantity;
                                             }
@@ -346,23 +347,21 @@ namespace MainModule.Drop
 
                             // Starch and box notes go on the item row only when the description is
                             // shorter than 21 characters. Longer descriptions get them in the
-                            // options block instead, through the same length test below.
-                            if (tmpSlipItem.ItemDescription.Length < 21)
+                            // options block instead, through the same length test below. Starch
+                            // options are counted whatever the description length.
+                            if (tmpSlipItemOption.Description.ToUpper().Contains("STARCH") || tmpSlipItemOption.Description.ToUpper().Contains("BOX"))
                             {
-                                if (tmpSlipItemOption.Description.ToUpper().Contains("STARCH") || tmpSlipItemOption.Description.ToUpper().Contains("BOX"))
-                                {
-                                    tmpStarchOrBox += ", " + convertStarchTerms(tmpSlipItemOption.Description);
+                                if (tmpSlipItem.ItemDescription.Length < 21) tmpStarchOrBox += ", " + convertStarchTerms(tmpSlipItemOption.Description);
 
-                                    if (tmpSlipItemOption.Description.ToUpper().Contains("STARCH"))
-                                    {
-                                        // These tests run on the current option's text, so each
-                                        // starch option is counted under its own level.
-                                        if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("NO")) intNoStarch += tmpSlipItemOption.Quantity;
-                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("LGT")) intLgtStarch += tmpSlipItemOption.Quantity;
-                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("MED")) intMedStarch += tmpSlipItemOption.Quantity;
-                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXTRA")) intHvyStarch += tmpSlipItemOption.Quantity;
-                                        else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXTRA")) intExtHvyStarch += tmpSlipItemOption.Quantity;
-                                    }
+                                if (tmpSlipItemOption.Description.ToUpper().Contains("STARCH"))
+                                {
+                                    // These tests run on the current option's text, so each
+                                    // starch option is counted under its own level.
+                                    if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("NO")) intNoStarch += tmpSlipItemOption.Quantity;
+                                    else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("LGT")) intLgtStarch += tmpSlipItemOption.Quantity;
+                                    else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("MED")) intMedStarch += tmpSlipItemOption.Quantity;
+                                    else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXT")) intHvyStarch += tmpSlipItemOption.Quantity;
+                                    else if (convertStarchTerms(tmpSlipItemOption.Description).ToUpper().Contains("EXT")) intExtHvyStarch += tmpSlipItemOption.Quantity;
                                 }
                             }
                         }

@@ -289,10 +289,10 @@ namespace MainModule.Drop
 									// This walks back from two characters before "STARCH", past
 									// the space in front of it, and looks at most fifteen characters
 									// further. It stops at the second space found, or the third for
-									// "Extra Heavy". For "     1
+									// "Ext Heavy" or "Extra Heavy". For "     1
 									// Light Starch" the first space is before "Light" and the
 									// second is before "1", so the cut below is " 1 Light Starch".
-									int intStarchSpacesNeeded = strTempItemOptions.Substring(0, intIndexOfStarch).ToUpper().TrimEnd().EndsWith("EXTRA HEAVY") ? 3 : 2;
+									int intStarchSpacesNeeded = Regex.IsMatch(strTempItemOptions.Substring(0, intIndexOfStarch).ToUpper().TrimEnd(), "EXT(RA)? HEAVY$") ? 3 : 2;
 									for (int i = intIndexOfStarch - 2; i > intIndexOfStarch - 17 && i >= 0; i-- )
 									{
 										if (strTempItemOptions[i] == ' ')

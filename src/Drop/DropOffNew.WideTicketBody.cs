@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.WindowsAPICodePack.Dialogs;
@@ -135,8 +136,8 @@ namespace MainModule.Drop
                                     {
                                         if (item.listSlipItemOptions.Count > 0)   // box starch count.
                                         {
-                                            // The HEAVY test must exclude EXTRA, because "EXTRA
-                                            // HEAVY STARCH" also contains "HEAVY STARCH". An
+                                            // The HEAVY test must exclude "EXT HEAVY" and "EXTRA
+                                            // HEAVY", because both also contain "HEAVY STARCH". An
                                             // option that matches no level adds nothing.
                                             if (item.listSlipItemOptions[0].Description.ToUpper().Contains("NO STARCH"))
                                                 intNoBox = intNoBox + item.listSlipItemOptions[0].Quantity;
@@ -144,9 +145,9 @@ namespace MainModule.Drop
                                                 intLgtBox = intLgtBox + item.listSlipItemOptions[0].Quantity;
                                             else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                 intMedBox = intMedBox + item.listSlipItemOptions[0].Quantity;
-                                            else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA"))
+                                            else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intHvyBox = intHvyBox + item.listSlipItemOptions[0].Quantity;
-                                            else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                            else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                 intExtHvyBox = intExtHvyBox + item.listSlipItemOptions[0].Quantity;
                                         }
                                     }
@@ -174,9 +175,9 @@ namespace MainModule.Drop
                                                         intLgtBox = intLgtBox + item.listSlipItemOptions[0].Quantity;
                                                     else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                         intMedBox = intMedBox + item.listSlipItemOptions[0].Quantity;
-                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA"))
+                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                         intHvyBox = intHvyBox + item.listSlipItemOptions[0].Quantity;
-                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                                    else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                         intExtHvyBox = intExtHvyBox + item.listSlipItemOptions[0].Quantity;
                                                 }
 
@@ -238,9 +239,9 @@ namespace MainModule.Drop
                                             intLgtBox = intLgtBox + item.listSlipItemOptions[0].Quantity;
                                         else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                             intMedBox = intMedBox + item.listSlipItemOptions[0].Quantity;
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA"))
+                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intHvyBox = intHvyBox + item.listSlipItemOptions[0].Quantity;
-                                        else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                        else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                             intExtHvyBox = intExtHvyBox + item.listSlipItemOptions[0].Quantity;
                                     }
                                 }
@@ -264,9 +265,9 @@ namespace MainModule.Drop
                                                         intLgtBox = intLgtBox + item.listSlipItemOptions[0].Quantity;
                                                     else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("MEDIUM STARCH"))
                                                         intMedBox = intMedBox + item.listSlipItemOptions[0].Quantity;
-                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA"))
+                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                         intHvyBox = intHvyBox + item.listSlipItemOptions[0].Quantity;
-                                                    else if (item.listSlipItemOptions[0].Description.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                                                    else if (Regex.IsMatch(item.listSlipItemOptions[0].Description.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                                                         intExtHvyBox = intExtHvyBox + item.listSlipItemOptions[0].Quantity;
                                                 }
                                                 break;
@@ -312,29 +313,26 @@ namespace MainModule.Drop
                             }
                             // Starch and box text is added to the item line only for descriptions
                             // under 21 characters. Longer descriptions get that text through
-                            // reorganizeOptionStrings, which uses the same 21 limit.
-                            if (item.ItemDescription.Length < 21)
+                            // reorganizeOptionStrings, which uses the same 21 limit. Starch options
+                            // are counted whatever the description length.
+                            if (vsitem.Description.ToUpper().Contains("STARCH") || vsitem.Description.ToUpper().Contains("BOX"))
                             {
-                                if (vsitem.Description.ToUpper().Contains("STARCH") || vsitem.Description.ToUpper().Contains("BOX"))
+                                if (item.ItemDescription.Length < 21) box = box + ", " + this.convertStarchTerms(vsitem.Description);
+                                // starch option count
+                                if (vsitem.Description.ToUpper().Contains("STARCH"))
                                 {
-                                    box = box + ", " + this.convertStarchTerms(vsitem.Description);
-                                    // starch option count
-                                    if (vsitem.Description.ToUpper().Contains("STARCH"))
-                                    {
-                                        // These checks look for the abbreviations returned by
-                                        // convertStarchTerms in the whole accumulated text, not
-                                        // only in the current option.
-                                        if (box.ToUpper().Contains("NO"))
-                                            intNoStarch = intNoStarch + vsitem.Quantity;
-                                        else if (box.ToUpper().Contains("LGT"))
-                                            intLgtStarch = intLgtStarch + vsitem.Quantity;
-                                        else if (box.ToUpper().Contains("MED"))
-                                            intMedStarch = intMedStarch + vsitem.Quantity;
-                                        else if (box.ToUpper().Contains("HVY"))
-                                            intHvyStarch = intHvyStarch + vsitem.Quantity;
-                                        else if (box.ToUpper().Contains("EXTRA"))
-                                            intExtHvyStarch = intExtHvyStarch + vsitem.Quantity;
-                                    }
+                                    // These checks look for the abbreviations returned by
+                                    // convertStarchTerms in the current option's text only.
+                                    if (this.convertStarchTerms(vsitem.Description).ToUpper().Contains("NO"))
+                                        intNoStarch = intNoStarch + vsitem.Quantity;
+                                    else if (this.convertStarchTerms(vsitem.Description).ToUpper().Contains("LGT"))
+                                        intLgtStarch = intLgtStarch + vsitem.Quantity;
+                                    else if (this.convertStarchTerms(vsitem.Description).ToUpper().Contains("MED"))
+                                        intMedStarch = intMedStarch + vsitem.Quantity;
+                                    else if (this.convertStarchTerms(vsitem.Description).ToUpper().Contains("HVY") && !this.convertStarchTerms(vsitem.Description).ToUpper().Contains("EXT"))
+                                        intHvyStarch = intHvyStarch + vsitem.Quantity;
+                                    else if (this.convertStarchTerms(vsitem.Description).ToUpper().Contains("EXT"))
+                                        intExtHvyStarch = intExtHvyStarch + vsitem.Quantity;
                                 }
                             }
                         }

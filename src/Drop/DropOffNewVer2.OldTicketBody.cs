@@ -495,10 +495,10 @@ namespace MainModule.Drop
                             int intPos = 0;
                             // Scans up to 10 characters back from just before "STARCH" and stops
                             // at the second space. This captures "qty LEVEL STARCH", so for "2
-                            // LIGHT STARCH" the position lands on the space before "2". For "Extra
-                            // Heavy Starch" the walk starts before "Heavy", so "Extra" is taken in
-                            // too.
-                            int intSearchFrom = strSkipSpace.ToUpper().Substring(0, intSplitChar).EndsWith("EXTRA HEAVY ") ? intSplitChar - "HEAVY ".Length : intSplitChar;
+                            // LIGHT STARCH" the position lands on the space before "2". For "Ext
+                            // Heavy Starch" or "Extra Heavy Starch" the walk starts before "Heavy", so
+                            // "Ext" or "Extra" is taken in too.
+                            int intSearchFrom = Regex.IsMatch(strSkipSpace.ToUpper().Substring(0, intSplitChar), "EXT(RA)? HEAVY $") ? intSplitChar - "HEAVY ".Length : intSplitChar;
                             for (int intCount = intSearchFrom - 2; intCount > intSearchFrom - 12; intCount--)
                             {
                                 if (strSkipSpace[intCount] == ' ')

@@ -624,37 +624,34 @@ namespace MainModule.Drop
 
                             // Starch and box options are joined onto the item line only when the
                             // description is shorter than 21 characters. Longer descriptions list
-                            // them in the option block below. The starch counters are also updated
-                            // only in this branch.
-                            if (slipItems[i].ItemDescription.Length < 21)
+                            // them in the option block below. Starch options are counted whatever
+                            // the description length.
+                            if (slipItemOption.Description.ToUpper().Contains("STARCH") || slipItemOption.Description.ToUpper().Contains("BOX"))
                             {
-                                if (slipItemOption.Description.ToUpper().Contains("STARCH") || slipItemOption.Description.ToUpper().Contains("BOX"))
+                                if (slipItems[i].ItemDescription.Length < 21) strTemp0 = strTemp0 + ", " + convertStarchTerms(slipItemOption.Description);
+                                if (slipItemOption.Description.ToUpper().Contains("STARCH"))
                                 {
-                                    strTemp0 = strTemp0 + ", " + convertStarchTerms(slipItemOption.Description);
-                                    if (slipItemOption.Description.ToUpper().Contains("STARCH"))
+                                    // The starch level is found in this option alone. The
+                                    // branches are tested in order, and the first match wins.
+                                    if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("NO"))
                                     {
-                                        // The starch level is found in this option alone. The
-                                        // branches are tested in order, and the first match wins.
-                                        if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("NO"))
-                                        {
-                                            intNoStarch += slipItemOption.Quantity;
-                                        }
-                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("LGT"))
-                                        {
-                                            intLgtStarch += slipItemOption.Quantity;
-                                        }
-                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("MED"))
-                                        {
-                                            intMedStarch += slipItemOption.Quantity;
-                                        }
-                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
-                                        {
-                                            intHvyStarch += slipItemOption.Quantity;
-                                        }
-                                        else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXTRA"))
-                                        {
-                                            intExtHvyStarch += slipItemOption.Quantity;
-                                        }
+                                        intNoStarch += slipItemOption.Quantity;
+                                    }
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("LGT"))
+                                    {
+                                        intLgtStarch += slipItemOption.Quantity;
+                                    }
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("MED"))
+                                    {
+                                        intMedStarch += slipItemOption.Quantity;
+                                    }
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("HVY") && !convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXT"))
+                                    {
+                                        intHvyStarch += slipItemOption.Quantity;
+                                    }
+                                    else if (convertStarchTerms(slipItemOption.Description).ToUpper().Contains("EXT"))
+                                    {
+                                        intExtHvyStarch += slipItemOption.Quantity;
                                     }
                                 }
                             }

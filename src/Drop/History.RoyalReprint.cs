@@ -2,6 +2,7 @@ using POSLink;
 using MainModule.Common;
 using MainModule.Model;
 using System;
+using System.Text.RegularExpressions;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -422,7 +423,7 @@ namespace MainModule.Drop
                         if (strOptions.Contains("NO STARCH")) intNoStarch += item.Quantity;
                         else if (strOptions.Contains("LIGHT STARCH")) intLgtStarch += item.Quantity;
                         else if (strOptions.Contains("MEDIUM STARCH")) intMedStarch += item.Quantity;
-                        else if (strOptions.Contains("EXTRA HEAVY STARCH")) intExtHvyStarch += item.Quantity;
+                        else if (Regex.IsMatch(strOptions, "EXT(RA)? HEAVY STARCH")) intExtHvyStarch += item.Quantity;
                         else if (strOptions.Contains("HEAVY STARCH")) intHvyStarch += item.Quantity;
                     }
                 }

@@ -1,6 +1,7 @@
 namespace MainModule.Royal.Drop
 {
     using System;
+using System.Text.RegularExpressions;
     using System.Windows;
     using System.Windows.Controls;
     using System.Linq;
@@ -210,12 +211,12 @@ namespace MainModule.Royal.Drop
                                 itemDescriptionString = "MED STARCH";
                                 intMedStarch = intMedStarch + slipItem.Quantity;
                             }
-                            else if (itemOption.ToUpper().Contains("HEAVY STARCH") && !itemOption.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                            else if (itemOption.ToUpper().Contains("HEAVY STARCH") && !Regex.IsMatch(itemOption.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                             {
                                 itemDescriptionString = "HVY STARCH";
                                 intHvyStarch = intHvyStarch + slipItem.Quantity;
                             }
-                            else if (itemOption.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                            else if (Regex.IsMatch(itemOption.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                             {
                                 itemDescriptionString = "EXT HVY STARCH";
                                 intExtHvyStarch = intExtHvyStarch + slipItem.Quantity;

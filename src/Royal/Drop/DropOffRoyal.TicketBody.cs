@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
@@ -576,7 +577,7 @@ namespace MainModule.Royal.Drop
                                 strAdditional = "MED STARCH";
                                 intMedStarch += slipItem.Quantity;
                             }
-                            else if (strAdditional2.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                            else if (Regex.IsMatch(strAdditional2.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                             {
                                 strAdditional = "EXT HVY STARCH";
                                 intExtHvyStarch += slipItem.Quantity;

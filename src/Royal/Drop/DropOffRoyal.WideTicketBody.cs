@@ -1,6 +1,7 @@
 using MainModule.Common;
 using MainModule.Model;
 using System;
+using System.Text.RegularExpressions;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
@@ -523,7 +524,7 @@ namespace MainModule.Royal.Drop
 								starchNote = "MED STARCH";
 								this.intMedStarch += item.Quantity;
 							}
-							else if (optionText.ToUpper().Contains("EXTRA HEAVY STARCH"))
+							else if (Regex.IsMatch(optionText.ToUpper(), "EXT(RA)? HEAVY STARCH"))
 							{
 								starchNote = "EXT HVY STARCH";
 								this.intExtHvyStarch += item.Quantity;

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -481,9 +482,9 @@ namespace MainModule.Royal.More
                                 strStarch = "MED STARCH";
                                 intMedStarch += slipItem.Quantity;
                             }
-                            else if (str.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                            else if (Regex.IsMatch(str.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                             {
-                                // "EXTRA HEAVY STARCH" must be tested before "HEAVY STARCH". The
+                                // "EXT HEAVY STARCH" and "EXTRA HEAVY STARCH" must be tested before "HEAVY STARCH". The
                                 // shorter text is contained in the longer one, so swapping the
                                 // order would count extra-heavy items as heavy.
                                 strStarch = "EXT HVY STARCH";

@@ -284,7 +284,7 @@ namespace MainModule.Royal.More
                                 strSubComment = "MED STARCH";
                                 intMedStarch += mySlipItem.Quantity;
                             }
-                            else if (strSlipItemOptions.ToUpper().Contains("EXTRA HEAVY STARCH"))
+                            else if (Regex.IsMatch(strSlipItemOptions.ToUpper(), "EXT(RA)? HEAVY STARCH"))
                             {
                                 strSubComment = "EXT HVY STARCH";
                                 intExtHvyStarch += mySlipItem.Quantity;
