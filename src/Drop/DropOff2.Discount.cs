@@ -245,6 +245,9 @@ namespace MainModule.Drop
                 // because the prepaid and extra-discount adjustments after the loop are based on
                 // this earlier value.
                 decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+                // The items' own discounts before this pass, without any prepaid adjustment the
+                // label may carry from an earlier pass.
+                decimal decPreviousItemDiscountAmt = this.slipItems.Sum(slipItem => slipItem.Discount);
                 
                 this.resetTotalLabels();
 
@@ -531,9 +534,9 @@ namespace MainModule.Drop
                 {
                     decimal decPageDiscount = 0.00M;
                     // With a prepaid amount, only the part of the prepaid discount above the
-                    // discount captured before the rebuild is added. For example, prepaid 10.00
-                    // with a captured discount of 4.00 adds 6.00.
-                    decPageDiscount = Page_PrepaidDiscountAmt - decCurrentDiscountAmt; // If prepaid applied, should deduce current discount on this page 
+                    // items' discounts before the rebuild is added. For example, prepaid 10.00
+                    // with previous item discounts of 4.00 adds 6.00.
+                    decPageDiscount = Page_PrepaidDiscountAmt - decPreviousItemDiscountAmt; // If prepaid applied, should deduce current discount on this page 
                     // The extra amount is applied only when a discount was already displayed
                     // before the rebuild; otherwise the labels keep the per-item totals.
                     if (decCurrentDiscountAmt > 0)

@@ -40,6 +40,9 @@ namespace MainModule.Drop
 				// and the prepaid adjustment would be figured from it instead. Convert.ToDecimal
 				// throws on a non-numeric label, which lands in the catch below.
 				decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), CultureInfo.InvariantCulture);
+				// The items' own discounts before this pass, without any prepaid adjustment the
+				// label may carry from an earlier pass.
+				decimal decPreviousItemDiscountAmt = slipItems.Sum(slipItem => slipItem.Discount);
 				resetTotalLabels();
 
 				foreach (SlipItem slipItem in slipItems)
@@ -229,12 +232,13 @@ namespace MainModule.Drop
 				}
 
 				// With a prepayment, the discount shown adds the part of the prepaid discount not
-				// already covered by the previous label value. Example: prepaid discount 10.00,
-				// previous label 4.00, so 6.00 is added to the item discounts and subtracted from
-				// the total. Nothing is adjusted when the previous label was 0.
+				// already covered by the items' discounts before this pass. Example: prepaid
+				// discount 10.00, previous item discounts 4.00, so 6.00 is added to the item
+				// discounts and subtracted from the total. Nothing is adjusted when the previous
+				// label was 0.
 				if (Page_PrepaidAmount > 0)
 				{
-					decimal decDiscoutLeftAmt = Page_PrepaidDiscountAmt - decCurrentDiscountAmt;
+					decimal decDiscoutLeftAmt = Page_PrepaidDiscountAmt - decPreviousItemDiscountAmt;
 
 					if (decCurrentDiscountAmt > 0)
 					{
@@ -303,6 +307,9 @@ namespace MainModule.Drop
 
 				gridItems.Clear();
 				decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString());
+				// The items' own discounts before this pass, without any prepaid adjustment the
+				// label may carry from an earlier pass.
+				decimal decPreviousItemDiscountAmt = slipItems.Sum(slipItem => slipItem.Discount);
 				resetTotalLabels();
 
 				foreach (SlipItem slipItem in slipItems)
@@ -544,7 +551,7 @@ namespace MainModule.Drop
 
 				if (Page_PrepaidAmount > 0)
 				{
-					decimal decDiscoutLeftAmt = Page_PrepaidDiscountAmt - decCurrentDiscountAmt;
+					decimal decDiscoutLeftAmt = Page_PrepaidDiscountAmt - decPreviousItemDiscountAmt;
 
 					if (decCurrentDiscountAmt > 0)
 					{

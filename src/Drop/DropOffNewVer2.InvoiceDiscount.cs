@@ -34,9 +34,13 @@ namespace MainModule.Drop
                 gridItems.Clear();
 
                 // Read the previous discount total before resetTotalLabels runs, or the label
-                // would already be reset. The prepaid adjustment below depends on this value.
-                // Non-numeric label text throws here and ends up in the catch block.
+                // would already be reset. The prepaid adjustment below applies only when this
+                // value is above zero. Non-numeric label text throws here and ends up in the
+                // catch block.
                 decCurrentDiscountAmt = Convert.ToDecimal(lblDiscount.Content.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+                // The items' own discounts before this pass, without any prepaid adjustment the
+                // label may carry from an earlier pass.
+                decimal decPreviousItemDiscountAmt = slipItems.Sum(slipItem => slipItem.Discount);
 
                 resetTotalLabels();
 
@@ -285,13 +289,13 @@ namespace MainModule.Drop
                 }
 
                 // Prepaid invoices keep the prepaid discount shown. The difference between it and
-                // the discount displayed before this pass is added on top of the new total.
-                // Example: prepaid discount 5.00, previous label 3.00, gives 2.00 extra, so a new
-                // total discount of 4.00 shows as 6.00. Nothing changes when the previous discount
-                // was zero.
+                // the items' discounts before this pass is added on top of the new total.
+                // Example: prepaid discount 5.00, previous item discounts 3.00, gives 2.00 extra,
+                // so a new total discount of 4.00 shows as 6.00. Repeating the pass with the same
+                // items shows the same figures. Nothing changes when the previous label was zero.
                 if (Page_PrepaidAmount > 0)
                 {
-                    decimal decTempDiscountAmt = Page_PrepaidDiscountAmt - decCurrentDiscountAmt;
+                    decimal decTempDiscountAmt = Page_PrepaidDiscountAmt - decPreviousItemDiscountAmt;
                     if (decCurrentDiscountAmt > 0)
                     {
                         lblDiscount2.Content = lblDiscount.Content = (totalDiscount + decTempDiscountAmt).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
@@ -385,9 +389,6 @@ namespace MainModule.Drop
                         if (item.ItemCode.Contains("D") && customer.DiscountDCAmt == 1m)
                         {
                             item.Discount = decDiscountAmtToDistribute;
-                            // The flag is replaced by the applied amount, so later items of this
-                            // category no longer match == 1 unless that amount is exactly 1.
-                            customer.DiscountDCAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
                             decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[0].TaxRate * 0.01);
@@ -399,7 +400,6 @@ namespace MainModule.Drop
                         else if (item.ItemCode.Contains("L") && customer.DiscountLDAmt == 1m)
                         {
                             item.Discount = decDiscountAmtToDistribute;
-                            customer.DiscountLDAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
                             decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[1].TaxRate * 0.01);
@@ -411,7 +411,6 @@ namespace MainModule.Drop
                         else if (item.ItemCode.Contains("P") && customer.DiscountPOAmt == 1m)
                         {
                             item.Discount = decDiscountAmtToDistribute;
-                            customer.DiscountPOAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
                             decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[3].TaxRate * 0.01);
@@ -423,7 +422,6 @@ namespace MainModule.Drop
                         else if (item.ItemCode.Contains("O") && customer.DiscountOTAmt == 1m)
                         {
                             item.Discount = decDiscountAmtToDistribute;
-                            customer.DiscountOTAmt = decDiscountAmtToDistribute;
                             decDiscountAmtToDistribute = 0m;
 
                             decimal deciCurTax = (item.SubtotalButAL - item.Discount) * Convert.ToDecimal(itemCategories[4].TaxRate * 0.01);

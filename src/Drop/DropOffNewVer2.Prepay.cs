@@ -525,7 +525,7 @@ namespace MainModule.Drop
 
                     // tempArr[1] is the paid amount and tempArr[2] is the invoice number given to
                     // the Income row. An entry with fewer than three parts, or an id that is not a
-                    // GUID, throws, and the message box reports it.
+                    // GUID, throws, and the caller's catch reports it.
                     string[] tempArr = InvoiceNosList[i].Split('@');
                     string tempInvoiceId = tempArr[0];
                     string tempPaidAmount = tempArr[1];
@@ -608,14 +608,12 @@ namespace MainModule.Drop
 
                 }
             }
-            catch (Exception err)
+            finally
             {
-                System.Windows.MessageBox.Show(err.ToString());
+                // On an exception the loop stops and the error reaches the caller, whose catch
+                // then skips booking the deposit; the connection is still closed.
+                Conn.Close();
             }
-
-            // On an exception the loop stops; invoices already updated stay updated, and the
-            // connection is still closed.
-            Conn.Close();
 
 
         }
