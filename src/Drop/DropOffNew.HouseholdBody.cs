@@ -653,8 +653,9 @@ namespace MainModule.Drop
                                     string strTemp = slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + " " + slipItemOption.Comment;
 
                                     // When the text fits in 26 chars it goes on one line.
-                                    // Otherwise it is word-wrapped, and the wrap test ignores the
-                                    // joining space, so a line can reach 27 chars.
+                                    // Otherwise it is word-wrapped, and the wrap test counts the
+                                    // joining space, so a line of several words stays within 26
+                                    // chars.
                                     if (strTemp.Length <= intLength)
                                     {
                                         strAlter = "      " + (slipItemOption.Quantity.ToString() + " " + slipItemOption.Description + " " + slipItemOption.Comment).PadRight(intLength);
@@ -677,12 +678,11 @@ namespace MainModule.Drop
                                             }
                                             else
                                             {
-                                                if ((newText.Length + arrTemp[i].Length) > intLength)
+                                                if ((newText.Length + 1 + arrTemp[i].Length) > intLength)
                                                 {
                                                     // Only the first full wrapped line gets the price.
-                                                    // If the text never wraps before the loop ends, the
-                                                    // price is never attached and strAlter keeps its
-                                                    // earlier value.
+                                                    // Text longer than 26 chars always wraps at least
+                                                    // once, so the price is always attached.
                                                     if (intV == 1)
                                                     {
                                                         strAlter = "      " + newText.PadRight(intLength);

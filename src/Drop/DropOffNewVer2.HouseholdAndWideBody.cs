@@ -365,9 +365,9 @@ namespace MainModule.Drop
                                     else
                                     {
                                         // Word wrap to x characters. A word moves to a new line
-                                        // when the current part plus the word is longer than x.
-                                        // The joining space is not counted, so a kept line can be
-                                        // x+1 characters. Example with x = 26: "1 Shorten sleeves
+                                        // when the current part, a joining space and the word are
+                                        // longer than x, so a kept line is at most x characters
+                                        // and longer text always wraps. Example with x = 26: "1 Shorten sleeves
                                         // and take in waist" breaks before the word that would
                                         // push the part past 26.
                                         string[] sentence = lastLine.Split(' ');
@@ -376,7 +376,7 @@ namespace MainModule.Drop
                                         for (int i = 0; i < sentence.Count(); i++)
                                         {
                                             if (i == 0)    {   part = sentence[i];   }
-                                            else if (part.Length + sentence[i].Length > x)
+                                            else if (part.Length + 1 + sentence[i].Length > x)
                                             {
                                                 // The first wrapped piece goes on the priced line.
                                                 // Later pieces each start a new line indented by six
