@@ -101,7 +101,8 @@ namespace MainModule.Setup
                 if (invoiceHistorys.Count > 0)
                 {
                     // Fewer than 33 invoices fit on the first page under the header table at y =
-                    // 240. Each row adds 15 points, so 32 rows end at y = 720 before the totals.
+                    // 240. Each row adds 15 points, so 32 rows end at y = 720, and the totals move
+                    // to a new page when they would pass the page bottom.
                     if (invoiceHistorys.Count < 33)
                     {
                         for (int k = 0; k < invoiceHistorys.Count; k++)
@@ -115,6 +116,14 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(invoiceHistory.Pieces, font12, PdfBrushes.Black, new PointF(320, ypoint));
                             page.Canvas.DrawString(invoiceHistory.Total, font12, PdfBrushes.Black, new PointF(390, ypoint));
                             page.Canvas.DrawString(invoiceHistory.Balance, font12, PdfBrushes.Black, new PointF(480, ypoint));
+                        }
+
+                        // The totals block and its last line must end above the 792-point page
+                        // height, or the block starts on a new page.
+                        if (ypoint + 115 > 792)
+                        {
+                            page = doc.Pages.Add(PdfPageSize.Letter, margin);
+                            ypoint = 50;
                         }
 
                         // The totals block follows the last row. Total Due is the sum of

@@ -441,12 +441,13 @@ namespace MainModule.Setup
         }
 
         /// <summary>
-        /// Both date pickers must have a date before this runs. Casting an empty SelectedDate to
-        /// DateTime throws, and nothing here catches it. The chosen range goes to the batch screen
-        /// as its from and to dates.
+        /// Nothing happens unless both date pickers have a date, since an empty SelectedDate cannot
+        /// be cast to DateTime. The chosen range goes to the batch screen as its from and to
+        /// dates.
         /// </summary>
         private void btnBatchCreditCard_Click(object sender, RoutedEventArgs e)
         {
+            if (dpFrom.SelectedDate == null || dpTo.SelectedDate == null) return;
             var accountBatchCredit = new AccountBatchCredit();
             accountBatchCredit.gFromDate = (DateTime)dpFrom.SelectedDate;
             accountBatchCredit.gToDate = (DateTime)dpTo.SelectedDate;

@@ -105,7 +105,8 @@ namespace MainModule.Setup
 				// lines.
 				if (this.invoiceHistorys.Count > 0)
 				{
-					// Up to 30 rows fit on the first page with the totals beneath them.
+					// Up to 30 rows fit on the first page. The totals follow them, or start a new page
+					// when they would pass the page bottom.
 					if (this.invoiceHistorys.Count < 31)
 					{
 						for (int i = 0; i < this.invoiceHistorys.Count; i++)
@@ -117,6 +118,12 @@ namespace MainModule.Setup
 							pdfPageBase.Canvas.DrawString(invoiceHistory.Pieces, this.font12, PdfBrushes.Black, new System.Drawing.PointF(320f, rowY));
 							pdfPageBase.Canvas.DrawString(invoiceHistory.Total, this.font12, PdfBrushes.Black, new System.Drawing.PointF(390f, rowY));
 							pdfPageBase.Canvas.DrawString(invoiceHistory.Balance, this.font12, PdfBrushes.Black, new System.Drawing.PointF(480f, rowY));
+						}
+						// The totals block and its last line must end above the 792-point page height.
+						if (rowY + 115f > 792f)
+						{
+							pdfPageBase = pdfDocument.Pages.Add(PdfPageSize.Letter, pdfMargins);
+							rowY = 50f;
 						}
 						rowY += 20f;
 						pdfPageBase.Canvas.DrawLine(pen, 35f, rowY, 570f, rowY);

@@ -292,8 +292,8 @@ namespace MainModule.Setup
 
             if (invoiceHistorys.Count > 0)
             {
-                // Up to 32 invoices fit under the header together with the totals block, so
-                // everything stays on one page.
+                // Up to 32 invoices fit under the header, and the totals follow them or start a
+                // new page when they would pass the page bottom.
                 if(invoiceHistorys.Count < 33)
                     {
                     for (int i = 0; i < invoiceHistorys.Count; i++)
@@ -306,6 +306,13 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(data.Total, font12, PdfBrushes.Black, new PointF(390, Page_Y_Position));
                             page.Canvas.DrawString(data.Balance, font12, PdfBrushes.Black, new PointF(480, Page_Y_Position));
                          }
+                    // The totals block and its last line must end above the 792-point page
+                    // height, or the block starts on a new page.
+                    if (Page_Y_Position + 115 > 792)
+                    {
+                        page = doc.Pages.Add(PdfPageSize.Letter, margin);
+                        Page_Y_Position = 50;
+                    }
                     // With no rows, this same totals block is drawn in the else branch directly
                     // under the header rule.
                     Page_Y_Position = Page_Y_Position + 20;

@@ -147,8 +147,8 @@ namespace MainModule.Setup
                     // the page loop further down starts at k = 1.
                     int numberOfPages = 1;
 
-                    // Short lists fit on the first page together with the totals, so everything is
-                    // drawn on the one page.
+                    // Short lists fit on the first page. The totals follow them, or start a new page
+                    // when they would pass the page bottom.
                     if (invoiceHistorys.Count < 31)
                     {
                         for (i = 0; i < invoiceHistorys.Count; i++)
@@ -162,7 +162,13 @@ namespace MainModule.Setup
                             page.Canvas.DrawString(invHistory.Balance, font12, PdfBrushes.Black, new PointF(480, y));
                         }
 
-
+                        // The totals block and its last line must end above the 792-point page
+                        // height, or the block starts on a new page.
+                        if (y + 115 > 792)
+                        {
+                            page = doc.Pages.Add(PdfPageSize.Letter, margins);
+                            y = 50;
+                        }
                         y += 20;
                         page.Canvas.DrawLine(myPen, 35, y, 570, y);
 

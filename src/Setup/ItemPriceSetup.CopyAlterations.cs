@@ -495,12 +495,12 @@ namespace MainModule.Setup
 
         private void btnCopyAlter_Click(object sender, RoutedEventArgs e)
         {
-            // SelectedValue is read before the try block, so a missing selection throws outside
-            // the handler below.
-            string cboItemId = cboItemsCopyForAlter.SelectedValue.ToString();
-
             try
             {
+                // SelectedValue is read inside the try block, so a missing selection is caught
+                // and shown by the catch block below.
+                string cboItemId = cboItemsCopyForAlter.SelectedValue.ToString();
+
                 // The selected item is located by page offset: currentNextNumberTimes24() plus the
                 // 1-based intCurrentItemIndex, minus one for the 0-based list. For example, an
                 // offset of 24 with index 3 reads entry 26.

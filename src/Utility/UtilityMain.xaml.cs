@@ -153,9 +153,9 @@ namespace MainModule.Utility
         }
 
         /// <summary>
-        /// Adds GroupID together with IntCom1 and IntCom2 in a single statement.
+        /// Adds GroupID, and adds IntCom1 and IntCom2 only when the table lacks them.
         /// createAccountPayment already creates IntCom1 and IntCom2, so on a table built by that
-        /// method the whole ALTER fails and GroupID is not added either.
+        /// method only GroupID is added.
         /// </summary>
         private void alterAccountPayment()
         {
@@ -164,7 +164,7 @@ namespace MainModule.Utility
                 // Because each new column is NOT NULL with a default, SQL Server fills the default
                 // into every existing row. For example, GroupID becomes -1 on all current
                 // invoices.
-                using (SqlCommand cmd = new SqlCommand("Alter TABLE [dbo].[AccountInvoice] ADD  [GroupID] [int]  default -1 NOT NULL,  [IntCom1] [int]  default 0 NOT NULL, [IntCom2] [int]  default 0 NOT NULL ", new SqlConnection(connectionString)))
+                using (SqlCommand cmd = new SqlCommand("Alter TABLE [dbo].[AccountInvoice] ADD  [GroupID] [int]  default -1 NOT NULL; IF COL_LENGTH('dbo.AccountInvoice','IntCom1') IS NULL Alter TABLE [dbo].[AccountInvoice] ADD [IntCom1] [int]  default 0 NOT NULL; IF COL_LENGTH('dbo.AccountInvoice','IntCom2') IS NULL Alter TABLE [dbo].[AccountInvoice] ADD [IntCom2] [int]  default 0 NOT NULL;", new SqlConnection(connectionString)))
                 {
                     cmd.Connection.Open();
                     cmd.ExecuteNonQuery();

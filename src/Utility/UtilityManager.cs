@@ -159,10 +159,10 @@ namespace MainModule.Utility
 
             try
             {
-                // All three columns are added in one ALTER statement. If any one of them already
-                // exists, the whole statement fails and none is added. IntCom1 and IntCom2 are
-                // already part of a freshly created AccountInvoice table.
-                using (SqlCommand cmd = new SqlCommand("Alter TABLE [dbo].[AccountInvoice] ADD  [GroupID] [int]  default -1 NOT NULL,  [IntCom1] [int]  default 0 NOT NULL, [IntCom2] [int]  default 0 NOT NULL ",
+                // GroupID is always added. IntCom1 and IntCom2 are added only when COL_LENGTH
+                // finds them missing, since they are already part of a freshly created
+                // AccountInvoice table.
+                using (SqlCommand cmd = new SqlCommand("Alter TABLE [dbo].[AccountInvoice] ADD  [GroupID] [int]  default -1 NOT NULL; IF COL_LENGTH('dbo.AccountInvoice','IntCom1') IS NULL Alter TABLE [dbo].[AccountInvoice] ADD [IntCom1] [int]  default 0 NOT NULL; IF COL_LENGTH('dbo.AccountInvoice','IntCom2') IS NULL Alter TABLE [dbo].[AccountInvoice] ADD [IntCom2] [int]  default 0 NOT NULL;",
                     new SqlConnection(connectionString)))
                 {
                     cmd.Connection.Open();

@@ -36,8 +36,10 @@ namespace MainModule.Royal.More
         }
 
         TextBox _currentTextbox = null;
-        DateTime dtFrom;
-        DateTime dtTo;
+        // Start at the date pickers' default range, so a listing made by the ID constructor
+        // before Loaded uses the same range.
+        DateTime dtFrom = DateTime.Now.Date.AddMonths(-3);
+        DateTime dtTo = DateTime.Now.Date;
         List<CustomerSimply> customers;
         ScrollViewer _scrollViewer;
         decimal additionalCredit, currentCredit, newCredit;
@@ -353,9 +355,10 @@ namespace MainModule.Royal.More
         }
 
         /// <summary>
-        /// Lists all active Credit rows for the current customerID, joined to Employee for the
-        /// name. With the default customerID of -1 the list is simply emptied. Rows whose EmpID has
-        /// no Employee match are dropped by the inner join.
+        /// Lists the active Credit rows for the current customerID whose CreatedDate falls from
+        /// dtFrom through the end of the dtTo day, joined to Employee for the name. With the
+        /// default customerID of -1 the list is simply emptied. Rows whose EmpID has no Employee
+        /// match are dropped by the inner join.
         /// </summary>
         private void getCreditDataFromDB()
         {
@@ -366,11 +369,14 @@ namespace MainModule.Royal.More
                 SqlCommand capCustomerInfo = new SqlCommand(
                     "Select *, Employee.Name as Name " +
                         "From Credit inner join Employee on Credit.EmpID = Employee.ID " +
-                        " where ( Credit.Active = 'True' ) and ( CustomerID = @CustomerID )", 
+                        " where ( Credit.Active = 'True' ) and ( CustomerID = @CustomerID ) and ( Credit.CreatedDate Between @From and @To )", 
                         sourceConnection);
 
                 capCustomerInfo.CommandType = CommandType.Text;
                 capCustomerInfo.Parameters.AddWithValue("@CustomerID", customerID);
+                capCustomerInfo.Parameters.Add("@From", SqlDbType.DateTime).Value = dtFrom;
+                // CreatedDate carries the time of day, so the upper bound is the day after dtTo.
+                capCustomerInfo.Parameters.Add("@To", SqlDbType.DateTime).Value = dtTo.AddDays(1);
                 SqlDataAdapter capAdapter = new SqlDataAdapter(capCustomerInfo);
 
                 DataSet capDs = new System.Data.DataSet();
